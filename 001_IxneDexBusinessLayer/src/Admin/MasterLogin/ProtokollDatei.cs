@@ -1,0 +1,7 @@
+namespace IxneDex.BusinessLayer.Admin.MasterLogin
+{
+	public class ProtokollDatei
+	{
+		public string sDateiname { get; set; }
+	}
+}

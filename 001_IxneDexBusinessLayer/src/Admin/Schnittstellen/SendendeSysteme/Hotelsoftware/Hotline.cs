@@ -1,0 +1,35 @@
+using IxneDex.BusinessLayer.WebReferences.TranslationService;
+using IxneDex.Translation.Admin;
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Web;
+
+namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
+{
+    public class Hotline : MappingListen
+    {
+        #region Properties
+
+        public Guid Id { get; set; }
+        public string sHotelId { get; set; }
+        [Display(Name = "SchnittstelleAktiv", ResourceType = typeof(Beschriftung))]
+        public bool bAktiv { get; set; }
+        [Display(Name = "Schnittstellenpasswort", ResourceType = typeof(Beschriftung))]
+        public string sKennwort { get; set; }
+        [Display(Name = "VerfuegbarkeitAutomatisch", ResourceType = typeof(Beschriftung))]
+        public bool bVerfuegbarkeitAutomatisch { get; set; }
+        [Display(Name = "SchnittstelleVersion", ResourceType = typeof(Beschriftung))]
+        public EnumVersion enumVersion { get; set; }
+
+        public enum EnumVersion
+        {
+            V3,
+            V4
+        }
+        #endregion
+
+        #region Methoden
+
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
+{
+    using System;
+    using IxneDex.BusinessLayer.Admin.Arrangements;
+
+    /// <summary>
+    /// Pairs a package offer's id with its price list.
+    /// </summary>
+    public class ArrangementPreislisten
+    {
+        public Guid ArrangementId { get; set; }
+        public Preislisten Preisliste { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Web;
+using Newtonsoft.Json;
+using IxneDex.BusinessLayer.ConfigurationHelper;
+using IxneDex.BusinessLayer.Connect.Portal.COM;
+
+namespace IxneDex.BusinessLayer.Connect.Portal.HRS
+{
+    public partial class PreiseVerfuegbarkeitenFunctions
+    {
+
+        /// <summary>
+        /// Does no setup, so creating an instance has no side effects.
+        /// </summary>
+        public PreiseVerfuegbarkeitenFunctions()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IxneDex.BusinessLayer
+{
+    public partial class Functions
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace IxneDex.BusinessLayer.IBE.V5
+{
+    /// <summary>
+    /// Price basis, per person is zero.
+    /// </summary>
+    public enum EnumPreisArt
+    {
+        ProPerson,
+
+        ProZimmer
+    }
+}

@@ -1,0 +1,126 @@
+namespace IxneDex.BusinessLayer.Webservice.Channelmanager.siteminder
+{
+    /// <summary>
+    /// Builds the SOAP replies to an availability notification. These are the same envelope as the
+    /// rate reply, around the availability types.
+    /// </summary>
+    public class OTA_HotelAvailNotifRSFunctions
+    {
+        #region Create_Success
+        /// <summary>
+        /// Returns an empty string when Systeme_Temp is null, because the envelope is only built
+        /// when credentials are available.
+        /// </summary>
+        public string Create_Success(string sHotelId, string sSystem, Systeme Systeme_Temp)
+        {
+            Functions Functions = new Functions();
+
+            try
+            {
+                string s_Response = "";
+
+                OTA_HotelAvailNotifRS.AntwortVerfuegbarkeitHotelSuccess AntwortVerfuegbarkeitHotelSuccess = new OTA_HotelAvailNotifRS.AntwortVerfuegbarkeitHotelSuccess();
+                // The TimeStamp carries only the date part of the local server time.
+                AntwortVerfuegbarkeitHotelSuccess.sDatum = System.DateTime.Now.ToString("yyyy-MM-dd");
+                AntwortVerfuegbarkeitHotelSuccess.sVersion = "1";
+                AntwortVerfuegbarkeitHotelSuccess.sSuccess = "";
+
+                System.Xml.Serialization.XmlSerializer xmlSerializer_Temp = new System.Xml.Serialization.XmlSerializer(typeof(OTA_HotelAvailNotifRS.AntwortVerfuegbarkeitHotelSuccess));
+                System.Xml.Serialization.XmlSerializerNamespaces xmlSerializerNamespaces = new System.Xml.Serialization.XmlSerializerNamespaces();
+                xmlSerializerNamespaces.Add(string.Empty, "http://www.opentravel.org/OTA/2003/05");
+
+                // The serialised text is embedded in the envelope as a string, so it has to be
+                // produced before the envelope.
+                string s_Temp = Functions.Get_ResponseXml(xmlSerializer_Temp, AntwortVerfuegbarkeitHotelSuccess, null, "UTF-8");
+
+                if (Systeme_Temp != null)
+                {
+                    // The envelope is assembled by string concatenation, so the Username and
+                    // Password values go into the XML without escaping.
+                    s_Response = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>";
+                    s_Response += "<SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\">";
+                    s_Response += "<SOAP-ENV:Header xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\">";
+                    s_Response += "<wsse:Security soap:mustUnderstand=\"1\" xmlns:wsse=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd\" xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">";
+                    s_Response += "<wsse:UsernameToken>";
+                    s_Response += "<wsse:Username>" + Systeme_Temp.sRequestorId + "</wsse:Username>";
+                    s_Response += "<wsse:Password Type=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-username-token-profile-1.0#PasswordText\">" + Systeme_Temp.sPasswort + "</wsse:Password>";
+                    s_Response += "</wsse:UsernameToken>";
+                    s_Response += "</wsse:Security>";
+                    s_Response += "</SOAP-ENV:Header>";
+                    s_Response += "<SOAP-ENV:Body xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\">";
+                    // Skips the first 39 characters of the serialised text, which are expected to
+                    // hold its XML declaration, so only the root element sits inside the Body.
+                    // This depends on the prefix that Get_ResponseXml writes.
+                    s_Response += s_Temp.Substring(39);
+                    s_Response += "</SOAP-ENV:Body>";
+                    s_Response += "</SOAP-ENV:Envelope>";
+                }
+
+                return s_Response;
+            }
+            catch (System.Exception ex)
+            {
+                // Logs and emails the error, then rethrows to the caller.
+                Functions.Write_ProtokollFehler("", "IxneDex.BusinessLayer/Webservice", this.GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                Functions.Write_EmailFehler(sHotelId, this.GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                throw;
+            }
+        }
+        #endregion
+
+        #region Create_Error
+        /// <summary>
+        /// sTyp and sCode become the Type and Code attributes of one Error element, and sMeldung
+        /// becomes its text. Save_Verfuegbarkeiten uses 6/392, 6/180 and 13/448.
+        /// </summary>
+        public string Create_Error(string sTyp, string sCode, string sMeldung, string sHotelId, string sSystem, Systeme Systeme_Temp)
+        {
+            Functions Functions = new Functions();
+
+            try
+            {
+                string s_Response = "";
+
+                OTA_HotelAvailNotifRS.AntwortVerfuegbarkeitHotelError AntwortVerfuegbarkeitHotelError = new OTA_HotelAvailNotifRS.AntwortVerfuegbarkeitHotelError();
+                AntwortVerfuegbarkeitHotelError.sDatum = System.DateTime.Now.ToString("yyyy-MM-dd");
+                AntwortVerfuegbarkeitHotelError.sVersion = "1";
+                // Exactly one error is reported per reply.
+                AntwortVerfuegbarkeitHotelError.List_Error.Add(new OTA_HotelAvailNotifRS.Error() { sCode = sCode, sText = sMeldung, sTyp = sTyp });
+
+                System.Xml.Serialization.XmlSerializer xmlSerializer_Temp = new System.Xml.Serialization.XmlSerializer(typeof(OTA_HotelAvailNotifRS.AntwortVerfuegbarkeitHotelError));
+                System.Xml.Serialization.XmlSerializerNamespaces xmlSerializerNamespaces = new System.Xml.Serialization.XmlSerializerNamespaces();
+                xmlSerializerNamespaces.Add(string.Empty, "http://www.opentravel.org/OTA/2003/05");
+
+                string s_Temp = Functions.Get_ResponseXml(xmlSerializer_Temp, AntwortVerfuegbarkeitHotelError, null, "UTF-8");
+
+                if (Systeme_Temp != null)
+                {
+                    s_Response = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>";
+                    s_Response += "<SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\">";
+                    s_Response += "<SOAP-ENV:Header xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\">";
+                    s_Response += "<wsse:Security soap:mustUnderstand=\"1\" xmlns:wsse=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd\" xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">";
+                    s_Response += "<wsse:UsernameToken>";
+                    s_Response += "<wsse:Username>" + Systeme_Temp.sRequestorId + "</wsse:Username>";
+                    s_Response += "<wsse:Password Type=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-username-token-profile-1.0#PasswordText\">" + Systeme_Temp.sPasswort + "</wsse:Password>";
+                    s_Response += "</wsse:UsernameToken>";
+                    s_Response += "</wsse:Security>";
+                    s_Response += "</SOAP-ENV:Header>";
+                    s_Response += "<SOAP-ENV:Body xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\">";
+                    // Uses the same 39-character cut as the success reply.
+                    s_Response += s_Temp.Substring(39);
+                    s_Response += "</SOAP-ENV:Body>";
+                    s_Response += "</SOAP-ENV:Envelope>";
+                }
+
+                return s_Response;
+            }
+            catch (System.Exception ex)
+            {
+                Functions.Write_ProtokollFehler("", "IxneDex.BusinessLayer/Webservice", this.GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                Functions.Write_EmailFehler(sHotelId, this.GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                throw;
+            }
+        }
+        #endregion
+    }
+}
