@@ -1,0 +1,45 @@
+#!/usr/bin/env bash
+# Builds IxneDex and runs its tests. Starts what the tests need (PostgreSQL with the SQL Server
+# stand-in, the mail stand-in) when it is not already running, and stops what it started.
+set -uo pipefail
+cd "$(dirname "$0")"
+export LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 MONO_IOMAP=all DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
+mkdir -p run/mail run/logs
+
+started_mail=""
+cleanup() {
+    [ -n "$started_mail" ] && kill "$started_mail" 2>/dev/null
+    [ -x stubs/SqlServer/stop.sh ] && stubs/SqlServer/stop.sh
+}
+trap cleanup EXIT
+
+# The SQL Server stand-in on 127.0.0.1:1433, on a fresh database
+if [ -x stubs/SqlServer/start.sh ]; then
+    stubs/SqlServer/start.sh --fresh || exit 1
+fi
+# The mail stand-in on 127.0.0.1:25: each message lands in run/mail/new
+if ! (exec 3<>/dev/tcp/127.0.0.1/25) 2>/dev/null; then
+    /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox run/mail >run/logs/smtp.log 2>&1 &
+    started_mail=$!
+fi
+
+# The projects that compile; each joins as soon as it does
+projects="002_IxneDexDatabase/IxneDex.Database.csproj 004_IxneDexTranslationAdmin/IxneDex.Translation.Admin.csproj"
+tests="tests/IxneDex.Tests/IxneDex.Tests.csproj"
+
+status=0
+for p in $projects; do
+    dotnet build "$p" -nologo -v q || status=1
+done
+passed=0; failed=0
+for t in $tests; do
+    out=$(dotnet test "$t" -nologo 2>&1); rc=$?
+    echo "$out"
+    [ $rc -ne 0 ] && status=1
+    line=$(echo "$out" | grep -E "Failed: +[0-9]+, Passed: +[0-9]+" | tail -1)
+    f=$(echo "$line" | sed -E 's/.*Failed: +([0-9]+).*/\1/'); p=$(echo "$line" | sed -E 's/.*Passed: +([0-9]+).*/\1/')
+    [ -n "$line" ] && passed=$((passed + p)) && failed=$((failed + f))
+    [ -z "$line" ] && status=1
+done
+echo "$passed passed, $failed failed"
+exit $status
