@@ -1,6 +1,4 @@
 using System;
-using System.Data.Entity;
-using System.Data.EntityClient;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.IO.Compression;
@@ -10,12 +8,8 @@ using System.Security.Cryptography;
 using System.Transactions;
 using System.Web.Mvc;
 using System.Xml.XPath;
-using Caesar;
-using IxneDex.Admin;
-using IxneDex.Database.DatabaseModel;
-using IxneDex.BusinessLayer.WebReferences;
+using IxneDex.BusinessLayer.Admin;
 using System.Runtime.CompilerServices;
-using Caesar.Admin.Models;
 
 namespace IxneDex.BusinessLayer
 {

@@ -7,7 +7,6 @@ using System.Security.Principal;
 using System.Security.Cryptography;
 using IxneDex.BusinessLayer;
 using System.Data;
-using IxneDex.DataAccess;
 using System.Web;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Runtime.CompilerServices;

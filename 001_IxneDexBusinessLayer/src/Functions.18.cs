@@ -12,7 +12,6 @@ using Newtonsoft.Json.Bson;
 
 using System.Runtime.Serialization.Formatters.Binary;
 
-using IxneDex.Translation.Portal;
 using System.Web.Mvc;
 
 namespace IxneDex.BusinessLayer

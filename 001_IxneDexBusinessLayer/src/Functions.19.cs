@@ -1,10 +1,7 @@
 using IxneDex.BusinessLayer.Admin;
-using IxneDex.BusinessLayer.Admin.Benutzer;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Kontingent;
 using IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
-using IxneDex.BusinessLayer.Admin.Translation;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using System;

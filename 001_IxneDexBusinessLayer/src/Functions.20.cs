@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Leistungsumfang;
 using IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
-using IxneDex.BusinessLayer.Admin.TextAddOns;
-using IxneDex.BusinessLayer.Admin.Zielgruppen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.BusinessLayer.Portal;
-using IxneDex.BusinessLayer.Portal.Downloads;
 using Buchungsschnittstellen = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Buchungsschnittstellen;
 using Rabatte = IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.Translation.Admin;
@@ -20,10 +16,7 @@ using IxneDex.Database;
 using System.Data.SqlClient;
 using System.Data;
 using IxneDex.BusinessLayer.Admin;
-using IxneDex.BusinessLayer.Validierungen;
-using IxneDex.BusinessLayer.CaesarWs;
 using System.Security.Cryptography;
-using IxneDex.BusinessLayer.Admin.Datenbasis;
 
 
 namespace IxneDex.BusinessLayer

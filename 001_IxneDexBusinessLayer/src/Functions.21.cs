@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Mitarbeiter;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.ZuAbReisezeitraum;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.ZuAbZimmer;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
-using IxneDex.BusinessLayer.Zusatzoptionen;
-using IxneDex.BusinessLayer.SessionManagement;
+using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 namespace IxneDex.BusinessLayer
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using IxneDex;
-using static IxneDex.BusinessLayer.Hilfsroutinen;
 using System.Transactions;
-using static IxneDex.BusinessLayer.Admin.Protokoll.ProtokollFunctions;
 using IxneDex.BusinessLayer.Portal;
 
 namespace IxneDex.BusinessLayer

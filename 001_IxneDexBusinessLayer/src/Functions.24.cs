@@ -1,17 +1,6 @@
-using IxneDex.BusinessLayer.Admin.Bilder;
-using IxneDex.BusinessLayer.Admin.Buchungen;
-using IxneDex.BusinessLayer.Admin.CMS;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Leistungen;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
-using IxneDex.BusinessLayer.Admin.Schnittstellen.Switch;
-using IxneDex.BusinessLayer.Admin.WorldNet;
 using IxneDex.BusinessLayer.Angebotmanager;
-using IxneDex.BusinessLayer.AngebotManager.AngebotAnlegen;
-using IxneDex.BusinessLayer.AngebotManager.AngebotBasic;
-using IxneDex.BusinessLayer.AngebotManager.AngebotBuchung;
-using IxneDex.BusinessLayer.AngebotManager.AngebotListe;
-using IxneDex.BusinessLayer.Hotelcockpit.Stammdaten;
 using IxneDex.Database;
 using Microsoft.CSharp;
 using Newtonsoft.Json;

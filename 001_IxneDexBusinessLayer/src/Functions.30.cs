@@ -9,9 +9,7 @@ using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.MasterLogin;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.Translation.IBE;
 using IxneDex.BusinessLayer.IBE.V4;
-using IxneDex.BusinessLayer.Admin.Export.Schnittstellen;
 namespace IxneDex.BusinessLayer
 {
     public partial class Functions

@@ -1,12 +1,6 @@
 using System;
-using IxneDex.Database.AdministratorDB;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using IxneDex.BusinessLayer.WebReferences.NetCAM_2016_AA;
-using IxneDex.BusinessLayer.WebReferences.NetCAM_2012;
-using IxneDex.Database.NetCAM_2016_AA;
-using IxneDex.BusinessLayer.WebReferences.NetCAM_2016_TEST;
-using IxneDex.Database.NetCAM_2016_TEST;
 using System.Net.Mail;
 using Newtonsoft.Json;
 

@@ -1,7 +1,5 @@
 using System;
-using IxneDex.BusinessLayer.WebReferences;
 using IxneDex.Database;
-using IxneDex.Database.TableMapping;
 using System.Data.SqlTypes;
 using System.Net.Mail;
 using System.Web.UI.WebControls;
@@ -9,7 +7,6 @@ using System.Reflection;
 using System.Web.Security;
 using Newtonsoft.Json;
 using System.Web;
-using IxneDex.BusinessLayer.Administration;
 
 namespace IxneDex.BusinessLayer
 {

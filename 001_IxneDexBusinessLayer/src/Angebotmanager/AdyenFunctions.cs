@@ -1,6 +1,4 @@
-using IxneDex.BusinessLayer.Admin.WebServices;
 using IxneDex.BusinessLayer.Angebotmanager;
-using IxneDex.BusinessLayer.Angebotmanager.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;

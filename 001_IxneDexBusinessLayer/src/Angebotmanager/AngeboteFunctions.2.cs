@@ -7,14 +7,11 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Transactions;
 using IxneDex.Database;
-using IxneDex.Functionality;
 using IxneDex.Translation.IBE;
 using IxneDex.Translation.Admin;
 using IxneDex.BusinessLayer.Admin;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.IBE.V5;
-using IxneDex.BusinessLayer.IBE.V5.Datenbank;
-using IxneDex.BusinessLayer.Translation.IBE;
 using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Angebotmanager

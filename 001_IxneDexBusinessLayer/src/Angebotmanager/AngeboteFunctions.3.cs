@@ -9,7 +9,6 @@ using System.Net;
 using System.Text;
 using Newtonsoft.Json;
 using IxneDex.Database;
-using IxneDex.BusinessLayer.Angebotmanager.Angebotanzeige;
 using System.Xml.Serialization;
 #endregion
 

@@ -5,21 +5,14 @@ namespace IxneDex.BusinessLayer.Angebotmanager
     using System.Linq;
     using BusinessLayer.Admin.Konfiguration;
     using BusinessLayer.Admin.Zusatzoptionen;
-    using BusinessLayer.IBE.V5.Zusatzoptionen;
     using BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
     using BusinessLayer.Admin.Arrangements;
     using BusinessLayer.IBE.V5.Konfiguration;
     using BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
     using BusinessLayer.IBE.V5;
     using System.IO;
-    using BusinessLayer.Admin.Adminmanager.Adresse;
 
-    using IxneDex.BusinessLayer.IBE.V5.Versenden;
-    using IxneDex.BusinessLayer.Admin.Kategorien.Bildverwaltung;
     using System.Data.SqlClient;
-    using IxneDex.BusinessLayer.Admin.Staticdata;
-    using IxneDex.BusinessLayer.IBE.V5.Arrangements;
-    using IxneDex.BusinessLayer.Admin.Kategorien;
 
     public partial class AngeboteFunctions
     {

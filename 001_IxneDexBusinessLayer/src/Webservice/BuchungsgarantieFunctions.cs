@@ -5,11 +5,8 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
-using IxneDex.BusinessLayer.WebReferences.XMLServicesovm;
 using IxneDex.Database;
-using IxneDex.Database.Admin;
 using IxneDex.Translation.Admin;
-using IxneDex.Translation.Portal;
 
 namespace IxneDex.BusinessLayer.Webservice
 {

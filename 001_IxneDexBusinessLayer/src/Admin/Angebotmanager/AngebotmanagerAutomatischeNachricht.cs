@@ -1,4 +1,3 @@
-using IxneDex.DatabaseLayer;
 using IxneDex.Translation.Admin;
 using System;
 using System.Collections.Generic;

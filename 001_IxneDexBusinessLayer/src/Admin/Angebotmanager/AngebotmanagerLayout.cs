@@ -1,5 +1,4 @@
 using IxneDex.Database;
-using IxneDex.BusinessLayer.WebReferences;
 
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -2,7 +2,6 @@ namespace IxneDex.BusinessLayer.Admin.Angebotmanager
 {
     #region NameSpace
     using IxneDex.Database;
-    using IxneDex.BusinessLayer.WebReferences;
 
     using System;
     using System.ComponentModel.DataAnnotations;

@@ -1,13 +1,8 @@
 using IxneDex.Database;
 using System;
 using System.Web;
-using IxneDex.Database.KontextSpezifisch;
-using System.Data.Entity;
 using System.ComponentModel.DataAnnotations;
-using IxneDex.DataAccessLayer;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.BLCommon;
-using IxneDex.BusinessLayer.Admin.Bilder;
 using IxneDex.Translation.Admin;
 
 namespace IxneDex.BusinessLayer.Admin.Konfiguration

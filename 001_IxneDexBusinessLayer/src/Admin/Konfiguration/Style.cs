@@ -1,4 +1,3 @@
-using IxneDex.Database.Admin;
 using IxneDex.Translation.Admin;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -1,4 +1,3 @@
-using IxneDex.BusinessLayer.Admin.Mapping;
 using IxneDex.Database;
 using System;
 using System.Collections.Generic;

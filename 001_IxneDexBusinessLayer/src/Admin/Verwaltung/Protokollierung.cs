@@ -1,4 +1,3 @@
-using IxneDex.Translation.Portal;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Web;
-using IxneDex.BusinessLayer.Kalender_Verfuegbarkeiten;
 
 namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
 {

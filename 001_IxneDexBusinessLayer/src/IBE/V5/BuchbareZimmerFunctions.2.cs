@@ -13,7 +13,6 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt;
 using IxneDex.BusinessLayer.Admin.Verfuegbarkeiten;
 using IxneDex.BusinessLayer.Admin.Arrangements;
-using IxneDex.BusinessLayer.Admin.Arrangements.Arrangementleistungen;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Reflection;

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using IxneDex.DatabaseLayer;
 using Newtonsoft.Json;
 using IxneDex.BusinessLayer.Admin;
 using IxneDex.BusinessLayer.IBE;
-using IxneDex.BusinessLayer.Portal.Ueberweisung;
-using IxneDex.BusinessLayer.WebReferences.HOT_Merchant;
 using IxneDex.BusinessLayer.Portal;
 using System.Diagnostics;
-using static IxneDex.BusinessLayer.BookingTranslation;
 
 namespace IxneDex.BusinessLayer.IBE.V5
 {   

@@ -1,7 +1,6 @@
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.IBE;
 using IxneDex.BusinessLayer.IBE.V5.Konfiguration;
-using IxneDex.BusinessLayer.Tools;
 using System;
 using System.Data.SqlClient;
 using System.Reflection;

@@ -7,11 +7,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using IxneDex.BusinessLayer.Verwaltung;
-using IxneDex.Translation.Admin.Verwaltung;
-using IxneDex.Translation.Admin.Leitung;
-using IxneDex.BusinessLayer.Admin.Verbindung;
-using IxneDex.Database.Tables;
+using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 
 namespace IxneDex.BusinessLayer.IBE.V5

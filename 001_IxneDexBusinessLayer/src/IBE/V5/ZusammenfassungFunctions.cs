@@ -3,7 +3,6 @@ using IxneDex.BusinessLayer.Admin.MasterLogin;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistung;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.Database;
 using IxneDex.Translation.IBE;

@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.Web.Security;
-using IxneDex.Database.DatenbankAccess;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {

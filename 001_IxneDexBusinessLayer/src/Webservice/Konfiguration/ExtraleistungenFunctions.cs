@@ -3,15 +3,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 
-using IxneDex.BusinessLayer.WebReferences.BookingEngineService;
-using IxneDex.BusinessLayer.WebReferences.PortalKonzernService;
-using IxneDex.BusinessLayer.WebReferences.PortalService;
 
-using IxneDex.BusinessLayer.WebReferences.AdministrationListsService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationGeneralService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationValuesService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationUserService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationKonzernService;
 #endregion
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration

@@ -4,15 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Globalization;
 
-using IxneDex.BusinessLayer.WebReferences.BookingEngineService;
-using IxneDex.BusinessLayer.WebReferences.PortalKonzernService;
-using IxneDex.BusinessLayer.WebReferences.PortalService;
 
-using IxneDex.BusinessLayer.WebReferences.AdministrationListsService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationGeneralService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationValuesService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationUserService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationKonzernService;
 #endregion
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration

@@ -1,7 +1,6 @@
 using IxneDex.BusinessLayer;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
-using IxneDex.Translation.Admin.Zusatzoptionen.Kurzzeit;
 using System;
 using System.Collections.Generic;
 using System.Data;

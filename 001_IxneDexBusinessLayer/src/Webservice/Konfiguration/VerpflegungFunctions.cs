@@ -4,7 +4,6 @@ using IxneDex.Database;
 using System.Reflection;
 using System.Globalization;
 using System.Linq;
-using IxneDex.BusinessLayer.Content;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {

@@ -2,8 +2,6 @@ using IxneDex.BusinessLayer.Admin;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
-using IxneDex.BusinessLayer.Portal.Angebote.Filterfunktionen;
-using IxneDex.BusinessLayer.Portal.Buchung;
 using IxneDex.Database;
 using IxneDex.Translation.IBE;
 using System;

@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using IxneDex.Database;
 using System.Xml.Schema;
 using IxneDex.Translation.IBE;
-using IxneDex.Translation.Portal;
 
 namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt
 {

@@ -1,4 +1,3 @@
-using IxneDex.Framework.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

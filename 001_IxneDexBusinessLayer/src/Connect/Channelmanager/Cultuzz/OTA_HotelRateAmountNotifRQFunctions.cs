@@ -11,20 +11,14 @@ using System.Security.Cryptography;
 using System.Xml.Serialization;
 using System.Drawing.Imaging;
 
-using IxneDex.BusinessLayer.Admin.Connect;
-using IxneDex.BusinessLayer.Admin.Code;
 
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Kapazitaet;
-using IxneDex.BusinessLayer.Admin.Kategorien;
 using IxneDex.BusinessLayer.Admin.Preise;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.FlexiblesReisen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 
-using IxneDex.BusinessLayer.Connect.Allgemein;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 {

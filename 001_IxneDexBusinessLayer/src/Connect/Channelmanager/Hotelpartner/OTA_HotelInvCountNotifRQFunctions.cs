@@ -9,7 +9,6 @@ using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Preise;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
-using IxneDex.DataLayer;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using IxneDex.BusinessLayer.Admin.Classes;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 using System;
 using System.Data;

@@ -4,13 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.IO.Compression;
 
-using IxneDex.BusinessLayer.Admin.Portal.TO;
-using IxneDex.BusinessLayer.Admin.Preise.TO;
-using IxneDex.BusinessLayer.Admin.Arrangements.TO;
-using IxneDex.BusinessLayer.Zusatzoptionen.Kontingent.TO;
-using IxneDex.BusinessLayer.Admin.Hotel.TO;
-using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.TO.Channelmanager;
-using IxneDex.BusinessLayer.Messaging.Connect.TO.Channelmanager;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {

@@ -1,7 +1,6 @@
 using IxneDex.BusinessLayer.Admin.Preise;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
-using IxneDex.BusinessLayer.Admin.Verfuegbarkeit;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt;

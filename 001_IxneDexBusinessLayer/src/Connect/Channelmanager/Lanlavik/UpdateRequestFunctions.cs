@@ -1,4 +1,3 @@
-using IxneDex.DataAccessLayer.Connect.Channelmanager.Lanlavik;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 using IxneDex.BusinessLayer.Admin.Preise;
 using IxneDex.BusinessLayer.Admin.Arrangements;
@@ -13,13 +12,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using IxneDex.BusinessLayer.BuchungsmaschineWAF;
-using IxneDex.BusinessLayer.Admin.Benutzerverwaltung;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Feiertage;
-using IxneDex.BusinessLayer.Admin.Statistiken.Wizard;
-using IxneDex.BusinessLayer.Connect.Channelmanager.HotelAdmin;
 using System.Web;
-using ServiceReference;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {

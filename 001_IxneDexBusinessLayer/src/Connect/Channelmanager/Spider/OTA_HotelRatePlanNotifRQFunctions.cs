@@ -2,7 +2,6 @@ using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Preise;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
-using IxneDex.Database.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;

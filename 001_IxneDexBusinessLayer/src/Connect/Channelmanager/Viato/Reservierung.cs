@@ -6,9 +6,6 @@ using System.Reflection;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.Admin.Zusatzdienste;
-using IxneDex.BusinessLayer.WebReferences;
-using IxneDex.BusinessLayer.Admin.CRM;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
 {

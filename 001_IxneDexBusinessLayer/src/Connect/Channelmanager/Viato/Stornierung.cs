@@ -5,7 +5,6 @@ using System.Web.Mvc;
 using System.Reflection;
 using Newtonsoft.Json;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.WebReferences;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
 {

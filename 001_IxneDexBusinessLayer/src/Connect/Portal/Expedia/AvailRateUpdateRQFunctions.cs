@@ -1,4 +1,3 @@
-using IxneDex.BusinessLayer.Admin.Geschaeftsbedingungen;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Preise;

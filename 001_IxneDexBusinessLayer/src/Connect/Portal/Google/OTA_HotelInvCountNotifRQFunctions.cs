@@ -8,7 +8,6 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
 using IxneDex.BusinessLayer.Admin.Preise;
 using IxneDex.BusinessLayer.Admin.Arrangements;
 using System.Reflection;
-using IxneDex.BusinessLayer.WebReferences.Connect;
 using System.Xml.Serialization;
 using Par = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using Kategorie = IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;

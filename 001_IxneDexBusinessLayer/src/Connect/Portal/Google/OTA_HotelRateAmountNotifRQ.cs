@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using IxneDex.Database;
-using DataAccess.Classes.Api;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {

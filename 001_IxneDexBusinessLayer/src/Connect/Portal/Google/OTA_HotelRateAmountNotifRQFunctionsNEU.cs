@@ -11,7 +11,6 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
-using IxneDex.BusinessLayer.WebReferences.Connect.Portal.Entities;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {

@@ -1,6 +1,5 @@
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Preise;
-using IxneDex.BusinessLayer.Admin.Rabatt;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.BusinessLayer.WebReferences.WebService_HRS;

@@ -1,7 +1,5 @@
 using System.Web;
 using Newtonsoft.Json;
-using IxneDex.BusinessLayer.ConfigurationHelper;
-using IxneDex.BusinessLayer.Connect.Portal.COM;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {

@@ -3,7 +3,6 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
-using IxneDex.Translation.Admin.de_DE_FileExchange;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {

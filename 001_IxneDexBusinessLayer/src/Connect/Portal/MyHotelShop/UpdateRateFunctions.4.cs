@@ -10,7 +10,6 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.BusinessLayer.Admin.Preise;
 using System.Collections.Specialized;
-using static IxneDex.BusinessLayer.Admin.Rabatte.Bonus;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop

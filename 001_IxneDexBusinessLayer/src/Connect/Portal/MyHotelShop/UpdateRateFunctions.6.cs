@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
-using IxneDex.BusinessLayer.Integration.Admin.Functions;
 using Newtonsoft.Json;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop

@@ -6,7 +6,6 @@ using IxneDex.Database;
 using IxneDex.BusinessLayer;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme;
 using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Programme;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {

@@ -1,14 +1,12 @@
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.Database;
-using IxneDex.Database.IBE.V4.Konfiguration;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Web;
-using static IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlag_Entity;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {

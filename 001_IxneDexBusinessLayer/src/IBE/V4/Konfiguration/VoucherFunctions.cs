@@ -13,8 +13,6 @@ using System.Xml.Serialization;
 using System.Reflection;
 using System.Transactions;
 
-using IxneDex.Database_Namespace;
-using IxneDex.Translation.Portal;
 using IxneDex.Translation.Admin;
 using IxneDex.Translation.IBE;
 

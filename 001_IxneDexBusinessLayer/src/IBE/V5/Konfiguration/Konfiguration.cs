@@ -1,5 +1,4 @@
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Wunsch;
-using IxneDex.BusinessLayer.WebReferences;
 using IxneDex.Database;
 using IxneDex.Translation.IBE;
 using System;

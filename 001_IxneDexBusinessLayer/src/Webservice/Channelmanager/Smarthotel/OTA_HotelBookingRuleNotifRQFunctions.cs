@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
-using IxneDex.BusinessLayer.Webservice.Channelmanager.Common;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.Smarthotel
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Xml.Serialization;
-using IxneDex.BusinessLayer.Webservice.Channelmanager.Common;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.Smarthotel
 {

@@ -3,7 +3,6 @@ using System.Drawing.Imaging;
 using System.Web;
 using System.Security.Cryptography;
 using System.Collections.Generic;
-using IxneDex.BusinessLayer.Database; // Kundendatenbank
 using System.Data.SqlClient;
 using System.Xml.Serialization;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Imaging;
 using System.Security.Cryptography;
-using IxneDex.BusinessLayer.Database; // Kundendatenbank
 using System.Data.SqlClient;
 using System.Reflection;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IxneDex.BusinessLayer.Admin.HilfeFunktionen;
 using System.Xml.Serialization;
 using System.IO;
 using System.Reflection;

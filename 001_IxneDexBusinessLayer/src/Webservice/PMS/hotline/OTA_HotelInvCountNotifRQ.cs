@@ -4,12 +4,9 @@ using System.Xml;
 using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
-using IxneDex.BusinessLayer.Admin.Schnittstellen.Websites;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware;
-using IxneDex.BusinessLayer.Admin.Sprachen;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.Translation.IBE;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {

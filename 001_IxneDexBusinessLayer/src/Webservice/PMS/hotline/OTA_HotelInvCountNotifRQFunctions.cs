@@ -7,12 +7,9 @@ using System.Reflection;
 using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
-using IxneDex.BusinessLayer.Admin.Schnittstellen.Websites;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware;
-using IxneDex.BusinessLayer.Admin.Sprachen;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.Translation.IBE;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {

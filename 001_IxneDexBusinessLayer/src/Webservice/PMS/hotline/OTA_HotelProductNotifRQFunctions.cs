@@ -11,7 +11,6 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 	using Admin.Konfiguration;
 	using Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
 	using Arrangement;
-	using ClassFunctions;
 
 	/// <summary>
 	/// Handles one product notification message. Authentication, interface permission and

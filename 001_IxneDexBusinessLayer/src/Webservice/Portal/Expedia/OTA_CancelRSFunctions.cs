@@ -2,7 +2,6 @@ using System;
 using System.Security;
 using System.Xml.Serialization;
 using System.Web;
-using IxneDex.BusinessLayer.Server;
 
 namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia
 {

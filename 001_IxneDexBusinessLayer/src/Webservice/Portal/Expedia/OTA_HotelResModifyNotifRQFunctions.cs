@@ -14,7 +14,6 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
-using IxneDex.BusinessLayer.IBE.Functions;
 using IxneDex.BusinessLayer.IBE.V5;
 
 namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 
 using IxneDex.BusinessLayer.Webservice.Portal;
 using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Stammdaten.ImageDatei;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.IBE.V5;
 

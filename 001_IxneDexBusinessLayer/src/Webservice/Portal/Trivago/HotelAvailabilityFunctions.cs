@@ -1,5 +1,4 @@
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Debug;
 using IxneDex.BusinessLayer.IBE.V5;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
-using IxneDex.BusinessLayer.PrivateLabel;
 using IxneDex.Database;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using IxneDex.Database;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using IxneDex.BusinessLayer.WebReferences;
 using IxneDex.Translation.Admin;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal

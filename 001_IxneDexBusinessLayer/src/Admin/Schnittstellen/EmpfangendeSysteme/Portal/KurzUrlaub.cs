@@ -6,8 +6,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Xml;
 using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.Arrangements;
-using IxneDex.BusinessLayer.Settings;
-using IxneDex.DatabaseLayer;
 using IxneDex.Translation.Admin;
 
 #endregion

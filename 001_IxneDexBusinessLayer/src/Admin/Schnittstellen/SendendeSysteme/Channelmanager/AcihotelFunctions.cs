@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using IxneDex.Admin.Schnittstellen;
+using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.Database;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
-using IxneDex.Admin.Schnittstellen;
+using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
 

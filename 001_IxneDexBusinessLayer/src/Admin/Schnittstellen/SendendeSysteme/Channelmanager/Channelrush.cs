@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using IxneDex.Admin.Schnittstellen;
+using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
 

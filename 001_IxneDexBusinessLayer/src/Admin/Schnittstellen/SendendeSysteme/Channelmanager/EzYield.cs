@@ -1,4 +1,3 @@
-using IxneDex.BusinessLayer.Admin.Hotel.Info.Mapping;
 using IxneDex.Translation.Admin;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -1,4 +1,3 @@
-using IxneDex.BusinessLayer.Admin.Hotel.Info.Mapping;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
 using Microsoft.Win32;

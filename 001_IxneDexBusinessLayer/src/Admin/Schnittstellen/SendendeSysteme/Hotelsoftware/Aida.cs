@@ -1,4 +1,3 @@
-using IxneDex.BusinessLayer.WebReferences.TranslationService;
 using IxneDex.Translation.Admin;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -1,4 +1,3 @@
-using IxneDex.BusinessLayer.WebReferences.TranslationService;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
 using Microsoft.CSharp.RuntimeBinder;

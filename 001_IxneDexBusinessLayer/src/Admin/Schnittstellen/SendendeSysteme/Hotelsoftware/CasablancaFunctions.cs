@@ -1,4 +1,3 @@
-using IxneDex.BusinessLayer.WebReferences.TranslationService;
 using IxneDex.Database;
 using System;
 using System.Collections.Generic;
