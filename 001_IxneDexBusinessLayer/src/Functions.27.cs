@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 using System.Data.SqlTypes;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 
 namespace IxneDex.BusinessLayer
 {

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Web;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.Database;
 
 namespace IxneDex.BusinessLayer

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.Database;
 using Newtonsoft.Json;
 

@@ -1,4 +1,4 @@
-using Arrangement;
+using static IxneDex.BusinessLayer.Webservice.Arrangement;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.Database;
 using System;

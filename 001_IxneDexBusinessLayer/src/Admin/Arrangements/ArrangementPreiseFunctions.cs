@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.Database;
 
 namespace IxneDex.BusinessLayer.Admin.Arrangements

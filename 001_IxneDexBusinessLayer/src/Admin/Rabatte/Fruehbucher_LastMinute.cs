@@ -1,4 +1,4 @@
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.Translation.IBE;
 
 using System;

@@ -7,7 +7,7 @@ using System.Data;
 using IxneDex.Database;
 using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 
 namespace IxneDex.BusinessLayer.Admin.Rabatte
 {

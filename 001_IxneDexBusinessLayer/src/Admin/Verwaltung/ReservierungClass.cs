@@ -1,6 +1,6 @@
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
-using IxneDex.BusinessLayer.Admin.Rabatte.HotDeal;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen.ExtraleistungDaten;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Rabatte.HotDeal;
+using static IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen.ExtraleistungDaten;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Mail;
-using Allianz;
+using static IxneDex.BusinessLayer.IBE.V4.Allianz;
 using IxneDex.BusinessLayer.Admin.MasterLogin;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung;
 using IxneDex.BusinessLayer.IBE.V4.Konfiguration;

@@ -14,7 +14,7 @@ using IxneDex.BusinessLayer.Admin.MasterLogin;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.Database;
-using Allianz;
+using static IxneDex.BusinessLayer.IBE.V5.Allianz;
 
 namespace IxneDex.BusinessLayer.IBE.V5
 {

@@ -1,4 +1,4 @@
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using System;
 using System.Collections.Generic;
 using System.Linq;

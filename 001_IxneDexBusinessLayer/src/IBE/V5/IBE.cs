@@ -8,7 +8,7 @@ using System.Security.Cryptography;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 
 namespace IxneDex.BusinessLayer.IBE.V5
 {

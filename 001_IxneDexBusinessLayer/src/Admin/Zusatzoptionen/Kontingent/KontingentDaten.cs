@@ -1,6 +1,6 @@
 using IxneDex.BusinessLayer.Admin;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
 using IxneDex.Database;
 using IxneDex.Translation.IBE;

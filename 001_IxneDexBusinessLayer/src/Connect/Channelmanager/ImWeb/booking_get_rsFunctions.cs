@@ -1,7 +1,7 @@
 using IxneDex.BusinessLayer.IBE.V5;
 using System;
 using System.Collections.Generic;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 
 

@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Web.UI;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;

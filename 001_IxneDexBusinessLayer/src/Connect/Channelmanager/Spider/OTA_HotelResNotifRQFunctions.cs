@@ -5,7 +5,7 @@ using System.IO;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 using IxneDex.BusinessLayer.IBE.V5;
 using IxneDex.BusinessLayer;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider

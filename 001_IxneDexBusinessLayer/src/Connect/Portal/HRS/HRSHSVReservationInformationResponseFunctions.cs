@@ -1,6 +1,6 @@
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.BusinessLayer.IBE.V5;
 using System;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using IxneDex.BusinessLayer.Systeme;
+using static IxneDex.BusinessLayer.Systeme;
 using IxneDex.BusinessLayer.Admin.Preise;
 using IxneDex.BusinessLayer.Admin.Rabatte;
 using Hrs = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRSFunctions;

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 using IxneDex.Database;
 using IxneDex.BusinessLayer;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {

@@ -1,4 +1,4 @@
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme;
 using IxneDex.Database;
 using Newtonsoft.Json;

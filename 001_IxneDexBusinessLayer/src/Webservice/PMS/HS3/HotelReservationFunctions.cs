@@ -1,6 +1,6 @@
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.Database;
-using HotelReservation;
+using static IxneDex.BusinessLayer.Webservice.PMS.HS3.HotelReservation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,11 @@
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
-using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
-using HotelReservationNeu;
-using HotelReservationNeu.GaesteInformationen;
-using HotelReservationNeu.Zusatzleistungen;
+using static IxneDex.BusinessLayer.Webservice.PMS.hotline.HotelReservationNeu;
+using static IxneDex.BusinessLayer.Webservice.PMS.hotline.HotelReservationNeu.GaesteInformationen;
+using static IxneDex.BusinessLayer.Webservice.PMS.hotline.HotelReservationNeu.Zusatzleistungen;
 using System;
 using System.Collections.Generic;
 using System.Data;

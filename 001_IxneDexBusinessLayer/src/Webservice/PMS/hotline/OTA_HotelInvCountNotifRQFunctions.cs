@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware;
 using IxneDex.BusinessLayer.Admin.Verwaltung;

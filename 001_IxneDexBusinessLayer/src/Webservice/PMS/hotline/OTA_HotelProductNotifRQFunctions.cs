@@ -9,8 +9,8 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 	using System.Threading.Tasks;
 	using System.Xml.Serialization;
 	using Admin.Konfiguration;
-	using Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
-	using Arrangement;
+	using static global::IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
+	using static global::IxneDex.BusinessLayer.Webservice.PMS.hotline.Arrangement;
 
 	/// <summary>
 	/// Handles one product notification message. Authentication, interface permission and

@@ -1,4 +1,4 @@
-using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
+using static IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
+using static IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using IxneDex.BusinessLayer.Webservice.Portal;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.IBE.V5;
 using System.Xml.Serialization;
