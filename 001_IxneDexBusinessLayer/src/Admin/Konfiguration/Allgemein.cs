@@ -1187,7 +1187,11 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
             /// <summary>
             /// Spanisch
             /// </summary>
-            [Display(Name = "Spanisch", ResourceType = typeof(Beschriftung))] spanisch = 5
+            [Display(Name = "Spanisch", ResourceType = typeof(Beschriftung))] spanisch = 5,
+            /// <summary>
+            /// Anderer Name für deutsch
+            /// </summary>
+            Deutsch = deutsch
         }
 
         /// <summary>

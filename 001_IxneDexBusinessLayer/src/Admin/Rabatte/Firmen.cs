@@ -32,7 +32,11 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
             /// enumBerechnung.
             /// </summary>
             [Display(Name = "BerechnungKomplett", ResourceType = typeof(IxneDex.Translation.Admin.Beschriftung))]
-            Komplett = 1
+            Komplett = 1,
+            /// <summary>
+            /// Anderer Name für Teil: der Zeitraum wird Tag für Tag geprüft
+            /// </summary>
+            Zeitraumweise = Teil
         }
 
 

@@ -54,6 +54,23 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
             Bis,
             [Display(Name = "Innerhalb", ResourceType = typeof(IxneDex.Translation.Admin.Beschriftung))]
             Innerhalb,
+            /// <summary>
+            /// Andere Namen für Bis: mindestens iFristTage vor Ankunft gebucht (FRIST_ART=0)
+            /// </summary>
+            Ausserhalb = Bis,
+            VorAnkunft = Bis,
+            Standard = Bis
+        }
+        /// <summary>
+        /// Preisart des Angebots: die allgemeine EnumPreisart (Spalte PREISART); Prozentual und
+        /// Standard sind andere Namen für Prozent.
+        /// </summary>
+        public static class EnumPreisart
+        {
+            public const IxneDex.BusinessLayer.EnumPreisart Prozent = IxneDex.BusinessLayer.EnumPreisart.Prozent;
+            public const IxneDex.BusinessLayer.EnumPreisart Betrag = IxneDex.BusinessLayer.EnumPreisart.Betrag;
+            public const IxneDex.BusinessLayer.EnumPreisart Prozentual = IxneDex.BusinessLayer.EnumPreisart.Prozent;
+            public const IxneDex.BusinessLayer.EnumPreisart Standard = IxneDex.BusinessLayer.EnumPreisart.Prozent;
         }
         /// <summary>
         /// Day count whose meaning depends on enumFrist; its label is the first part of a split
@@ -64,7 +81,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
         [Display(Name = "AngebotMindestaufenthalt_Teil1", ResourceType = typeof(IxneDex.Translation.Admin.Beschriftung))]
         public Int32 iMindestaufenthalt { get; set; }
         [Display(Name = "PreisartRabatt", ResourceType = typeof(IxneDex.Translation.Admin.Beschriftung))]
-        public EnumPreisart enumPreisart { get; set; }
+        public IxneDex.BusinessLayer.EnumPreisart enumPreisart { get; set; }
         [Display(Name = "Tagespreis", ResourceType = typeof(IxneDex.Translation.Admin.Beschriftung))]
         public Boolean bTagespreis { get; set; }
         [Display(Name = "Arrangements", ResourceType = typeof(IxneDex.Translation.Admin.Beschriftung))]

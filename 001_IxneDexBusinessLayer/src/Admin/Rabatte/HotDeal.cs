@@ -39,7 +39,25 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
             [Display(Name = "AmAnk", ResourceType = typeof(Beschriftung))]
             AmAnkunftstag,
             [Display(Name = "VorAnk", ResourceType = typeof(Beschriftung))]
-            VorAnkunft
+            VorAnkunft,
+            /// <summary>
+            /// Andere Namen für Durchgehend (keine Einschränkung des Buchungszeitpunkts)
+            /// </summary>
+            Immer = Durchgehend,
+            Keine = Durchgehend,
+            Standard = Durchgehend
+        }
+
+        /// <summary>
+        /// Preisart des Angebots: die allgemeine EnumPreisart (Spalte PREISART); Prozentual und
+        /// Standard sind andere Namen für Prozent.
+        /// </summary>
+        public static class EnumPreisart
+        {
+            public const IxneDex.BusinessLayer.EnumPreisart Prozent = IxneDex.BusinessLayer.EnumPreisart.Prozent;
+            public const IxneDex.BusinessLayer.EnumPreisart Betrag = IxneDex.BusinessLayer.EnumPreisart.Betrag;
+            public const IxneDex.BusinessLayer.EnumPreisart Prozentual = IxneDex.BusinessLayer.EnumPreisart.Prozent;
+            public const IxneDex.BusinessLayer.EnumPreisart Standard = IxneDex.BusinessLayer.EnumPreisart.Prozent;
         }
 
         /// <summary>
@@ -186,7 +204,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
         public int iVorAnkunft { get; set; }
 
         [Display(Name = "PreisartRabatt", ResourceType = typeof(Beschriftung))]
-        public EnumPreisart enumPreisart { get; set; }
+        public IxneDex.BusinessLayer.EnumPreisart enumPreisart { get; set; }
 
         [Display(Name = "GarantieArt", ResourceType = typeof(Beschriftung))]
         public EnumGarantie enumGarantie { get; set; }
