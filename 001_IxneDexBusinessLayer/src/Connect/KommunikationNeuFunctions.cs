@@ -5,6 +5,7 @@ using IxneDex.Database;
 
 namespace IxneDex.BusinessLayer.Connect
 {
+    using IxneDex = global::IxneDex;
     public class KommunikationNeuFunctions
     {
 

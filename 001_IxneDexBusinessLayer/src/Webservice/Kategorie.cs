@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Webservice
 {
+    using IxneDex = global::IxneDex;
     //-------------------------------------------------------------------------------------------------------
     /// <summary>
     /// Diese Klasse dient dazu die Kategorie abzulegen    

@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice
 {
+    using IxneDex = global::IxneDex;
     #region Mindestaufenthalt
     //-------------------------------------------------------------------------------------------------------
     /// <summary>

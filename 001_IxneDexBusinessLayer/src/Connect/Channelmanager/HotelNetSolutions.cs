@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager
 {
+    using IxneDex = global::IxneDex;
     #region -- Transfer- / Austauschklassen Connect <-> Empfangenes System ( klassenspeziefisch ) --
     namespace HotelNetSolutions
     {

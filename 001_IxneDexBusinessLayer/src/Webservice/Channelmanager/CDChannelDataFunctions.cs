@@ -6,6 +6,7 @@ using System.IO;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager
 {
+    using IxneDex = global::IxneDex;
     public class CDChannelDataFunctions
     {
         public CDChannelDataFunctions()

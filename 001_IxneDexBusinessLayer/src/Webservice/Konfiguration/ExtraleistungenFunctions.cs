@@ -8,6 +8,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Replaces every extra service of one hotel with rows parsed from imported comma-separated
     /// text, together with their descriptions and the days they can be booked.

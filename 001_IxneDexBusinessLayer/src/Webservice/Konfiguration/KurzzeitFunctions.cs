@@ -9,6 +9,7 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Functions Klasse für KurzzeitFunctions
     /// </summary>

@@ -7,6 +7,7 @@ using System.Globalization;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Applies one year's daily adult and child prices from the legacy text to the stored price
     /// list of a hotel; every method catches all exceptions and reports them as a status text

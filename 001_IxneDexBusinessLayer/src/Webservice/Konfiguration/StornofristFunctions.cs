@@ -6,6 +6,7 @@ using System.Web.SessionState;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Replaces all cancellation terms of a hotel with those from the text and marks the days of
     /// the year they apply on.

@@ -5,6 +5,7 @@ using System.Web.SessionState;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Copies colours from the configuration fields into the hotel's style record.
     /// </summary>

@@ -6,6 +6,7 @@ using System.Web.SessionState;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Sets the daily room count of each category for one year.
     /// </summary>

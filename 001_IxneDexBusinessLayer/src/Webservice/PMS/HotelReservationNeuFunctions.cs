@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Diese Klasse erstellt die Ergebnis-Xml gegenüber dem Webservice.
     /// </summary>

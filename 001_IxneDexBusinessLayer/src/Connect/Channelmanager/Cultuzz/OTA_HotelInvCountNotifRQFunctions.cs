@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Builds OTA_HotelInvCountNotifRQ messages with room counts per category and day, either for
     /// the current and next year in full or only for changed days, and sends them to the Cultuzz

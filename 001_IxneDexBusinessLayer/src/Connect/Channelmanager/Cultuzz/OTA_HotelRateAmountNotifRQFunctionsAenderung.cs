@@ -23,8 +23,8 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanag
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 {
-    using Allgemein = IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
-    using Cultuzz = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Cultuzz;
+    using Allgemein = global::IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+    using Cultuzz = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Cultuzz;
 
     #region OTA_HotelRateAmountNotifRQFunctions
     public partial class OTA_HotelRateAmountNotifRQFunctions

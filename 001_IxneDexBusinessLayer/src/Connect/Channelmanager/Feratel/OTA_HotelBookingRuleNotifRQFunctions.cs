@@ -12,7 +12,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
 {
-    using Feratel = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Feratel;
+    using Feratel = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Feratel;
 
     /// <summary>
     /// This builds OTA_HotelBookingRuleNotifRQ messages for minimum stay, arrival days and

@@ -12,6 +12,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
 {
+    using IxneDex = global::IxneDex;
     public class OTA_HotelRateAmountNotifRQFunctions
     {
         public OTA_HotelRateAmountNotifRQFunctions()

@@ -10,6 +10,7 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanag
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Builds OTA_HotelRatePlanNotifRQ messages from the hotel's prices and posts them to the
     /// channel manager. There are two paths: a full send of every day from today to the end of the

@@ -1,7 +1,7 @@
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
     using System;
-    using IxneDex.BusinessLayer.Admin.Arrangements;
+    using global::IxneDex.BusinessLayer.Admin.Arrangements;
 
     /// <summary>
     /// Pairs a package offer's id with its price list.

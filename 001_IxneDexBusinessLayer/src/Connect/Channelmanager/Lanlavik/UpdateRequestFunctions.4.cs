@@ -12,6 +12,7 @@ using System.Collections.Specialized;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
+    using IxneDex = global::IxneDex;
     public partial class UpdateRequestFunctions
     {
         #region Get_Abreisetage

@@ -16,6 +16,7 @@ using System.Web;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
+    using IxneDex = global::IxneDex;
     public class UpdateRequestFunctions
     {
         public UpdateRequestFunctions()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Outer class only groups the nested message types; it is never serialized itself, so the
     /// nested class names become the XML element names.

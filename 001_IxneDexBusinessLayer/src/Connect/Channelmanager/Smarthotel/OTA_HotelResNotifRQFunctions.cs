@@ -7,9 +7,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Smarthotel
     using System.Reflection;
     using System.Xml.Serialization;
 
-    using IxneDex.BusinessLayer.Admin.Verwaltung;
-    using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
-    using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager;
+    using global::IxneDex.BusinessLayer.Admin.Verwaltung;
+    using global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
+    using global::IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager;
 
     using Verwaltungen = Admin.Konfiguration.Allgemein;
 

@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
 {
+    using IxneDex = global::IxneDex;
     public class OTA_HotelInvCountNotifRQFunctions
     {
         public OTA_HotelInvCountNotifRQFunctions()

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Tomas
 {
+    using IxneDex = global::IxneDex;
     public class OTA_ReadRQFunctions
     {
         public OTA_ReadRQFunctions()

@@ -14,9 +14,9 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 {
-    using BookingCom = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom;
-    using Kategorie = IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
-    using Mapping = IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping;
+    using BookingCom = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using Mapping = global::IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping;
 
     /// <summary>
     /// Builds the portal's availability notification requests. A full resend covers the current

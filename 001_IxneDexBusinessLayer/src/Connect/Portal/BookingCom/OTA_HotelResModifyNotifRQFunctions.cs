@@ -14,6 +14,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 {
+    using IxneDex = global::IxneDex;
     public class OTA_HotelResModifyNotifRQFunctions
     {
         /// <summary>

@@ -16,7 +16,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
-    using Google = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
+    using Google = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
 
     public class OTA_HotelAvailNotifRQFunctionsNEU
     {

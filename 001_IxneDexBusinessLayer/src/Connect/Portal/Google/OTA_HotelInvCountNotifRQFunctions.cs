@@ -14,6 +14,7 @@ using Kategorie = IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Dient per OTA 10.2 zum Aktualisieren von Inventardaten
     /// </summary>

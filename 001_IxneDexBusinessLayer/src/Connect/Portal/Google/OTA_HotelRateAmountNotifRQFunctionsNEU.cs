@@ -15,6 +15,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
     using Google = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
+    using IxneDex = global::IxneDex;
 
     /// <summary>
     /// Builds OTA_HotelRateAmountNotifRQ messages for the hotel price feed, sends them, and logs

@@ -13,6 +13,7 @@ using IxneDex.BusinessLayer.Admin.Konfiguration;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using IxneDex = global::IxneDex;
     public partial class PreiseVerfuegbarkeitenFunctions
     {
         /// <summary>

@@ -15,6 +15,7 @@ using IxneDex.BusinessLayer.Admin.Rabatte;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
+    using IxneDex = global::IxneDex;
     public partial class UpdateRateFunctions
     {
         #region komplette Preis-Daten senden

@@ -11,6 +11,7 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
+    using IxneDex = global::IxneDex;
     public partial class UpdateRateFunctions
     {
         /// <summary>

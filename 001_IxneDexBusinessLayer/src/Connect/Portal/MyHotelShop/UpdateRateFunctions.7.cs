@@ -13,6 +13,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
+    using IxneDex = global::IxneDex;
     public partial class UpdateRateFunctions
     {
         /// <summary>

@@ -13,6 +13,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.Feratel
 {
+ using IxneDex = global::IxneDex;
  /// <summary>
  /// Turns one OTA_HotelResModifyNotifRQ document into bookings in the booking engine and builds the
  /// OTA_HotelResModifyNotifRS answer.

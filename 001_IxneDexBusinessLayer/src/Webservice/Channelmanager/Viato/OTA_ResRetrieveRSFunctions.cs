@@ -7,6 +7,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.Viato
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Converts OTA reservation retrieval responses from the Viato channel manager into
     /// booking-engine reservations.

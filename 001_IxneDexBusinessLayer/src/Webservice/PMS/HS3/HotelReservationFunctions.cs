@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.HS3
 {
+	using IxneDex = global::IxneDex;
 	/// <summary>
 	/// Builds reservation XML from database bookings, merging records that share a reservation type
 	/// and number into one reservation with one room each.

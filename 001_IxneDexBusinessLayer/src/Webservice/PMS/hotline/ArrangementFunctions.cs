@@ -10,6 +10,7 @@ using IxneDex.BusinessLayer.Admin.Konfiguration;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {
+    using IxneDex = global::IxneDex;
     public class ArrangementFunctions
     {
         public ArrangementFunctions() { }

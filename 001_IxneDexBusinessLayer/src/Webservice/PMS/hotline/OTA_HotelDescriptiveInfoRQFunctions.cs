@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Handles a room-category request: authenticates the sending system, then each listed hotel,
     /// and answers with one HotelDescriptiveContent per hotel or with a single error document.

@@ -11,6 +11,7 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 	using Admin.Konfiguration;
 	using static global::IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
 	using static global::IxneDex.BusinessLayer.Webservice.PMS.hotline.Arrangement;
+	using IxneDex = global::IxneDex;
 
 	/// <summary>
 	/// Handles one product notification message. Authentication, interface permission and

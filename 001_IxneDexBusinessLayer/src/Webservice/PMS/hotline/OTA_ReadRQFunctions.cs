@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {
+    using IxneDex = global::IxneDex;
     public class OTA_ReadRQFunctions
     {
         #region Reservierungen Exportieren

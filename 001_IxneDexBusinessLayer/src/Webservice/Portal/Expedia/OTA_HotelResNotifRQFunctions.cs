@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Turns one reservation notification from Expedia into a booking. It checks credentials, the
     /// hotel and its interface settings, builds the booking from the single RoomStay, saves it with
