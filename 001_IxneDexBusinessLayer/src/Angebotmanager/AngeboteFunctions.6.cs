@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Angebotmanager
 {
-    public class AngeboteFunctions
+    public partial class AngeboteFunctions
     {
 
         /// <summary>

@@ -4,7 +4,7 @@ using IxneDex.BusinessLayer.IBE.V5.Konfiguration;
 using System;
 using System.Data.SqlClient;
 using System.Reflection;
-using static IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
+using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
 namespace IxneDex.BusinessLayer.IBE.V5
 {

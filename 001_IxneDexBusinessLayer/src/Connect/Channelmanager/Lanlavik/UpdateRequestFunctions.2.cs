@@ -12,7 +12,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
   /// and day, package rates per occupancy, and the check whether two ranges would send the same
   /// data.
   /// </summary>
-  public class UpdateRequestFunctions
+  public partial class UpdateRequestFunctions
   {
         /// <summary>
         /// Prüft ob die Daten gleich sind.

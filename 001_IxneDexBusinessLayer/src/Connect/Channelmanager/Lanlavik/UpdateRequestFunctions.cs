@@ -17,7 +17,7 @@ using System.Web;
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
     using IxneDex = global::IxneDex;
-    public class UpdateRequestFunctions
+    public partial class UpdateRequestFunctions
     {
         public UpdateRequestFunctions()
         {
