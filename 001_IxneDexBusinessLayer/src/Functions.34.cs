@@ -446,8 +446,8 @@ namespace IxneDex.BusinessLayer
             {
                 try
                 {
-                    CreateDirectory(@"D:\Logs\" + sOrdner + "\\");
-                    using (StreamWriter log = File.AppendText(@"D:\Logs\" + sOrdner + "\\" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt"))
+                    CreateDirectory(Path.Combine(Get_LogOrdner(), sOrdner));
+                    using (StreamWriter log = File.AppendText(Path.Combine(Get_LogOrdner(), sOrdner, DateTime.Now.ToString("yyyy-MM-dd") + ".txt")))
                         log.WriteLine(DateTime.Now.ToString("HH:mm:ss") + "\r\n" + sText);
 
                     // Leave the loop after the first success, so an entry is never written twice.
