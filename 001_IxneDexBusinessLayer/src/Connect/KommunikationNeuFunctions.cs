@@ -5,7 +5,6 @@ using IxneDex.Database;
 
 namespace IxneDex.BusinessLayer.Connect
 {
-    using IxneDex = global::IxneDex;
     public class KommunikationNeuFunctions
     {
 
@@ -39,7 +38,7 @@ namespace IxneDex.BusinessLayer.Connect
 
                     if (dBuchungsdatum.AddHours(1) < DateTime.Now)
                     {
-                        IxneDex.BusinessLayer.IBE.V5.Reservierung oReservierung = oFunctions.Get_ReservierungAltV5(sResNr, sHotelId, "", "", true, "", false);
+                        global::IxneDex.BusinessLayer.IBE.V5.Reservierung oReservierung = oFunctions.Get_ReservierungAltV5(sResNr, sHotelId, "", "", true, "", false);
                         if (oReservierung != null)
                         {
                             while (oReservierung.Id != Guid.Empty)
@@ -1873,9 +1872,9 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='BOOKING'", false);
 
-                    IxneDex.BusinessLayer.Connect.Portal.BookingCom.OTA_HotelAvailNotifRQFunctions
+                    global::IxneDex.BusinessLayer.Connect.Portal.BookingCom.OTA_HotelAvailNotifRQFunctions
                     oSendFunction = new BusinessLayer.Connect.Portal.BookingCom.OTA_HotelAvailNotifRQFunctions();
-                    IxneDex.BusinessLayer.Connect.Portal.BookingCom.OTA_HotelRateAmountNotifRQFunctions
+                    global::IxneDex.BusinessLayer.Connect.Portal.BookingCom.OTA_HotelRateAmountNotifRQFunctions
                     oSendFunction1 = new BusinessLayer.Connect.Portal.BookingCom.OTA_HotelRateAmountNotifRQFunctions();
                     oSendFunction.Send_DatenKomplett(sHotelId, "Connect");
                     oSendFunction1.Send_PreiseKomplett(sHotelId);
@@ -1908,7 +1907,7 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='EXPEDIA'", false);
 
-                    IxneDex.BusinessLayer.Connect.Portal.Expedia.AvailRateUpdateRQFunctions
+                    global::IxneDex.BusinessLayer.Connect.Portal.Expedia.AvailRateUpdateRQFunctions
                     oSendFunction = new BusinessLayer.Connect.Portal.Expedia.AvailRateUpdateRQFunctions();
                     oSendFunction.Send_DatenKomplett(sHotelId, "Connect");
                 }
@@ -1940,7 +1939,7 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='HRS'", false);
 
-                    IxneDex.BusinessLayer.Connect.Portal.HRS.PreiseVerfuegbarkeitenFunctions
+                    global::IxneDex.BusinessLayer.Connect.Portal.HRS.PreiseVerfuegbarkeitenFunctions
                     oSendFunction = new BusinessLayer.Connect.Portal.HRS.PreiseVerfuegbarkeitenFunctions();
                     oSendFunction.Send_DatenKomplett(sHotelId);
                 }
@@ -1972,7 +1971,7 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='LANLAVIK'", false);
 
-                    IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik.UpdateRequestFunctions oSendFunction = new BusinessLayer.Connect.Channelmanager.Lanlavik.UpdateRequestFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik.UpdateRequestFunctions oSendFunction = new BusinessLayer.Connect.Channelmanager.Lanlavik.UpdateRequestFunctions();
                     oSendFunction.Send_DatenKomplett(sHotelId, "Connect");
                 }
             }
@@ -2003,8 +2002,8 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='SEEKDA'", false);
 
-                    IxneDex.BusinessLayer.Connect.Channelmanager.Seekda.OTA_HotelAvailNotifRQFunctions oOTA_HotelAvailNotifRQFunctions = new BusinessLayer.Connect.Channelmanager.Seekda.OTA_HotelAvailNotifRQFunctions();
-                    IxneDex.BusinessLayer.Connect.Channelmanager.Seekda.OTA_HotelRatePlanNotifRQFunctions oOTA_HotelRatePlanNotifRQFunctions = new BusinessLayer.Connect.Channelmanager.Seekda.OTA_HotelRatePlanNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Channelmanager.Seekda.OTA_HotelAvailNotifRQFunctions oOTA_HotelAvailNotifRQFunctions = new BusinessLayer.Connect.Channelmanager.Seekda.OTA_HotelAvailNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Channelmanager.Seekda.OTA_HotelRatePlanNotifRQFunctions oOTA_HotelRatePlanNotifRQFunctions = new BusinessLayer.Connect.Channelmanager.Seekda.OTA_HotelRatePlanNotifRQFunctions();
                     oOTA_HotelAvailNotifRQFunctions.Send_DatenKomplett(sHotelId);
                     oOTA_HotelRatePlanNotifRQFunctions.Send_DatenKomplett(sHotelId, "Connect");
                 }
@@ -2036,8 +2035,8 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='FERATEL'", false);
 
-                    IxneDex.BusinessLayer.Connect.Channelmanager.Feratel.OTA_HotelInvCountNotifRQFunctions oSendFunction = new BusinessLayer.Connect.Channelmanager.Feratel.OTA_HotelInvCountNotifRQFunctions();
-                    IxneDex.BusinessLayer.Connect.Channelmanager.Feratel.OTA_HotelRateAmountNotifRQFunctions oSendFunction1 = new BusinessLayer.Connect.Channelmanager.Feratel.OTA_HotelRateAmountNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Channelmanager.Feratel.OTA_HotelInvCountNotifRQFunctions oSendFunction = new BusinessLayer.Connect.Channelmanager.Feratel.OTA_HotelInvCountNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Channelmanager.Feratel.OTA_HotelRateAmountNotifRQFunctions oSendFunction1 = new BusinessLayer.Connect.Channelmanager.Feratel.OTA_HotelRateAmountNotifRQFunctions();
                     oSendFunction.Send_DatenKomplett(sHotelId);
                     oSendFunction1.Send_DatenKomplett(sHotelId);
                 }
@@ -2069,7 +2068,7 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='TOMAS'", false);
 
-                    IxneDex.BusinessLayer.Connect.Channelmanager.Tomas.OTA_HotelInvCountNotifRQFunctions oSendFunction = new BusinessLayer.Connect.Channelmanager.Tomas.OTA_HotelInvCountNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Channelmanager.Tomas.OTA_HotelInvCountNotifRQFunctions oSendFunction = new BusinessLayer.Connect.Channelmanager.Tomas.OTA_HotelInvCountNotifRQFunctions();
                     oSendFunction.Send_DatenKomplett(sHotelId);
                 }
             }
@@ -2100,8 +2099,8 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='MYHOTELSHOP'", false);
 
-                    IxneDex.BusinessLayer.Connect.Portal.MyHotelShop.UpdateInventoryFunctions oUpdateInventoryFunctions = new BusinessLayer.Connect.Portal.MyHotelShop.UpdateInventoryFunctions();
-                    IxneDex.BusinessLayer.Connect.Portal.MyHotelShop.UpdateRateFunctions oUpdateRateFunctions = new BusinessLayer.Connect.Portal.MyHotelShop.UpdateRateFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Portal.MyHotelShop.UpdateInventoryFunctions oUpdateInventoryFunctions = new BusinessLayer.Connect.Portal.MyHotelShop.UpdateInventoryFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Portal.MyHotelShop.UpdateRateFunctions oUpdateRateFunctions = new BusinessLayer.Connect.Portal.MyHotelShop.UpdateRateFunctions();
 
                     oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", @"\\10.0.55.110\d\Images\" + sHotelId);
                     oUpdateRateFunctions.Send_DatenKomplett(sHotelId, "Connect");
@@ -2134,10 +2133,10 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='GOOGLEHOTELS'", false);
 
-                    IxneDex.BusinessLayer.Connect.Portal.Google.OTA_HotelAvailNotifRQFunctions oOTA_HotelAvailNotifRQFunctions = new BusinessLayer.Connect.Portal.Google.OTA_HotelAvailNotifRQFunctions();
-                    IxneDex.BusinessLayer.Connect.Portal.Google.OTA_HotelInvCountNotifRQFunctions oOTA_HotelInvCountNotifRQFunctions = new BusinessLayer.Connect.Portal.Google.OTA_HotelInvCountNotifRQFunctions();
-                    IxneDex.BusinessLayer.Connect.Portal.Google.OTA_HotelRateAmountNotifRQFunctions oOTA_HotelRateAmountNotifRQFunctions = new BusinessLayer.Connect.Portal.Google.OTA_HotelRateAmountNotifRQFunctions();
-                    IxneDex.BusinessLayer.Connect.Portal.Google.TaxFeeInfoFunctions oTaxFeeInfoFunctions = new BusinessLayer.Connect.Portal.Google.TaxFeeInfoFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Portal.Google.OTA_HotelAvailNotifRQFunctions oOTA_HotelAvailNotifRQFunctions = new BusinessLayer.Connect.Portal.Google.OTA_HotelAvailNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Portal.Google.OTA_HotelInvCountNotifRQFunctions oOTA_HotelInvCountNotifRQFunctions = new BusinessLayer.Connect.Portal.Google.OTA_HotelInvCountNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Portal.Google.OTA_HotelRateAmountNotifRQFunctions oOTA_HotelRateAmountNotifRQFunctions = new BusinessLayer.Connect.Portal.Google.OTA_HotelRateAmountNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Portal.Google.TaxFeeInfoFunctions oTaxFeeInfoFunctions = new BusinessLayer.Connect.Portal.Google.TaxFeeInfoFunctions();
                     oOTA_HotelInvCountNotifRQFunctions.Send_DatenKomplett(sHotelId, "Connect");
                     oOTA_HotelAvailNotifRQFunctions.Send_DatenKomplett(sHotelId, "Connect");
                     oOTA_HotelRateAmountNotifRQFunctions.Send_DatenKomplett(sHotelId, "Connect");
@@ -2171,9 +2170,9 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='TRAVELSELLER'", false);
 
-                    IxneDex.BusinessLayer.Connect.IxneDex.v1.OTA_HotelBookingRuleNotifRQFunctions oOTA_HotelBookingRuleNotifRQFunctions = new BusinessLayer.Connect.IxneDex.v1.OTA_HotelBookingRuleNotifRQFunctions();
-                    IxneDex.BusinessLayer.Connect.IxneDex.v1.OTA_HotelInvCountNotifRQFunctions oOTA_HotelInvCountNotifRQFunctions = new BusinessLayer.Connect.IxneDex.v1.OTA_HotelInvCountNotifRQFunctions();
-                    IxneDex.BusinessLayer.Connect.IxneDex.v1.OTA_HotelRateAmountNotifRQFunctions oOTA_HotelRateAmountNotifRQFunctions = new BusinessLayer.Connect.IxneDex.v1.OTA_HotelRateAmountNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.IxneDex.v1.OTA_HotelBookingRuleNotifRQFunctions oOTA_HotelBookingRuleNotifRQFunctions = new BusinessLayer.Connect.IxneDex.v1.OTA_HotelBookingRuleNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.IxneDex.v1.OTA_HotelInvCountNotifRQFunctions oOTA_HotelInvCountNotifRQFunctions = new BusinessLayer.Connect.IxneDex.v1.OTA_HotelInvCountNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.IxneDex.v1.OTA_HotelRateAmountNotifRQFunctions oOTA_HotelRateAmountNotifRQFunctions = new BusinessLayer.Connect.IxneDex.v1.OTA_HotelRateAmountNotifRQFunctions();
                     oOTA_HotelInvCountNotifRQFunctions.Send_DatenKomplett(sHotelId, "Travelseller", "https://hotel.travelseller.net/caesarapi/", "YOUR_TRAVELSELLER_USER", "YOUR_TRAVELSELLER_PASSWORD");
                     oOTA_HotelBookingRuleNotifRQFunctions.Send_DatenKomplett(sHotelId, "Travelseller", "https://hotel.travelseller.net/caesarapi/", "YOUR_TRAVELSELLER_USER", "YOUR_TRAVELSELLER_PASSWORD");
                     oOTA_HotelRateAmountNotifRQFunctions.Send_PreiseKomplett(sHotelId, "Travelseller", "https://hotel.travelseller.net/caesarapi/", "YOUR_TRAVELSELLER_USER", "YOUR_TRAVELSELLER_PASSWORD");
@@ -2206,7 +2205,7 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='KURZURLAUB'", false);
 
-                    IxneDex.BusinessLayer.Connect.Portal.Kurzurlaub.OTA_HotelInvCountNotifRQFunctions oOTA_HotelInvCountNotifRQFunctions = new BusinessLayer.Connect.Portal.Kurzurlaub.OTA_HotelInvCountNotifRQFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Portal.Kurzurlaub.OTA_HotelInvCountNotifRQFunctions oOTA_HotelInvCountNotifRQFunctions = new BusinessLayer.Connect.Portal.Kurzurlaub.OTA_HotelInvCountNotifRQFunctions();
                     oOTA_HotelInvCountNotifRQFunctions.Send_DatenKomplett(sHotelId);
                 }
             }
@@ -2237,7 +2236,7 @@ namespace IxneDex.BusinessLayer.Connect
                                                       "HOTEL_ID='" + sHotelId.Replace("'", "''") + "' and " +
                                                       "SYSTEM='KURZMALWEG'", false);
 
-                    IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg.VerfuegbarkeitenFunctions oSendFunction = new BusinessLayer.Connect.Portal.Kurzmalweg.VerfuegbarkeitenFunctions();
+                    global::IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg.VerfuegbarkeitenFunctions oSendFunction = new BusinessLayer.Connect.Portal.Kurzmalweg.VerfuegbarkeitenFunctions();
                     oSendFunction.Send_DatenKomplett(sHotelId, "Connect");
                 }
             }

@@ -5,7 +5,6 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Webservice
 {
-    using IxneDex = global::IxneDex;
     //-------------------------------------------------------------------------------------------------------
     /// <summary>
     /// Diese Klasse dient dazu die Kategorie abzulegen    
@@ -154,7 +153,7 @@ namespace IxneDex.BusinessLayer.Webservice
             Functions objFunctions = new Functions();
             try
             {
-                IxneDex.Database.SqlFunctions objDatabase = new IxneDex.Database.SqlFunctions();
+                global::IxneDex.Database.SqlFunctions objDatabase = new global::IxneDex.Database.SqlFunctions();
 
                 foreach (var item in List_Kategorie)
                 {

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice
 {
-    using IxneDex = global::IxneDex;
     #region Mindestaufenthalt
     //-------------------------------------------------------------------------------------------------------
     /// <summary>
@@ -223,7 +222,7 @@ namespace IxneDex.BusinessLayer.Webservice
             try
             {
                 Boolean bFehler = false;
-                IxneDex.Database.SqlFunctions objDatabase = new IxneDex.Database.SqlFunctions();
+                global::IxneDex.Database.SqlFunctions objDatabase = new global::IxneDex.Database.SqlFunctions();
 
                 for (int i = 0; i < List_Mindestaufenthalt.Count; i++)
                 {
