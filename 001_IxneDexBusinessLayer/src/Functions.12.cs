@@ -24,7 +24,7 @@ namespace IxneDex.BusinessLayer
         /// <param name="DataTable_Temp"></param>
         /// <param name="iIndex"></param>
         /// <returns></returns>
-        public object Get_BeschreibungFuerEdit(dynamic dynamic_Temp, DataTable DataTable_Temp, int iIndex)
+        public dynamic Get_BeschreibungFuerEdit(dynamic dynamic_Temp, DataTable DataTable_Temp, int iIndex)
         {
             try
             {

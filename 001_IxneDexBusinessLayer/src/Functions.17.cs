@@ -822,7 +822,7 @@ namespace IxneDex.BusinessLayer
         /// <param name="sSystem">Das entsprechende System für das die Kategorien serialisiert werden soll.</param>
         /// <param name="sAccountId">Die entsprechende AccountId für den Zugriff vom Partner und für das entsprechende System (BS, PM, OG, SV, BG, BC).</param>
         /// <returns>Die serialisierten Daten werden zurückgegeben.</returns>
-        public object Get_ZurueckgehalteneVerfuegbarkeiten(object Klasse_Temp, string sHotelId, string sSystem, string sAccountId = "")
+        public dynamic Get_ZurueckgehalteneVerfuegbarkeiten(object Klasse_Temp, string sHotelId, string sSystem, string sAccountId = "")
         {
             try
             {

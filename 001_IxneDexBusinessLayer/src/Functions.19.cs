@@ -23,7 +23,7 @@ namespace IxneDex.BusinessLayer
         /// surcharge is always part of a combination, so if there are no surcharges nothing is
         /// checked.
         /// </summary>
-        public object Get_MappingRatenGoogle(object Klasse_Temp,
+        public dynamic Get_MappingRatenGoogle(object Klasse_Temp,
             List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping> List_Mapping,
             MappingFunctions MappingFunctions_Temp, 
             String sHotelId, String sUser, String sSystem, Boolean bBezeichnungMasterLogin = false)

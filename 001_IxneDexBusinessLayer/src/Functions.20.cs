@@ -27,7 +27,7 @@ namespace IxneDex.BusinessLayer
         /// Mapping ohne Tarife und MyHotelShop
         /// bBezeichnungMasterLogin : Liste soll komplette Bezeichnung enthalten
         /// </summary>
-        public object Get_MappingRatenMyhotelshop(object Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem, bool bBezeichnungMasterLogin = false)
+        public dynamic Get_MappingRatenMyhotelshop(object Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem, bool bBezeichnungMasterLogin = false)
         {
             // Any exception below, including a null description reaching Trim(), is logged with
             // the hotel id and then rethrown unchanged.

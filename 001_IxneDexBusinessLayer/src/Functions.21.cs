@@ -86,7 +86,7 @@ namespace IxneDex.BusinessLayer
             {
                 // The error is logged under the hotel id and rethrown unchanged, so callers still
                 // see the original exception and stack.
-                Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
                 throw;
             }
         }
@@ -155,7 +155,7 @@ namespace IxneDex.BusinessLayer
             }
             catch (Exception ex)
             {
-                Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
                 throw;
             }
         }

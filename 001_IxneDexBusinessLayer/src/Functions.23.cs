@@ -16,7 +16,7 @@ namespace IxneDex.BusinessLayer
         /// are not added to it, so a second package with the same id does not see an entry inserted
         /// in this call.
         /// </summary>
-        public object Get_MappingArrangement(dynamic Klasse_Temp, List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping> List_Mapping, Admin.Schnittstellen.MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
+        public dynamic Get_MappingArrangement(dynamic Klasse_Temp, List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping> List_Mapping, Admin.Schnittstellen.MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
         {
             try
             {
@@ -69,7 +69,7 @@ namespace IxneDex.BusinessLayer
         /// <summary>
         /// Same as Get_MappingArrangement for extra services, filling Klasse_Temp.L_E.
         /// </summary>
-        public object Get_MappingExtraleistung(dynamic Klasse_Temp, List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping> List_Mapping, Admin.Schnittstellen.MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
+        public dynamic Get_MappingExtraleistung(dynamic Klasse_Temp, List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping> List_Mapping, Admin.Schnittstellen.MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
         {
             try
             {
@@ -129,7 +129,7 @@ namespace IxneDex.BusinessLayer
         /// Same pattern for half-board surcharges, filling Klasse_Temp.L_V and also keeping the
         /// SMARTHOTEL value.
         /// </summary>
-        public object Get_MappingHpVpZuschlag(dynamic Klasse_Temp, List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping> List_Mapping, Admin.Schnittstellen.MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
+        public dynamic Get_MappingHpVpZuschlag(dynamic Klasse_Temp, List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping> List_Mapping, Admin.Schnittstellen.MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
         {
             try
             {

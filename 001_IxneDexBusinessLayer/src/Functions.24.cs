@@ -22,7 +22,7 @@ namespace IxneDex.BusinessLayer
 {
     public partial class Functions
     {
-        public Object Get_MappingZahlart(dynamic Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
+        public dynamic Get_MappingZahlart(dynamic Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
         {
             try
             {
@@ -56,7 +56,7 @@ namespace IxneDex.BusinessLayer
             }
         }
 
-        public Object AddMappingZahlart(dynamic Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sZahlart, string sHotelId, string sUser, string sSystem)
+        public dynamic AddMappingZahlart(dynamic Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sZahlart, string sHotelId, string sUser, string sSystem)
         {
             try
             {

@@ -206,8 +206,11 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                             // The booking conditions are built from the dates of
                                                             // the requested room entry at iIndex, not from the
                                                             // method's arrival and departure parameters. The
-                                                            // results come back through the ref arguments.
-                                                            Create_Buchungsbedingungen(ListZimmer_Temp[iKategorie].Id, IBE_Temp.List_Zimmer[iIndex].DateTime_Anreise.Date, IBE_Temp.List_Zimmer[iIndex].DateTime_Abreise.Date, IBE_Temp.sHotelId, IBE_Temp.dAnzahlung, Allgemein_Temp.enumBuchungsart, Allgemein_Temp.enumGarantie, Allgemein_Temp.enumWaehrung, Allgemein_Temp.enumAnzahlungArt, IBE_Temp.sSprache, ref bGarantieErforderlich, ref sBuchungsgarantie, ref sVorauszahlung, bAdd);
+                                                            // results are read from this instance afterwards.
+                                                            Create_Buchungsbedingungen(ListZimmer_Temp[iKategorie].Id, IBE_Temp.List_Zimmer[iIndex].DateTime_Anreise.Date, IBE_Temp.List_Zimmer[iIndex].DateTime_Abreise.Date, IBE_Temp.sHotelId, IBE_Temp.dAnzahlung, Allgemein_Temp.enumBuchungsart, Allgemein_Temp.enumGarantie, Allgemein_Temp.enumWaehrung, Allgemein_Temp.enumAnzahlungArt, IBE_Temp.sSprache, bAdd);
+                                                            bGarantieErforderlich = this.bGarantieErforderlich;
+                                                            sBuchungsgarantie = this.sBuchungsgarantie;
+                                                            sVorauszahlung = this.sVorauszahlung;
 
                                                             ZimmerAngebote ZimmerAngebote_Temp = new ZimmerAngebote()
                                                             {

@@ -270,7 +270,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
             try
             {
                 string sCurrency = "";
-                string sVorauszahlung = "";
+                sVorauszahlung = "";
                 string sAnzahlung = "Deposit required";
                 string sKreditkarte = "Credit card required";
                 string sKreditkarteOderAnzahlung = "Credit card or deposit required";

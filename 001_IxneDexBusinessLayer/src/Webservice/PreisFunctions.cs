@@ -155,7 +155,7 @@ namespace IxneDex.BusinessLayer.Webservice
 								iPreistyp = 1;
 								if (sKinderpreisstufeId == Guid.Empty) continue;
 							}
-							if (oSql.Get_DataFromDatabase("select ID from PREISE where HOTEL_ID='" + oB.Check_Eingaben(sHotelId, bRueckgabeLeerString: true) + "' and KATEGORIE_ID='" + List_Preis[i].KategorieId + "' and JAHR='" + List_Preis[i].iJahr + "' and PERSONENANZAHL='" + List_Preis[i].iAnzahlGaeste + "' and KINDERPREISSTUFE_ID='" + sKinderpreisstufeId + "' and PREISTYP='" + iPreistyp + "'").Rows.Count == 0)
+							if (oSql.Get_DataFromDatabase("select ID from PREISE where HOTEL_ID='" + oB.Check_Eingaben(sHotelId) + "' and KATEGORIE_ID='" + List_Preis[i].KategorieId + "' and JAHR='" + List_Preis[i].iJahr + "' and PERSONENANZAHL='" + List_Preis[i].iAnzahlGaeste + "' and KINDERPREISSTUFE_ID='" + sKinderpreisstufeId + "' and PREISTYP='" + iPreistyp + "'").Rows.Count == 0)
                             {
 								var TagFuerDBAddName = "";
 								var TagFuerDBAddValue = "";
@@ -168,7 +168,7 @@ namespace IxneDex.BusinessLayer.Webservice
 										TagFuerDBAddValue += TagFuerDBSplit[1] + ", ";
 									}
 								}
-								var sSqlInsert = "insert PREISE (ID, HOTEL_ID, KATEGORIE_ID, PREISTYP, PERSONENANZAHL, KINDERPREISSTUFE_ID, JAHR, " + TagFuerDBAddName + "ERFASST_VON, ERFASST_DATUM, GEAENDERT_VON, GEAENDERT_DATUM) values ('" + Guid.NewGuid() + "', '" + oB.Check_Eingaben(sHotelId, bRueckgabeLeerString: true) + "', '" + List_Preis[i].KategorieId + "', '" + iPreistyp + "', '" + List_Preis[i].iAnzahlGaeste + "', '" + sKinderpreisstufeId + "', '" + List_Preis[i].iJahr + "', " + TagFuerDBAddValue + "'" + oB.Check_Eingaben(sSystem, bRueckgabeLeerString: true) + "', '" + DateTime.Now + "', '" + oB.Check_Eingaben(sSystem, bRueckgabeLeerString: true) + "', '" + DateTime.Now + "')";
+								var sSqlInsert = "insert PREISE (ID, HOTEL_ID, KATEGORIE_ID, PREISTYP, PERSONENANZAHL, KINDERPREISSTUFE_ID, JAHR, " + TagFuerDBAddName + "ERFASST_VON, ERFASST_DATUM, GEAENDERT_VON, GEAENDERT_DATUM) values ('" + Guid.NewGuid() + "', '" + oB.Check_Eingaben(sHotelId) + "', '" + List_Preis[i].KategorieId + "', '" + iPreistyp + "', '" + List_Preis[i].iAnzahlGaeste + "', '" + sKinderpreisstufeId + "', '" + List_Preis[i].iJahr + "', " + TagFuerDBAddValue + "'" + oB.Check_Eingaben(sSystem) + "', '" + DateTime.Now + "', '" + oB.Check_Eingaben(sSystem) + "', '" + DateTime.Now + "')";
 								oSql.Save_DataToDatabase(sSqlInsert);
 							}
                             else
@@ -182,7 +182,7 @@ namespace IxneDex.BusinessLayer.Webservice
 									if (sKinderpreisstufeId != Guid.Empty) sSqlOption = " and KINDERPREISSTUFE_ID='" + sKinderpreisstufeId + "'";
 									else continue;
 								}
-								var sSqlUpdate = "update PREISE set " + List_Preis[i].sSqlTage + "GEAENDERT_VON='" + oB.Check_Eingaben(sSystem, bRueckgabeLeerString: true) + "', GEAENDERT_DATUM='" + DateTime.Now + "' where HOTEL_ID='" + oB.Check_Eingaben(sHotelId, bRueckgabeLeerString: true) + "' and KATEGORIE_ID='" + List_Preis[i].KategorieId + "' and JAHR='" + List_Preis[i].iJahr + "' and PREISTYP='" + iPreistyp + "' " + sSqlOption;
+								var sSqlUpdate = "update PREISE set " + List_Preis[i].sSqlTage + "GEAENDERT_VON='" + oB.Check_Eingaben(sSystem) + "', GEAENDERT_DATUM='" + DateTime.Now + "' where HOTEL_ID='" + oB.Check_Eingaben(sHotelId) + "' and KATEGORIE_ID='" + List_Preis[i].KategorieId + "' and JAHR='" + List_Preis[i].iJahr + "' and PREISTYP='" + iPreistyp + "' " + sSqlOption;
                             	oSql.Save_DataToDatabase(sSqlUpdate);
 							}
                         }

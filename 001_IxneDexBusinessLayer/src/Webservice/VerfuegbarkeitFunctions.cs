@@ -121,7 +121,7 @@ namespace IxneDex.BusinessLayer.Webservice
                     {
                         if (List_Verfuegbarkeit[i].List_SqlParameter != null && !string.IsNullOrWhiteSpace(List_Verfuegbarkeit[i].sSqlTage))
                         {
-							if (oSql.Get_DataFromDatabase("select ID from VERFUEGBARKEIT where HOTEL_ID='" + oB.Check_Eingaben(sHotelId, bRueckgabeLeerString: true) + "' and KATEGORIE_ID='" + List_Verfuegbarkeit[i].KategorieId + "' and JAHR='" + List_Verfuegbarkeit[i].iJahr + "'").Rows.Count == 0)
+							if (oSql.Get_DataFromDatabase("select ID from VERFUEGBARKEIT where HOTEL_ID='" + oB.Check_Eingaben(sHotelId) + "' and KATEGORIE_ID='" + List_Verfuegbarkeit[i].KategorieId + "' and JAHR='" + List_Verfuegbarkeit[i].iJahr + "'").Rows.Count == 0)
 							{
 								var sFieldNames = "";
 								var sFieldValues = "";
@@ -134,12 +134,12 @@ namespace IxneDex.BusinessLayer.Webservice
 										sFieldValues += TagFuerDBSplit[1] + ", ";
 									}
 								}
-								var sSqlInsert = "insert VERFUEGBARKEIT (ID, HOTEL_ID, KATEGORIE_ID, JAHR, " + sFieldNames + "ERFASST_VON, ERFASST_DATUM, GEAENDERT_VON, GEAENDERT_DATUM) values('" + Guid.NewGuid() + "', '" + oB.Check_Eingaben(sHotelId, bRueckgabeLeerString: true) + "', '" + List_Verfuegbarkeit[i].KategorieId + "', '" + List_Verfuegbarkeit[i].iJahr + "', " + sFieldValues + "'" + oB.Check_Eingaben(sSystem, bRueckgabeLeerString: true) + "', '" + DateTime.Now + "', '" + oB.Check_Eingaben(sSystem, bRueckgabeLeerString: true) + "', '" + DateTime.Now + "')";
+								var sSqlInsert = "insert VERFUEGBARKEIT (ID, HOTEL_ID, KATEGORIE_ID, JAHR, " + sFieldNames + "ERFASST_VON, ERFASST_DATUM, GEAENDERT_VON, GEAENDERT_DATUM) values('" + Guid.NewGuid() + "', '" + oB.Check_Eingaben(sHotelId) + "', '" + List_Verfuegbarkeit[i].KategorieId + "', '" + List_Verfuegbarkeit[i].iJahr + "', " + sFieldValues + "'" + oB.Check_Eingaben(sSystem) + "', '" + DateTime.Now + "', '" + oB.Check_Eingaben(sSystem) + "', '" + DateTime.Now + "')";
 								oSql.Save_DataToDatabase(sSqlInsert);
 							}
                             else
                             {
-								var sSqlUpdate = "update VERFUEGBARKEIT set " + List_Verfuegbarkeit[i].sSqlTage + "GEAENDERT_VON='" + oB.Check_Eingaben(sSystem, bRueckgabeLeerString: true) + "', GEAENDERT_DATUM='" + DateTime.Now + "' where HOTEL_ID='" + oB.Check_Eingaben(sHotelId, bRueckgabeLeerString: true) + "' and KATEGORIE_ID='" + List_Verfuegbarkeit[i].KategorieId + "' and JAHR='" + List_Verfuegbarkeit[i].iJahr + "'";
+								var sSqlUpdate = "update VERFUEGBARKEIT set " + List_Verfuegbarkeit[i].sSqlTage + "GEAENDERT_VON='" + oB.Check_Eingaben(sSystem) + "', GEAENDERT_DATUM='" + DateTime.Now + "' where HOTEL_ID='" + oB.Check_Eingaben(sHotelId) + "' and KATEGORIE_ID='" + List_Verfuegbarkeit[i].KategorieId + "' and JAHR='" + List_Verfuegbarkeit[i].iJahr + "'";
                             	oSql.Save_DataToDatabase(sSqlUpdate);
 							}
                         }

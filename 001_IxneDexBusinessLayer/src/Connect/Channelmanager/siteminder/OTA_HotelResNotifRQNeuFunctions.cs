@@ -330,7 +330,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.siteminder
                 Zimmer_Temp.ZimmerPreisTotal.sBetrag = Reservierung_Datenbank.dPreisNaechte.ToString().Replace(",", ".");
 
                 //Code
-                Zimmer_Temp.ZimmerTypen.ZimmerTyp.sZimmerCode = Functions.Get_MappingSystem(Reservierung_Datenbank.sHotelId, Reservierung_Datenbank.KId, Reservierung_Datenbank.sKMap, "SITEMINDER", "KATEGORIE_ID");
+                Zimmer_Temp.ZimmerTypen.ZimmerTyp.sZimmerCode = Functions.Get_MappingSystem(Reservierung_Datenbank.sHotelId, Reservierung_Datenbank.KId, Reservierung_Datenbank.sKMap, "SITEMINDER", "KATEGORIE_ID", "");
                 Zimmer_Temp.ZimmerTypen.ZimmerTyp.ZimmerBeschreibung.sName = Reservierung_Datenbank.sKBez;
                 Zimmer_Temp.ZimmerRaten.ZimmerRate.sKategorie = Zimmer_Temp.ZimmerTypen.ZimmerTyp.sZimmerCode;
                 Zimmer_Temp.ZimmerRaten.ZimmerRate.sVerpflegung = "STD";

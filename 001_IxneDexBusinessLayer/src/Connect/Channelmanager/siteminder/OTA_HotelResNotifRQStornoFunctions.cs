@@ -164,7 +164,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.siteminder
                     // The whole reservation is sent as one room with one rate. The category id is
                     // looked up in the SITEMINDER mapping for this hotel and category.
                     ZimmerInformationenRate_Temp.sAnzahl = "1";
-                    ZimmerInformationenRate_Temp.sKategorie = Function_Temp.Get_MappingSystem(Reservierung_Temp.sHotelId, Reservierung_Temp.KId, Reservierung_Temp.sKMap, "SITEMINDER", "KATEGORIE_ID");
+                    ZimmerInformationenRate_Temp.sKategorie = Function_Temp.Get_MappingSystem(Reservierung_Temp.sHotelId, Reservierung_Temp.KId, Reservierung_Temp.sKMap, "SITEMINDER", "KATEGORIE_ID", "");
                     ZimmerInformationenRate_Temp.sVerpflegung = "STD";
                     //Gast
                     OTA_HotelResNotifRQStorno.ZimmerInformationen.ZimmerGast ZimmerInformationenGast_Temp = new OTA_HotelResNotifRQStorno.ZimmerInformationen.ZimmerGast();

@@ -126,7 +126,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                             && o.VId == Guid.Empty && o.HdId == Guid.Empty && o.FId == Guid.Empty && o.BId == Guid.Empty && o.KzId == Guid.Empty);
                                         //Preisänderung heute an den Myhotelshop senden
                                         Add_Rate(ref OTA_HotelRateStandardRQRoomStay_Temp, sHotelId, LKinderpreisstufen_Temp, Myhotelshop_Temp, Mapping_Temp, Kategorie_Temp, DateTime_Temp, dBetrag,
-                                            iPersonenAnzahl, guidKinderpreisstufe);
+                                            iPersonenAnzahl, guidKinderpreisstufe, null, null, null, null, null, null, false, false, false, false, false);
                                         //Mit allen HP VP Tarifen und allen Rabatten neu berechnen
                                         if (LHpVpZuschlagDaten_Temp != null)
                                         {

@@ -11,6 +11,8 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
     public class OTA_HotelRatePlanNotifRQFunctions
     {
         public OTA_HotelRatePlanNotifRQFunctions()

@@ -101,7 +101,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                     List<Mapping> List_Mapping = clsMapping.Get_MappingListe(sHotelId, "Seekda", clsSeekda.Id.ToString());
 
                     clsSeekda = clsFunctions.Get_MappingKategorie(clsSeekda, List_Mapping, clsMapping, sHotelId, sUser, "Seekda");
-                    clsSeekda = clsFunctions.Get_MappingKategorieVerpflegungRaten(clsSeekda, List_Mapping, clsMapping, sHotelId, sUser, "Seekda");
+                    clsSeekda = clsFunctions.Get_MappingKategorieVerpflegungRaten(clsSeekda, List_Mapping, clsMapping, sHotelId, sUser, "Seekda", DateTime.MinValue);
                     clsSeekda = clsFunctions.Get_MappingArrangement(clsSeekda, List_Mapping, clsMapping, sHotelId, sUser, "Seekda");
                     clsSeekda = clsFunctions.Get_MappingExtraleistung(clsSeekda, List_Mapping, clsMapping, sHotelId, sUser, "Seekda");
 
