@@ -18,14 +18,14 @@ namespace IxneDex.BusinessLayer
         /// <summary>
         /// E-Mail an das Hotel, dass eine Kategorie ausgebucht ist
         /// </summary>
-        public void Write_EmailKategorieAusgebuchtV5(string sHotelId, string sReservierungsnummer, List<Verfuegbarkeit> ListVerfuegbarkeit)
+        public void Write_EmailKategorieAusgebuchtV5(string sHotelId, string sReservierungsnummer, List<IBE.V5.Verfuegbarkeit> ListVerfuegbarkeit)
         {
             try
             {
                 AllgemeinFunctions commAllg = new AllgemeinFunctions();
                 KategorieFunctions commKat = new KategorieFunctions();
                 Allgemein Allgemein = commAllg.Get_Allgemein(sHotelId);
-                List<Kategorie> ListKategorie = commKat.Get_Kategorieliste(sHotelId, false ,"");
+                List<Admin.Konfiguration.Kategorie> ListKategorie = commKat.Get_Kategorieliste(sHotelId, false ,"");
 
                 // Mail is sent only when the hotel has enabled this notice and has a first
                 // address; otherwise nothing happens.
@@ -52,7 +52,7 @@ namespace IxneDex.BusinessLayer
                             {
                                 // Categories missing from the hotel's category list are skipped
                                 // silently, even when they have sold-out days.
-                                Kategorie _Kategorie = ListKategorie.FirstOrDefault(o => o.Id == ListVerfuegbarkeit[i].KategorieId);
+                                Admin.Konfiguration.Kategorie _Kategorie = ListKategorie.FirstOrDefault(o => o.Id == ListVerfuegbarkeit[i].KategorieId);
                                 if (_Kategorie != null)
                                 {
                                     // Removes the trailing ", " from the day list. Example:
