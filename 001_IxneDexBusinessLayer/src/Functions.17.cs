@@ -829,7 +829,7 @@ namespace IxneDex.BusinessLayer
                 Check_ZurueckgehalteneVerfuegbarkeiten(sHotelId);
                 SqlFunctions SqlFunctions_Main = new SqlFunctions();
                 KategorieFunctions KategorieFunctions_Temp = new KategorieFunctions();
-                List<Kategorie> List_Kategorien = KategorieFunctions_Temp.Get_Kategorieliste(sHotelId);
+                List<Admin.Konfiguration.Kategorie> List_Kategorien = KategorieFunctions_Temp.Get_Kategorieliste(sHotelId);
                 // The system name is trimmed and upper-cased before the query, so SYSTEM values
                 // must be stored in upper case to match. A null sSystem throws.
                 DataTable DataTable_ErstelleListe = SqlFunctions_Main.Get_DataFromDatabase("select ID, KATEGORIE_ID, VERFUEGBARKEIT from ZURUECKGEHALTENE_VERFUEGBARKEITEN where HOTEL_ID='" + (sHotelId ?? "").Replace("'", "''") + "' and ACCOUNT_ID='" + (sAccountId ?? "").Replace("'", "''") + "' and SYSTEM='" + sSystem.Trim().ToUpper().Replace("'", "''") + "'");

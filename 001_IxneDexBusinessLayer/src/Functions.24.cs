@@ -96,7 +96,7 @@ namespace IxneDex.BusinessLayer
                 IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions KategorieFunctions_Temp = new IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions();
 
                 DateTime dtVon, dtBis;
-                List<Kategorie> List_Kategorien = new List<Kategorie>();
+                List<Admin.Konfiguration.Kategorie> List_Kategorien = new List<Admin.Konfiguration.Kategorie>();
 
                 dtVon = DateTime.Now.Date;
                 dtBis = DateTime.Now.AddYears(2).Date;

@@ -16,6 +16,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Angebotmanager
 {
+     using Verfuegbarkeit = global::IxneDex.BusinessLayer.IBE.V5.Verfuegbarkeit;
      /// <summary>
      /// Klasse Angebote &amp; Reservierungen.
      /// </summary>

@@ -5,6 +5,7 @@ using System.ComponentModel.DataAnnotations;
 
 namespace IxneDex.BusinessLayer.Admin.Preise
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class Preise
     {
         [Key]

@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Verfuegbarkeiten
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class VerfuegbarkeitenFunctions
     {
         #region Funktionen

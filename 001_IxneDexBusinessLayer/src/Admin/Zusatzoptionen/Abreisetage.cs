@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class Abreisetage : Ausfuellhilfe
     {
         public int iJahr { get; set; }

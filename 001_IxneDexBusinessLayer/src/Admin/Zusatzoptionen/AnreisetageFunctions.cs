@@ -10,6 +10,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class AnreisetageFunctions
     {
         public AnreisetageFunctions()

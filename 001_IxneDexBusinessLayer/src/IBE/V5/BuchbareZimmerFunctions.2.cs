@@ -19,6 +19,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.IBE.V5
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public partial class BuchbareZimmerFunctions
     {
         private void Get_KalenderDaten(List<Kalender.AnfrageZimmer> List_AnfrageZimmer, string start, string end, bool bBelegungUebernehmen = false)

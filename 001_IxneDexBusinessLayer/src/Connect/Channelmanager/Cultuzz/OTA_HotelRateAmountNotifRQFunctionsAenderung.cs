@@ -25,6 +25,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 {
     using Allgemein = global::IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
     using Cultuzz = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Cultuzz;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
     #region OTA_HotelRateAmountNotifRQFunctions
     public partial class OTA_HotelRateAmountNotifRQFunctions

@@ -12,6 +12,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     public class OTA_ResRetrieveRSFunctions
     {
         public OTA_ResRetrieveRSFunctions()

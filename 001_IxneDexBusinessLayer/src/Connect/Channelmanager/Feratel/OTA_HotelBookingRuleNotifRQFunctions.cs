@@ -13,6 +13,7 @@ using System.Xml.Serialization;
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
 {
     using Feratel = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Feratel;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
     /// <summary>
     /// This builds OTA_HotelBookingRuleNotifRQ messages for minimum stay, arrival days and

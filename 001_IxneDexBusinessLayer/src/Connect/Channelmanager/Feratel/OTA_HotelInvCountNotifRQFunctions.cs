@@ -8,10 +8,10 @@ using System.Xml.Serialization;
 using System.Collections.Specialized;
 using System.Data;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
-using Verfuegbarkeit = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent.Verfuegbarkeit;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
 {
+    using Verfuegbarkeit = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent.Verfuegbarkeit;
     public class OTA_HotelInvCountNotifRQFunctions
     {
         public OTA_HotelInvCountNotifRQFunctions()

@@ -13,6 +13,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
 {
     using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class OTA_HotelRateAmountNotifRQFunctions
     {
         public OTA_HotelRateAmountNotifRQFunctions()

@@ -7,7 +7,6 @@ using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Preise;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
-using Kategorie = IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 using KontingentKategorie = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent.Kategorie;
 using PreiseVerfuegbarkeit = IxneDex.BusinessLayer.Admin.Preise.Verfuegbarkeit;
 using KontingentVerfuegbarkeit = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent.Verfuegbarkeit;
@@ -15,6 +14,7 @@ using HotelNetSolutionsDaten = IxneDex.BusinessLayer.Admin.Schnittstellen.Empfan
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class OTA_HotelInvCountNotifRQFunctions
     {
         //Verfügbarkeiten für mehrere Jahre komplett schicken

@@ -10,10 +10,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Xml.Serialization;
-using Kategorie = IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.ImWeb
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     /// <summary>
     /// Builds hotel_availability_rates_set_rq requests for one hotel. Send_DatenKomplett sends
     /// every mapped category day by day for the current year and the two years after it. The

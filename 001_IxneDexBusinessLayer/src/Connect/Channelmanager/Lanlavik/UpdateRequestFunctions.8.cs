@@ -14,6 +14,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public partial class UpdateRequestFunctions
     {
         #region Public

@@ -17,6 +17,7 @@ using System.Web;
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
     using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public partial class UpdateRequestFunctions
     {
         public UpdateRequestFunctions()

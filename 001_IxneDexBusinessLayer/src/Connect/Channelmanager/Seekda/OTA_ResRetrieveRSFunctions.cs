@@ -16,6 +16,7 @@ using ExtraleistungDaten = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleist
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     public class OTA_ResRetrieveRSFunctions
     {
         public OTA_ResRetrieveRSFunctions()

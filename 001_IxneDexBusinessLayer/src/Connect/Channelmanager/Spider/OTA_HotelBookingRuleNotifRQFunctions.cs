@@ -10,6 +10,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     /// <summary>
     /// Builds OTA_HotelBookingRuleNotifRQ messages from a hotel's arrival, departure and
     /// minimum-stay data and posts them to the Spider channel manager. Only categories with mapped

@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     //------------------------------------------------------------------------------------
     // OTA HotelRatePlanNotify
     // Technische Beschreibung:

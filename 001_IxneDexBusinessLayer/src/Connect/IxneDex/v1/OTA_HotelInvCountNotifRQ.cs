@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent.Kategorie;
     /// <summary>
     /// Holds the XML shapes for the inventory-count notification. The nested classes are serialized
     /// with XmlSerializer, so element and attribute names come from the attributes, not the

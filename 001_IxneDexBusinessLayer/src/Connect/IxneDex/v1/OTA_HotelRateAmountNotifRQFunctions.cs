@@ -11,6 +11,7 @@ using static IxneDex.BusinessLayer.Connect.IxneDex.v1.OTA_HotelRateAmountNotifRQ
 
 namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     /// <summary>
     /// Builds OTA_HotelRateAmountNotifRQ requests from the stored prices and posts them to the
     /// channel at sLink.

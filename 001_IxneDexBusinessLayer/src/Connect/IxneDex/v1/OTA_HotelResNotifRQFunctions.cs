@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     /// <summary>
     /// Builds an OTA hotel reservation notification for one booking and posts it to a channel
     /// endpoint.

@@ -15,6 +15,7 @@ using System.Xml.Serialization;
 namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 {
     using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class OTA_HotelResModifyNotifRQFunctions
     {
         /// <summary>

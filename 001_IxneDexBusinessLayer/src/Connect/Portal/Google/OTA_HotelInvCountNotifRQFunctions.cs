@@ -10,11 +10,11 @@ using IxneDex.BusinessLayer.Admin.Arrangements;
 using System.Reflection;
 using System.Xml.Serialization;
 using Par = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
-using Kategorie = IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
     using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     /// <summary>
     /// Dient per OTA 10.2 zum Aktualisieren von Inventardaten
     /// </summary>

@@ -16,6 +16,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
     using Google = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
     using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
     /// <summary>
     /// Builds OTA_HotelRateAmountNotifRQ messages for the hotel price feed, sends them, and logs

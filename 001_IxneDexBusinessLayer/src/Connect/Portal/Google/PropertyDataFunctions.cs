@@ -15,6 +15,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class PropertyDataFunctions
     {
         #region Constructor / Destructor

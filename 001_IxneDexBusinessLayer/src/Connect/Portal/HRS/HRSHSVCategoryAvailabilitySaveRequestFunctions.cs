@@ -9,6 +9,7 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class HRSHSVCategoryAvailabilitySaveRequestFunctions
     {
         #region variablen

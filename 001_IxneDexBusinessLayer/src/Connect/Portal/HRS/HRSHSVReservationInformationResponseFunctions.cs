@@ -14,6 +14,7 @@ using IxneDex.BusinessLayer.WebReferences.WebService_HRS_Cloud;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     public class HRSHSVReservationInformationResponseFunctions
     {
         public HRSHSVReservationInformationResponseFunctions()

@@ -14,6 +14,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class CreateRatePlanFunctions
     {
         public CreateRatePlanFunctions()

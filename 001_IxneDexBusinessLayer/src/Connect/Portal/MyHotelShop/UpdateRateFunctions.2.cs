@@ -16,6 +16,7 @@ using IxneDex.BusinessLayer.Admin.Rabatte;
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
     using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public partial class UpdateRateFunctions
     {
         #region komplette Preis-Daten senden

@@ -12,6 +12,7 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
     using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public partial class UpdateRateFunctions
     {
         /// <summary>

@@ -9,6 +9,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class ArrangementFunctions
     {
         public ArrangementFunctions() { }
