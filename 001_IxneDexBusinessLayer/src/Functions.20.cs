@@ -7,7 +7,6 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.BusinessLayer.Portal;
-using Buchungsschnittstellen = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Buchungsschnittstellen;
 using Rabatte = IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.Translation.Admin;
 using Newtonsoft.Json;

@@ -17,7 +17,6 @@ using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
-using TranslationAdminEntityModel = IxneDex.Translation.Admin.TranslationAdminEntityModel;
 namespace IxneDex.BusinessLayer
 {
     public partial class Functions

@@ -8,27 +8,11 @@ using System.Globalization;
 using IxneDex.BusinessLayer.Admin.Rabatte;
 
 using EnumPreisart = IxneDex.BusinessLayer.EnumPreisart;
-using EnumGueltigkeit = IxneDex.BusinessLayer.EnumGueltigkeit;
 
-using Bankverbindung = IxneDex.BusinessLayer.Admin.Stammdaten.Bankverbindung;
-using Buchung = IxneDex.BusinessLayer.Buchung;
-using Buchungsnummer = IxneDex.BusinessLayer.Buchungsnummer;
-using Buchungsposition = IxneDex.BusinessLayer.Buchungsposition;
-using Gruppe = IxneDex.BusinessLayer.Gruppe;
-using Hotel = IxneDex.BusinessLayer.Hotel;
 using Kategorie = IxneDex.BusinessLayer.Kategorie;
-using Meldeadresse = IxneDex.BusinessLayer.Admin.Stammdaten.Meldeadresse;
-using Paypal = IxneDex.BusinessLayer.Paypal;
 using Preis = IxneDex.BusinessLayer.Preis;
-using Webkatalog = IxneDex.BusinessLayer.Webkatalog;
 
-using Kind = IxneDex.BusinessLayer.Kind;
-using Kindergruppe = IxneDex.BusinessLayer.Kindergruppe;
-using KindergruppeFunctions = IxneDex.BusinessLayer.KindergruppeFunctions;
 
-using Multimediadaten = IxneDex.BusinessLayer.Multimediadaten;
-using Seo = IxneDex.BusinessLayer.Seo;
-using Sprachdaten = IxneDex.BusinessLayer.Sprachdaten;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {

@@ -1,5 +1,5 @@
 using System;
-using Functions = IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions.Functions;
+using Functions = IxneDex.BusinessLayer.Functions;
 using Reflection = System.Reflection;
 using StringReader = System.IO.StringReader;
 using XmlSerializer = System.Xml.Serialization.XmlSerializer;
