@@ -19,7 +19,7 @@ namespace IxneDex.BusinessLayer
         {
             try
             {
-                MasterLogin.Lizenz lizenzen = Get_AktiveSchnittstellen(sHotelId);
+                Admin.MasterLogin.Lizenz lizenzen = Get_AktiveSchnittstellen(sHotelId);
 
                 if (bNurVerfuegbarkeiten)
                 {
@@ -333,10 +333,10 @@ namespace IxneDex.BusinessLayer
                 if (Schnittstelle != null && Schnittstelle.Rows.Count > 0)
                 {
                     bool bHotline = Convert.ToBoolean(Check_NullValues(Schnittstelle.Rows[0]["AKTIV"], "BOOL").ToString());
-                    Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline.EnumVersion iEnumVersion = (Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline.EnumVersion)Check_NullValues(Schnittstelle.Rows[0]["VERSION"], "INT");
+                    Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline.EnumVersion iEnumVersion = (Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline.EnumVersion)Check_NullValues(Schnittstelle.Rows[0]["VERSION"], "INT");
                     if (bHotlineLizenz)
                     {
-                        if (bHotline && iEnumVersion == Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline.EnumVersion.V4)
+                        if (bHotline && iEnumVersion == Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline.EnumVersion.V4)
                         {
                             bHotlineV4Aktiv = true;
                         }
@@ -411,12 +411,12 @@ namespace IxneDex.BusinessLayer
             }
         }
 
-        public MasterLogin.Lizenz Get_AktiveSchnittstellen(string sHotelId)
+        public Admin.MasterLogin.Lizenz Get_AktiveSchnittstellen(string sHotelId)
         {
             try
             {
                 SqlFunctions SqlFunctions = new SqlFunctions();
-                MasterLogin.Lizenz Lizenz = new MasterLogin.Lizenz { sHotelId = sHotelId };
+                Admin.MasterLogin.Lizenz Lizenz = new Admin.MasterLogin.Lizenz { sHotelId = sHotelId };
                 DataTable DataTable_Temp = SqlFunctions.Get_DataFromDatabase("select * from Get_Schnittstellen('" + Check_Eingaben(sHotelId, true) + "')");
                 if (DataTable_Temp.Rows.Count > 0)
                 {

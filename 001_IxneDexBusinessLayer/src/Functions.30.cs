@@ -251,7 +251,7 @@ namespace IxneDex.BusinessLayer
 
         if (oL_R.L_R != null)
         {
-            oIBE.List_BuchbareZimmer = new System.Collections.Generic.List<Admin.Verwaltung.BuchbareZimmer>();
+            oIBE.List_BuchbareZimmer = new System.Collections.Generic.List<IBE.V5.BuchbareZimmer>();
             oL_R.L_R = oL_R.L_R.OrderBy(o => o.iResZusatz).ToList();
             for (int i = 0; i < oL_R.L_R.Count; i++)
             {
