@@ -7,7 +7,6 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.BusinessLayer.Portal;
-using Buchungsschnittstellen = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Buchungsschnittstellen;
 using Rabatte = IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.Translation.Admin;
 using Newtonsoft.Json;
@@ -27,7 +26,7 @@ namespace IxneDex.BusinessLayer
         /// Mapping ohne Tarife und MyHotelShop
         /// bBezeichnungMasterLogin : Liste soll komplette Bezeichnung enthalten
         /// </summary>
-        public object Get_MappingRatenMyhotelshop(object Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem, bool bBezeichnungMasterLogin = false)
+        public dynamic Get_MappingRatenMyhotelshop(object Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem, bool bBezeichnungMasterLogin = false)
         {
             // Any exception below, including a null description reaching Trim(), is logged with
             // the hotel id and then rethrown unchanged.

@@ -222,7 +222,7 @@ namespace IxneDex.BusinessLayer.Webservice
             try
             {
                 Boolean bFehler = false;
-                IxneDex.Database.SqlFunctions objDatabase = new IxneDex.Database.SqlFunctions();
+                global::IxneDex.Database.SqlFunctions objDatabase = new global::IxneDex.Database.SqlFunctions();
 
                 for (int i = 0; i < List_Mindestaufenthalt.Count; i++)
                 {

@@ -16,7 +16,9 @@ using System.Web;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
-    public class UpdateRequestFunctions
+    using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    public partial class UpdateRequestFunctions
     {
         public UpdateRequestFunctions()
         {

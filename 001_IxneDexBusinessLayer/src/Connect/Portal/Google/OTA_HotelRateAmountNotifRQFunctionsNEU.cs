@@ -15,6 +15,8 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
     using Google = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
+    using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
     /// <summary>
     /// Builds OTA_HotelRateAmountNotifRQ messages for the hotel price feed, sends them, and logs

@@ -11,6 +11,8 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
+    using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public partial class UpdateRateFunctions
     {
         /// <summary>

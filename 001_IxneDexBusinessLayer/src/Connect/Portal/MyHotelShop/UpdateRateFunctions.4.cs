@@ -14,6 +14,7 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     // ReSharper disable once InconsistentNaming
     public partial class UpdateRateFunctions
     {
@@ -126,7 +127,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                             && o.VId == Guid.Empty && o.HdId == Guid.Empty && o.FId == Guid.Empty && o.BId == Guid.Empty && o.KzId == Guid.Empty);
                                         //Preisänderung heute an den Myhotelshop senden
                                         Add_Rate(ref OTA_HotelRateStandardRQRoomStay_Temp, sHotelId, LKinderpreisstufen_Temp, Myhotelshop_Temp, Mapping_Temp, Kategorie_Temp, DateTime_Temp, dBetrag,
-                                            iPersonenAnzahl, guidKinderpreisstufe);
+                                            iPersonenAnzahl, guidKinderpreisstufe, null, null, null, null, null, null, false, false, false, false, false);
                                         //Mit allen HP VP Tarifen und allen Rabatten neu berechnen
                                         if (LHpVpZuschlagDaten_Temp != null)
                                         {
