@@ -259,7 +259,7 @@ namespace IxneDex.BusinessLayer
                                         "Website: <a href=\"www.ixnedex.example\">www.ixnedex.example</a>";
                             }
 
-                            SmtpClient Smtp = new SmtpClient("10.0.55.150")
+                            SmtpClient Smtp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"])
                             {
                                 Port = 25
                             };

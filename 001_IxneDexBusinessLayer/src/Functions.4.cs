@@ -68,7 +68,7 @@ namespace IxneDex.BusinessLayer
                     {
                         sKatAusgebucht = sKatAusgebucht.Substring(0, sKatAusgebucht.Length - 2);
 
-                        SmtpClient smtpMail = new SmtpClient("10.0.55.150");
+                        SmtpClient smtpMail = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                         smtpMail.Port = 25;
                         
                         MailMessage msgMail = new MailMessage();
@@ -118,7 +118,7 @@ namespace IxneDex.BusinessLayer
         {
             try
             {
-                SmtpClient smtpMail = new SmtpClient("10.0.55.150");
+                SmtpClient smtpMail = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                 smtpMail.Port = 25;
                 MailMessage msgMail = new MailMessage();
                 msgMail.From = new MailAddress("reservierung@reservations.example");
@@ -156,7 +156,7 @@ namespace IxneDex.BusinessLayer
         {
             try
             {
-                SmtpClient smtpMail = new SmtpClient("10.0.55.150");
+                SmtpClient smtpMail = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                 smtpMail.Port = 25;
                 MailMessage msgMail = new MailMessage();
                 msgMail.From = new MailAddress("reservierung@reservations.example");

@@ -38,7 +38,7 @@ namespace IxneDex.Database
                     // and an empty table is returned.
                     if (!string.IsNullOrWhiteSpace(sSql))
                     {
-                        string sConnectionstring = @"Data Source=10.0.55.120\SQLEXPRESS,1433;Initial Catalog=DBIxneDex;User ID=YOUR_DB_USER;Password=YOUR_DB_PASSWORD";
+                        string sConnectionstring = ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString;
 
                         using (SqlConnection sqlconn_SqlConnectionCentral = new SqlConnection(sConnectionstring))
                         {
@@ -147,7 +147,7 @@ namespace IxneDex.Database
                     // A blank statement is skipped silently and nothing is executed.
                     if (!string.IsNullOrWhiteSpace(sSql))
                     {
-                        string sConnectionstring = @"Data Source=10.0.55.120\SQLEXPRESS,1433;Initial Catalog=DBIxneDex;User ID=YOUR_DB_USER;Password=YOUR_DB_PASSWORD";
+                        string sConnectionstring = ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString;
 
                         using (SqlConnection sqlconn_SqlConnectionCentral = new SqlConnection(sConnectionstring))
                         {
@@ -200,7 +200,7 @@ namespace IxneDex.Database
                 // transaction and the insert commits when the scope is disposed.
                 using (TransactionScope transscope_Temp = new TransactionScope())
                 {
-                    string sConnectionstring = @"Data Source=10.0.55.120\SQLEXPRESS,1433;Initial Catalog=DBIxneDex;User ID=YOUR_DB_USER;Password=YOUR_DB_PASSWORD";
+                    string sConnectionstring = ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString;
 
                     using (SqlConnection sqlconn_SqlConnectionCentral = new SqlConnection(sConnectionstring))
                     {
@@ -329,11 +329,11 @@ namespace IxneDex.Database
         /// <param name="sStacktrace"></param>
         private void Write_ProtokollFehler(string sHotelId, string sProjekt, string sKlasse, string sFunktion, string sFehler, string sStacktrace)
         {
-            // Writes to D:\Logs\Fehler\yyyy-MM-dd.txt, for example 2024-03-07.txt, one file per
+            // Writes to <LogOrdner>\Logs\Fehler\yyyy-MM-dd.txt, for example 2024-03-07.txt, one file per
             // day. Any failure switches to e-mail.
             try
             {
-                string sPath = "D:";
+                string sPath = ConfigurationManager.AppSettings["LogOrdner"];
 
                 // Ordner "Logs" prüfen/erstellen
                 if (System.IO.Directory.Exists(sPath + @"\Logs\") == false)
@@ -415,7 +415,7 @@ namespace IxneDex.Database
         {
             try
             {
-                System.Net.Mail.SmtpClient smtpclient_IxneDex = new System.Net.Mail.SmtpClient("10.0.55.150");
+                System.Net.Mail.SmtpClient smtpclient_IxneDex = new System.Net.Mail.SmtpClient(ConfigurationManager.AppSettings["MailServer"]);
                 smtpclient_IxneDex.Port = 25;
 
                 System.Net.Mail.MailMessage mailmsg_IxneDex;

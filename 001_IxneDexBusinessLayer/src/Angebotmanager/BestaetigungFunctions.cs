@@ -174,7 +174,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                             {
                                 string sEmailFrom = Konfiguration_Allgemein.sEmail1;
                                 if (string.IsNullOrWhiteSpace(sEmailFrom)) { sEmailFrom = Common.sEmailNoreply; }
-                                SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                                SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                                 MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Subject = sBetreff, Body = sBestaetigung, IsBodyHtml = true, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                                 MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                                 MailMessage_Temp.To.Add((IBE_Temp.sBestellerEmail));
@@ -1459,7 +1459,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     Guid EmailId = Functions_Temp.Save_Bestaetigung(IBE_Temp.sHotelId, sAllgemein_MailAbsender, "reservierung@booking-portal.example", IBE_Temp.sBestellerEmail, "", sAllgemein_MailAbsender, Allgemein_Temp.sEmail2, Functions_Temp.Check_Eingaben(sBetreff + " \"" + Allgemein_Temp.sHotelname + "\"", true), Functions_Temp.Check_Eingaben(sBestaetigung, true));
                     sBestaetigung = Functions_Temp.AddLink(sBestaetigung, EmailId, IBE_Temp.sHotelId, IBE_Temp.sSprache);
                     SqlFunctions_Temp.Save_DataToDatabase("insert ANGEBOTMANAGER_KOMMUNIKATION (ID, ANGEBOT_ID, HOTEL_ID, ERFASST_VON, TEXT, GELESEN, GELESEN_DATUM, ERFASST_DATUM)" + "values ('" + System.Guid.NewGuid().ToString() + "', '" + AngebotId.ToString() + "', '" + Functions_Temp.Check_Eingaben(IBE_Temp.sHotelId, true) + "', 'System', N'" + Functions_Temp.Check_Eingaben(sBestaetigung, true) + "', '" + false.ToString() + "', NULL, '" + System.DateTime.Now.ToString() + "')", false);
-                    SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                    SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Body = sBestaetigung, IsBodyHtml = true, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                     MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                     MailMessage_Temp.To.Add((IBE_Temp.sBestellerEmail));
@@ -1668,7 +1668,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 Functions_Temp.Save_Bestaetigung(IBE_Temp.sHotelId, "reservierung@booking-portal.example", "reservierung@booking-portal.example", Allgemein_Temp.sEmail1, Allgemein_Temp.sEmail2, "reservierung@booking-portal.example", "", Functions_Temp.Check_Eingaben(sBetreff, true), Functions_Temp.Check_Eingaben(sKeepString, true));
                 if (sAllgemein_MailAbsender != "")
                 {
-                    SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                    SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Subject = sBetreff, Body = sKeepString, IsBodyHtml = true, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                     MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                     MailMessage_Temp.To.Add((sAllgemein_MailAbsender));
@@ -1712,7 +1712,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 sBestaetigung = Functions_Temp.AddLink(sBestaetigung, EmailId, IBE_Temp.sHotelId, IBE_Temp.sSprache);
                 if (sAllgemein_MailAbsender != "")
                 {
-                    SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                    SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Subject = sBetreff, Body = sBestaetigung, IsBodyHtml = true, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                     MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                     MailMessage_Temp.To.Add((sAllgemein_MailAbsender));
@@ -1779,7 +1779,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 }
                 if (sAllgemein_MailAbsender != "")
                 {
-                    SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                    SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Subject = sBetreff, Body = sKeepString, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                     MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                     MailMessage_Temp.To.Add((sAllgemein_MailAbsender));

@@ -278,7 +278,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 //Email-Empfänger überprüfen
                 if (sEmpfaenger != "")
                 {
-                    var mySmtpClient = new SmtpClient("10.0.55.150")
+                    var mySmtpClient = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"])
                     {
                         Port = 25
                     };

@@ -1902,7 +1902,7 @@ namespace IxneDex.BusinessLayer.Connect {
                             UpdateRateFunctions oUpdateRateFunctions = new UpdateRateFunctions();
 
                             // The inventory full sync is also given a per-hotel image folder path.
-                            oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", @"\\10.0.55.110\d\Images\" + sHotelId);
+                            oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["Bildordner"], sHotelId));
                             oUpdateRateFunctions.Send_DatenKomplett(sHotelId, "Connect");
                         }
                     }
@@ -2255,7 +2255,7 @@ namespace IxneDex.BusinessLayer.Connect {
                     UpdateInventoryFunctions oUpdateInventoryFunctions = new UpdateInventoryFunctions();
                     UpdateRateFunctions oUpdateRateFunctions = new UpdateRateFunctions();
 
-                    oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", @"\\10.0.55.110\d\Images\" + sHotelId);
+                    oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["Bildordner"], sHotelId));
                     oUpdateRateFunctions.Send_DatenKomplett(sHotelId, "Connect");
 
                     functions.Write_SchnittstelleAblaufProtokoll("Hotel-ID: " + sHotelId + "; System: Myhotelshop; " + dtStart.ToString() + " - " + DateTime.Now.ToString(), "ConnectVollmeldung");

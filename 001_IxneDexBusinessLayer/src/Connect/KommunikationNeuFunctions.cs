@@ -2102,7 +2102,7 @@ namespace IxneDex.BusinessLayer.Connect
                     IxneDex.BusinessLayer.Connect.Portal.MyHotelShop.UpdateInventoryFunctions oUpdateInventoryFunctions = new BusinessLayer.Connect.Portal.MyHotelShop.UpdateInventoryFunctions();
                     IxneDex.BusinessLayer.Connect.Portal.MyHotelShop.UpdateRateFunctions oUpdateRateFunctions = new BusinessLayer.Connect.Portal.MyHotelShop.UpdateRateFunctions();
 
-                    oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", @"\\10.0.55.110\d\Images\" + sHotelId);
+                    oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["Bildordner"], sHotelId));
                     oUpdateRateFunctions.Send_DatenKomplett(sHotelId, "Connect");
                 }
             }

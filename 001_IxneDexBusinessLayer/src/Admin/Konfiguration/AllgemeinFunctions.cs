@@ -1886,7 +1886,7 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
                                "<div><font face=Verdana size=2><img src=\"cid:Logo\" alt=\"\"></font></div>" +
                                "</body></html>";
 
-                SmtpClient smtpClient = new SmtpClient("10.0.55.150");
+                SmtpClient smtpClient = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                 smtpClient.Port = 25;
                 MailMessage email = new MailMessage();
                 email.From = new MailAddress(sSender);

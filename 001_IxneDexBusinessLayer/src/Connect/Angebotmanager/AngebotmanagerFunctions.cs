@@ -82,7 +82,7 @@ namespace IxneDex.BusinessLayer.Connect.Angebotmanager
                             // data changes.
                             if ((!string.IsNullOrEmpty(sEmpfaenger)) && (!string.IsNullOrEmpty(sHotelEmail1)))
                             {
-                                System.Net.Mail.SmtpClient smtpclient = new System.Net.Mail.SmtpClient("10.0.55.150");
+                                System.Net.Mail.SmtpClient smtpclient = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                                 smtpclient.Port = 25;
 
 
@@ -1241,7 +1241,7 @@ namespace IxneDex.BusinessLayer.Connect.Angebotmanager
 
 
                     //Email an Angebot
-                    System.Net.Mail.SmtpClient smtpclient = new System.Net.Mail.SmtpClient("10.0.55.150");
+                    System.Net.Mail.SmtpClient smtpclient = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     smtpclient.Port = 25;
 
                     System.Net.Mail.MailMessage mailmessage = new System.Net.Mail.MailMessage();

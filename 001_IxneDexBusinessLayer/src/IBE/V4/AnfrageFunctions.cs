@@ -214,7 +214,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 					"" + EMail + ": " + Anfrage_Temp.sEmailAdresse + "\r\n\r\n" +
 					"" + Anfrage + ":\r\n" + Anfrage_Temp.sEmailText;
 
-				SmtpClient Smtp_Client = new SmtpClient("10.0.55.150");
+				SmtpClient Smtp_Client = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
 				Smtp_Client.Port = 25;
 
 				MailMessage Mail_Message = new MailMessage

@@ -1394,7 +1394,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 {
                     Functions_Temp.Save_Bestaetigung(IBE_Temp.sHotelId, Von, "reservierung@buchungsportal.example", IBE_Temp.sReEmail, "", Von, Allgemein_Temp.sEmail2, IxneDex.Translation.IBE.Beschriftung.BetreffBestaetigung.Replace("*#*", Allgemein_Temp.sHotelname).Replace("+#+", IBE_Temp.sResNr), sBestaetigung);
 
-                    SmtpClient oMail = new SmtpClient("10.0.55.150");
+                    SmtpClient oMail = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     oMail.Port = 25;
 
                     MailMessage Mail = new MailMessage();
@@ -1534,7 +1534,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 
                 if (Hotel != "")
                 {
-                    SmtpClient oMailHotel = new SmtpClient("10.0.55.150");
+                    SmtpClient oMailHotel = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     oMailHotel.Port = 25;
 
                     MailMessage MailHotel = new MailMessage();
@@ -1614,7 +1614,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 
                 if (Hotel != "")
                 {
-                    SmtpClient oMailHotel = new SmtpClient("10.0.55.150");
+                    SmtpClient oMailHotel = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     oMailHotel.Port = 25;
 
                     MailMessage MailHotel = new MailMessage();

@@ -351,7 +351,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                     }
 
                     Save_Bestaetigung(Reservierung_Temp.sHotelId, sReplyMail, "reservierung@mailhost.example", Reservierung_Temp.sReEmail, "", sReplyMail, Allgemein_Temp.sEmail2, Beschriftung.BetreffBestaetigung.Replace("*#*", Allgemein_Temp.sHotelname).Replace("+#+", Reservierung_Temp.sResNr), sBestaetigung);
-                    var cls_SmtpClient = new SmtpClient("10.0.55.150") { Port = 25 };
+                    var cls_SmtpClient = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     var cls_MailMessage = new MailMessage()
                     {
                         From = new MailAddress("reservierung@mailhost.example"),
@@ -403,7 +403,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 Save_Bestaetigung(Reservierung_Temp.sHotelId, "reservierung@mailhost.example", "reservierung@mailhost.example", Allgemein_Temp.sEmail1, Allgemein_Temp.sEmail2, "reservierung@mailhost.example", "", sBetreff, sBestaetigung);
                 if (sToHotel != "")
                 {
-                    var cls_SmtpClient = new SmtpClient("10.0.55.150") { Port = 25 };
+                    var cls_SmtpClient = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     var cls_MailMessage = new MailMessage()
                     {
                         From = new MailAddress("reservierung@mailhost.example"),

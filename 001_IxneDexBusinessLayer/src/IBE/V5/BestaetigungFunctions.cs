@@ -1556,7 +1556,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
                     clsFunctions.Save_Bestaetigung(IBE_Temp.sHotelId, Allgemein_Temp.sEmail1, "reservierung@booking-portal.example", IBE_Temp.sBestellerEmail, "", Allgemein_Temp.sEmail1, Allgemein_Temp.sEmail2, cBetreff.Replace("*#*", Allgemein_Temp.sHotelname).Replace("+#+", IBE_Temp.sReservierungsNr), sBestaetigung);
 
-                    SmtpClient smtpclient = new SmtpClient("10.0.55.150");
+                    SmtpClient smtpclient = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     smtpclient.Port = 25;
                     MailMessage mailMessage = new MailMessage
                     {
@@ -1702,7 +1702,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
                 if (cEmail != "")
                 {
-                    SmtpClient smtpclient = new SmtpClient("10.0.55.150");
+                    SmtpClient smtpclient = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     smtpclient.Port = 25;
                     MailMessage mailMessage = new MailMessage
                     {
@@ -1765,7 +1765,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
                 if (cEmail != "")
                 {
-                    SmtpClient smtpclient = new SmtpClient("10.0.55.150");
+                    SmtpClient smtpclient = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     smtpclient.Port = 25;
                     MailMessage mailMessage = new MailMessage
                     {

@@ -359,7 +359,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                     Save_Bestaetigung(Reservierung_Temp.sHotelId, Allgemein_Temp.sEmail1, "reservierung@reservations.example", Reservierung_Temp.sReEmail, "", Allgemein_Temp.sEmail1, Allgemein_Temp.sEmail2, IxneDex.Translation.IBE.Beschriftung.BetreffBestaetigung.Replace("*#*", Allgemein_Temp.sHotelname).Replace("+#+", Reservierung_Temp.sResNr), sBestaetigung);
 
                     // Mail zusammenbauen
-                    System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient("10.0.55.150");
+                    System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     SmtpClient.Port = 25;
                     System.Net.Mail.MailMessage MailMessage = new System.Net.Mail.MailMessage();
                     MailMessage.From = new System.Net.Mail.MailAddress("reservierung@reservations.example");
@@ -407,7 +407,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 if (sTo != "")
                 {
                     // Mail zusammenbauen
-                    System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient("10.0.55.150");
+                    System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     SmtpClient.Port = 25;
                     System.Net.Mail.MailMessage MailMessage = new System.Net.Mail.MailMessage();
                     MailMessage.From = new System.Net.Mail.MailAddress("reservierung@reservations.example");
