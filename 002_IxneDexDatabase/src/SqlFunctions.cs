@@ -98,8 +98,7 @@ namespace IxneDex.Database
                 // A null or empty list does nothing and opens no connection.
                 if (List_Sql != null && List_Sql.Count > 0)
                 {
-                    // Uses the configured DefaultConnection, not the fixed connection string used
-                    // by the other methods.
+                    // Uses the configured DefaultConnection, as the other methods do.
                     string sConnectionstring = @"" + ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString + "";
 
                     using (SqlConnection sqlconn_SqlConnectionCentral = new SqlConnection(sConnectionstring))
