@@ -3,7 +3,7 @@
 # stand-in, the mail stand-in) when it is not already running, and stops what it started.
 set -uo pipefail
 cd "$(dirname "$0")"
-export LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 MONO_IOMAP=all DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
+export DOTNET_CLI_UI_LANGUAGE=en LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 MONO_IOMAP=all DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
 mkdir -p run/mail run/logs
 
 started_mail=""

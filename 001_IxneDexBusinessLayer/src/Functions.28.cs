@@ -56,7 +56,7 @@ namespace IxneDex.BusinessLayer
                         }
                     case Admin.Konfiguration.Allgemein.EnumLand.Angola:
                         {
-                            return Translation.Admin.Beschriftung.AI;
+                            return Translation.Admin.Beschriftung.AO;
                         }
                     case Admin.Konfiguration.Allgemein.EnumLand.Anguilla:
                         {
