@@ -12,5 +12,18 @@ namespace IxneDex.Tests
             Beschriftung.Culture = new CultureInfo("de-DE");
             Assert.Equal("Babysitter", Beschriftung.Babysitter);
         }
+
+        [Fact]
+        public void HelpText_IsReadFromItsOwnResource()
+        {
+            Hilfe.Culture = new CultureInfo("de-DE");
+            Assert.StartsWith("Bitte wählen Sie", Hilfe.Anreisetage1);
+        }
+
+        [Fact]
+        public void BookingEngineLabel_IsReadFromTheIbeResource()
+        {
+            Assert.Equal("Reservierungsnummer", IxneDex.Translation.IBE.Beschriftung.Reservierungsnummer);
+        }
     }
 }
