@@ -1,10 +1,7 @@
 using IxneDex.BusinessLayer.Admin;
-using IxneDex.BusinessLayer.Admin.Benutzer;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Kontingent;
 using IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
-using IxneDex.BusinessLayer.Admin.Translation;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using System;
@@ -26,7 +23,7 @@ namespace IxneDex.BusinessLayer
         /// surcharge is always part of a combination, so if there are no surcharges nothing is
         /// checked.
         /// </summary>
-        public object Get_MappingRatenGoogle(object Klasse_Temp,
+        public dynamic Get_MappingRatenGoogle(object Klasse_Temp,
             List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping> List_Mapping,
             MappingFunctions MappingFunctions_Temp, 
             String sHotelId, String sUser, String sSystem, Boolean bBezeichnungMasterLogin = false)

@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Leistungsumfang;
 using IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
-using IxneDex.BusinessLayer.Admin.TextAddOns;
-using IxneDex.BusinessLayer.Admin.Zielgruppen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.BusinessLayer.Portal;
-using IxneDex.BusinessLayer.Portal.Downloads;
-using Buchungsschnittstellen = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Buchungsschnittstellen;
 using Rabatte = IxneDex.BusinessLayer.Admin.Rabatte;
 using IxneDex.Translation.Admin;
 using Newtonsoft.Json;
@@ -20,10 +15,7 @@ using IxneDex.Database;
 using System.Data.SqlClient;
 using System.Data;
 using IxneDex.BusinessLayer.Admin;
-using IxneDex.BusinessLayer.Validierungen;
-using IxneDex.BusinessLayer.CaesarWs;
 using System.Security.Cryptography;
-using IxneDex.BusinessLayer.Admin.Datenbasis;
 
 
 namespace IxneDex.BusinessLayer
@@ -34,7 +26,7 @@ namespace IxneDex.BusinessLayer
         /// Mapping ohne Tarife und MyHotelShop
         /// bBezeichnungMasterLogin : Liste soll komplette Bezeichnung enthalten
         /// </summary>
-        public object Get_MappingRatenMyhotelshop(object Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem, bool bBezeichnungMasterLogin = false)
+        public dynamic Get_MappingRatenMyhotelshop(object Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem, bool bBezeichnungMasterLogin = false)
         {
             // Any exception below, including a null description reaching Trim(), is logged with
             // the hotel id and then rethrown unchanged.

@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Mitarbeiter;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.ZuAbReisezeitraum;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.ZuAbZimmer;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
-using IxneDex.BusinessLayer.Zusatzoptionen;
-using IxneDex.BusinessLayer.SessionManagement;
+using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 namespace IxneDex.BusinessLayer
 {
@@ -90,7 +86,7 @@ namespace IxneDex.BusinessLayer
             {
                 // The error is logged under the hotel id and rethrown unchanged, so callers still
                 // see the original exception and stack.
-                Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
                 throw;
             }
         }
@@ -159,7 +155,7 @@ namespace IxneDex.BusinessLayer
             }
             catch (Exception ex)
             {
-                Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
                 throw;
             }
         }

@@ -1,17 +1,6 @@
-using IxneDex.BusinessLayer.Admin.Bilder;
-using IxneDex.BusinessLayer.Admin.Buchungen;
-using IxneDex.BusinessLayer.Admin.CMS;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Leistungen;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
-using IxneDex.BusinessLayer.Admin.Schnittstellen.Switch;
-using IxneDex.BusinessLayer.Admin.WorldNet;
 using IxneDex.BusinessLayer.Angebotmanager;
-using IxneDex.BusinessLayer.AngebotManager.AngebotAnlegen;
-using IxneDex.BusinessLayer.AngebotManager.AngebotBasic;
-using IxneDex.BusinessLayer.AngebotManager.AngebotBuchung;
-using IxneDex.BusinessLayer.AngebotManager.AngebotListe;
-using IxneDex.BusinessLayer.Hotelcockpit.Stammdaten;
 using IxneDex.Database;
 using Microsoft.CSharp;
 using Newtonsoft.Json;
@@ -28,12 +17,11 @@ using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
-using TranslationAdminEntityModel = IxneDex.Translation.Admin.TranslationAdminEntityModel;
 namespace IxneDex.BusinessLayer
 {
     public partial class Functions
     {
-        public Object Get_MappingZahlart(dynamic Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
+        public dynamic Get_MappingZahlart(dynamic Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sHotelId, string sUser, string sSystem)
         {
             try
             {
@@ -67,7 +55,7 @@ namespace IxneDex.BusinessLayer
             }
         }
 
-        public Object AddMappingZahlart(dynamic Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sZahlart, string sHotelId, string sUser, string sSystem)
+        public dynamic AddMappingZahlart(dynamic Klasse_Temp, List<Mapping> List_Mapping, MappingFunctions MappingFunctions_Temp, string sZahlart, string sHotelId, string sUser, string sSystem)
         {
             try
             {
@@ -107,7 +95,7 @@ namespace IxneDex.BusinessLayer
                 IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions KategorieFunctions_Temp = new IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions();
 
                 DateTime dtVon, dtBis;
-                List<Kategorie> List_Kategorien = new List<Kategorie>();
+                List<Admin.Konfiguration.Kategorie> List_Kategorien = new List<Admin.Konfiguration.Kategorie>();
 
                 dtVon = DateTime.Now.Date;
                 dtBis = DateTime.Now.AddYears(2).Date;

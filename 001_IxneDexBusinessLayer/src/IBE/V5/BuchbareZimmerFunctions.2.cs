@@ -13,13 +13,13 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt;
 using IxneDex.BusinessLayer.Admin.Verfuegbarkeiten;
 using IxneDex.BusinessLayer.Admin.Arrangements;
-using IxneDex.BusinessLayer.Admin.Arrangements.Arrangementleistungen;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Reflection;
 
 namespace IxneDex.BusinessLayer.IBE.V5
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public partial class BuchbareZimmerFunctions
     {
         private void Get_KalenderDaten(List<Kalender.AnfrageZimmer> List_AnfrageZimmer, string start, string end, bool bBelegungUebernehmen = false)

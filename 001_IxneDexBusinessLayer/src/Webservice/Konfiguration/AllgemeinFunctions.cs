@@ -1,10 +1,10 @@
 using System;
 using System.Web;
 using System.Web.Security;
-using IxneDex.Database.DatenbankAccess;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Maps the positional string arrays sent through the web service onto the admin layer's
     /// Allgemein settings and saves them. Each array slot has a fixed meaning, so the indexes below

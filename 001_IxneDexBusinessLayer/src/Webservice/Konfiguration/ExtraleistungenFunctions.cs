@@ -3,19 +3,12 @@ using System;
 using System.Linq;
 using System.Reflection;
 
-using IxneDex.BusinessLayer.WebReferences.BookingEngineService;
-using IxneDex.BusinessLayer.WebReferences.PortalKonzernService;
-using IxneDex.BusinessLayer.WebReferences.PortalService;
 
-using IxneDex.BusinessLayer.WebReferences.AdministrationListsService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationGeneralService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationValuesService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationUserService;
-using IxneDex.BusinessLayer.WebReferences.AdministrationKonzernService;
 #endregion
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Replaces every extra service of one hotel with rows parsed from imported comma-separated
     /// text, together with their descriptions and the days they can be booked.

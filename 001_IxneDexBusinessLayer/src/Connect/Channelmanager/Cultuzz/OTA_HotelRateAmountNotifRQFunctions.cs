@@ -11,25 +11,20 @@ using System.Security.Cryptography;
 using System.Xml.Serialization;
 using System.Drawing.Imaging;
 
-using IxneDex.BusinessLayer.Admin.Connect;
-using IxneDex.BusinessLayer.Admin.Code;
 
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Kapazitaet;
-using IxneDex.BusinessLayer.Admin.Kategorien;
 using IxneDex.BusinessLayer.Admin.Preise;
-using IxneDex.BusinessLayer.Admin.Zusatzoptionen.FlexiblesReisen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 
-using IxneDex.BusinessLayer.Connect.Allgemein;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 {
-    using Allgemein = IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
-    using Cultuzz = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Cultuzz;
+    using Allgemein = global::IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+    using Cultuzz = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Cultuzz;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
     #region OTA_HotelRateAmountNotifRQFunctions
     public partial class OTA_HotelRateAmountNotifRQFunctions

@@ -6,16 +6,17 @@ using System.Linq;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
-using IxneDex.BusinessLayer.Connect.Channelmanager.Seekda.OTA_ResRetrieveRS;
+using static IxneDex.BusinessLayer.Connect.Channelmanager.Seekda.OTA_ResRetrieveRS;
 using IxneDex.BusinessLayer.IBE.V5;
 using IxneDex.Database;
 using ExtraleistungDaten = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen.ExtraleistungDaten;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     public class OTA_ResRetrieveRSFunctions
     {
         public OTA_ResRetrieveRSFunctions()

@@ -14,6 +14,8 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 {
+    using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class OTA_HotelResModifyNotifRQFunctions
     {
         /// <summary>

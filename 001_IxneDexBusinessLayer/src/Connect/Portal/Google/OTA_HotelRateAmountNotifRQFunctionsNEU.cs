@@ -11,11 +11,12 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
-using IxneDex.BusinessLayer.WebReferences.Connect.Portal.Entities;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
     using Google = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
+    using IxneDex = global::IxneDex;
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
 
     /// <summary>
     /// Builds OTA_HotelRateAmountNotifRQ messages for the hotel price feed, sends them, and logs
