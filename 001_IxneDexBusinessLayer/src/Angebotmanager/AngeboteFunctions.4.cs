@@ -181,7 +181,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
                             if (IBE_Temp.List_Zimmer[iIndex].List_Angebote[i].List_Tagespreise != null)
                             {
-                              Tagespreis Tagespreis = IBE_Temp.List_Zimmer[iIndex].List_Angebote[i].List_Tagespreise.FirstOrDefault(o => o.DateTime_Tag == DateTime_Anreise.AddDays(iTag).Date);
+                              Tagespreis Tagespreis = IBE_Temp.List_Zimmer[iIndex].List_Angebote[i].List_Tagespreise.FirstOrDefault(o => o.DateTime_Datum == DateTime_Anreise.AddDays(iTag).Date);
 
                               // A day with no daily price entry gets no share, yet the full amount
                               // still goes into dGesamtpreis.
@@ -200,7 +200,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
                             if (IBE_Temp.List_Zimmer[iIndex].List_Angebote[i].List_Tagespreise != null)
                             {
-                              Tagespreis Tagespreis = IBE_Temp.List_Zimmer[iIndex].List_Angebote[i].List_Tagespreise.FirstOrDefault(o => o.DateTime_Tag == DateTime_Anreise.AddDays(iTag).Date);
+                              Tagespreis Tagespreis = IBE_Temp.List_Zimmer[iIndex].List_Angebote[i].List_Tagespreise.FirstOrDefault(o => o.DateTime_Datum == DateTime_Anreise.AddDays(iTag).Date);
 
                               if (Tagespreis != null)
                               {

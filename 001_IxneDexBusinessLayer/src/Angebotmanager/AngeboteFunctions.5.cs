@@ -15,7 +15,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
         /// then prices each night and removes offers whose total stays 0. A null ListZimmer_Temp
         /// adds no offers, but offers already in the list are still priced.
         /// </summary>
-        private void Get_VerfuegbareZimmer(ref IxneDex.BusinessLayer.IBE.V5.IBE IBE_Temp, int iIndex, List<IxneDex.BusinessLayer.IBE.V5.ZimmerDatenbank> ListZimmer_Temp, DateTime DateTime_Anreise, DateTime DateTime_Abreise, int iAnzahlPersonenGesamt, int iAnzahlErwachsene, int iAnzahlKinder, int iAnzahlKinderZusaetzlich, string sPfadBilder, List<IxneDex.BusinessLayer.Admin.Konfiguration.Kinderpreisstufen> List_Kinderpreisstufen, IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein Allgemein_Temp, int iTageAnreise, List<IxneDex.BusinessLayer.Admin.Zusatzoptionen.Stornofrist> List_Stornofrist, IxneDex.BusinessLayer.Admin.Angebotmanager.Angebotmanager Angebotmanager_Temp)
+        private void Get_VerfuegbareZimmer(ref IBE IBE_Temp, int iIndex, List<IxneDex.BusinessLayer.IBE.V5.ZimmerDatenbank> ListZimmer_Temp, DateTime DateTime_Anreise, DateTime DateTime_Abreise, int iAnzahlPersonenGesamt, int iAnzahlErwachsene, int iAnzahlKinder, int iAnzahlKinderZusaetzlich, string sPfadBilder, List<IxneDex.BusinessLayer.Admin.Konfiguration.Kinderpreisstufen> List_Kinderpreisstufen, IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein Allgemein_Temp, int iTageAnreise, List<IxneDex.BusinessLayer.Admin.Zusatzoptionen.Stornofrist> List_Stornofrist, IxneDex.BusinessLayer.Admin.Angebotmanager.Angebotmanager Angebotmanager_Temp)
         {
             Functions FunctionsProtokoll = new Functions();
             try
@@ -324,7 +324,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                     // With per-person pricing (pp) the price row is chosen by the
                                     // number of adults. Otherwise the row with iPersonenzahl -1
                                     // holds the room price.
-                                    if (ZimmerDatenbank_Temp.enumPreisArt == IxneDex.BusinessLayer.IBE.V5.ZimmerDatenbankEnumPreisArt.pp)
+                                    if (ZimmerDatenbank_Temp.enumPreisArt == IxneDex.BusinessLayer.IBE.V5.EnumPreisArt.ProPerson)
                                     {
                                         PreisPerson_Temp = Datum_Temp.ListPreisPerson.FirstOrDefault(o => o.iPersonenzahl == iBelegung);
                                     }

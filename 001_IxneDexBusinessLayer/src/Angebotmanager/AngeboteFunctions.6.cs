@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Angebotmanager
 {
-    public class AngeboteFunctions
+    public partial class AngeboteFunctions
     {
 
         /// <summary>
@@ -24,10 +24,10 @@ namespace IxneDex.BusinessLayer.Angebotmanager
             try
             {
 
-                IxneDex.BusinessLayer.IBE.V5.Konfiguration.ArrangementFunctions ArrangementFunctions_Temp = new IBE.V5.Konfiguration.ArrangementFunctions();
-                List<IxneDex.BusinessLayer.Admin.Arrangements.Arrangement> List_ArrangementDaten = ArrangementFunctions_Temp.Get_ArrangementlisteVerfuegbarkeit(IBE_Temp.sHotelId, IBE_Temp.sSprache, "", DateTime_Anreise, DateTime_Abreise, sPfadBilder, iAnzahlPersonenGesamt, iTageAnreise);
+                IxneDex.BusinessLayer.IBE.V5.Konfiguration.ArrangementFunctions ArrangementFunctions_Temp = new BusinessLayer.IBE.V5.Konfiguration.ArrangementFunctions();
+                List<IxneDex.BusinessLayer.Admin.Arrangements.ArrangementDaten> List_ArrangementDaten = ArrangementFunctions_Temp.Get_ArrangementlisteVerfuegbarkeit(IBE_Temp.sHotelId, IBE_Temp.sSprache, "", DateTime_Anreise, DateTime_Abreise, sPfadBilder, iAnzahlPersonenGesamt, iTageAnreise);
 
-                IxneDex.BusinessLayer.IBE.V5.BuchbareZimmerFunctions BuchbareZimmerrFunctions_Temp = new IBE.V5.BuchbareZimmerFunctions();
+                IxneDex.BusinessLayer.IBE.V5.BuchbareZimmerFunctions BuchbareZimmerrFunctions_Temp = new BusinessLayer.IBE.V5.BuchbareZimmerFunctions();
 
                 // The price list is loaded once for all packages before filtering. L_PA is then
                 // searched by sArrangementId for each package.
@@ -372,7 +372,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                     if (Person_Temp != null)
                                                     {
                                                         double dPreis = 0.00;
-                                                        IxneDex.BusinessLayer.Angebot.Tagespreis Tagespreis_Temp = new Angebot.Tagespreis();
+                                                        Tagespreis Tagespreis_Temp = new Tagespreis();
 
                                                         // The whole package base period is stored as one
                                                         // daily price on the arrival date, because the
@@ -481,7 +481,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                             for (DateTime DateTime_Datum = ZimmerAngebote_Temp.DateTime_Anreise.AddDays(List_ArrangementDaten[i].iAnzNaechte).Date; DateTime_Datum < ZimmerAngebote_Temp.DateTime_Abreise.Date; DateTime_Datum = DateTime_Datum.AddDays(1))
                                                             {
                                                                 dPreis = 0.00;
-                                                                IxneDex.BusinessLayer.Angebot.Tagespreis Tagespreis_Temp2 = new Angebot.Tagespreis();
+                                                                Tagespreis Tagespreis_Temp2 = new Tagespreis();
 
                                                                 Tagespreis_Temp2.DateTime_Datum = DateTime_Datum;
                                                                 IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp2 = Person_TempV.L_PD.FirstOrDefault(x => x.DateTime_Datum == DateTime_Datum);

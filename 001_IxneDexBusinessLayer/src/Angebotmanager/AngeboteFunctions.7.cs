@@ -27,7 +27,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
             try
             {
-                IBE.V5.Konfiguration.Fruehbucher_LastminuteFunctions fruehbucher = new IBE.V5.Konfiguration.Fruehbucher_LastminuteFunctions();
+                BusinessLayer.IBE.V5.Konfiguration.Fruehbucher_LastminuteFunctions fruehbucher = new BusinessLayer.IBE.V5.Konfiguration.Fruehbucher_LastminuteFunctions();
 
                 //1. Alle (aktuelle) früh-/lastminuten holen, wo laut Gültigkeitszeitraum und Anreisezeitraum-Verfügbarkeit besteht.
                 //Nur aktuelle (wo die Daten die aktuell-eingabe (von-bis) trifft). Gültig ist nur die Gültigkeitszeitraum (aktuell) oder die Ankunftszeitraum-Verfügbarkeit.
@@ -196,7 +196,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
             try
             {
-                IBE.V5.Konfiguration.KurzzeitFunctions kurzzeit = new IBE.V5.Konfiguration.KurzzeitFunctions();
+                BusinessLayer.IBE.V5.Konfiguration.KurzzeitFunctions kurzzeit = new BusinessLayer.IBE.V5.Konfiguration.KurzzeitFunctions();
 
                 //1. Alle (aktuelle) Kurzzeit holen, wo laut Gültigkeitszeitraum und Anreisezeitraum-Verfügbarkeit besteht.
                 //Nur aktuelle (wo die Daten die aktuell-eingabe (von-bis) trifft). Gültig ist nur die Gültigkeitszeitraum (aktuell) oder die Ankunftszeitraum-Verfügbarkeit.
@@ -409,7 +409,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
             try
             {
-                IBE.V5.Konfiguration.BonusFunctions saisongrab = new IBE.V5.Konfiguration.BonusFunctions();
+                BusinessLayer.IBE.V5.Konfiguration.BonusFunctions saisongrab = new BusinessLayer.IBE.V5.Konfiguration.BonusFunctions();
 
                 // The dates for the lookup come from the room, not from the parameters. The night
                 // count comes from the parameters.

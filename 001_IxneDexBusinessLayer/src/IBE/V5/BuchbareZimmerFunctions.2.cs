@@ -193,12 +193,12 @@ namespace IxneDex.BusinessLayer.IBE.V5
                                 }
                                 else
                                 {
-                                    // Flat-rate (pauschal) categories price by adult count. All
+                                    // Per-person (ProPerson) categories price by adult count. All
                                     // other kinds use the row with PERSONENANZAHL -1. Child tiers
                                     // (PREISTYP 1) are added in both cases.
                                     switch (cls_Kategorie.enumPreisArt)
                                     {
-                                        case KategoriePreisArt.pauschal:
+                                        case Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson:
                                             {
                                                 if (kd != "")
                                                 {
@@ -363,7 +363,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                                     }
                                     else if (cls_Verfuegbarkeiten != null && cls_Verfuegbarkeiten.L_V != null)
                                     {
-                                        Verfuegbarkeit cls_Verfuegbarkeit = cls_Verfuegbarkeiten.L_V.FirstOrDefault(x => x.Datum.Date == DateTime_Temp.Date);
+                                        Admin.Verfuegbarkeiten.Verfuegbarkeit cls_Verfuegbarkeit = cls_Verfuegbarkeiten.L_V.FirstOrDefault(x => x.Datum.Date == DateTime_Temp.Date);
                                         if (cls_Verfuegbarkeit != null)
                                         {
                                             cls_Tag.iVerfuegbarkeit = cls_Verfuegbarkeit.iAnz - iBelegt;

@@ -18,21 +18,21 @@ namespace IxneDex.BusinessLayer.IBE.V5
         private int iAnzahlKinder;
         private int iAnzahlKinderZusaetzlich;
 
-        private Konfiguration.Allgemein.EnumBuchungsart enumBuchungsart;
-        private Konfiguration.Allgemein.EnumBuchungsgarantie enumBuchungsgarantie;
+        private Admin.Konfiguration.Allgemein.EnumBuchungsart enumBuchungsart;
+        private Admin.Konfiguration.Allgemein.EnumBuchungsgarantie enumBuchungsgarantie;
         private bool bGarantieErforderlich;
 
         private List<ZimmerDatenbank> ListMoeglicheZimmer = new List<ZimmerDatenbank>();
 
-        private List<Konfiguration.Kinderpreisstufen> List_Kinderpreisstufen = new List<Konfiguration.Kinderpreisstufen>();
+        private List<Admin.Konfiguration.Kinderpreisstufen> List_Kinderpreisstufen = new List<Admin.Konfiguration.Kinderpreisstufen>();
 
-        private List<Zusatzoptionen.Stornofrist> ListStornofrist = new List<Zusatzoptionen.Stornofrist>();
+        private List<Admin.Zusatzoptionen.Stornofrist> ListStornofrist = new List<Admin.Zusatzoptionen.Stornofrist>();
 
         private IBE IBE_Temp = new IBE();
-        Konfiguration.Allgemein Allgemein_Temp = new Konfiguration.Allgemein();
+        Admin.Konfiguration.Allgemein Allgemein_Temp = new Admin.Konfiguration.Allgemein();
         private string sPfadBilder = "";
 
-        private Konfiguration.Allgemein.EnumAnzahlungArt enumAnzahlungArt = Konfiguration.Allgemein.EnumAnzahlungArt.Prozent;
+        private Admin.Konfiguration.Allgemein.EnumAnzahlungArt enumAnzahlungArt = Admin.Konfiguration.Allgemein.EnumAnzahlungArt.Prozent;
 
         private string sBuchungsgarantie = "";
         private string sVorauszahlung = "";

@@ -759,6 +759,14 @@ namespace IxneDex.BusinessLayer.IBE.V5
         public List<Verpflegungen> ListVerpflegungen { get; set; }
         public bool bHotlineV4Aktiv { get; set; }
 
+        /// <summary>
+        /// A category counts as bookable until a check takes it out; KategorieId and sKategorieId
+        /// are the Id under the names the offer manager reads.
+        /// </summary>
+        public bool bAktiv { get; set; } = true;
+        public Guid KategorieId { get { return Id; } }
+        public string sKategorieId { get { return Id.ToString(); } }
+
         public ZimmerDatenbank() { }
     }
 
