@@ -16,7 +16,8 @@ using System.Web;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
-    public class UpdateRequestFunctions
+    using IxneDex = global::IxneDex;
+    public partial class UpdateRequestFunctions
     {
         public UpdateRequestFunctions()
         {
