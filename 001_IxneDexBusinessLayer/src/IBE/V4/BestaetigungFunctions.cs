@@ -28,7 +28,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
         {
             try
             {
-                var Allianz_Temp = new IxneDex.BusinessLayer.IBE.V4.Stornoversicherung.AllianzFunctions();
+                var Allianz_Temp = new IxneDex.BusinessLayer.IBE.V4.AllianzFunctions();
                 return Allianz_Temp.Get_Tarife(IBE_Temp);
             }
             catch (Exception) { throw; }
@@ -42,7 +42,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
         {
             try
             {
-                var Allianz_Temp = new IxneDex.BusinessLayer.IBE.V4.Stornoversicherung.AllianzFunctions();
+                var Allianz_Temp = new IxneDex.BusinessLayer.IBE.V4.AllianzFunctions();
                 return Allianz_Temp.Set_Tarif(IBE_Temp.AllianzIBE);
             }
             catch (Exception) { throw; }
@@ -179,7 +179,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung.ErvAtFunctions ErvAt_PC = new IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung.ErvAtFunctions();
                 IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung.ErvDeFunctions ErvDe_PC = new IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung.ErvDeFunctions();
 
-                var Allianz_IBE = new IxneDex.BusinessLayer.IBE.V4.Stornoversicherung.AllianzFunctions();
+                var Allianz_IBE = new IxneDex.BusinessLayer.IBE.V4.AllianzFunctions();
                 var Lizenz_Temp = Lizenz_PC.Get_Lizenz(IBE_Temp.sHotelId, IBE_Temp.sUser, false);
                 var Allianz_Temp = Allianz_PC.Get_Allianz(IBE_Temp.sHotelId);
                 var ErvAt_Temp = ErvAt_PC.Get_ErvAt(IBE_Temp.sHotelId);

@@ -18,7 +18,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
         public string sKMap { get; set; }
         public string sAMap { get; set; }
         public IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumWaehrung enumWaehrung { get; set; }
-        public IxneDex.BusinessLayer.IBE.V4.EnumAngebotArt enumAngebotArt { get; set; }
+        public IxneDex.BusinessLayer.EnumAngebotArt enumAngebotArt { get; set; }
         [Display(Name = "KategorieReservierung", ResourceType = typeof(IxneDex.Translation.IBE.Beschriftung))]
         public string sKBez { get; set; }
         [Display(Name = "VerpflegungReservierung", ResourceType = typeof(IxneDex.Translation.IBE.Beschriftung))]

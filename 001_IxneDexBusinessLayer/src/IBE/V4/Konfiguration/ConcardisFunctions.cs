@@ -12,9 +12,9 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 
         #endregion Konstruktoren
         #region Order
-        public void Create_Order(ref IxneDex.BusinessLayer.IBE.V4.Konfiguration.IBE IBE_Temp, IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.Concardis Concardis_Temp, bool bInlineIframe, bool bHeader, bool bOnePage)
+        public void Create_Order(ref IxneDex.BusinessLayer.IBE.V4.IBE IBE_Temp, IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.Concardis Concardis_Temp, bool bInlineIframe, bool bHeader, bool bOnePage)
         {
-            IxneDex.BusinessLayer.IBE.V4.Konfiguration.Functions clsFunctions = new IxneDex.BusinessLayer.IBE.V4.Konfiguration.Functions();
+            IxneDex.BusinessLayer.Functions clsFunctions = new IxneDex.BusinessLayer.Functions();
             IxneDex.Database.SqlFunctions clsSql = new IxneDex.Database.SqlFunctions();
             
             try
@@ -188,9 +188,9 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
         #endregion Order
 
         #region GetOrder
-        public void Get_Order(ref IxneDex.BusinessLayer.IBE.V4.Konfiguration.IBE IBE_Temp)
+        public void Get_Order(ref IxneDex.BusinessLayer.IBE.V4.IBE IBE_Temp)
         {
-            IxneDex.BusinessLayer.IBE.V4.Konfiguration.Functions clsFunctions = new IxneDex.BusinessLayer.IBE.V4.Konfiguration.Functions();
+            IxneDex.BusinessLayer.Functions clsFunctions = new IxneDex.BusinessLayer.Functions();
 
             try
             {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
+using IxneDex.Database;
 using static IxneDex.BusinessLayer.Admin.Rabatte.HotDeal;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration

@@ -30,7 +30,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
         /// Gibt eine Liste mit Zimmer-Daten inkl. Verfügbarkeiten und Preise zurück, die sich innerhalb des gewählten Zeitraumes befinden.
         /// Folgende Parameter werden benötigt: IBE.sHotelId, DateTime_Start, Datetime_Ende, List_Kinderpreisstufen.
         /// </summary>
-        public List<V4.ZimmerDatenbank> Get_ZimmerKalender(Database.IBE.V4.Konfiguration.IBE IBE_Temp, DateTime DateTime_Start, DateTime Datetime_Ende, List<Kinderpreisstufen> List_Kinderpreisstufen)
+        public List<V4.ZimmerDatenbank> Get_ZimmerKalender(V4.IBE IBE_Temp, DateTime DateTime_Start, DateTime Datetime_Ende, List<Kinderpreisstufen> List_Kinderpreisstufen)
         {
             Functions Functions_Temp = new Functions();
             SqlFunctions SqlFunctions_Temp = new SqlFunctions();

@@ -3,6 +3,7 @@ using System.Data;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme;
 using IxneDex.Database;
+using IxneDex.BusinessLayer.Angebotmanager;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {

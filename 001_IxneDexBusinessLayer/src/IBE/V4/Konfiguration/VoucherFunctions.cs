@@ -15,6 +15,7 @@ using System.Transactions;
 
 using IxneDex.Translation.Admin;
 using IxneDex.Translation.IBE;
+using IxneDex.BusinessLayer.IBE.V5.Konfiguration;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {
