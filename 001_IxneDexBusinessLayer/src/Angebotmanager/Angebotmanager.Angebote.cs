@@ -457,7 +457,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     {
                         if (List_StornofristArt_Temp[iListStornofrist].L_K != null && List_StornofristArt_Temp[iListStornofrist].L_K.Count > 0)
                         {
-                            Kategorie Kategorie_Temp = List_StornofristArt_Temp[iListStornofrist].L_K.FirstOrDefault(o => o.KId == KategorieId);
+                            BusinessLayer.Kategorie Kategorie_Temp = List_StornofristArt_Temp[iListStornofrist].L_K.FirstOrDefault(o => o.KId == KategorieId);
                             if (Kategorie_Temp != null)
                             {
                                 string StornofristUhrzeit_Temp = "";

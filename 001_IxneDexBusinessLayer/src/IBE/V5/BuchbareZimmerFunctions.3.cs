@@ -552,10 +552,11 @@ namespace IxneDex.BusinessLayer.IBE.V5
             string sStornofrist_Temp = "";
             DateTime Stornofrist_Temp = new DateTime(DateTime_Anreise.Year, DateTime_Anreise.Month, DateTime_Anreise.Day, 23, 59, 59);
 
+            EnumAngebotArt enumAngebotArt = Raten_Temp.enumAngebotArt;
             if (ListStornofrist != null)
             {
                 Admin.Zusatzoptionen.Stornofrist Stornofrist_Regel = ListStornofrist.FirstOrDefault(o =>
-                    (Raten_Temp.enumAngebotArt == EnumAngebotArt.Arrangement ? o.bArrangement : Raten_Temp.enumAngebotArt == EnumAngebotArt.HotDeal ? o.bHotDeal : o.bTagespreis) &&
+                    (enumAngebotArt == EnumAngebotArt.Arrangement ? o.bArrangement : enumAngebotArt == EnumAngebotArt.HotDeal ? o.bHotDeal : o.bTagespreis) &&
                     o.L_K != null && o.L_K.Any(k => k.KId == KategorieId && k.bAktiv));
                 if (Stornofrist_Regel != null)
                 {
