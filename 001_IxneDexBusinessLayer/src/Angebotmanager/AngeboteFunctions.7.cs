@@ -74,7 +74,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                             Guid KategorieId = IBE_Temp.List_Zimmer[iIndex].List_Angebote[iAngebot].KategorieId;
 
                                             //Ist in der HotDeal-Liste die Kategorie vorhanden?
-                                            Admin.Rabatte.Kategorie kategorie = list[iHotdeal].L_K.FirstOrDefault(o => o.KId == KategorieId);
+                                            BusinessLayer.Kategorie kategorie = list[iHotdeal].L_K.FirstOrDefault(o => o.KId == KategorieId);
 
                                             //Kategorie gefunden
                                             if (kategorie != null && kategorie.bAktiv == true)
@@ -82,7 +82,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                 // The price entry is looked up by the same
                                                 // KategorieId as the active category. A missing
                                                 // entry or a value of 0 leaves the offer unchanged.
-                                                Admin.Rabatte.Preis preis = list[iHotdeal].L_P.FirstOrDefault(o => o.KId == KategorieId);
+                                                BusinessLayer.Preis preis = list[iHotdeal].L_P.FirstOrDefault(o => o.KId == KategorieId);
 
                                                 //Preis gefunden
                                                 if (preis != null && preis.dPreis != 0)
@@ -248,12 +248,12 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         Guid KategorieId = IBE_Temp.List_Zimmer[iIndex].List_Angebote[iKurzzeit].KategorieId;
 
                                         //Ist in der HotDeal-Liste die Kategorie vorhanden?
-                                        Admin.Rabatte.Kategorie kategorie = list[iKurzzeit_Liste].L_K.FirstOrDefault(o => o.KId == KategorieId);
+                                        BusinessLayer.Kategorie kategorie = list[iKurzzeit_Liste].L_K.FirstOrDefault(o => o.KId == KategorieId);
 
                                         //Kategorie gefunden
                                         if (kategorie != null && kategorie.bAktiv == true)
                                         {
-                                            Admin.Rabatte.Preis preis = list[iKurzzeit_Liste].L_P.FirstOrDefault(o => o.KId == KategorieId);
+                                            BusinessLayer.Preis preis = list[iKurzzeit_Liste].L_P.FirstOrDefault(o => o.KId == KategorieId);
 
                                             //Preis gefunden
                                             if (preis != null && preis.dPreis != 0 && IBE_Temp.List_Zimmer[iIndex].List_Angebote[iKurzzeit].List_Tagespreise != null)
@@ -279,13 +279,13 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                             // entry for that date, the day counts as allowed.
                                                             // Only an explicit entry with bAktiv false skips the
                                                             // day.
-                                                            Admin.Zusatzoptionen.Zulassen zulassen = list[iKurzzeit_Liste].L_Z.FirstOrDefault(o => o.iJahr == DateTime_Temp.Year);
+                                                            BusinessLayer.Zulassen zulassen = list[iKurzzeit_Liste].L_Z.FirstOrDefault(o => o.iJahr == DateTime_Temp.Year);
 
                                                             //Zulassen gefunden
                                                             if (zulassen != null)
                                                             {
                                                                 //Aktiv suchen
-                                                                Admin.Zusatzoptionen.Aktiv aktiv = zulassen.L_A.FirstOrDefault(o => o.Datum == DateTime_Temp);
+                                                                BusinessLayer.Aktiv aktiv = zulassen.L_A.FirstOrDefault(o => o.Datum == DateTime_Temp);
 
                                                                 //Wenn ein Eintrag vorhanden ist, dann muss der auf bAktiv sein, um diese Kurzzeit gültig zu machen.
                                                                 if (aktiv != null)
@@ -456,12 +456,12 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         Guid KategorieId = IBE_Temp.List_Zimmer[iIndex].List_Angebote[iAngebot].KategorieId;
 
                                         //Ist in der HotDeal-Liste die Kategorie vorhanden?
-                                        Admin.Rabatte.Kategorie kategorie = list[iBonus].L_K.FirstOrDefault(o => o.KId == KategorieId);
+                                        BusinessLayer.Kategorie kategorie = list[iBonus].L_K.FirstOrDefault(o => o.KId == KategorieId);
 
                                         //Kategorie gefunden
                                         if (kategorie != null && kategorie.bAktiv == true)
                                         {
-                                            Admin.Rabatte.Preis preis = list[iBonus].L_P.FirstOrDefault(o => o.KId == KategorieId);
+                                            BusinessLayer.Preis preis = list[iBonus].L_P.FirstOrDefault(o => o.KId == KategorieId);
 
                                             //Preis gefunden
                                             if (preis != null && preis.dPreis != 0)

@@ -11,6 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Serialization;
+using System.Net.Mime;
 
 namespace IxneDex.BusinessLayer.Angebotmanager
 {
@@ -215,7 +216,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                     KommunikationFunctions Kommunikation_Temp = new KommunikationFunctions();
                                     // Bemerkung zur Anfrage bei den Kommunikationsnachrichten eintragen
                                     string sInfoZurAnfrage = "Comment with the request: ";
-                                    if (Konfiguration_Allgemein.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch) { sInfoZurAnfrage = "Bemerkung bei der Anfrage: "; }
+                                    if (Konfiguration_Allgemein.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch) { sInfoZurAnfrage = "Bemerkung bei der Anfrage: "; }
                                     Kommunikation_Temp.Save_Kommunikation(AngebotId, UserId, Konfiguration_Allgemein.sHotelId, sInfoZurAnfrage + IBE_Temp.sBestellerZusatzinfo, true);
                                 }
                             }
@@ -1167,7 +1168,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 string sGutscheinBetrag = "Voucher amount";
                 if (Allgemein_Temp.bNurAnfragen) { sBetreff = "New online request"; }
                 // Optionaler Teil (deutsche Sprache)
-                if (Allgemein_Temp.enumSprache == IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Online-Buchung";
                     sBestellerdaten = "Daten des Bestellers";
@@ -1703,7 +1704,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 // Betreff für Bestätigung Buchung
                 string sBetreff = "New online booking";
                 if (Allgemein_Temp.bNurAnfragen) { sBetreff = "New online request"; }
-                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Online-Buchung";
                     if (Allgemein_Temp.bNurAnfragen) { sBetreff = "Neue Online-Anfrage"; }
@@ -1748,11 +1749,11 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 string sName = "";
                 if (IBE_Temp.enumBestellerAnrede == Admin.Verwaltung.EnumAnrede.Frau)
                 {
-                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch) { sName = "Frau"; } else { sName = "Mrs."; }
+                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch) { sName = "Frau"; } else { sName = "Mrs."; }
                 }
                 else if (IBE_Temp.enumBestellerAnrede == Admin.Verwaltung.EnumAnrede.Herr)
                 {
-                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch) { sName = "Herr"; } else { sName = "Mr."; }
+                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch) { sName = "Herr"; } else { sName = "Mr."; }
                 }
                 if (!string.IsNullOrWhiteSpace(IBE_Temp.sBestellerVorname))
                 {
@@ -1767,13 +1768,13 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 sName = sName + ", " + IBE_Temp.sBestellerEmail;
                 // Text für EMail an das HOtel zusammenbauen
                 string sKeepString = "In the online booking just made, the orderer (" + sName + ") has indicated to want to subscribe to the newsletter. The guest's consent must be logged via the double opt-in procedure.\r\nFor this purpose, you must first send the guest an e-mail confirming his newsletter subscription. The guest must confirm this e-mail to you again. Only when you have received this confirmation may the guest receive your newsletter.\r\nThe guest's confirmation is your legal assurance that the guest has consented to receive the newsletter.\r\n\r\nThis message was created automatically on " + System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + ". No response is required!";
-                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sKeepString = "In der soeben vorgenommenen Online-Buchung hat der Besteller (" + sName + ") angegeben den Newsletter abonnieren zu wollen. Die Einwilligung des Gastes muss über das Double-Opt-In-Verfahren protokolliert werden.\r\nDem Gast muss hierzu zunächst von Ihnen eine E-Mail mit der Bestätigung seiner Newsletter-Anmeldung zugesandt werden. Diese E-Mail muss der Gast gegenüber Ihnen erneut bestätigen. Erst wenn Sie diese Bestätigung erhalten haben, darf der Gast Ihren Newsletter erhalten.\r\nDie Bestätigung des Gastes ist Ihre rechtliche Absicherung, dass der Gast eingewilligt hat den Newsletter zu erhalten.\r\n\r\nDiese Nachricht wurde am " + System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + " automatisch erzeugt. Es ist keine Antwort erforderlich!";
                 }
                 // Betreff erstellen
                 string sBetreff = "New newsletter subscription";
-                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Newsletter-Anmeldung";
                 }

@@ -83,7 +83,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                     if (IBE_Temp.List_Zimmer[i1].List_Angebote[i2].bGarantie && IBE_Temp.List_Zimmer[i1].List_Angebote[i2].dAnzahlung > 0)
                                     {
                                         //Prozentuale Anzahlung
-                                        if (IBE_Temp.enumAnzArt == Admin.Konfiguration.Allgemein.EnumAnzahlungArt.Prozent || IBE_Temp.List_Zimmer[i1].List_Angebote[i2].enumAngebotArt == Angebotmanager.EnumAngebotArt.HotDeal)
+                                        if (IBE_Temp.enumAnzArt == Admin.Konfiguration.Allgemein.EnumAnzahlungArt.Prozent || IBE_Temp.List_Zimmer[i1].List_Angebote[i2].enumAngebotArt == EnumAngebotArt.HotDeal)
                                         {
                                             //Wenn es einen Hotdealrabatt gibt, diesen bei der Anzahlung berücksichtigen
                                             if (IBE_Temp.List_Zimmer[i1].List_Angebote[i2].dGesamtpreisRabatt > 0)

@@ -21,6 +21,15 @@ namespace IxneDex.BusinessLayer.Admin.Preise
         public List<Verfuegbarkeit> L_V { get; set; }
         public List<Person> L_P { get; set; }
         public List<Kinderpreisstufe> L_Kps { get; set; }
+
+        /// <summary>
+        /// Value of PREISTYP in PREISE: 0 a price per number of persons, 1 a child price tier.
+        /// </summary>
+        public enum EnumPreisTyp
+        {
+            Person = 0,
+            Kind = 1
+        }
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 					Anfrage_Temp.sLogo = CaesarFunctions.Check_NullValues(dtAllgemein.Rows[0]["LOGO_DATEINAME"], "STRING").ToString();
 					Anfrage_Temp.sHomepage = CaesarFunctions.Check_NullValues(dtAllgemein.Rows[0]["INTERNET"], "STRING").ToString();
 
-					if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.Deutsch)
+					if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.deutsch)
 					{
 						Anfrage_Temp.sEmailText = "Sehr geehrte Damen und Herren, \r\n\r\nda eine Online-Buchung für den von mir vorgegebenen Termin nicht möglich ist, sende ich Ihnen hiermit eine E-Mail Anfrage.\r\n\r\nIch möchte Folgendes buchen:\r\n";
 					}
@@ -49,7 +49,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 						Arrangement Arr_Temp = IBE_Temp.L_Arr.FirstOrDefault(o => o.Id == Guid.Parse(IBE_Temp.sArrId));
 						if (Arr_Temp != null)
 						{
-							if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.Deutsch)
+							if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.deutsch)
 							{
 								Anfrage_Temp.sEmailText += "Angebot \"" + Arr_Temp.sBez + "\"\r\n";
 							}
@@ -66,7 +66,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 						{
 							if (IBE_Temp.L_BZ[i].bAktiv)
 							{
-								if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.Deutsch)
+								if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.deutsch)
 								{
 									Anfrage_Temp.sEmailText += "1 Zimmer vom " + IBE_Temp.L_BZ[i].sAnreise + " bis " + IBE_Temp.L_BZ[i].sAbreise + " für " + IBE_Temp.L_BZ[i].iAnzErwachsene.ToString() + " Erwachsene";
 									if (IBE_Temp.L_BZ[i].iAnzErwachsene == 1)
@@ -85,7 +85,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 
 								if (IBE_Temp.L_BZ[i].iAnzKinder > 0)
 								{
-									if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.Deutsch)
+									if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.deutsch)
 									{
 										Anfrage_Temp.sEmailText += " und " + IBE_Temp.L_BZ[i].iAnzKinder.ToString() + " Kind";
 										if (IBE_Temp.L_BZ[i].iAnzKinder > 1)
@@ -143,7 +143,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 										Anfrage_Temp.sEmailText += ", " + IBE_Temp.L_BZ[i].iAltK10.ToString();
 									}
 
-									if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.Deutsch)
+									if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.deutsch)
 									{
 										Anfrage_Temp.sEmailText += " Jahre)";
 									}
@@ -155,7 +155,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 
 								if (!string.IsNullOrWhiteSpace(IBE_Temp.L_BZ[i].sBuCode))
 								{
-									if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.Deutsch)
+									if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.deutsch)
 									{
 										Anfrage_Temp.sEmailText += " - Buchungscode " + IBE_Temp.L_BZ[i].sBuCode;
 									}
@@ -170,7 +170,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 						}
 					}
 
-					if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.Deutsch)
+					if (IBE_Temp.sSprache.Contains("de") && IBE_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.deutsch)
 					{
 						Anfrage_Temp.sEmailText += "Bitte teilen Sie mir schnellstmöglich mit, ob eine entsprechende Buchung möglich ist.\r\n\r\nVielen Dank.";
 					}
@@ -201,7 +201,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 				string Absender = "Sender";
 				string EMail = "Email address";
 				string Anfrage = "Request";
-				if (Anfrage_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.Deutsch)
+				if (Anfrage_Temp.enumSprache == PortalBusinessLayer.Allgemein.EnumSprache.deutsch)
 				{
 					Betreff = "Neue Buchungsanfrage";
 					Absender = "Absender";

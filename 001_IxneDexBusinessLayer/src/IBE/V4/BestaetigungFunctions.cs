@@ -984,7 +984,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                     sBetreffBuchung = "Change of a reservation (" + IBE_Temp.sResNr + ")";
                 }
 
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     sBetreffBuchung = "Neue Online-Buchung (" + IBE_Temp.sResNr + ")";
                     sDatenWerParucht = "Daten des Bestellers";
@@ -1501,12 +1501,12 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 // with the name directly.
                 if (IBE_Temp.enumReAnrede == IxneDex.BusinessLayer.Admin.Verwaltung.EnumAnrede.Frau)
                 {
-                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch) { SenderInfo = "Frau"; }
+                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch) { SenderInfo = "Frau"; }
                     else { SenderInfo = "Mrs."; }
                 }
                 else if (IBE_Temp.enumReAnrede == IxneDex.BusinessLayer.Admin.Verwaltung.EnumAnrede.Herr)
                 {
-                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch) { SenderInfo = "Herr"; }
+                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch) { SenderInfo = "Herr"; }
                     else { SenderInfo = "Mr."; }
                 }
                 if (!string.IsNullOrWhiteSpace(IBE_Temp.sReVorname)) { if (!string.IsNullOrWhiteSpace(SenderInfo)) { SenderInfo = SenderInfo + " "; } SenderInfo = SenderInfo + IBE_Temp.sReVorname; }
@@ -1526,7 +1526,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 String Body = BodyEnglisch;
                 String Betreff = "New newsletter subscription";
 
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     Body = BodyDeutsch;
                     Betreff = "Neue Newsletter-Anmeldung";
@@ -1595,7 +1595,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 {
                     sTemp = "Change of a reservation (" + IBE_Temp.sResNr + ")";
                 }
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     sTemp = "Neue Online-Buchung (" + IBE_Temp.sResNr + ")";
                     if (Allgemein_Temp.bNurAnfragen)

@@ -248,7 +248,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 string sGastAdresseZeile2 = "";
                 if (!bGast)
                 {
-                    if ((int)Allgemein_Temp.enumSprache == (int)Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                    if ((int)Allgemein_Temp.enumSprache == (int)Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                     {
                         sBetreff = "Stornierung einer Online-Buchung";
                         sText = "Nachfolgende Buchung wurde storniert";
@@ -395,7 +395,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
             try
             {
                 string sBetreff = "Cancellation of an online booking";
-                if ((int)Allgemein_Temp.enumSprache == (int)Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if ((int)Allgemein_Temp.enumSprache == (int)Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Stornierung einer Online-Buchung";
                 }

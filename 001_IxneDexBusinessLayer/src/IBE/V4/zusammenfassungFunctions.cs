@@ -178,7 +178,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                     {
                         var functionsHobex = new IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.HobexFunctions();
                         var functionsHobexIframe = new IxneDex.BusinessLayer.IBE.V4.Konfiguration.HobexFunctions();
-                        Hobex modelHobex = functionsHobex.Get_Hobex(IBE_Temp.sHotelId);
+                        Admin.Schnittstellen.WeitereSysteme.Hobex modelHobex = functionsHobex.Get_Hobex(IBE_Temp.sHotelId);
                         if (modelHobex != null)
                         {
                             if ((modelHobex.bAktiv) && (!String.IsNullOrWhiteSpace(modelHobex.sBearer)) && (!String.IsNullOrWhiteSpace(modelHobex.sEntityId)) && ((modelHobex.bZahlungPflicht) || (IBE_Temp.bZahlungOption) || (IBE_Temp.bZahlungPflicht)))

@@ -952,7 +952,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 {
                     sBetreff = "Change of a reservation (" + IBE_Temp.sReservierungsNr + ")";
                 }
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Online-Buchung (" + IBE_Temp.sReservierungsNr + ")";
                     cTeilnehmer = "Daten des Bestellers";
@@ -1645,7 +1645,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
                 if (IBE_Temp.enumBestellerAnrede == EnumAnrede.Frau)
                 {
-                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                     {
                         cGuest = "Frau";
                     }
@@ -1656,7 +1656,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 }
                 else if (IBE_Temp.enumBestellerAnrede == EnumAnrede.Herr)
                 {
-                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                     {
                         cGuest = "Herr";
                     }
@@ -1687,7 +1687,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 string sText = "In the online booking just made, the orderer (" + cGuest + ") has indicated to want to subscribe to the newsletter. The guest's consent must be logged via the double opt-in procedure.\r\n" +
                                 "For this purpose, you must first send the guest an e-mail confirming his newsletter subscription. The guest must confirm this e-mail to you again. Only when you have received this confirmation may the guest receive your newsletter.\r\n" +
                                 "The guest's confirmation is your legal assurance that the guest has consented to receive the newsletter.\r\n\r\nThis message was created automatically on " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + ". No response is required!";
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     sText = "In der soeben vorgenommenen Online-Buchung hat der Besteller (" + cGuest + ") angegeben den Newsletter abonnieren zu wollen. Die Einwilligung des Gastes muss über das Double-Opt-In-Verfahren protokolliert werden.\r\n" +
                             "Dem Gast muss hierzu zunächst von Ihnen eine E-Mail mit der Bestätigung seiner Newsletter-Anmeldung zugesandt werden. Diese E-Mail muss der Gast gegenüber Ihnen erneut bestätigen. Erst wenn Sie diese Bestätigung erhalten haben, darf der Gast Ihren Newsletter erhalten.\r\n" +
@@ -1695,7 +1695,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 }
 
                 sBetreff = "New newsletter subscription";
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Newsletter-Anmeldung";
                 }
@@ -1752,7 +1752,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 {
                     sBetreff = "Change of a reservation (" + IBE_Temp.sReservierungsNr + ")";
                 }
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Online-Buchung (" + IBE_Temp.sReservierungsNr + ")";
                     if(bAenderung == true)

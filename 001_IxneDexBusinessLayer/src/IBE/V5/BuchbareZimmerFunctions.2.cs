@@ -72,7 +72,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                     KontingentDatenFunctions cls_KontingentDatenFunctions = new KontingentDatenFunctions();
                     KinderpreisstufenFunctions cls_KinderpreisstufenFunctions = new KinderpreisstufenFunctions();
 
-                    List<Kategorie> List_Kategorien = cls_KategorieFunctions.Get_Kategorieliste(IBE_Temp.sHotelId);
+                    List<Admin.Konfiguration.Kategorie> List_Kategorien = cls_KategorieFunctions.Get_Kategorieliste(IBE_Temp.sHotelId);
                     ArrangementZulassenListe cls_ArrangementZulassenListe = cls_ArrangementZulassenFunctions.Get_ArrangementZulassenListe(IBE_Temp.sHotelId, "IBE");
                     List<ArrangementDaten> List_Arrangements = cls_ArrangementDatenFunctions.Get_Arrangementliste(IBE_Temp.sHotelId);
                     List<KontingentDaten> List_KontingentDaten = cls_KontingentDatenFunctions.Get_KontingentListe(IBE_Temp.sHotelId);
@@ -124,7 +124,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                     {
                         string kd = "";
                         int iGesamtPersonen = cls_AnfrageZimmer.iAnzahlErwachsene + cls_AnfrageZimmer.iAnzahlKinder;
-                        List<Kategorie> List_Kategorie = null;
+                        List<Admin.Konfiguration.Kategorie> List_Kategorie = null;
                         // A request with zero persons, when the occupancy is to be taken over,
                         // gets every category with no occupancy filter.
                         if (bBelegungUebernehmen && iGesamtPersonen == 0)
@@ -181,7 +181,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
                         if (List_Kategorie != null && List_Kategorie.Count > 0)
                         {
-                            foreach (Kategorie cls_Kategorie in List_Kategorie)
+                            foreach (Admin.Konfiguration.Kategorie cls_Kategorie in List_Kategorie)
                             {
                                 cls_AnfrageZimmer.List_Zimmer.Add(new Kalender.Zimmer { KategorieId = cls_Kategorie.Id });
                                 // With zero persons and taken-over occupancy, prices are filtered

@@ -251,7 +251,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
                 if (bGast == false)
                 {
-                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                     {
                         sBetreff = "Stornierung einer Online-Buchung";
                         sText1 = "Nachfolgende Buchung wurde storniert";
@@ -399,7 +399,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
             {
                 // Betreff definieren
                 String sSubject = "Cancellation of an online booking";
-                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch) { sSubject = "Stornierung einer Online-Buchung"; }
+                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch) { sSubject = "Stornierung einer Online-Buchung"; }
 
                 // E-Mail im Mail-Log speichern
                 Save_Bestaetigung(Reservierung_Temp.sHotelId, "reservierung@reservations.example", "reservierung@reservations.example", Allgemein_Temp.sEmail1, Allgemein_Temp.sEmail2, "reservierung@reservations.example", "", sSubject, sBestaetigung);

@@ -209,7 +209,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                     DateTime dateStart = new DateTime(i, 1, 1);
                     DateTime dateEnde = new DateTime(i, 12, 31);
 
-                    IxneDex.BusinessLayer.Admin.Rabatte.Zulassen ZulassenTemp = new Zulassen();
+                    BusinessLayer.Zulassen ZulassenTemp = new Zulassen();
                     ZulassenTemp.L_A = new List<Aktiv>();
 
                     ZulassenTemp.Id = Guid.Empty;

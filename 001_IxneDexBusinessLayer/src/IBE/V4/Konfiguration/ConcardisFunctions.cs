@@ -82,7 +82,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 
                                     if (IBE_Temp.L_BZ[MySaison].L_Z[MyZimmer].bGarantie && IBE_Temp.L_BZ[MySaison].L_Z[MyZimmer].dAnzahlung > 0)
                                     {
-                                        if (IBE_Temp.enumAnzArt == IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumAnzahlungArt.Prozent || IBE_Temp.L_BZ[MySaison].L_Z[MyZimmer].enumAngebotArt == IxneDex.BusinessLayer.IBE.EnumAngebotArt.HotDeal)
+                                        if (IBE_Temp.enumAnzArt == IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumAnzahlungArt.Prozent || IBE_Temp.L_BZ[MySaison].L_Z[MyZimmer].enumAngebotArt == IxneDex.BusinessLayer.EnumAngebotArt.HotDeal)
                                         {
                                             if (IBE_Temp.L_BZ[MySaison].L_Z[MyZimmer].dGesamtpreisRabatt > 0)
                                             {

@@ -14,7 +14,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 
         #region Hobex Functions
 
-        public void Create_Iframe(ref IBE IBE_Temp, Hobex Hobex_Temp)
+        public void Create_Iframe(ref IBE IBE_Temp, Admin.Schnittstellen.WeitereSysteme.Hobex Hobex_Temp)
         {
             Functions FE = new Functions();
 
@@ -321,7 +321,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
             {
                 IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.HobexFunctions HobexFunc = new IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.HobexFunctions();
 
-                Hobex Hobex_Temp = HobexFunc.Get_Hobex(IBE_Temp.sHotelId);
+                Admin.Schnittstellen.WeitereSysteme.Hobex Hobex_Temp = HobexFunc.Get_Hobex(IBE_Temp.sHotelId);
 
                 string sUrl = "https://oppwa.com/v1/checkouts/" + IBE_Temp.sHobexCheckoutId + "/payment?entityId=" + Hobex_Temp.sEntityId;
 

@@ -48,9 +48,9 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                 for (int z = 0; z < dtBonus_Temp.Rows.Count; z++)
                 {
                     IxneDex.BusinessLayer.Admin.Rabatte.Bonus Bonus_Temp = new IxneDex.BusinessLayer.Admin.Rabatte.Bonus();
-                    Bonus_Temp.L_Z = new List<IxneDex.BusinessLayer.Admin.Rabatte.Zulassen>();
+                    Bonus_Temp.L_Z = new List<BusinessLayer.Zulassen>();
                     Bonus_Temp.L_P = new List<IxneDex.BusinessLayer.Preis>();
-                    Bonus_Temp.L_K = new List<IxneDex.BusinessLayer.Admin.Rabatte.Kategorie>();
+                    Bonus_Temp.L_K = new List<BusinessLayer.Kategorie>();
 
                     if (Convert.ToBoolean(Functions_Temp.Check_NullValues(dtBonus_Temp.Rows[z]["DURCHGEHEND_GUELTIG"], "BOOL")) || ((IxneDex.BusinessLayer.Admin.Rabatte.Bonus.EnumBerechnung)Functions_Temp.Check_NullValues(dtBonus_Temp.Rows[z]["BERECHNUNG"], "INT") == IxneDex.BusinessLayer.Admin.Rabatte.Bonus.EnumBerechnung.Komplett &&
                                                                                             Functions_Temp.Check_Aktiv("BONUS_AKTIV", "BONUS_ID", Functions_Temp.Check_NullValues(dtBonus_Temp.Rows[z]["ID"], "GUID").ToString(), Anreise, Abreise)) ||
@@ -96,7 +96,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                     DataTable dtTemp = SqlFunctions_Temp.Get_DataFromDatabase("select * from BONUS_KATEGORIE left join KATEGORIE on BONUS_KATEGORIE.KATEGORIE_ID = KATEGORIE.ID where BONUS_ID='" + BonusId.ToString() + "' and AKTIV='" + true.ToString() + "'");
                     for (int x = 0; x < dtTemp.Rows.Count; x++)
                     {
-                        Admin.Rabatte.Kategorie Kategorie_Temp = new Admin.Rabatte.Kategorie();
+                        BusinessLayer.Kategorie Kategorie_Temp = new BusinessLayer.Kategorie();
                         Functions_Temp.Add_Kategorie(ref Kategorie_Temp, (Guid)Functions_Temp.Check_NullValues(dtTemp.Rows[x]["ID"], "GUID"), (Guid)Functions_Temp.Check_NullValues(dtTemp.Rows[x]["KATEGORIE_ID"], "GUID"), Convert.ToBoolean(Functions_Temp.Check_NullValues(dtTemp.Rows[x]["AKTIV"], "BOOL")), Functions_Temp.Get_BezeichnungIbe(dtTemp, x, sSprache), Functions_Temp.Check_NullValues(dtTemp.Rows[x]["HOTEL_ID"], "STRING").ToString());
                         Bonus_Temp.L_K.Add(Kategorie_Temp);
                     }
@@ -189,8 +189,8 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                     DateTime StartAnreise = new DateTime(iYear, 1, 1);
                     DateTime EndeAnreise = new DateTime(iYear, 12, 31);
 
-                    IxneDex.BusinessLayer.Admin.Rabatte.Zulassen Zulassen_Temp = new IxneDex.BusinessLayer.Admin.Rabatte.Zulassen();
-                    Zulassen_Temp.L_A = new List<IxneDex.BusinessLayer.Admin.Rabatte.Aktiv>();
+                    BusinessLayer.Zulassen Zulassen_Temp = new BusinessLayer.Zulassen();
+                    Zulassen_Temp.L_A = new List<BusinessLayer.Aktiv>();
                     Zulassen_Temp.Id = Guid.Empty;
                     Zulassen_Temp.sHotelId = Bonus_Temp.sHotelId;
                     Zulassen_Temp.iJahr = iYear;
@@ -233,8 +233,8 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                 {
                     if (Bonus_Temp != null)
                     {
-                        IxneDex.BusinessLayer.Admin.Rabatte.Zulassen Zulassen_Temp = new IxneDex.BusinessLayer.Admin.Rabatte.Zulassen();
-                        Zulassen_Temp.L_A = new List<IxneDex.BusinessLayer.Admin.Rabatte.Aktiv>();
+                        BusinessLayer.Zulassen Zulassen_Temp = new BusinessLayer.Zulassen();
+                        Zulassen_Temp.L_A = new List<BusinessLayer.Aktiv>();
                         Zulassen_Temp.Id = (Guid)Functions_Temp.Check_NullValues(dtBonusAktiv_Temp.Rows[x]["ID"], "GUID");
                         Zulassen_Temp.sHotelId = Functions_Temp.Check_NullValues(dtBonusAktiv_Temp.Rows[x]["HOTEL_ID"], "STRING").ToString();
                         Zulassen_Temp.iJahr = Convert.ToInt32(Functions_Temp.Check_NullValues(dtBonusAktiv_Temp.Rows[x]["JAHR"], "INT"));
@@ -246,7 +246,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                             bool bAktivDay_Temp = Convert.ToBoolean(Functions_Temp.Check_NullValues(dtBonusAktiv_Temp.Rows[x][sDay], "BOOL"));
                             if (Date_Temp.Year == Convert.ToInt32(Functions_Temp.Check_NullValues(dtBonusAktiv_Temp.Rows[x]["JAHR"], "INT")))
                             {
-                                Zulassen_Temp.L_A.Add(new IxneDex.BusinessLayer.Admin.Rabatte.Aktiv { Datum = Date_Temp, bAktiv = bAktivDay_Temp });
+                                Zulassen_Temp.L_A.Add(new BusinessLayer.Aktiv { Datum = Date_Temp, bAktiv = bAktivDay_Temp });
                                 if (bAktivDay_Temp)
                                 {
                                     bAktiv = true;

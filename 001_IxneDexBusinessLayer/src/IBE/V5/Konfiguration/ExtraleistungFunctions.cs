@@ -27,7 +27,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                     {
                         Extraleistungen.Add(new IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen.ExtraleistungDaten
                         {
-                            L_Z = new List<IxneDex.BusinessLayer.Admin.Rabatte.Zulassen>(),
+                            L_Z = new List<BusinessLayer.Zulassen>(),
 
                             Id = (Guid)Functions_Temp.Check_NullValues(dtExtra_Temp.Rows[x]["ID"], "GUID"),
                             sHotelId = Functions_Temp.Check_NullValues(dtExtra_Temp.Rows[x]["HOTEL_ID"], "STRING").ToString(),

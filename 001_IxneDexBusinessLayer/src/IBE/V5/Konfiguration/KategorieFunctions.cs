@@ -397,7 +397,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                                     //  Preis holen
                                     if (DataTable_Temp.Rows[j]["PREISTYP"] != System.DBNull.Value)
                                     {
-                                        if (Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[j]["PREISTYP"], "INT")) == (int)Preise.EnumPreisTyp.Person)
+                                        if (Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[j]["PREISTYP"], "INT")) == (int)Admin.Preise.Preise.EnumPreisTyp.Person)
                                         {
                                             Datum_Temp.ListPreisPerson.Add(new PreisPerson()
                                             {
