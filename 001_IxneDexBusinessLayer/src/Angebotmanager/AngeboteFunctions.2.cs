@@ -42,7 +42,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                String sAnredeFrau;
                String sAnredeHerr;
 
-               List<Verfuegbarkeit> listVerfuegbarkeit_Unbuchbar;
+               List<BusinessLayer.IBE.V5.Verfuegbarkeit> listVerfuegbarkeit_Unbuchbar;
                Guid guidReservierung;
                Int32 iReservierungsnummer;
                Int32 iReservierungscode;
@@ -72,7 +72,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                          sAnredeFrau = "Frau";
                          sAnredeHerr = "Herr";
                     }
-                    listVerfuegbarkeit_Unbuchbar = new List<Verfuegbarkeit>();
+                    listVerfuegbarkeit_Unbuchbar = new List<BusinessLayer.IBE.V5.Verfuegbarkeit>();
                     
                     using (TransactionScope transactionScope = new TransactionScope())
                     {
@@ -388,7 +388,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                               IBE_Temp.sReservierungscode = iReservierungscode.ToString();
                               IBE_Temp.sReservierungsnummer = iReservierungsnummer.ToString();
 
-                              if (listVerfuegbarkeit_Unbuchbar.FindAll(delegate(Verfuegbarkeit o)
+                              if (listVerfuegbarkeit_Unbuchbar.FindAll(delegate(BusinessLayer.IBE.V5.Verfuegbarkeit o)
                               {
                                    return (o.ListDatumVerfuegbarkeit.FindAll(delegate(DatumVerfuegbarkeit p)
                                          {

@@ -30,7 +30,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 IxneDex.BusinessLayer.IBE.V5.BuchbareZimmerFunctions BuchbareZimmerrFunctions_Temp = new BusinessLayer.IBE.V5.BuchbareZimmerFunctions();
 
                 // The price list is loaded once for all packages before filtering. L_PA is then
-                // searched by sArrangementId for each package.
+                // searched by the arrangement Id for each package.
                 IxneDex.BusinessLayer.Admin.Arrangements.Preisliste Preisliste_Temp = ArrangementFunctions_Temp.Get_PreiselisteVerfuegbarkeit(List_ArrangementDaten, IBE_Temp.sHotelId, DateTime_Anreise, DateTime_Abreise, Allgemein_Temp, List_Kinderpreisstufen, List_Kategorie);
                 if (List_ArrangementDaten != null && List_ArrangementDaten.Count > 0)
                 {
@@ -84,7 +84,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
 
                         // Packages without a price entry are skipped without creating any offer.
-                        IxneDex.BusinessLayer.Admin.Arrangements.Preise Preise_ListPreise = Preisliste_Temp.L_PA.FirstOrDefault(x => x.sArrangementId == List_ArrangementDaten[i].sArrangementId);
+                        IxneDex.BusinessLayer.Admin.Arrangements.Preise Preise_ListPreise = Preisliste_Temp.L_PA.FirstOrDefault(x => x.ArrId == List_ArrangementDaten[i].Id);
                         if (Preise_ListPreise != null)
                         {
 
@@ -186,7 +186,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                         // The category must have an entry in this package's
                                                         // price list. Otherwise no offer is created even
                                                         // though a room is free.
-                                                        IxneDex.BusinessLayer.Admin.Arrangements.ArrangementKategorie ArrangementKategorie_Temp = Preise_ListPreise.L_K.FirstOrDefault(x => x.sKategorieId == ListZimmer_Temp[iKategorie].sKategorieId);
+                                                        IxneDex.BusinessLayer.Admin.Arrangements.ArrangementKategorie ArrangementKategorie_Temp = Preise_ListPreise.L_K.FirstOrDefault(x => x.KId == ListZimmer_Temp[iKategorie].Id);
                                                         if (ArrangementKategorie_Temp != null)
                                                         {
                                                             bool bAdd = false;
@@ -362,7 +362,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                             // pass finds offers by Id alone.
                                             if (iAnzahlPersonenGesamt >= ListZimmer_Temp[iKategorie].iBelegungMin && iAnzahlPersonenGesamt <= ListZimmer_Temp[iKategorie].iBelegungMax)
                                             {
-                                                IxneDex.BusinessLayer.Admin.Arrangements.ArrangementKategorie ArrangementKategorie_Temp = Preise_ListPreise.L_K.FirstOrDefault(x => x.sKategorieId == ListZimmer_Temp[iKategorie].sKategorieId);
+                                                IxneDex.BusinessLayer.Admin.Arrangements.ArrangementKategorie ArrangementKategorie_Temp = Preise_ListPreise.L_K.FirstOrDefault(x => x.KId == ListZimmer_Temp[iKategorie].Id);
                                                 if (ArrangementKategorie_Temp != null)
                                                 {
                                                     #region Normal
@@ -370,7 +370,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                     // occupancy, not by the actual party size. Adults
                                                     // are therefore priced at the standard-occupancy
                                                     // rate, and children are added on top per age band.
-                                                    IxneDex.BusinessLayer.Admin.Arrangements.Person Person_Temp = ArrangementKategorie_Temp.L_P.FirstOrDefault(e => e.iPersonId == (ListZimmer_Temp[iKategorie].iBelegungStd));
+                                                    IxneDex.BusinessLayer.Admin.Arrangements.Person Person_Temp = ArrangementKategorie_Temp.L_P.FirstOrDefault(e => e.iAnz == (ListZimmer_Temp[iKategorie].iBelegungStd));
 
                                                     if (Person_Temp != null)
                                                     {
@@ -383,7 +383,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                         // that date. Only extension nights get one entry per
                                                         // night.
                                                         Tagespreis_Temp.DateTime_Datum = DateTime_Anreise;
-                                                        IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp = Person_Temp.L_PD.FirstOrDefault(x => x.DateTime_Datum == DateTime_Anreise);
+                                                        IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp = Person_Temp.L_PD.FirstOrDefault(x => x.Datum == DateTime_Anreise);
                                                         if (PreisDatum_Temp != null)
                                                         {
                                                             // An arrival-date price of 0.00 or 999.00 resets
@@ -451,7 +451,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                                     IxneDex.BusinessLayer.Admin.Arrangements.Kinderpreisstufe Kinderpreisstufe_Temp = ArrangementKategorie_Temp.L_Kps.FirstOrDefault(x => x.iVon <= iAlter && x.iBis >= iAlter);
                                                                     if (Kinderpreisstufe_Temp != null)
                                                                     {
-                                                                        IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp2 = Kinderpreisstufe_Temp.L_PD.FirstOrDefault(x => x.DateTime_Datum == DateTime_Anreise);
+                                                                        IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp2 = Kinderpreisstufe_Temp.L_PD.FirstOrDefault(x => x.Datum == DateTime_Anreise);
                                                                         if (PreisDatum_Temp2 != null)
                                                                         {
                                                                             dPreis = dPreis + PreisDatum_Temp2.dPreis;
@@ -475,7 +475,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                         {
                                                             //Wenn Verlängerungsnächte gebucht sind, dann Preise hinzuaddieren.
                                                             //Verlängerungsnächte
-                                                            IxneDex.BusinessLayer.Admin.Arrangements.Person Person_TempV = ArrangementKategorie_Temp.L_PV.FirstOrDefault(e => e.iPersonId == (ListZimmer_Temp[iKategorie].iBelegungStd));
+                                                            IxneDex.BusinessLayer.Admin.Arrangements.Person Person_TempV = ArrangementKategorie_Temp.L_PV.FirstOrDefault(e => e.iAnz == (ListZimmer_Temp[iKategorie].iBelegungStd));
 
                                                             // Extension nights run from arrival plus the base
                                                             // nights up to departure. Example: a 3-night package
@@ -487,7 +487,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                                 Tagespreis Tagespreis_Temp2 = new Tagespreis();
 
                                                                 Tagespreis_Temp2.DateTime_Datum = DateTime_Datum;
-                                                                IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp2 = Person_TempV.L_PD.FirstOrDefault(x => x.DateTime_Datum == DateTime_Datum);
+                                                                IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp2 = Person_TempV.L_PD.FirstOrDefault(x => x.Datum == DateTime_Datum);
                                                                 if (PreisDatum_Temp2 != null)
                                                                 {
                                                                     // A zero extension price sets the total to zero and
@@ -542,7 +542,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                                             IxneDex.BusinessLayer.Admin.Arrangements.Kinderpreisstufe Kinderpreisstufe_Temp = ArrangementKategorie_Temp.L_KpsV.FirstOrDefault(x => x.iVon <= iAlter && x.iBis >= iAlter);
                                                                             if (Kinderpreisstufe_Temp != null)
                                                                             {
-                                                                                IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp3 = Kinderpreisstufe_Temp.L_PD.FirstOrDefault(x => x.DateTime_Datum == DateTime_Datum);
+                                                                                IxneDex.BusinessLayer.Admin.Arrangements.PreisDatum PreisDatum_Temp3 = Kinderpreisstufe_Temp.L_PD.FirstOrDefault(x => x.Datum == DateTime_Datum);
                                                                                 if (PreisDatum_Temp3 != null)
                                                                                 {
                                                                                     dPreis = dPreis + PreisDatum_Temp3.dPreis;

@@ -106,7 +106,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                     // For Betrag, preis.dPreis is an amount subtracted
                                                     // from the total. For any other Preisart it is read
                                                     // as a percent of the total.
-                                                    if (list[iHotdeal].enumPreisart == Admin.Rabatte.Fruehbucher_LastMinute.EnumPreisart.Betrag)
+                                                    if (list[iHotdeal].enumPreisart == BusinessLayer.EnumPreisart.Betrag)
                                                     {
                                                         //Rabatt in Betrag ausrechnen
                                                         fruehbucher_Rabatt_Wert = Math.Round(dTemp - dGerabatterPreis, 2);
@@ -270,7 +270,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                         // The per-day allowance check runs only for entries
                                                         // that are not continuously valid and are billed per
                                                         // occupancy. All other entries apply to every day.
-                                                        if (list[iKurzzeit_Liste].bDurchgehendGueltig == false && list[iKurzzeit_Liste].enumBerechnung == Admin.Zusatzoptionen.Kurzzeit.EnumBerechnung.pro_Belegung)
+                                                        if (list[iKurzzeit_Liste].bDurchgehendGueltig == false && list[iKurzzeit_Liste].enumBerechnung == Admin.Zusatzoptionen.Kurzzeit.EnumBerechnung.Teil)
                                                         {
                                                             //Datum holen:
                                                             DateTime DateTime_Temp = IBE_Temp.List_Zimmer[iIndex].List_Angebote[iKurzzeit].List_Tagespreise[iKurzzeit_Preis].DateTime_Datum.Date;

@@ -34,7 +34,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein Konfiguration_Allgemein = Konfiguration_Temp.Get_Allgemein(IBE_Temp.sHotelId);
                     IxneDex.BusinessLayer.Admin.Angebotmanager.Angebotmanager Angebotmanager_Angebotmanager = AngebotmanagerFunctions.Get_Angebotmanager(IBE_Temp.sHotelId, "Angebotmanager");
                     // E-Mail-Bemerkung
-                    if (!string.IsNullOrWhiteSpace(IBE_Temp.sBestellerZusatzinfo) && Angebotmanager_Angebotmanager.enumAktionBeiBemerkung == Admin.Angebotmanager.Angebotmanager.EnumAktionBeiBemerkung.AnHotel)
+                    if (!string.IsNullOrWhiteSpace(IBE_Temp.sBestellerZusatzinfo) && Angebotmanager_Angebotmanager.enumAktionBeiBemerkung == Admin.Angebotmanager.Angebotmanager.EnumAktionBeiBemerkung.KeineAngeboteSenden)
                     {
                         Send_MailHotelBemerkung(IBE_Temp, Konfiguration_Allgemein);
                     }
@@ -855,7 +855,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                             sBestaetigung = sBestaetigung.Replace("{=Kreditkarte}", WebUtility.HtmlEncode(sKreditkarteKeine));
                         }
                         //  Wenn das Hotel als Buchungsart Garantiert hat und eine Garantieart eingestellt ist,... 
-                        if (Allgemein_Temp.enumBuchungsart == Admin.Konfiguration.Allgemein.EnumBuchungsart.Garantiert && Allgemein_Temp.enumGarantie != Admin.Konfiguration.Allgemein.EnumGarantie.Leer)
+                        if (Allgemein_Temp.enumBuchungsart == Admin.Konfiguration.Allgemein.EnumBuchungsart.Garantiert && Enum.IsDefined(typeof(Admin.Konfiguration.Allgemein.EnumBuchungsgarantie), Allgemein_Temp.enumGarantie))
                         {
                             //...dann entweder Bankveindung entfernen (VORKASSE)...
                             if (!string.IsNullOrWhiteSpace(IBE_Temp.sTokenKK))

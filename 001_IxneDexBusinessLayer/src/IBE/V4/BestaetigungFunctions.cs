@@ -562,7 +562,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 
                 // Bank details appear only for guaranteed bookings that require a guarantee and
                 // have no stored card token. In every other case the placeholder is cleared.
-                if (Allgemein_Temp.enumBuchungsart == Allgemein.EnumBuchungsart.Garantiert && Allgemein_Temp.enumGarantie == Allgemein.EnumGarantie.Ja)
+                if (Allgemein_Temp.enumBuchungsart == Allgemein.EnumBuchungsart.Garantiert && Enum.IsDefined(typeof(Allgemein.EnumBuchungsgarantie), Allgemein_Temp.enumGarantie))
                 {
                     if (!string.IsNullOrWhiteSpace(IBE_Temp.sTokenKK)) { sBestaetigung = sBestaetigung.Replace("{=Bankverbindung}", ""); }
                     else { sBestaetigung = sBestaetigung.Replace("{=Bankverbindung}", "IBAN: " + Allgemein_Temp.sIban + ", BIC: " + Allgemein_Temp.sBic); }

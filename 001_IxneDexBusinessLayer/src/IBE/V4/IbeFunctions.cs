@@ -65,7 +65,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                                                 IBE_Temp.L_BZ[iZaehler_ZiSB].dGesamtpreis += IBE_Temp.L_BZ[iZaehler_ZiSB].L_Z[iZaehler_ZiAuswahl].dGesamtpreis;
                                             }
                                             //Prüfung ob ein HotDeal oder eine Garantie ausgewählt wurde und ob der Provider-Service aktiv ist
-                                            if (IBE_Temp.L_BZ[iZaehler_ZiSB].L_Z[iZaehler_ZiAuswahl].enumAngebotArt == EnumAngebotArt.HotDeal || (IBE_Temp.L_BZ[iZaehler_ZiSB].L_Z[iZaehler_ZiAuswahl].bGarantie && IBE_Temp.enumGarantie == Admin.MasterLogin.Lizenz.EnumArt.DatenVorhanden))
+                                            if (IBE_Temp.L_BZ[iZaehler_ZiSB].L_Z[iZaehler_ZiAuswahl].enumAngebotArt == EnumAngebotArt.HotDeal || (IBE_Temp.L_BZ[iZaehler_ZiSB].L_Z[iZaehler_ZiAuswahl].bGarantie && IBE_Temp.enumGarantie != Allgemein.EnumBuchungsgarantie.Anzahlung))
                                             {
                                                 // This only ever sets bZahlungPflicht to true and
                                                 // never clears it. A true value from provider

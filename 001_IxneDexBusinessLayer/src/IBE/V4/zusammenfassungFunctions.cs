@@ -360,7 +360,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 if ((IBE_Temp.sReTelefon.Trim() == "") && (IBE_Temp.bTelefonPF) && (IBE_Temp.bTelefonSB)) { return false; }
                 if ((IBE_Temp.sReTitel.Trim() == "") && (IBE_Temp.bTitelPF) && (IBE_Temp.bTitelSB)) { return false; }
                 if ((IBE_Temp.sReVorname.Trim() == "") && (IBE_Temp.bVornamePF) && (IBE_Temp.bVornameSB)) { return false; }
-                if ((IBE_Temp.bLizenzGarantie) && (!IBE_Temp.bZahlungPflicht) && (bGarantieCheck == true) && (IBE_Temp.enumGarantie == EnumGarantie.keineGarantie) && (string.IsNullOrWhiteSpace(IBE_Temp.sKKTransactionId))) { return false; }
+                if ((IBE_Temp.bLizenzGarantie) && (!IBE_Temp.bZahlungPflicht) && (bGarantieCheck == true) && (!Enum.IsDefined(typeof(Allgemein.EnumBuchungsgarantie), IBE_Temp.enumGarantie)) && (string.IsNullOrWhiteSpace(IBE_Temp.sKKTransactionId))) { return false; }
                 return true;
             }
             catch (Exception ex)

@@ -495,7 +495,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                     sBestaetigung = sBestaetigung.Replace("{=Kreditkarte}", WebUtility.HtmlEncode(cNoCreditcard));
                 }
 
-                if (Allgemein_Temp.enumBuchungsart == Allgemein.EnumBuchungsart.Garantiert && Allgemein_Temp.enumGarantie != Allgemein.EnumGarantie.Keine)
+                if (Allgemein_Temp.enumBuchungsart == Allgemein.EnumBuchungsart.Garantiert && Enum.IsDefined(typeof(Allgemein.EnumBuchungsgarantie), Allgemein_Temp.enumGarantie))
                 {
                     if (!String.IsNullOrWhiteSpace(IBE_Temp.sTokenKK))
                     {

@@ -760,12 +760,11 @@ namespace IxneDex.BusinessLayer.IBE.V5
         public bool bHotlineV4Aktiv { get; set; }
 
         /// <summary>
-        /// A category counts as bookable until a check takes it out; KategorieId and sKategorieId
-        /// are the Id under the names the offer manager reads.
+        /// A category counts as bookable until a check takes it out; KategorieId is the Id under
+        /// the name the offer manager reads.
         /// </summary>
         public bool bAktiv { get; set; } = true;
         public Guid KategorieId { get { return Id; } }
-        public string sKategorieId { get { return Id.ToString(); } }
 
         public ZimmerDatenbank() { }
     }

@@ -204,7 +204,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                         bBarrierefrei = Convert.ToBoolean(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["BARRIEREFREI"], "BOOL")),
                         bFoehn = Convert.ToBoolean(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["FOEHN"], "BOOL")),
                         bSauna = Convert.ToBoolean(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["SAUNA"], "BOOL")),
-                        enumPreisArt = (Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlag_Entity.EnumPreisArt)Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["PREISGESTALTUNG"], "INT"),
+                        enumPreisArt = (V4.EnumPreisArt)Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["PREISGESTALTUNG"], "INT"),
                         bHotlineV4Aktiv = bHotlineV4Aktiv
                     };
 

@@ -29,7 +29,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
             {
                 var AusstattungFunctions_Temp = new Admin.Konfiguration.AusstattungFunctions();
                 AusstattungListe AusstattungListe_Temp = new AusstattungListe();
-                AusstattungListe_Temp.L_A = new System.Collections.Generic.List<Ausstattung>();
+                AusstattungListe_Temp.L_A = new System.Collections.Generic.List<Admin.Konfiguration.Ausstattung>();
                 string sSQL = "select * from AUSSTATTUNG where HOTEL_ID='" + CheckFunctions_Temp.Check_Eingaben(sHotelId) + "'";
                 DataTable dtAusstattung_Temp = SqlFunctions_Temp.Get_DataFromDatabase(sSQL);
 
@@ -64,7 +64,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
             {
                 if (bAktiv)
                 {
-                    AusstattungListe_Temp.L_A.Add(new Ausstattung { iBereich = AusstattungFunctions_Temp.Get_Bereich(sSpalte, AusstattungListe_Temp.sHotelId), sName = AusstattungFunctions_Temp.Get_Dateiname(sSpalte, AusstattungListe_Temp.sHotelId), bAktiv = bAktiv, sBez = AusstattungFunctions_Temp.Get_Bezeichnung(sSpalte, AusstattungListe_Temp.sHotelId), sSpalte=sSpalte });
+                    AusstattungListe_Temp.L_A.Add(new Admin.Konfiguration.Ausstattung { iBereich = AusstattungFunctions_Temp.Get_Bereich(sSpalte, AusstattungListe_Temp.sHotelId), sName = AusstattungFunctions_Temp.Get_Dateiname(sSpalte, AusstattungListe_Temp.sHotelId), bAktiv = bAktiv, sBez = AusstattungFunctions_Temp.Get_Bezeichnung(sSpalte, AusstattungListe_Temp.sHotelId), sSpalte=sSpalte });
                 }
             }
             catch (Exception Excpt)
