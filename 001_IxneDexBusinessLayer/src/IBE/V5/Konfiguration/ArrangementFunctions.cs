@@ -85,7 +85,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                     {
                         IxneDex.BusinessLayer.Admin.Arrangements.ArrangementDaten Arrangement_Temp = new IxneDex.BusinessLayer.Admin.Arrangements.ArrangementDaten()
                         {
-                            L_B = new List<Bild>(),
+                            L_B = new List<BusinessLayer.Bild>(),
                             L_E = new List<IxneDex.BusinessLayer.Admin.Arrangements.Extraleistungen>(),
                             L_Z = new List<Zulassen>(),
                             Id = (Guid)Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["ID"], "GUID"),
