@@ -608,7 +608,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                             iMin = Drivers_ArrangementDaten_Temp.iMin,
                             iMax = Drivers_ArrangementDaten_Temp.iMax
                         };
-                        foreach (Kategorie Kategorie_Temp in Preisliste_Temp.L_K)
+                        foreach (Admin.Konfiguration.Kategorie Kategorie_Temp in Preisliste_Temp.L_K)
                         {
                             // A category is kept for a package when their occupancy ranges
                             // overlap. For example, a category for 1 to 3 guests overlaps a
