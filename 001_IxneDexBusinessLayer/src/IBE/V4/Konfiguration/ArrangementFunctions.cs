@@ -576,7 +576,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
         /// <param name="Allgemein_Temp"></param>
         /// <param name="List_Kinderpreisstufen"></param>
         /// <param name="List_Kategorie"></param>
-        public Preisliste Get_PreiselisteVerfuegbarkeit(List<ArrangementDaten> List_Arrangement, string sHotelId, string sAnreise, string sAbreise, Allgemein Allgemein_Temp, List<Kinderpreisstufen> List_Kinderpreisstufen, List<Kategorie> List_Kategorie)
+        public Preisliste Get_PreiselisteVerfuegbarkeit(List<ArrangementDaten> List_Arrangement, string sHotelId, string sAnreise, string sAbreise, Allgemein Allgemein_Temp, List<Kinderpreisstufen> List_Kinderpreisstufen, List<Admin.Konfiguration.Kategorie> List_Kategorie)
         {
             Functions Functions_Temp = new Functions();
 
