@@ -28,7 +28,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
         {
             try
             {
-                var Allianz_Temp = new IxneDex.BusinessLayer.IBE.V4.Stornoversicherung.AllianzFunctions();
+                var Allianz_Temp = new IxneDex.BusinessLayer.IBE.V4.AllianzFunctions();
                 return Allianz_Temp.Get_Tarife(IBE_Temp);
             }
             catch (Exception) { throw; }
@@ -42,7 +42,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
         {
             try
             {
-                var Allianz_Temp = new IxneDex.BusinessLayer.IBE.V4.Stornoversicherung.AllianzFunctions();
+                var Allianz_Temp = new IxneDex.BusinessLayer.IBE.V4.AllianzFunctions();
                 return Allianz_Temp.Set_Tarif(IBE_Temp.AllianzIBE);
             }
             catch (Exception) { throw; }
@@ -179,7 +179,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung.ErvAtFunctions ErvAt_PC = new IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung.ErvAtFunctions();
                 IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung.ErvDeFunctions ErvDe_PC = new IxneDex.BusinessLayer.Admin.Schnittstellen.Stornoversicherung.ErvDeFunctions();
 
-                var Allianz_IBE = new IxneDex.BusinessLayer.IBE.V4.Stornoversicherung.AllianzFunctions();
+                var Allianz_IBE = new IxneDex.BusinessLayer.IBE.V4.AllianzFunctions();
                 var Lizenz_Temp = Lizenz_PC.Get_Lizenz(IBE_Temp.sHotelId, IBE_Temp.sUser, false);
                 var Allianz_Temp = Allianz_PC.Get_Allianz(IBE_Temp.sHotelId);
                 var ErvAt_Temp = ErvAt_PC.Get_ErvAt(IBE_Temp.sHotelId);
@@ -562,7 +562,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
 
                 // Bank details appear only for guaranteed bookings that require a guarantee and
                 // have no stored card token. In every other case the placeholder is cleared.
-                if (Allgemein_Temp.enumBuchungsart == Allgemein.EnumBuchungsart.Garantiert && Allgemein_Temp.enumGarantie == Allgemein.EnumGarantie.Ja)
+                if (Allgemein_Temp.enumBuchungsart == Allgemein.EnumBuchungsart.Garantiert && Enum.IsDefined(typeof(Allgemein.EnumBuchungsgarantie), Allgemein_Temp.enumGarantie))
                 {
                     if (!string.IsNullOrWhiteSpace(IBE_Temp.sTokenKK)) { sBestaetigung = sBestaetigung.Replace("{=Bankverbindung}", ""); }
                     else { sBestaetigung = sBestaetigung.Replace("{=Bankverbindung}", "IBAN: " + Allgemein_Temp.sIban + ", BIC: " + Allgemein_Temp.sBic); }
@@ -984,7 +984,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                     sBetreffBuchung = "Change of a reservation (" + IBE_Temp.sResNr + ")";
                 }
 
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     sBetreffBuchung = "Neue Online-Buchung (" + IBE_Temp.sResNr + ")";
                     sDatenWerParucht = "Daten des Bestellers";
@@ -1501,12 +1501,12 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 // with the name directly.
                 if (IBE_Temp.enumReAnrede == IxneDex.BusinessLayer.Admin.Verwaltung.EnumAnrede.Frau)
                 {
-                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch) { SenderInfo = "Frau"; }
+                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch) { SenderInfo = "Frau"; }
                     else { SenderInfo = "Mrs."; }
                 }
                 else if (IBE_Temp.enumReAnrede == IxneDex.BusinessLayer.Admin.Verwaltung.EnumAnrede.Herr)
                 {
-                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch) { SenderInfo = "Herr"; }
+                    if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch) { SenderInfo = "Herr"; }
                     else { SenderInfo = "Mr."; }
                 }
                 if (!string.IsNullOrWhiteSpace(IBE_Temp.sReVorname)) { if (!string.IsNullOrWhiteSpace(SenderInfo)) { SenderInfo = SenderInfo + " "; } SenderInfo = SenderInfo + IBE_Temp.sReVorname; }
@@ -1526,7 +1526,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 String Body = BodyEnglisch;
                 String Betreff = "New newsletter subscription";
 
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     Body = BodyDeutsch;
                     Betreff = "Neue Newsletter-Anmeldung";
@@ -1595,7 +1595,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 {
                     sTemp = "Change of a reservation (" + IBE_Temp.sResNr + ")";
                 }
-                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Allgemein.EnumSprache.deutsch)
                 {
                     sTemp = "Neue Online-Buchung (" + IBE_Temp.sResNr + ")";
                     if (Allgemein_Temp.bNurAnfragen)

@@ -178,7 +178,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                     {
                         var functionsHobex = new IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.HobexFunctions();
                         var functionsHobexIframe = new IxneDex.BusinessLayer.IBE.V4.Konfiguration.HobexFunctions();
-                        Hobex modelHobex = functionsHobex.Get_Hobex(IBE_Temp.sHotelId);
+                        Admin.Schnittstellen.WeitereSysteme.Hobex modelHobex = functionsHobex.Get_Hobex(IBE_Temp.sHotelId);
                         if (modelHobex != null)
                         {
                             if ((modelHobex.bAktiv) && (!String.IsNullOrWhiteSpace(modelHobex.sBearer)) && (!String.IsNullOrWhiteSpace(modelHobex.sEntityId)) && ((modelHobex.bZahlungPflicht) || (IBE_Temp.bZahlungOption) || (IBE_Temp.bZahlungPflicht)))
@@ -360,7 +360,7 @@ namespace IxneDex.BusinessLayer.IBE.V4
                 if ((IBE_Temp.sReTelefon.Trim() == "") && (IBE_Temp.bTelefonPF) && (IBE_Temp.bTelefonSB)) { return false; }
                 if ((IBE_Temp.sReTitel.Trim() == "") && (IBE_Temp.bTitelPF) && (IBE_Temp.bTitelSB)) { return false; }
                 if ((IBE_Temp.sReVorname.Trim() == "") && (IBE_Temp.bVornamePF) && (IBE_Temp.bVornameSB)) { return false; }
-                if ((IBE_Temp.bLizenzGarantie) && (!IBE_Temp.bZahlungPflicht) && (bGarantieCheck == true) && (IBE_Temp.enumGarantie == EnumGarantie.keineGarantie) && (string.IsNullOrWhiteSpace(IBE_Temp.sKKTransactionId))) { return false; }
+                if ((IBE_Temp.bLizenzGarantie) && (!IBE_Temp.bZahlungPflicht) && (bGarantieCheck == true) && (!Enum.IsDefined(typeof(Allgemein.EnumBuchungsgarantie), IBE_Temp.enumGarantie)) && (string.IsNullOrWhiteSpace(IBE_Temp.sKKTransactionId))) { return false; }
                 return true;
             }
             catch (Exception ex)
