@@ -39,6 +39,9 @@ public sealed class TdsSession
     public bool NoCount;
     string _database = "DBIxneDex";
 
+    // de-DE dates arrive as text (13.12.2026 09:46:38): day before month
+    const string SessionSettings = "SET datestyle = 'ISO, DMY'; SET search_path = public";
+
     sealed class Message { public byte Type; public byte Status; public byte[] Data; }
 
     public TdsSession(TcpClient client, ushort spid)
@@ -251,10 +254,22 @@ public sealed class TdsSession
             csb.Database = database.ToLowerInvariant();
             csb.ApplicationName = "SqlServerStandIn spid " + Spid;
             csb.IncludeErrorDetail = true;
-            Pg = new NpgsqlConnection(csb.ConnectionString);
-            Pg.Open();
-            using (var c = new NpgsqlCommand("SET datestyle = 'ISO, DMY'; SET search_path = public; SET intervalstyle = 'iso_8601'", Pg))
-                c.ExecuteNonQuery();
+            for (int attempt = 0; ; attempt++)
+            {
+                Pg = new NpgsqlConnection(csb.ConnectionString);
+                try
+                {
+                    Pg.Open();
+                    using (var c = new NpgsqlCommand(SessionSettings, Pg)) c.ExecuteNonQuery();
+                    break;
+                }
+                catch (NpgsqlException) when (attempt == 0)
+                {
+                    // a pooled PostgreSQL connection that died (database dropped, server restarted): try a new one
+                    NpgsqlConnection.ClearPool(Pg);
+                    Pg.Dispose();
+                }
+            }
         }
         catch (Exception ex)
         {
@@ -305,7 +320,7 @@ public sealed class TdsSession
             try { Pg.Dispose(); } catch { }
             Pg = new NpgsqlConnection(Pg.ConnectionString);
             Pg.Open();
-            using var c = new NpgsqlCommand("SET datestyle = 'ISO, DMY'; SET search_path = public; SET intervalstyle = 'iso_8601'", Pg);
+            using var c = new NpgsqlCommand(SessionSettings, Pg);
             c.ExecuteNonQuery();
         }
         Tokens.EnvChangeBytes(outp, 18, Array.Empty<byte>(), Array.Empty<byte>());
