@@ -10,6 +10,7 @@
 //                     Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres;Database=dbixnedex
 //   IXNEDEX_TDS_PORT  TCP port to listen on (default 1433); the address is always 127.0.0.1.
 //   IXNEDEX_TDS_LOG   1 = write every statement and its PostgreSQL form to stderr.
+// `dotnet SqlServerStandIn.dll --translate < batch.sql` prints the PostgreSQL form of a T-SQL batch.
 using System.Net;
 using System.Net.Sockets;
 
@@ -23,6 +24,14 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "--translate")
+        {
+            // prints the PostgreSQL form of the T-SQL batch read from stdin (no database: no bit-column rewrite)
+            foreach (var st in Translator.Split(Translator.Tokenize(Console.In.ReadToEnd())))
+                foreach (var pg1 in Translator.Translate(st, null, null))
+                    Console.WriteLine((pg1.NoOp ? "-- no-op" : pg1.Tvf != null ? $"-- TVF {pg1.Tvf.Name}({string.Join(", ", pg1.Tvf.Args)}): {pg1.Tvf.Body}" : pg1.Sql) + "\n;");
+            return 0;
+        }
         string pg = Environment.GetEnvironmentVariable("IXNEDEX_PG");
         if (!string.IsNullOrWhiteSpace(pg)) PgConnectionString = pg;
         Log = Environment.GetEnvironmentVariable("IXNEDEX_TDS_LOG") == "1";

@@ -508,6 +508,12 @@ public static class Translator
             if (j + 1 < toks.Count && toks[j + 1].Kind == TK.Num) { n = toks[j + 1].Text; cnt = 2; }
             else if (j + 3 < toks.Count && toks[j + 1].IsSym("(") && toks[j + 3].IsSym(")")) { n = toks[j + 2].Text; cnt = 4; }
             else continue;
+            if (j + cnt < toks.Count && toks[j + cnt].Is("PERCENT"))
+            {
+                // TOP 100 PERCENT (views with ORDER BY): no limit
+                toks.RemoveRange(j, cnt + 1);
+                continue;
+            }
             toks.RemoveRange(j, cnt);
             int d = 0, end = toks.Count;
             for (int k = i + 1; k < toks.Count; k++)
