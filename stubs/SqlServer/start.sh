@@ -45,6 +45,15 @@ fi
 
 # password for TCP logins (Npgsql), database and extension
 psql_pg -d postgres -c "ALTER USER postgres PASSWORD 'postgres'" >/dev/null
+# one PostgreSQL connection per pooled SqlClient connection: more than the default 100 (takes effect at the
+# next start; restarted here only when this run started the cluster itself)
+if [ "$(psql_pg -d postgres -tAc "SHOW max_connections")" -lt 300 ]; then
+  psql_pg -d postgres -c "ALTER SYSTEM SET max_connections = 300" >/dev/null
+  if [ -f "$RUN/pg.started" ] && ! port_open "$TDS_PORT"; then
+    pg_ctlcluster "$PG_VERSION" "$PG_CLUSTER" restart
+    for _ in $(seq 1 60); do pg_isready -q -h 127.0.0.1 -p 5432 && break; sleep 0.5; done
+  fi
+fi
 if [ "$FRESH" = 1 ]; then
   psql_pg -d postgres -c "DROP DATABASE IF EXISTS $DB WITH (FORCE)" >/dev/null
 fi
