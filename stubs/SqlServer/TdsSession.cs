@@ -474,6 +474,7 @@ public sealed class TdsSession
             ok = false;
             Tokens.Error(outp, 3902, 1, 16, ex.Message, Spid);
         }
+        if (Tx == null) return ok; // a serialization failure on commit: AbortTx has answered the rollback
         try { Tx.Dispose(); } catch { }
         Tx = null;
         TxDescriptor = 0;

@@ -383,6 +383,7 @@ public static class Translator
         }
 
         var toks = new List<Tok>(st);
+        if (first.Is("CREATE")) toks.RemoveAll(t => t.Is("CLUSTERED") || t.Is("NONCLUSTERED")); // CREATE NONCLUSTERED INDEX
         Simple(toks);
         if (toks[0].Is("INSERT") && toks.Count > 1 && !toks[1].Is("INTO"))
             toks.Insert(1, new Tok(TK.Word, "INTO"));
