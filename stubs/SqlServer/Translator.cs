@@ -280,7 +280,11 @@ public static class Translator
             case "SELECT":
                 if (pv == "UNION" || pv == "ALL" || pv == "EXCEPT" || pv == "INTERSECT" || pv == "AS" || pv == "(" || pv == "RETURN") return false;
                 if (first == "INSERT") return HasWordAtDepth0(cur, "VALUES") || HasWordAtDepth0(cur, "SELECT");
-                if (first == "CREATE" || first == "ALTER") return HasWordAtDepth0(cur, "SELECT");
+                if (first == "CREATE" || first == "ALTER")
+                {
+                    bool body = cur.Take(4).Any(x => x.Is("VIEW") || x.Is("FUNCTION") || x.Is("PROCEDURE") || x.Is("PROC") || x.Is("TRIGGER"));
+                    return !body || HasWordAtDepth0(cur, "SELECT");
+                }
                 return true;
             case "CREATE":
             case "ALTER":
@@ -424,6 +428,14 @@ public static class Translator
         for (int i = 0; i < toks.Count; i++)
         {
             var t = toks[i];
+            if ((t.Kind == TK.Word || t.Kind == TK.QIdent) && t.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase)
+                && i + 2 < toks.Count && toks[i + 1].IsSym(".") && (toks[i + 2].Kind == TK.Word || toks[i + 2].Kind == TK.QIdent))
+            {
+                // dbo.NAME -> NAME (public schema)
+                toks[i + 2].Pre = t.Pre;
+                toks.RemoveRange(i, 2);
+                t = toks[i];
+            }
             if (t.Kind == TK.Str && t.N) t.N = false;
             else if (t.Kind == TK.Var && (t.Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase)))
             { t.Kind = TK.Word; t.Text = "lastval()"; }
