@@ -61,6 +61,11 @@ if [ "$(psql_pg -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = '$DB
   psql_pg -d postgres -c "CREATE DATABASE $DB" >/dev/null
 fi
 psql_pg -d "$DB" -c "CREATE EXTENSION IF NOT EXISTS citext" >/dev/null
+# SQL Server converts nvarchar to uniqueidentifier implicitly (nvarchar column or parameter = uniqueidentifier column)
+psql_pg -d "$DB" -c "DO \$\$ BEGIN
+  IF NOT EXISTS (SELECT 1 FROM pg_cast WHERE castsource = 'citext'::regtype AND casttarget = 'uuid'::regtype) THEN
+    CREATE CAST (citext AS uuid) WITH INOUT AS IMPLICIT;
+  END IF; END \$\$" >/dev/null
 psql_pg -d postgres -c "ALTER DATABASE $DB SET datestyle TO 'ISO, DMY'" >/dev/null
 
 # ---- the stand-in
