@@ -102,12 +102,12 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                 __builder.AddAttribute(2, "id", "area-payment");
                 __builder.AddAttribute(3, "adyen");
                 __builder.OpenElement(4, "div");
-                __builder.AddAttribute(5, "class", collapseNavMenu || IBE_Temp.enumSchritt == EnumIbeSchritt.eImmo || IBE_Temp.enumSchritt == EnumIbeSchritt.eImmoError ? "d-flex flex-grow-1 flex-shrink-1 overflow-hidden card-collapse" : "d-flex flex-grow-1 flex-shrink-1 overflow-hidden card-show");
+                __builder.AddAttribute(5, "class", collapseNavMenu || IBE_Temp.enumSchritt == EnumIbeSchritt.Bestaetigung || IBE_Temp.enumSchritt == EnumIbeSchritt.Fehler ? "d-flex flex-grow-1 flex-shrink-1 overflow-hidden card-collapse" : "d-flex flex-grow-1 flex-shrink-1 overflow-hidden card-show");
                 __builder.AddAttribute(6, "adyen");
                 __builder.AddMarkupContent(7, "<div id=\"component-container\" adyen></div>");
                 
                 // The cart is shown beside the widget only during the payment step.
-                if(IBE_Temp.enumSchritt == EnumIbeSchritt.eZahlung)
+                if(IBE_Temp.enumSchritt == EnumIbeSchritt.Zahlung)
                 {
                     __builder.OpenComponent<Warenkorb>(8);
                     __builder.AddAttribute(9, "IBE_Temp", IBE_Temp);

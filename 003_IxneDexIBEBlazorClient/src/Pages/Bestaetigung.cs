@@ -90,7 +90,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                     string link_ServWelt_Tage = IBE_Temp.Abreise.Subtract(IBE_Temp.Anreise).Days.ToString();
                     // Guests whose country is not DEUTSCHLAND get "out" in kzn-inlaender; German
                     // guests send it empty.
-                    if (IBE_Temp.enumBestellerLand != IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumLand.DEUTSCHLAND)
+                    if (IBE_Temp.enumBestellerLand != IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumLand.Deutschland)
                         link_ServWelt = "out";
 
                     string sStornoLink = "";
@@ -239,7 +239,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 
                 // The page scrolls to the confirmation only when the step is at least
                 // bestaetigung; the id matches the outer div.
-                if (IBE_Temp.enumSchritt >= IxneDex.BusinessLayer.IBE.V5.EnumIbeSchritt.bestaetigung)
+                if (IBE_Temp.enumSchritt >= IxneDex.BusinessLayer.IBE.V5.EnumIbeSchritt.Bestaetigung)
                     await JSHelper.ScrollToElement("area-confirmation");
             }
         }

@@ -10,6 +10,8 @@ using System.Threading.Tasks;
 
 namespace IxneDex.IBE.Blazor.Client.Pages
 {
+    using IBE = IxneDex.BusinessLayer.IBE.V5.IBE;
+
     public partial class Home
     {
         [Inject]
@@ -73,9 +75,9 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             {
                 buchbareZimmer.iAnzahlErwachsene++;
 
-                // Every change of occupancy sends the flow back to the price step so earlier
+                // Every change of occupancy sends the flow back to the start step so earlier
                 // prices are not reused.
-                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Preise);
+                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Home);
             }
         }
 
@@ -85,7 +87,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             {
                 buchbareZimmer.iAnzahlErwachsene--;
 
-                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Preise);
+                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Home);
             }
         }
 
@@ -97,7 +99,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             {
                 buchbareZimmer.iAnzahlKinder++;
 
-                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Preise);
+                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Home);
             }
         }
 
@@ -107,7 +109,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             {
                 buchbareZimmer.iAnzahlKinder--;
 
-                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Preise);
+                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Home);
             }
         }
 
@@ -130,7 +132,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                 case 10: buchbareZimmer.iAlterKind10 = age; break;
             }
 
-            await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Preise);
+            await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Home);
         }
 
         private async Task AddRoom()
@@ -155,7 +157,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                 {
                     addRoomVisible = true;
                 }
-                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Preise);
+                await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Home);
             }
         }
         /// <summary>
@@ -165,13 +167,13 @@ namespace IxneDex.IBE.Blazor.Client.Pages
         {
             buchbareZimmer.bAktiv = false;
             addRoomVisible = true;
-            await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Preise);
+            await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Home);
         }
 
         private void Next()
         {
             // The callback is not awaited, so Next returns before the parent has switched steps.
-            NextStep.InvokeAsync((EnumIbeSchritt.Room, IBE_Temp));
+            NextStep.InvokeAsync((EnumIbeSchritt.AnAbreise, IBE_Temp));
         }
 
         private void CancelReservation()

@@ -1,6 +1,6 @@
 namespace IxneDex.IBE.Blazor.Client.Pages
 {
-    using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+    using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
     using IxneDex.BusinessLayer.IBE.V5;
     using IxneDex.IBE.Blazor.Client.Interfaces;
     using IxneDex.IBE.Blazor.Client.Shared;
@@ -98,7 +98,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
         public IBE IBE_Temp { get; set; }
         public IBE IBE_Archiv { get; set; }
 
-        public EnumIbeSchritt Schritt { get; set; } = EnumIbeSchritt.Anfahrt;
+        public EnumIbeSchritt Schritt { get; set; } = EnumIbeSchritt.Home;
 
         public bool showLoader { get; set; }
 
@@ -223,8 +223,8 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 
                 // Running Zeitraum and then Zimmer back to back loads occupancy and either the
                 // calendar or the rooms, so a prefilled link opens directly at room selection.
-                await NextStep(EnumIbeSchritt.Zeitraum, IBE_Temp);
-                await NextStep(EnumIbeSchritt.Zimmer, IBE_Temp);
+                await NextStep(EnumIbeSchritt.AnAbreise, IBE_Temp);
+                await NextStep(EnumIbeSchritt.Verfuegbarkeiten, IBE_Temp);
             }
             if (bStorno == true)
             {
@@ -288,7 +288,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                     IBE_Temp.sSprache = culture;
                 }
 
-                if (_Schritt == EnumIbeSchritt.Zeitraum)
+                if (_Schritt == EnumIbeSchritt.AnAbreise)
                 {
                     showLoader = true;
 
@@ -332,7 +332,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 
                     if (skipDateSelection)
                     {
-                        _Schritt = EnumIbeSchritt.Zimmer;
+                        _Schritt = EnumIbeSchritt.Verfuegbarkeiten;
                     }
                     else
                     {
@@ -348,7 +348,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                         showLoader = false;
                     }
                 }
-                if (_Schritt == EnumIbeSchritt.Zimmer)
+                if (_Schritt == EnumIbeSchritt.Verfuegbarkeiten)
                 {
                     showAdditionalServices = false;
                     roomIndex = 0;
@@ -402,12 +402,12 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                         // has a rate (anzahlWohneinheit stays 0), the step remains Zimmer.
                         if (anzahlWohneinheit > 0)
                         {
-                            _Schritt = EnumIbeSchritt.WeitereZusatzleistungen;
+                            _Schritt = EnumIbeSchritt.Extraleistung;
                         }
                     }
                     showLoader = false;
                 }
-                if (_Schritt == EnumIbeSchritt.WeitereZusatzleistungen)
+                if (_Schritt == EnumIbeSchritt.Extraleistung)
                 {
                     // The archive is created only once, with one empty entry per unit in IBE_Temp.
                     // The unit count must not grow afterwards, or the index loop below goes past
@@ -449,7 +449,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                     // have a rate before any extra services load. The first unit without one sends
                     // the guest back to room selection with roomIndex pointing at that unit.
                     // Zi.List_Zimmer is not null-checked here.
-                    if (IBE_Temp.enumReihenfolgeBuchungsvorgang == EnumReihenfolgeBuchungsvorgang.ZimmerArrangementZusatzleistung && IBE_Temp.BuchenMehrererZimmer)
+                    if (IBE_Temp.enumReihenfolgeBuchungsvorgang == EnumReihenfolgeBuchungsvorgang.AlleKategorienDannExtraleistung && IBE_Temp.BuchenMehrererZimmer)
                     {
                         int anzahlWohneinheit = -1;
                         foreach (BuchbareZimmer Zi in IBE_Temp.List_BuchbareZimmer)
@@ -461,13 +461,13 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                                 if (ZiTemp == null)
                                 {
                                     roomIndex = anzahlWohneinheit;
-                                    _Schritt = EnumIbeSchritt.Zimmer;
-                                    IBE_Temp.enumSchritt = EnumIbeSchritt.Zimmer;
+                                    _Schritt = EnumIbeSchritt.Verfuegbarkeiten;
+                                    IBE_Temp.enumSchritt = EnumIbeSchritt.Verfuegbarkeiten;
                                     break;
                                 }
                             }
                         }
-                        if (_Schritt == EnumIbeSchritt.WeitereZusatzleistungen)
+                        if (_Schritt == EnumIbeSchritt.Extraleistung)
                         {
                             showAdditionalServices = true;
                             showLoader = true;
@@ -496,7 +496,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                         //gastdaten
                         IBE_Temp = (await HomeService.Get_Gastdaten(IBE_Temp, sHotelId)).Value;
                     }
-                    else if (IBE_Temp.BuchenMehrererZimmer && IBE_Temp.enumReihenfolgeBuchungsvorgang == EnumReihenfolgeBuchungsvorgang.ZmnerArrZusLeistungGastdaten)
+                    else if (IBE_Temp.BuchenMehrererZimmer && IBE_Temp.enumReihenfolgeBuchungsvorgang == EnumReihenfolgeBuchungsvorgang.KategorieUndExtraleistungProZimmer)
                     {
                         int anzahlWohneinheit = -1;
                         foreach (BuchbareZimmer Zi in IBE_Temp.List_BuchbareZimmer)
@@ -510,26 +510,26 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                                     roomIndex = anzahlWohneinheit;
                                     if (showAdditionalServices == true)
                                     {
-                                        _Schritt = EnumIbeSchritt.Zimmer;
-                                        IBE_Temp.enumSchritt = EnumIbeSchritt.Zimmer;
+                                        _Schritt = EnumIbeSchritt.Verfuegbarkeiten;
+                                        IBE_Temp.enumSchritt = EnumIbeSchritt.Verfuegbarkeiten;
                                         break;
                                     }
                                     else
                                     {
-                                        _Schritt = EnumIbeSchritt.WeitereZusatzleistungen;
-                                        IBE_Temp.enumSchritt = EnumIbeSchritt.WeitereZusatzleistungen;
+                                        _Schritt = EnumIbeSchritt.Extraleistung;
+                                        IBE_Temp.enumSchritt = EnumIbeSchritt.Extraleistung;
                                         break;
                                     }
                                 }
                                 else if (showAdditionalServices == false)
                                 {
                                     roomIndex = anzahlWohneinheit;
-                                    _Schritt = EnumIbeSchritt.WeitereZusatzleistungen;
-                                    IBE_Temp.enumSchritt = EnumIbeSchritt.WeitereZusatzleistungen;
+                                    _Schritt = EnumIbeSchritt.Extraleistung;
+                                    IBE_Temp.enumSchritt = EnumIbeSchritt.Extraleistung;
                                 }
                             }
                         }
-                        if (_Schritt == EnumIbeSchritt.WeitereZusatzleistungen)
+                        if (_Schritt == EnumIbeSchritt.Extraleistung)
                         {
                             showAdditionalServices = true;
                         }
@@ -554,8 +554,8 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                                 if (roomIndex < anzahlWohneinheit)
                                 {
                                     roomIndex++;
-                                    _Schritt = EnumIbeSchritt.WeitereZusatzleistungen;
-                                    IBE_Temp.enumSchritt = EnumIbeSchritt.WeitereZusatzleistungen;
+                                    _Schritt = EnumIbeSchritt.Extraleistung;
+                                    IBE_Temp.enumSchritt = EnumIbeSchritt.Extraleistung;
                                     break;
                                 }
                             }
@@ -572,9 +572,9 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                 {
                     showLoader = true;
                     IBE_Temp = (await HomeService.Get_Zusammenfassung(IBE_Temp, sHotelId)).Value;
-                    _Schritt = EnumIbeSchritt.Payment;
+                    _Schritt = EnumIbeSchritt.Zahlung;
                 }
-                if (_Schritt == EnumIbeSchritt.Payment)
+                if (_Schritt == EnumIbeSchritt.Zahlung)
                 {
                     showLoader = true;
                     IBE_Temp.BrowserData = await JSHelper.GetBrowserData();
@@ -627,8 +627,8 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                         {
                             var temp = await AllianzService.Get_Stornoversicherung(IBE_Temp, sHotelId);
 
-                            _Schritt = EnumIbeSchritt.AllianzReiseinformationen;
-                            IBE_Temp.enumSchritt = EnumIbeSchritt.AllianzReiseinformationen;
+                            _Schritt = EnumIbeSchritt.Stornoversicherung;
+                            IBE_Temp.enumSchritt = EnumIbeSchritt.Stornoversicherung;
                             IBE_Temp = temp.Value;
                         }
                     }
@@ -656,7 +656,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
         {
             Schritt = enumIbeSchritt;
             IBE_Temp.enumSchritt = Schritt;
-            if (Schritt == EnumIbeSchritt.Zimmer)
+            if (Schritt == EnumIbeSchritt.Verfuegbarkeiten)
             {
                 await JSHelper.ScrollToElement("area-room-list-0");
 
@@ -724,7 +724,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                         formBuilder.OpenComponent<Home>(19);
                         formBuilder.AddAttribute(20, "IBE_Temp", IBE_Temp);
                         // Home always receives Anfahrt, whatever the current step is.
-                        formBuilder.AddAttribute(21, "Schritt", EnumIbeSchritt.Anfahrt);
+                        formBuilder.AddAttribute(21, "Schritt", EnumIbeSchritt.Home);
                         formBuilder.AddAttribute(22, "NextStep", nextStepCallback);
                         formBuilder.AddAttribute(23, "UpdateSchritt", updateSchrittCallback);
                         formBuilder.CloseComponent();
@@ -736,11 +736,11 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                         formBuilder.AddAttribute(26, "sHotelId", sHotelId);
                         formBuilder.CloseComponent();
                     }
-                    if (Schritt > EnumIbeSchritt.Anfahrt && Schritt < EnumIbeSchritt.Bestaetigung)
+                    if (Schritt > EnumIbeSchritt.Home && Schritt < EnumIbeSchritt.Bestaetigung)
                     {
                         formBuilder.OpenComponent<Zeitraum>(27);
                         formBuilder.AddAttribute(28, "IBE_Temp", IBE_Temp);
-                        formBuilder.AddAttribute(29, "Schritt", EnumIbeSchritt.Zeitraum);
+                        formBuilder.AddAttribute(29, "Schritt", EnumIbeSchritt.AnAbreise);
                         formBuilder.AddAttribute(30, "NextStep", nextStepCallback);
                         formBuilder.AddAttribute(31, "collapseNavMenu", collapseNavMenu);
                         formBuilder.AddAttribute(32, "UpdateNavMenu", updateNavMenuCallback);
@@ -751,9 +751,9 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                     // In this order, room lists show up to roomIndex while rooms are being chosen,
                     // and all of them on later steps. Extra services appear only after room
                     // selection.
-                    if (IBE_Temp.enumReihenfolgeBuchungsvorgang == EnumReihenfolgeBuchungsvorgang.ZimmerArrangementZusatzleistung)
+                    if (IBE_Temp.enumReihenfolgeBuchungsvorgang == EnumReihenfolgeBuchungsvorgang.AlleKategorienDannExtraleistung)
                     {
-                        if (Schritt > EnumIbeSchritt.Zeitraum && Schritt < EnumIbeSchritt.Bestaetigung)
+                        if (Schritt > EnumIbeSchritt.AnAbreise && Schritt < EnumIbeSchritt.Bestaetigung)
                         {
                             int zimmerIndex = -1;
                             foreach (BuchbareZimmer buchbareZimmer in IBE_Temp.List_BuchbareZimmer)
@@ -763,13 +763,13 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                                 {
                                     // && binds tighter than ||, so the roomIndex limit applies
                                     // only on the Zimmer step.
-                                    if (Schritt > EnumIbeSchritt.Zimmer || Schritt == EnumIbeSchritt.Zimmer && zimmerIndex <= roomIndex)
+                                    if (Schritt > EnumIbeSchritt.Verfuegbarkeiten || Schritt == EnumIbeSchritt.Verfuegbarkeiten && zimmerIndex <= roomIndex)
                                     {
                                         formBuilder.OpenComponent<Zimmerliste>(35);
                                         formBuilder.AddAttribute(36, "RoomIndex", zimmerIndex);
                                         formBuilder.AddAttribute(37, "IBE_Temp", IBE_Temp);
                                         formBuilder.AddAttribute(38, "BuchbareZimmer_Temp", buchbareZimmer);
-                                        formBuilder.AddAttribute(39, "Schritt", EnumIbeSchritt.Zimmer);
+                                        formBuilder.AddAttribute(39, "Schritt", EnumIbeSchritt.Verfuegbarkeiten);
                                         formBuilder.AddAttribute(40, "NextStep", nextStepCallback);
                                         formBuilder.AddAttribute(41, "UpdateIBE", updateIbeCallback);
                                         formBuilder.AddAttribute(42, "UpdateSchritt", updateSchrittCallback);
@@ -780,7 +780,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                                 }
                             }
                         }
-                        if (Schritt > EnumIbeSchritt.Zimmer && Schritt < EnumIbeSchritt.Bestaetigung)
+                        if (Schritt > EnumIbeSchritt.Verfuegbarkeiten && Schritt < EnumIbeSchritt.Bestaetigung)
                         {
                             int zimmerIndex = -1;
                             foreach (BuchbareZimmer buchbareZimmer in IBE_Temp.List_BuchbareZimmer)
@@ -792,7 +792,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                                     formBuilder.AddAttribute(46, "RoomIndex", zimmerIndex);
                                     formBuilder.AddAttribute(47, "BuchbareZimmer_Temp", buchbareZimmer);
                                     formBuilder.AddAttribute(48, "IBE_Temp", IBE_Temp);
-                                    formBuilder.AddAttribute(49, "Schritt", EnumIbeSchritt.WeitereZusatzleistungen);
+                                    formBuilder.AddAttribute(49, "Schritt", EnumIbeSchritt.Extraleistung);
                                     formBuilder.AddAttribute(50, "NextStep", nextStepCallback);
                                     formBuilder.AddAttribute(51, "UpdateIBE", updateIbeCallback);
                                     formBuilder.AddAttribute(52, "UpdateSchritt", updateSchrittCallback);
@@ -811,13 +811,13 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                             zimmerIndex++;
                             if (buchbareZimmer.bAktiv && zimmerIndex <= roomIndex)
                             {
-                                if (Schritt > EnumIbeSchritt.Zeitraum && Schritt < EnumIbeSchritt.Bestaetigung)
+                                if (Schritt > EnumIbeSchritt.AnAbreise && Schritt < EnumIbeSchritt.Bestaetigung)
                                 {
                                     formBuilder.OpenComponent<Zimmerliste>(55);
                                     formBuilder.AddAttribute(56, "RoomIndex", zimmerIndex);
                                     formBuilder.AddAttribute(57, "IBE_Temp", IBE_Temp);
                                     formBuilder.AddAttribute(58, "BuchbareZimmer_Temp", buchbareZimmer);
-                                    formBuilder.AddAttribute(59, "Schritt", EnumIbeSchritt.Zimmer);
+                                    formBuilder.AddAttribute(59, "Schritt", EnumIbeSchritt.Verfuegbarkeiten);
                                     formBuilder.AddAttribute(60, "NextStep", nextStepCallback);
                                     formBuilder.AddAttribute(61, "UpdateIBE", updateIbeCallback);
                                     formBuilder.AddAttribute(62, "UpdateSchritt", updateSchrittCallback);
@@ -831,15 +831,15 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                                     // while rooms are being chosen, and up to roomIndex while
                                     // extras are being chosen. On later steps the outer
                                     // zimmerIndex <= roomIndex check still applies.
-                                    if (Schritt > EnumIbeSchritt.WeitereZusatzleistungen
-                                        || (Schritt == EnumIbeSchritt.WeitereZusatzleistungen && zimmerIndex <= roomIndex && showAdditionalServices)
-                                        || (Schritt == EnumIbeSchritt.Zimmer && zimmerIndex < roomIndex))
+                                    if (Schritt > EnumIbeSchritt.Extraleistung
+                                        || (Schritt == EnumIbeSchritt.Extraleistung && zimmerIndex <= roomIndex && showAdditionalServices)
+                                        || (Schritt == EnumIbeSchritt.Verfuegbarkeiten && zimmerIndex < roomIndex))
                                     {
                                         formBuilder.OpenComponent<ZusatzleistungListe>(65);
                                         formBuilder.AddAttribute(66, "RoomIndex", zimmerIndex);
                                         formBuilder.AddAttribute(67, "BuchbareZimmer_Temp", buchbareZimmer);
                                         formBuilder.AddAttribute(68, "IBE_Temp", IBE_Temp);
-                                        formBuilder.AddAttribute(69, "Schritt", EnumIbeSchritt.WeitereZusatzleistungen);
+                                        formBuilder.AddAttribute(69, "Schritt", EnumIbeSchritt.Extraleistung);
                                         formBuilder.AddAttribute(70, "NextStep", nextStepCallback);
                                         formBuilder.AddAttribute(71, "UpdateIBE", updateIbeCallback);
                                         formBuilder.AddAttribute(72, "UpdateSchritt", updateSchrittCallback);
@@ -851,7 +851,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                             }
                         }
                     }
-                    if (Schritt > EnumIbeSchritt.WeitereZusatzleistungen && Schritt < EnumIbeSchritt.Bestaetigung)
+                    if (Schritt > EnumIbeSchritt.Extraleistung && Schritt < EnumIbeSchritt.Bestaetigung)
                     {
                         formBuilder.OpenComponent<Gastdaten>(75);
                         formBuilder.AddAttribute(76, "IBE_Temp", IBE_Temp);
@@ -869,11 +869,11 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                     {
                         formBuilder.OpenComponent<Adyen>(83);
                         formBuilder.AddAttribute(84, "IBE_Temp", IBE_Temp);
-                        formBuilder.AddAttribute(85, "Schritt", EnumIbeSchritt.Payment);
+                        formBuilder.AddAttribute(85, "Schritt", EnumIbeSchritt.Zahlung);
                         formBuilder.AddAttribute(86, "collapseNavMenu", collapseNavMenu);
                         formBuilder.CloseComponent();
                     }
-                    if (Schritt > EnumIbeSchritt.Payment)
+                    if (Schritt > EnumIbeSchritt.Zahlung)
                     {
                         formBuilder.OpenComponent<Bestaetigung>(87);
                         formBuilder.AddAttribute(88, "IBE_Temp", IBE_Temp);

@@ -11,8 +11,6 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using IxneDex.IBE.Blazor.Client.Resources;
 using Microsoft.Extensions.Localization;
-using IxneDex.Components;
-using IxneDex.IBE.Blazor.Client.GlobalEvents;
 
 namespace IxneDex.IBE.Blazor.Client.Pages
 {

@@ -158,7 +158,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
         /// </summary>
         private async Task GoToHome()
         {
-            await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Werte);
+            await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Home);
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             // The cleared booking is handed to the parent before the step changes, so the calendar
             // step already sees the empty dates.
             await UpdateIBE.InvokeAsync(IBE_Temp);
-            await UpdateSchritt.InvokeAsync(EnumIbeSchritt.Kalender);
+            await UpdateSchritt.InvokeAsync(EnumIbeSchritt.AnAbreise);
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             }
 
             // Anreise
-            if (IBE_Temp.Anreise != DateTime.MinValue && Schritt > EnumIbeSchritt.Kalender)
+            if (IBE_Temp.Anreise != DateTime.MinValue && Schritt > EnumIbeSchritt.AnAbreise)
             {
                 builder.OpenElement(66, "div");
                 builder.AddAttribute(67, "class", "cart-content-text " + CartContentCssClass);
@@ -318,7 +318,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             }
 
             // Abreise
-            if (IBE_Temp.Abreise != DateTime.MinValue && Schritt > EnumIbeSchritt.Kalender)
+            if (IBE_Temp.Abreise != DateTime.MinValue && Schritt > EnumIbeSchritt.AnAbreise)
             {
                 builder.OpenElement(83, "div");
                 builder.AddAttribute(84, "class", "cart-content-text " + CartContentCssClass);
@@ -344,7 +344,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             }
 
             // Promotioncode
-            if (!string.IsNullOrWhiteSpace(IBE_Temp.sBuchungsCode) && Schritt > EnumIbeSchritt.Kalender)
+            if (!string.IsNullOrWhiteSpace(IBE_Temp.sBuchungsCode) && Schritt > EnumIbeSchritt.AnAbreise)
             {
                 builder.OpenElement(100, "div");
                 builder.AddAttribute(101, "class", "cart-content-text " + CartContentCssClass);
@@ -363,7 +363,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             }
 
             // Angebot
-            if (!string.IsNullOrWhiteSpace(IBE_Temp.sArrangementId) && IBE_Temp.List_Arrangement != null && IBE_Temp.List_Arrangement.Count > 0 && Schritt <= EnumIbeSchritt.Kalender)
+            if (!string.IsNullOrWhiteSpace(IBE_Temp.sArrangementId) && IBE_Temp.List_Arrangement != null && IBE_Temp.List_Arrangement.Count > 0 && Schritt <= EnumIbeSchritt.AnAbreise)
             {
                 builder.OpenElement(111, "div");
                 builder.AddAttribute(112, "class", "cart-content-text " + CartContentCssClass);
@@ -397,7 +397,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 
             // Rooms, and with them the total, exist only after the calendar step. Earlier,
             // dGesamtpreis stays zero and the total block is skipped.
-            if (Schritt > EnumIbeSchritt.Kalender && IBE_Temp.List_BuchbareZimmer != null)
+            if (Schritt > EnumIbeSchritt.AnAbreise && IBE_Temp.List_BuchbareZimmer != null)
             {
                 // Numbering for the "Room n" headings.
                 int iZimmerNr = 0;
@@ -451,7 +451,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                                     // Every active rate of this room adds the room's extras with
                                     // quantity above zero. For example, 2 × 12.50 adds 25.00 to
                                     // this rate's price and to the total.
-                                    if (Schritt > EnumIbeSchritt.Kalender + 1 && buchbareZimmer.List_Extraleistungen != null)
+                                    if (Schritt > EnumIbeSchritt.AnAbreise + 1 && buchbareZimmer.List_Extraleistungen != null)
                                     {
                                         foreach (Extraleistung extraleistung in buchbareZimmer.List_Extraleistungen)
                                         {
@@ -557,7 +557,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 
                     // The extras are listed once per booking room, after all of its rates. The
                     // step threshold is the same one that decides whether they are priced above.
-                    if (Schritt > EnumIbeSchritt.Kalender + 1 && buchbareZimmer.List_Extraleistungen != null)
+                    if (Schritt > EnumIbeSchritt.AnAbreise + 1 && buchbareZimmer.List_Extraleistungen != null)
                     {
                         foreach (Extraleistung extraleistung in buchbareZimmer.List_Extraleistungen)
                         {

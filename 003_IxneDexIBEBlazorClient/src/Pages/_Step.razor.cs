@@ -66,24 +66,24 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 
 		async Task MoveToStep(int step)
 		{
-			var eStep = EnumIbeSchritt.AnUndAbreise;
+			var eStep = EnumIbeSchritt.AnAbreise;
 
 			switch (step)
 			{
-				case 1: eStep = EnumIbeSchritt.AnUndAbreise; break;
+				case 1: eStep = EnumIbeSchritt.AnAbreise; break;
 
-				case 2: eStep = EnumIbeSchritt.Suche; break;
+				case 2: eStep = EnumIbeSchritt.Verfuegbarkeiten; break;
 
-				case 3: eStep = EnumIbeSchritt.Details; break;
+				case 3: eStep = EnumIbeSchritt.Verfuegbarkeiten; break;
 
-				case 4: eStep = EnumIbeSchritt.Zusatzdienstleistungen; break;
+				case 4: eStep = EnumIbeSchritt.Extraleistung; break;
 
 				case 5: eStep = EnumIbeSchritt.Gastdaten; break;
 
-				case 6: eStep = EnumIbeSchritt.Bestellen; break;
+				case 6: eStep = EnumIbeSchritt.Zusammenfassung; break;
 			}
 
-			if (step < (int)EnumIbeSchritt.Bestätigung && (int)this.Schritt < (int)EnumIbeSchritt.Bestätigung && this.Schritt != (EnumIbeSchritt)step)
+			if (step < (int)EnumIbeSchritt.Bestaetigung && (int)this.Schritt < (int)EnumIbeSchritt.Bestaetigung && this.Schritt != (EnumIbeSchritt)step)
 				await NextStep.InvokeAsync((eStep, this.IBE_Temp));
 		}
 
@@ -126,7 +126,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 				string klasse = "list-group-item list-group-item-action div-step-" + nummer;
 				// Items are hoverable only before Bestätigung. " active" always goes to item 1,
 				// not to the current step.
-				if ((int)this.Schritt < (int)EnumIbeSchritt.Bestätigung)
+				if ((int)this.Schritt < (int)EnumIbeSchritt.Bestaetigung)
 					klasse = "hoverable " + klasse + (nummer == 1 ? " active" : "");
 
 				builder.OpenElement(12, "div");
@@ -146,13 +146,13 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 
 			// The payment and confirmation items are static markup with no click handling. The
 			// payment item shows "6" but uses class div-step-7.
-			if ((int)this.Schritt > (int)EnumIbeSchritt.Bestellen)
+			if ((int)this.Schritt > (int)EnumIbeSchritt.Zusammenfassung)
 			{
 				builder.AddMarkupContent(21, "<div step><label step>|</label></div>");
 				builder.AddMarkupContent(22, "<div class=\"list-group-item list-group-item-action div-step-7\" href=\"#area-payment\" step><label step>6</label>\r\n<span class=\"icon icon-dotCircle\" step></span></div>");
 			}
 
-			if ((int)this.Schritt > (int)EnumIbeSchritt.Bestätigung)
+			if ((int)this.Schritt > (int)EnumIbeSchritt.Bestaetigung)
 			{
 				builder.AddMarkupContent(23, "<div step><label step>|</label></div>");
 				builder.AddMarkupContent(24, "<div class=\"list-group-item list-group-item-action div-step-8\" href=\"#area-confirmation\" step><label step>7</label>\r\n<span class=\"icon icon-dotCircle\" step></span></div>");

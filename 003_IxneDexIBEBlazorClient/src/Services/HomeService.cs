@@ -14,6 +14,8 @@ using System.Threading.Tasks;
 
 namespace IxneDex.IBE.Blazor.Client.Services
 {
+    using IBE = IxneDex.BusinessLayer.IBE.V5.IBE;
+
     /// <summary>
     /// Thin client over the server's /api/Home endpoints. Each method does one request and, on any
     /// exception, logs it under the hotel id and then rethrows, so callers still see the failure.

@@ -1,0 +1,4 @@
+// Namespace of the arrangement components. Index imports it; no component of it is in use.
+namespace IxneDex.IBE.Blazor.Client.Shared.Arrangements
+{
+}
