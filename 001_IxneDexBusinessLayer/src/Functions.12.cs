@@ -7,7 +7,6 @@ using System.Security.Principal;
 using System.Security.Cryptography;
 using IxneDex.BusinessLayer;
 using System.Data;
-using IxneDex.DataAccess;
 using System.Web;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Runtime.CompilerServices;
@@ -25,7 +24,7 @@ namespace IxneDex.BusinessLayer
         /// <param name="DataTable_Temp"></param>
         /// <param name="iIndex"></param>
         /// <returns></returns>
-        public object Get_BeschreibungFuerEdit(dynamic dynamic_Temp, DataTable DataTable_Temp, int iIndex)
+        public dynamic Get_BeschreibungFuerEdit(dynamic dynamic_Temp, DataTable DataTable_Temp, int iIndex)
         {
             try
             {

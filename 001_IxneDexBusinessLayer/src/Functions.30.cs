@@ -9,9 +9,7 @@ using System.Xml.Serialization;
 using IxneDex.BusinessLayer.Admin.MasterLogin;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
-using IxneDex.BusinessLayer.Translation.IBE;
 using IxneDex.BusinessLayer.IBE.V4;
-using IxneDex.BusinessLayer.Admin.Export.Schnittstellen;
 namespace IxneDex.BusinessLayer
 {
     public partial class Functions
@@ -253,7 +251,7 @@ namespace IxneDex.BusinessLayer
 
         if (oL_R.L_R != null)
         {
-            oIBE.List_BuchbareZimmer = new System.Collections.Generic.List<Admin.Verwaltung.BuchbareZimmer>();
+            oIBE.List_BuchbareZimmer = new System.Collections.Generic.List<IBE.V5.BuchbareZimmer>();
             oL_R.L_R = oL_R.L_R.OrderBy(o => o.iResZusatz).ToList();
             for (int i = 0; i < oL_R.L_R.Count; i++)
             {

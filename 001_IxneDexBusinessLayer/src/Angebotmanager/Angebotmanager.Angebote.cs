@@ -5,21 +5,14 @@ namespace IxneDex.BusinessLayer.Angebotmanager
     using System.Linq;
     using BusinessLayer.Admin.Konfiguration;
     using BusinessLayer.Admin.Zusatzoptionen;
-    using BusinessLayer.IBE.V5.Zusatzoptionen;
     using BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
     using BusinessLayer.Admin.Arrangements;
     using BusinessLayer.IBE.V5.Konfiguration;
     using BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
     using BusinessLayer.IBE.V5;
     using System.IO;
-    using BusinessLayer.Admin.Adminmanager.Adresse;
 
-    using IxneDex.BusinessLayer.IBE.V5.Versenden;
-    using IxneDex.BusinessLayer.Admin.Kategorien.Bildverwaltung;
     using System.Data.SqlClient;
-    using IxneDex.BusinessLayer.Admin.Staticdata;
-    using IxneDex.BusinessLayer.IBE.V5.Arrangements;
-    using IxneDex.BusinessLayer.Admin.Kategorien;
 
     public partial class AngeboteFunctions
     {
@@ -277,7 +270,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
             try
             {
                 string sCurrency = "";
-                string sVorauszahlung = "";
+                sVorauszahlung = "";
                 string sAnzahlung = "Deposit required";
                 string sKreditkarte = "Credit card required";
                 string sKreditkarteOderAnzahlung = "Credit card or deposit required";
@@ -464,7 +457,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     {
                         if (List_StornofristArt_Temp[iListStornofrist].L_K != null && List_StornofristArt_Temp[iListStornofrist].L_K.Count > 0)
                         {
-                            Kategorie Kategorie_Temp = List_StornofristArt_Temp[iListStornofrist].L_K.FirstOrDefault(o => o.KId == KategorieId);
+                            BusinessLayer.Kategorie Kategorie_Temp = List_StornofristArt_Temp[iListStornofrist].L_K.FirstOrDefault(o => o.KId == KategorieId);
                             if (Kategorie_Temp != null)
                             {
                                 string StornofristUhrzeit_Temp = "";

@@ -153,7 +153,7 @@ namespace IxneDex.BusinessLayer.Webservice
             Functions objFunctions = new Functions();
             try
             {
-                IxneDex.Database.SqlFunctions objDatabase = new IxneDex.Database.SqlFunctions();
+                global::IxneDex.Database.SqlFunctions objDatabase = new global::IxneDex.Database.SqlFunctions();
 
                 foreach (var item in List_Kategorie)
                 {

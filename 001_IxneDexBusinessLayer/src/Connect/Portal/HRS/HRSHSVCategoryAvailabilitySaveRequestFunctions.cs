@@ -1,6 +1,5 @@
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Preise;
-using IxneDex.BusinessLayer.Admin.Rabatt;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.BusinessLayer.WebReferences.WebService_HRS;
@@ -10,6 +9,7 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class HRSHSVCategoryAvailabilitySaveRequestFunctions
     {
         #region variablen

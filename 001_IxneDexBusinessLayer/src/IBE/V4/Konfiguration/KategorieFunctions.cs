@@ -1,14 +1,12 @@
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 using IxneDex.Database;
-using IxneDex.Database.IBE.V4.Konfiguration;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Web;
-using static IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlag_Entity;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {
@@ -32,7 +30,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
         /// Gibt eine Liste mit Zimmer-Daten inkl. Verfügbarkeiten und Preise zurück, die sich innerhalb des gewählten Zeitraumes befinden.
         /// Folgende Parameter werden benötigt: IBE.sHotelId, DateTime_Start, Datetime_Ende, List_Kinderpreisstufen.
         /// </summary>
-        public List<V4.ZimmerDatenbank> Get_ZimmerKalender(Database.IBE.V4.Konfiguration.IBE IBE_Temp, DateTime DateTime_Start, DateTime Datetime_Ende, List<Kinderpreisstufen> List_Kinderpreisstufen)
+        public List<V4.ZimmerDatenbank> Get_ZimmerKalender(V4.IBE IBE_Temp, DateTime DateTime_Start, DateTime Datetime_Ende, List<Kinderpreisstufen> List_Kinderpreisstufen)
         {
             Functions Functions_Temp = new Functions();
             SqlFunctions SqlFunctions_Temp = new SqlFunctions();
@@ -206,7 +204,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                         bBarrierefrei = Convert.ToBoolean(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["BARRIEREFREI"], "BOOL")),
                         bFoehn = Convert.ToBoolean(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["FOEHN"], "BOOL")),
                         bSauna = Convert.ToBoolean(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["SAUNA"], "BOOL")),
-                        enumPreisArt = (Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlag_Entity.EnumPreisArt)Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["PREISGESTALTUNG"], "INT"),
+                        enumPreisArt = (V4.EnumPreisArt)Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["PREISGESTALTUNG"], "INT"),
                         bHotlineV4Aktiv = bHotlineV4Aktiv
                     };
 

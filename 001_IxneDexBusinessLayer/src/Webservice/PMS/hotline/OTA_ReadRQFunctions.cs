@@ -1,4 +1,4 @@
-using IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
+using static IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using System;
 using System.Collections.Generic;
@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {
+    using IxneDex = global::IxneDex;
     public class OTA_ReadRQFunctions
     {
         #region Reservierungen Exportieren
