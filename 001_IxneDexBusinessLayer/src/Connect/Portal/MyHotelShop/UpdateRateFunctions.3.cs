@@ -6,12 +6,12 @@ using System.Data;
 using System.Collections.Specialized;
 
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Raeume;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
+    using IxneDex = global::IxneDex;
     public partial class UpdateRateFunctions
     {
         /// <summary>
