@@ -86,7 +86,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                     XmlSerializer ser = new XmlSerializer(typeof(OrderRQ));
                     XmlSerializer serializer2 = new XmlSerializer(typeof(OrderRS));
 
-                    IxneDex.BusinessLayer.WebReferences.OrderRQ OrderRQ_Temp = new WebReferences.OrderRQ();
+                    OrderRQ OrderRQ_Temp = new OrderRQ();
                     OrderRQ_Temp.sTarget = "Production";
                     OrderRQ_Temp.sVersion = "1";
                     OrderRQ_Temp.sTimeStamp = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
@@ -206,7 +206,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                 {
                     XmlSerializer ser = new XmlSerializer(typeof(SetValueRQ));
 
-                    IxneDex.BusinessLayer.WebReferences.SetValueRQ Voucher_BuchungRQTranslation = new WebReferences.SetValueRQ();
+                    SetValueRQ Voucher_BuchungRQTranslation = new SetValueRQ();
                     Voucher_BuchungRQTranslation.OrderID.sId = sGutscheinNr;
                     Voucher_BuchungRQTranslation.CustomerID.sId = bFunctionsV5.Get_HotelIdSystem(sHotelId, "VOUCHER");
                     Voucher_BuchungRQTranslation.OrderValue.sValue = dGutscheinBetrag.ToString();
@@ -242,7 +242,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                 {
                     XmlSerializer ser = new XmlSerializer(typeof(ReversalRQ));
 
-                    IxneDex.BusinessLayer.WebReferences.ReversalRQ Voucher_BuchungRQTranslation = new WebReferences.ReversalRQ();
+                    ReversalRQ Voucher_BuchungRQTranslation = new ReversalRQ();
                     Voucher_BuchungRQTranslation.ReversalID.sId = sGutscheinNr;
                     Voucher_BuchungRQTranslation.ReversalCustomerID.sId = bFunctionsV5.Get_HotelIdSystem(sHotelId, "VOUCHER");
                     Voucher_BuchungRQTranslation.ReversalValue.sValue = dGutscheinBetrag.ToString();
