@@ -37,6 +37,22 @@ namespace IxneDex.BusinessLayer.WebReferences.WebService_HRS
         }
 
         [SoapDocumentMethod("", RequestNamespace = HSVNamespace.sNamespace, ResponseNamespace = HSVNamespace.sNamespace, Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [return: XmlElement("HRSHSVLoginResponse")]
+        public HRSHSVLoginResponse hsvLogin(HRSHSVLoginRequest HRSHSVLoginRequest)
+        {
+            object[] results = Invoke("hsvLogin", new object[] { HRSHSVLoginRequest });
+            return (HRSHSVLoginResponse)results[0];
+        }
+
+        [SoapDocumentMethod("", RequestNamespace = HSVNamespace.sNamespace, ResponseNamespace = HSVNamespace.sNamespace, Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [return: XmlElement("HRSHSVLogoutResponse")]
+        public HRSHSVLogoutResponse hsvLogout(HRSHSVLogoutRequest HRSHSVLogoutRequest)
+        {
+            object[] results = Invoke("hsvLogout", new object[] { HRSHSVLogoutRequest });
+            return (HRSHSVLogoutResponse)results[0];
+        }
+
+        [SoapDocumentMethod("", RequestNamespace = HSVNamespace.sNamespace, ResponseNamespace = HSVNamespace.sNamespace, Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         [return: XmlElement("HRSHSVRateSaveResponse")]
         public HRSHSVRateSaveResponse hsvRateSave(HRSHSVRateSaveRequest HRSHSVRateSaveRequest)
         {
@@ -123,6 +139,40 @@ namespace IxneDex.BusinessLayer.WebReferences.WebService_HRS
         public bool friday;
         public bool saturday;
         public bool sunday;
+    }
+
+    #endregion
+
+    #region hsvLogin / hsvLogout
+
+    [Serializable]
+    [XmlType(Namespace = HSVNamespace.sNamespace)]
+    public partial class HRSHSVLoginRequest
+    {
+        public HRSCredentials credentials;
+        public HRSLocale locale;
+        public string hotelKey;
+    }
+
+    [Serializable]
+    [XmlType(Namespace = HSVNamespace.sNamespace)]
+    public partial class HRSHSVLoginResponse
+    {
+        public HRSHSVSession session;
+    }
+
+    [Serializable]
+    [XmlType(Namespace = HSVNamespace.sNamespace)]
+    public partial class HRSHSVLogoutRequest
+    {
+        public HRSLocale locale;
+        public HRSHSVSession session;
+    }
+
+    [Serializable]
+    [XmlType(Namespace = HSVNamespace.sNamespace)]
+    public partial class HRSHSVLogoutResponse
+    {
     }
 
     #endregion
