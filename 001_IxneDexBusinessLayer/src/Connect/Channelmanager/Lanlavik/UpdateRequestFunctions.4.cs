@@ -192,7 +192,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                 // bei Aenderungen an Channelmanagern (LANLAVIK) wird nichts getan
                                 if (!Convert.ToBoolean(DataTable_Temp.Rows[i]["LANLAVIK"]))
                                 {
-                                    var Kategorie_Temp = List_Kategorien.FirstOrDefault(o => o.Id == Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["NUMMER"], "INT")));
+                                    var Kategorie_Temp = List_Kategorien.FirstOrDefault(o => o.Id == (Guid)Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["KATEGORIE_ID"], "GUID"));
 
                                     if (Kategorie_Temp != null)
                                     {

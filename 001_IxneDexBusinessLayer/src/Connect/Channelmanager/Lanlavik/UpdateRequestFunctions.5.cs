@@ -132,8 +132,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                             iPreislistenJahr = iJahr;
                                         }
 
-                                        Kategorie Kategorie_Temp = L_Kategorie.FirstOrDefault(o => o.Id == Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["KATEGORIE_ID"], "INT")));
-                                        ArrangementDaten ArrangementDaten_Temp = L_ArrangementDaten.FirstOrDefault(o => o.Id == Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["ARRANGEMENT_ID"], "INT")));
+                                        Kategorie Kategorie_Temp = L_Kategorie.FirstOrDefault(o => o.Id == (Guid)Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["KATEGORIE_ID"], "GUID"));
+                                        ArrangementDaten ArrangementDaten_Temp = L_ArrangementDaten.FirstOrDefault(o => o.Id == (Guid)Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["ARRANGEMENT_ID"], "GUID"));
 
                                         // A row whose room type or package is not found in the
                                         // hotel's lists is ignored.
