@@ -50,9 +50,9 @@ namespace IxneDex.BusinessLayer.Webservice
             try
             {                
                 DataRow DataRow_Kategorie = DataTable_Kategorien.Rows.Find(sKategorieMapping);
-                Kategorie.EnumPreisArt PreisArt = (Kategorie.EnumPreisArt)oB.Check_NullValues(DataRow_Kategorie["PREISGESTALTUNG"], "INT");
+                Admin.Konfiguration.Kategorie.EnumPreisArt PreisArt = (Admin.Konfiguration.Kategorie.EnumPreisArt)oB.Check_NullValues(DataRow_Kategorie["PREISGESTALTUNG"], "INT");
                 int iKategorieAnzahlStdPersonen = oB.Get_Integer(oB.Check_NullValues(DataRow_Kategorie["BELEGUNG_STD"], "INT").ToString());
-                if (PreisArt == Kategorie.EnumPreisArt.ProZimmer)
+                if (PreisArt == Admin.Konfiguration.Kategorie.EnumPreisArt.ProZimmer)
                 {
                     if (iAnzahlPersonen != iKategorieAnzahlStdPersonen) return;
                     iAnzahlPersonen = -1;

@@ -5,6 +5,8 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
     public class ChannelmanagerCheckHotelDataFunctions
     {
         public ChannelmanagerCheckHotelDataFunctions()

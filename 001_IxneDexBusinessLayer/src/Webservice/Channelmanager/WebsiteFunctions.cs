@@ -13,6 +13,8 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
     /// <summary>
     /// Channel-manager entry point for the RateTiger interface. It parses the request XML,
     /// authenticates the property and dispatches on the requested function code. Each public or

@@ -16,7 +16,6 @@ using Buchungsnummer = IxneDex.BusinessLayer.Buchungsnummer;
 using Buchungsposition = IxneDex.BusinessLayer.Buchungsposition;
 using Gruppe = IxneDex.BusinessLayer.Gruppe;
 using Hotel = IxneDex.BusinessLayer.Hotel;
-using Kategorie = IxneDex.BusinessLayer.Kategorie;
 using Meldeadresse = IxneDex.BusinessLayer.Admin.Stammdaten.Meldeadresse;
 using Paypal = IxneDex.BusinessLayer.Paypal;
 using Preis = IxneDex.BusinessLayer.Preis;
@@ -32,6 +31,7 @@ using Sprachdaten = IxneDex.BusinessLayer.Sprachdaten;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Kategorie;
     /// <summary>
     /// Replaces a hotel's early-booking discounts with the values sent by the web service as
     /// comma-separated text.

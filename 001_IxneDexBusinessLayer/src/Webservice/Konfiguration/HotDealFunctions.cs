@@ -15,7 +15,6 @@ using Buchungsnummer = IxneDex.BusinessLayer.Buchungsnummer;
 using Buchungsposition = IxneDex.BusinessLayer.Buchungsposition;
 using Gruppe = IxneDex.BusinessLayer.Gruppe;
 using Hotel = IxneDex.BusinessLayer.Hotel;
-using Kategorie = IxneDex.BusinessLayer.Kategorie;
 using Meldeadresse = IxneDex.BusinessLayer.Admin.Stammdaten.Meldeadresse;
 using Paypal = IxneDex.BusinessLayer.Paypal;
 using Preis = IxneDex.BusinessLayer.Preis;
@@ -31,6 +30,7 @@ using Sprachdaten = IxneDex.BusinessLayer.Sprachdaten;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Kategorie;
     /// <summary>
     /// Replaces a hotel's hot deals with lines of pipe-separated text from the web service.
     /// </summary>

@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class KategorieFunctions
     {
         public KategorieFunctions() { }

@@ -41,7 +41,7 @@ namespace IxneDex.BusinessLayer.Webservice.Konfiguration
                 if (!string.IsNullOrWhiteSpace(sKurzzeit))
                 {
                     Admin.Zusatzoptionen.KurzzeitFunctions kf = new Admin.Zusatzoptionen.KurzzeitFunctions();
-                    KategorieFunctions kaf = new KategorieFunctions();
+                    IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions kaf = new IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions();
                     List<IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie> l_k_alle = kaf.Get_Kategorieliste(sHotelId, false);
 
                     // All existing short-stay surcharges of the hotel are deleted first, so the
@@ -128,7 +128,7 @@ namespace IxneDex.BusinessLayer.Webservice.Konfiguration
                                     {
                                         if (Kategorie_Ids[iKategorie] != Guid.Empty && f.Get_Boolean(f.Get_DatenTeil(s2, 22, iKategorie, 1)))
                                         {
-                                            Kategorie kk = k.L_K.FirstOrDefault(o => o.KId == Kategorie_Ids[iKategorie]);
+                                            IxneDex.BusinessLayer.Kategorie kk = k.L_K.FirstOrDefault(o => o.KId == Kategorie_Ids[iKategorie]);
 
                                             if (kk != null)
                                             {

@@ -9,6 +9,8 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.siteminder
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
 	public class OTA_HotelAvailRQFunctions
 	{
 		#region Constructors

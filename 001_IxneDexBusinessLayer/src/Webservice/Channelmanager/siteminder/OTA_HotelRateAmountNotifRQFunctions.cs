@@ -13,6 +13,8 @@ using IxneDex.BusinessLayer.Admin.Konfiguration;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.siteminder
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
 	public class OTA_HotelRateAmountNotifRQFunctions
 	{
 		/// <summary>

@@ -9,6 +9,8 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.HS3
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
 	using IxneDex = global::IxneDex;
 	/// <summary>
 	/// Builds reservation XML from database bookings, merging records that share a reservation type

@@ -16,6 +16,8 @@ using Reservierung = IxneDex.BusinessLayer.Admin.Verwaltung.Reservierung;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
     /// <summary>
     /// Wichtige Funktionen für die Kommunikation mit der HotelReservation.Neu.xml Schnittstelle
     /// </summary>

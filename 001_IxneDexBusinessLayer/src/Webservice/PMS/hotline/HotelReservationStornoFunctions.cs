@@ -9,6 +9,8 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
     /// <summary>
     /// Builds the cancellation message that is sent to the hotel's property management system for
     /// one stored reservation.

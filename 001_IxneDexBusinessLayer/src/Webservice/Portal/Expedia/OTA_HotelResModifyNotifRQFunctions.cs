@@ -18,6 +18,8 @@ using IxneDex.BusinessLayer.IBE.V5;
 
 namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
     public class OTA_HotelResModifyNotifRQFunctions
     {
         #region Constructor
