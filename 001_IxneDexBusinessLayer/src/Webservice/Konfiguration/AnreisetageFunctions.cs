@@ -6,6 +6,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Anreisetage = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.Anreisetage;
     /// <summary>
     /// Applies arrival day flags sent as text to the stored arrival day plan of one hotel and one
     /// year.
