@@ -13,6 +13,8 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager
 {
+    using Buchungsgarantie = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.Buchungsgarantie;
+    using BuchungsgarantieFunctions = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.BuchungsgarantieFunctions;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
     /// <summary>

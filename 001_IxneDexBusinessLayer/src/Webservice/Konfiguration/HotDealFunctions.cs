@@ -30,6 +30,7 @@ using Sprachdaten = IxneDex.BusinessLayer.Sprachdaten;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Preis = global::IxneDex.BusinessLayer.Preis;
     using Kategorie = global::IxneDex.BusinessLayer.Kategorie;
     /// <summary>
     /// Replaces a hotel's hot deals with lines of pipe-separated text from the web service.

@@ -7,6 +7,8 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Preis = global::IxneDex.BusinessLayer.Preis;
+    using Verfuegbarkeit = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent.Verfuegbarkeit;
     /// <summary>
     /// Functions Klasse für Kontingente
     /// </summary>

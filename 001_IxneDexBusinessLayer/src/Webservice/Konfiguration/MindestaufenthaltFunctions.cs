@@ -6,6 +6,7 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Mindestaufenthalt = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt.Mindestaufenthalt;
     /// <summary>
     /// Functions Klasse für Mindestaufenthalt
     /// </summary>

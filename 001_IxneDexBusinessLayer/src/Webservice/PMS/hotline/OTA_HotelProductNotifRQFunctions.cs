@@ -10,7 +10,7 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 	using System.Xml.Serialization;
 	using Admin.Konfiguration;
 	using static global::IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Hotline;
-	using static global::IxneDex.BusinessLayer.Webservice.PMS.hotline.Arrangement;
+	using static global::IxneDex.BusinessLayer.Webservice.Arrangement;
 	using IxneDex = global::IxneDex;
 
 	/// <summary>
@@ -36,8 +36,8 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 			String sPasswort = "";
 			Functions cls_Functions = new Functions();
 			VerpflegungFunctions cls_VerpflegungFunctions = new VerpflegungFunctions();
-			ArrangementFunctions cls_ArrangementFunctions = new ArrangementFunctions();
-			KategorieFunctions cls_KategorieFunctions = new KategorieFunctions();
+			Webservice.ArrangementFunctions cls_ArrangementFunctions = new Webservice.ArrangementFunctions();
+			Webservice.KategorieFunctions cls_KategorieFunctions = new Webservice.KategorieFunctions();
 			KinderpreisstufenFunctions cls_KinderpreisstufenFunctions = new KinderpreisstufenFunctions();
 			List<VerpflegungDaten> List_VerpflegungDaten = new List<VerpflegungDaten>();
 			List<VerpflegungPreise> List_VerpflegungPreise = new List<VerpflegungPreise>();
@@ -45,7 +45,7 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 			List<ArrangementDaten> List_ArrangementDaten = new List<ArrangementDaten>();
 			List<ArrangementAktiv> List_ArrangementAktiv = new List<ArrangementAktiv>();
 			List<ArrangementPreise> List_ArrangementPreise = new List<ArrangementPreise>();
-			List<Kategorie> List_Kategorie = new List<Kategorie>();
+			List<Webservice.Kategorie> List_Kategorie = new List<Webservice.Kategorie>();
 			OTA_HotelProductNotifRSFunctions cls_OTA_HotelProductNotifRSFunctions = new OTA_HotelProductNotifRSFunctions();
 
 			try
@@ -679,7 +679,7 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 			String sHotelId, IxneDex.BusinessLayer.Webservice.PMS.hotline.OTA_HotelProductNotifRQ.DatenHotelRQ DatenHotelRQ_Temp, int i, Guid ArrangementId)
 		{
 			Functions cls_Functions = new Functions();
-			ArrangementFunctions cls_ArrangementFunctions = new ArrangementFunctions();
+			Webservice.ArrangementFunctions cls_ArrangementFunctions = new Webservice.ArrangementFunctions();
 
 			try
 			{
@@ -731,7 +731,7 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 			Guid ArrangementId, List<Kinderpreisstufen> List_Kinderpreisstufe, Guid AccountId)
 		{
 			Functions cls_Functions = new Functions();
-			ArrangementFunctions cls_ArrangementFunctions = new ArrangementFunctions();
+			Webservice.ArrangementFunctions cls_ArrangementFunctions = new Webservice.ArrangementFunctions();
 
 			try
 			{
