@@ -27,7 +27,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
             try
             {
-                IBE.V5.Konfiguration.Fruehbucher_LastminuteFunctions fruehbucher = new IBE.V5.Konfiguration.Fruehbucher_LastminuteFunctions();
+                BusinessLayer.IBE.V5.Konfiguration.Fruehbucher_LastminuteFunctions fruehbucher = new BusinessLayer.IBE.V5.Konfiguration.Fruehbucher_LastminuteFunctions();
 
                 //1. Alle (aktuelle) früh-/lastminuten holen, wo laut Gültigkeitszeitraum und Anreisezeitraum-Verfügbarkeit besteht.
                 //Nur aktuelle (wo die Daten die aktuell-eingabe (von-bis) trifft). Gültig ist nur die Gültigkeitszeitraum (aktuell) oder die Ankunftszeitraum-Verfügbarkeit.
@@ -74,7 +74,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                             Guid KategorieId = IBE_Temp.List_Zimmer[iIndex].List_Angebote[iAngebot].KategorieId;
 
                                             //Ist in der HotDeal-Liste die Kategorie vorhanden?
-                                            Admin.Rabatte.Kategorie kategorie = list[iHotdeal].L_K.FirstOrDefault(o => o.KId == KategorieId);
+                                            BusinessLayer.Kategorie kategorie = list[iHotdeal].L_K.FirstOrDefault(o => o.KId == KategorieId);
 
                                             //Kategorie gefunden
                                             if (kategorie != null && kategorie.bAktiv == true)
@@ -82,7 +82,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                 // The price entry is looked up by the same
                                                 // KategorieId as the active category. A missing
                                                 // entry or a value of 0 leaves the offer unchanged.
-                                                Admin.Rabatte.Preis preis = list[iHotdeal].L_P.FirstOrDefault(o => o.KId == KategorieId);
+                                                BusinessLayer.Preis preis = list[iHotdeal].L_P.FirstOrDefault(o => o.KId == KategorieId);
 
                                                 //Preis gefunden
                                                 if (preis != null && preis.dPreis != 0)
@@ -106,7 +106,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                     // For Betrag, preis.dPreis is an amount subtracted
                                                     // from the total. For any other Preisart it is read
                                                     // as a percent of the total.
-                                                    if (list[iHotdeal].enumPreisart == Admin.Rabatte.Fruehbucher_LastMinute.EnumPreisart.Betrag)
+                                                    if (list[iHotdeal].enumPreisart == BusinessLayer.EnumPreisart.Betrag)
                                                     {
                                                         //Rabatt in Betrag ausrechnen
                                                         fruehbucher_Rabatt_Wert = Math.Round(dTemp - dGerabatterPreis, 2);
@@ -196,7 +196,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
             try
             {
-                IBE.V5.Konfiguration.KurzzeitFunctions kurzzeit = new IBE.V5.Konfiguration.KurzzeitFunctions();
+                BusinessLayer.IBE.V5.Konfiguration.KurzzeitFunctions kurzzeit = new BusinessLayer.IBE.V5.Konfiguration.KurzzeitFunctions();
 
                 //1. Alle (aktuelle) Kurzzeit holen, wo laut Gültigkeitszeitraum und Anreisezeitraum-Verfügbarkeit besteht.
                 //Nur aktuelle (wo die Daten die aktuell-eingabe (von-bis) trifft). Gültig ist nur die Gültigkeitszeitraum (aktuell) oder die Ankunftszeitraum-Verfügbarkeit.
@@ -248,12 +248,12 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         Guid KategorieId = IBE_Temp.List_Zimmer[iIndex].List_Angebote[iKurzzeit].KategorieId;
 
                                         //Ist in der HotDeal-Liste die Kategorie vorhanden?
-                                        Admin.Rabatte.Kategorie kategorie = list[iKurzzeit_Liste].L_K.FirstOrDefault(o => o.KId == KategorieId);
+                                        BusinessLayer.Kategorie kategorie = list[iKurzzeit_Liste].L_K.FirstOrDefault(o => o.KId == KategorieId);
 
                                         //Kategorie gefunden
                                         if (kategorie != null && kategorie.bAktiv == true)
                                         {
-                                            Admin.Rabatte.Preis preis = list[iKurzzeit_Liste].L_P.FirstOrDefault(o => o.KId == KategorieId);
+                                            BusinessLayer.Preis preis = list[iKurzzeit_Liste].L_P.FirstOrDefault(o => o.KId == KategorieId);
 
                                             //Preis gefunden
                                             if (preis != null && preis.dPreis != 0 && IBE_Temp.List_Zimmer[iIndex].List_Angebote[iKurzzeit].List_Tagespreise != null)
@@ -270,7 +270,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                         // The per-day allowance check runs only for entries
                                                         // that are not continuously valid and are billed per
                                                         // occupancy. All other entries apply to every day.
-                                                        if (list[iKurzzeit_Liste].bDurchgehendGueltig == false && list[iKurzzeit_Liste].enumBerechnung == Admin.Zusatzoptionen.Kurzzeit.EnumBerechnung.pro_Belegung)
+                                                        if (list[iKurzzeit_Liste].bDurchgehendGueltig == false && list[iKurzzeit_Liste].enumBerechnung == Admin.Zusatzoptionen.Kurzzeit.EnumBerechnung.Teil)
                                                         {
                                                             //Datum holen:
                                                             DateTime DateTime_Temp = IBE_Temp.List_Zimmer[iIndex].List_Angebote[iKurzzeit].List_Tagespreise[iKurzzeit_Preis].DateTime_Datum.Date;
@@ -279,13 +279,13 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                                             // entry for that date, the day counts as allowed.
                                                             // Only an explicit entry with bAktiv false skips the
                                                             // day.
-                                                            Admin.Zusatzoptionen.Zulassen zulassen = list[iKurzzeit_Liste].L_Z.FirstOrDefault(o => o.iJahr == DateTime_Temp.Year);
+                                                            BusinessLayer.Zulassen zulassen = list[iKurzzeit_Liste].L_Z.FirstOrDefault(o => o.iJahr == DateTime_Temp.Year);
 
                                                             //Zulassen gefunden
                                                             if (zulassen != null)
                                                             {
                                                                 //Aktiv suchen
-                                                                Admin.Zusatzoptionen.Aktiv aktiv = zulassen.L_A.FirstOrDefault(o => o.Datum == DateTime_Temp);
+                                                                BusinessLayer.Aktiv aktiv = zulassen.L_A.FirstOrDefault(o => o.Datum == DateTime_Temp);
 
                                                                 //Wenn ein Eintrag vorhanden ist, dann muss der auf bAktiv sein, um diese Kurzzeit gültig zu machen.
                                                                 if (aktiv != null)
@@ -409,7 +409,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
             try
             {
-                IBE.V5.Konfiguration.BonusFunctions saisongrab = new IBE.V5.Konfiguration.BonusFunctions();
+                BusinessLayer.IBE.V5.Konfiguration.BonusFunctions saisongrab = new BusinessLayer.IBE.V5.Konfiguration.BonusFunctions();
 
                 // The dates for the lookup come from the room, not from the parameters. The night
                 // count comes from the parameters.
@@ -456,12 +456,12 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         Guid KategorieId = IBE_Temp.List_Zimmer[iIndex].List_Angebote[iAngebot].KategorieId;
 
                                         //Ist in der HotDeal-Liste die Kategorie vorhanden?
-                                        Admin.Rabatte.Kategorie kategorie = list[iBonus].L_K.FirstOrDefault(o => o.KId == KategorieId);
+                                        BusinessLayer.Kategorie kategorie = list[iBonus].L_K.FirstOrDefault(o => o.KId == KategorieId);
 
                                         //Kategorie gefunden
                                         if (kategorie != null && kategorie.bAktiv == true)
                                         {
-                                            Admin.Rabatte.Preis preis = list[iBonus].L_P.FirstOrDefault(o => o.KId == KategorieId);
+                                            BusinessLayer.Preis preis = list[iBonus].L_P.FirstOrDefault(o => o.KId == KategorieId);
 
                                             //Preis gefunden
                                             if (preis != null && preis.dPreis != 0)

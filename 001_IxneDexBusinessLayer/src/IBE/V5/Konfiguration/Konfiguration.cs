@@ -16,7 +16,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
         public VoucherFunctions() { }
         public BusinessLayer.IBE.V5.IBE Check_Gutschein(BusinessLayer.IBE.V5.IBE IBE_Temp)
         {
-            BusinessLayer.IBE.V5.Konfiguration.Functions bFunctionsV5 = new BusinessLayer.IBE.V5.Konfiguration.Functions();
+            BusinessLayer.Functions bFunctionsV5 = new BusinessLayer.Functions();
             try
             {
                 if (!string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr))
@@ -199,7 +199,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
         }
         public bool Set_GutscheinZahlung(string sHotelId, string sGutscheinNr, double dGutscheinBetrag)
         {
-            BusinessLayer.IBE.V5.Konfiguration.Functions bFunctionsV5 = new BusinessLayer.IBE.V5.Konfiguration.Functions();
+            BusinessLayer.Functions bFunctionsV5 = new BusinessLayer.Functions();
             try
             {
                 if (sGutscheinNr != null && dGutscheinBetrag > 0)
@@ -235,7 +235,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
         }
         public void Delete_GutscheinZahlung(string sHotelId, string sGutscheinNr, double dGutscheinBetrag)
         {
-            BusinessLayer.IBE.V5.Konfiguration.Functions bFunctionsV5 = new BusinessLayer.IBE.V5.Konfiguration.Functions();
+            BusinessLayer.Functions bFunctionsV5 = new BusinessLayer.Functions();
             try
             {
                 if (sGutscheinNr != null && dGutscheinBetrag > 0)
