@@ -9,13 +9,13 @@ using IxneDex.BusinessLayer.Admin.Rabatte;
 
 using EnumPreisart = IxneDex.BusinessLayer.EnumPreisart;
 
-using Kategorie = IxneDex.BusinessLayer.Kategorie;
 using Preis = IxneDex.BusinessLayer.Preis;
 
 
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Kategorie;
     /// <summary>
     /// Replaces a hotel's early-booking discounts with the values sent by the web service as
     /// comma-separated text.

@@ -8,13 +8,14 @@ using IxneDex.BusinessLayer.Admin.Rabatte;
 
 using EnumPreisart = IxneDex.BusinessLayer.EnumPreisart;
 
-using Kategorie = IxneDex.BusinessLayer.Kategorie;
 using Preis = IxneDex.BusinessLayer.Preis;
 
 
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Preis = global::IxneDex.BusinessLayer.Preis;
+    using Kategorie = global::IxneDex.BusinessLayer.Kategorie;
     /// <summary>
     /// Replaces a hotel's hot deals with lines of pipe-separated text from the web service.
     /// </summary>
