@@ -11,6 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Serialization;
+using System.Net.Mime;
 
 namespace IxneDex.BusinessLayer.Angebotmanager
 {
@@ -33,7 +34,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein Konfiguration_Allgemein = Konfiguration_Temp.Get_Allgemein(IBE_Temp.sHotelId);
                     IxneDex.BusinessLayer.Admin.Angebotmanager.Angebotmanager Angebotmanager_Angebotmanager = AngebotmanagerFunctions.Get_Angebotmanager(IBE_Temp.sHotelId, "Angebotmanager");
                     // E-Mail-Bemerkung
-                    if (!string.IsNullOrWhiteSpace(IBE_Temp.sBestellerZusatzinfo) && Angebotmanager_Angebotmanager.enumAktionBeiBemerkung == Admin.Angebotmanager.Angebotmanager.EnumAktionBeiBemerkung.AnHotel)
+                    if (!string.IsNullOrWhiteSpace(IBE_Temp.sBestellerZusatzinfo) && Angebotmanager_Angebotmanager.enumAktionBeiBemerkung == Admin.Angebotmanager.Angebotmanager.EnumAktionBeiBemerkung.KeineAngeboteSenden)
                     {
                         Send_MailHotelBemerkung(IBE_Temp, Konfiguration_Allgemein);
                     }
@@ -174,7 +175,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                             {
                                 string sEmailFrom = Konfiguration_Allgemein.sEmail1;
                                 if (string.IsNullOrWhiteSpace(sEmailFrom)) { sEmailFrom = Common.sEmailNoreply; }
-                                SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                                SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                                 MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Subject = sBetreff, Body = sBestaetigung, IsBodyHtml = true, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                                 MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                                 MailMessage_Temp.To.Add((IBE_Temp.sBestellerEmail));
@@ -215,7 +216,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                     KommunikationFunctions Kommunikation_Temp = new KommunikationFunctions();
                                     // Bemerkung zur Anfrage bei den Kommunikationsnachrichten eintragen
                                     string sInfoZurAnfrage = "Comment with the request: ";
-                                    if (Konfiguration_Allgemein.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch) { sInfoZurAnfrage = "Bemerkung bei der Anfrage: "; }
+                                    if (Konfiguration_Allgemein.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch) { sInfoZurAnfrage = "Bemerkung bei der Anfrage: "; }
                                     Kommunikation_Temp.Save_Kommunikation(AngebotId, UserId, Konfiguration_Allgemein.sHotelId, sInfoZurAnfrage + IBE_Temp.sBestellerZusatzinfo, true);
                                 }
                             }
@@ -854,7 +855,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                             sBestaetigung = sBestaetigung.Replace("{=Kreditkarte}", WebUtility.HtmlEncode(sKreditkarteKeine));
                         }
                         //  Wenn das Hotel als Buchungsart Garantiert hat und eine Garantieart eingestellt ist,... 
-                        if (Allgemein_Temp.enumBuchungsart == Admin.Konfiguration.Allgemein.EnumBuchungsart.Garantiert && Allgemein_Temp.enumGarantie != Admin.Konfiguration.Allgemein.EnumGarantie.Leer)
+                        if (Allgemein_Temp.enumBuchungsart == Admin.Konfiguration.Allgemein.EnumBuchungsart.Garantiert && Enum.IsDefined(typeof(Admin.Konfiguration.Allgemein.EnumBuchungsgarantie), Allgemein_Temp.enumGarantie))
                         {
                             //...dann entweder Bankveindung entfernen (VORKASSE)...
                             if (!string.IsNullOrWhiteSpace(IBE_Temp.sTokenKK))
@@ -1167,7 +1168,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 string sGutscheinBetrag = "Voucher amount";
                 if (Allgemein_Temp.bNurAnfragen) { sBetreff = "New online request"; }
                 // Optionaler Teil (deutsche Sprache)
-                if (Allgemein_Temp.enumSprache == IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Online-Buchung";
                     sBestellerdaten = "Daten des Bestellers";
@@ -1459,7 +1460,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     Guid EmailId = Functions_Temp.Save_Bestaetigung(IBE_Temp.sHotelId, sAllgemein_MailAbsender, "reservierung@booking-portal.example", IBE_Temp.sBestellerEmail, "", sAllgemein_MailAbsender, Allgemein_Temp.sEmail2, Functions_Temp.Check_Eingaben(sBetreff + " \"" + Allgemein_Temp.sHotelname + "\"", true), Functions_Temp.Check_Eingaben(sBestaetigung, true));
                     sBestaetigung = Functions_Temp.AddLink(sBestaetigung, EmailId, IBE_Temp.sHotelId, IBE_Temp.sSprache);
                     SqlFunctions_Temp.Save_DataToDatabase("insert ANGEBOTMANAGER_KOMMUNIKATION (ID, ANGEBOT_ID, HOTEL_ID, ERFASST_VON, TEXT, GELESEN, GELESEN_DATUM, ERFASST_DATUM)" + "values ('" + System.Guid.NewGuid().ToString() + "', '" + AngebotId.ToString() + "', '" + Functions_Temp.Check_Eingaben(IBE_Temp.sHotelId, true) + "', 'System', N'" + Functions_Temp.Check_Eingaben(sBestaetigung, true) + "', '" + false.ToString() + "', NULL, '" + System.DateTime.Now.ToString() + "')", false);
-                    SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                    SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Body = sBestaetigung, IsBodyHtml = true, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                     MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                     MailMessage_Temp.To.Add((IBE_Temp.sBestellerEmail));
@@ -1668,7 +1669,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 Functions_Temp.Save_Bestaetigung(IBE_Temp.sHotelId, "reservierung@booking-portal.example", "reservierung@booking-portal.example", Allgemein_Temp.sEmail1, Allgemein_Temp.sEmail2, "reservierung@booking-portal.example", "", Functions_Temp.Check_Eingaben(sBetreff, true), Functions_Temp.Check_Eingaben(sKeepString, true));
                 if (sAllgemein_MailAbsender != "")
                 {
-                    SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                    SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Subject = sBetreff, Body = sKeepString, IsBodyHtml = true, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                     MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                     MailMessage_Temp.To.Add((sAllgemein_MailAbsender));
@@ -1703,7 +1704,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 // Betreff für Bestätigung Buchung
                 string sBetreff = "New online booking";
                 if (Allgemein_Temp.bNurAnfragen) { sBetreff = "New online request"; }
-                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Online-Buchung";
                     if (Allgemein_Temp.bNurAnfragen) { sBetreff = "Neue Online-Anfrage"; }
@@ -1712,7 +1713,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 sBestaetigung = Functions_Temp.AddLink(sBestaetigung, EmailId, IBE_Temp.sHotelId, IBE_Temp.sSprache);
                 if (sAllgemein_MailAbsender != "")
                 {
-                    SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                    SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Subject = sBetreff, Body = sBestaetigung, IsBodyHtml = true, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                     MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                     MailMessage_Temp.To.Add((sAllgemein_MailAbsender));
@@ -1748,11 +1749,11 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 string sName = "";
                 if (IBE_Temp.enumBestellerAnrede == Admin.Verwaltung.EnumAnrede.Frau)
                 {
-                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch) { sName = "Frau"; } else { sName = "Mrs."; }
+                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch) { sName = "Frau"; } else { sName = "Mrs."; }
                 }
                 else if (IBE_Temp.enumBestellerAnrede == Admin.Verwaltung.EnumAnrede.Herr)
                 {
-                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch) { sName = "Herr"; } else { sName = "Mr."; }
+                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch) { sName = "Herr"; } else { sName = "Mr."; }
                 }
                 if (!string.IsNullOrWhiteSpace(IBE_Temp.sBestellerVorname))
                 {
@@ -1767,19 +1768,19 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 sName = sName + ", " + IBE_Temp.sBestellerEmail;
                 // Text für EMail an das HOtel zusammenbauen
                 string sKeepString = "In the online booking just made, the orderer (" + sName + ") has indicated to want to subscribe to the newsletter. The guest's consent must be logged via the double opt-in procedure.\r\nFor this purpose, you must first send the guest an e-mail confirming his newsletter subscription. The guest must confirm this e-mail to you again. Only when you have received this confirmation may the guest receive your newsletter.\r\nThe guest's confirmation is your legal assurance that the guest has consented to receive the newsletter.\r\n\r\nThis message was created automatically on " + System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + ". No response is required!";
-                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sKeepString = "In der soeben vorgenommenen Online-Buchung hat der Besteller (" + sName + ") angegeben den Newsletter abonnieren zu wollen. Die Einwilligung des Gastes muss über das Double-Opt-In-Verfahren protokolliert werden.\r\nDem Gast muss hierzu zunächst von Ihnen eine E-Mail mit der Bestätigung seiner Newsletter-Anmeldung zugesandt werden. Diese E-Mail muss der Gast gegenüber Ihnen erneut bestätigen. Erst wenn Sie diese Bestätigung erhalten haben, darf der Gast Ihren Newsletter erhalten.\r\nDie Bestätigung des Gastes ist Ihre rechtliche Absicherung, dass der Gast eingewilligt hat den Newsletter zu erhalten.\r\n\r\nDiese Nachricht wurde am " + System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + " automatisch erzeugt. Es ist keine Antwort erforderlich!";
                 }
                 // Betreff erstellen
                 string sBetreff = "New newsletter subscription";
-                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                 {
                     sBetreff = "Neue Newsletter-Anmeldung";
                 }
                 if (sAllgemein_MailAbsender != "")
                 {
-                    SmtpClient SmtpClient_Temp = new SmtpClient("10.0.55.150") { Port = 25 };
+                    SmtpClient SmtpClient_Temp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]) { Port = 25 };
                     MailMessage MailMessage_Temp = new MailMessage() { From = new MailAddress("reservierung@booking-portal.example"), Sender = new MailAddress("reservierung@booking-portal.example"), Subject = sBetreff, Body = sKeepString, SubjectEncoding = System.Text.Encoding.UTF8, BodyEncoding = System.Text.Encoding.UTF8 };
                     MailMessage_Temp.Headers.Add("Message-ID", string.Format("<{0}@{1}>", System.DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.booking-portal.example"));
                     MailMessage_Temp.To.Add((sAllgemein_MailAbsender));

@@ -759,6 +759,13 @@ namespace IxneDex.BusinessLayer.IBE.V5
         public List<Verpflegungen> ListVerpflegungen { get; set; }
         public bool bHotlineV4Aktiv { get; set; }
 
+        /// <summary>
+        /// A category counts as bookable until a check takes it out; KategorieId is the Id under
+        /// the name the offer manager reads.
+        /// </summary>
+        public bool bAktiv { get; set; } = true;
+        public Guid KategorieId { get { return Id; } }
+
         public ZimmerDatenbank() { }
     }
 

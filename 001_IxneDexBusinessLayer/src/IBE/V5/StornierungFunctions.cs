@@ -251,7 +251,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
                 if (bGast == false)
                 {
-                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+                    if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
                     {
                         sBetreff = "Stornierung einer Online-Buchung";
                         sText1 = "Nachfolgende Buchung wurde storniert";
@@ -359,7 +359,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                     Save_Bestaetigung(Reservierung_Temp.sHotelId, Allgemein_Temp.sEmail1, "reservierung@reservations.example", Reservierung_Temp.sReEmail, "", Allgemein_Temp.sEmail1, Allgemein_Temp.sEmail2, IxneDex.Translation.IBE.Beschriftung.BetreffBestaetigung.Replace("*#*", Allgemein_Temp.sHotelname).Replace("+#+", Reservierung_Temp.sResNr), sBestaetigung);
 
                     // Mail zusammenbauen
-                    System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient("10.0.55.150");
+                    System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     SmtpClient.Port = 25;
                     System.Net.Mail.MailMessage MailMessage = new System.Net.Mail.MailMessage();
                     MailMessage.From = new System.Net.Mail.MailAddress("reservierung@reservations.example");
@@ -399,7 +399,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
             {
                 // Betreff definieren
                 String sSubject = "Cancellation of an online booking";
-                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.Deutsch) { sSubject = "Stornierung einer Online-Buchung"; }
+                if (Allgemein_Temp.enumSprache == Admin.Konfiguration.Allgemein.EnumSprache.deutsch) { sSubject = "Stornierung einer Online-Buchung"; }
 
                 // E-Mail im Mail-Log speichern
                 Save_Bestaetigung(Reservierung_Temp.sHotelId, "reservierung@reservations.example", "reservierung@reservations.example", Allgemein_Temp.sEmail1, Allgemein_Temp.sEmail2, "reservierung@reservations.example", "", sSubject, sBestaetigung);
@@ -407,7 +407,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 if (sTo != "")
                 {
                     // Mail zusammenbauen
-                    System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient("10.0.55.150");
+                    System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["MailServer"]);
                     SmtpClient.Port = 25;
                     System.Net.Mail.MailMessage MailMessage = new System.Net.Mail.MailMessage();
                     MailMessage.From = new System.Net.Mail.MailAddress("reservierung@reservations.example");
