@@ -41,9 +41,9 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
         public bool bDurchgehendGueltig { get; set; }
 
         [Display(Name = "AngebotZimmerkategorien", ResourceType = typeof(Translation.Admin.Beschriftung))]
-        public List<Zimmerkategorien.Kategorie> L_K { get; set;}
+        public List<Kategorie> L_K { get; set;}
 
         [Display(Name = "AngebotKalender", ResourceType = typeof(Translation.Admin.Beschriftung))]
-        public List<Daten.Zulassen> L_Z { get; set; }
+        public List<Zulassen> L_Z { get; set; }
     }
 }

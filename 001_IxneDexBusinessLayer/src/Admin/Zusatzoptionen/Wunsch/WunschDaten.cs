@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using IxneDex.Database;
 using System.Xml.Schema;
 using IxneDex.Translation.IBE;
+using Beschriftung = IxneDex.Translation.Admin.Beschriftung;
 
 
 // WunschDaten
