@@ -17,8 +17,6 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
     using BookingCom = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     using Mapping = global::IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping;
-    using Preisliste = global::IxneDex.BusinessLayer.Admin.Preise.Preisliste;
-    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
 
     /// <summary>
     /// Builds the portal's availability notification requests. A full resend covers the current

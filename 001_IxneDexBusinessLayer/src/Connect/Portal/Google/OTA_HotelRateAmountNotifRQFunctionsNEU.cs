@@ -17,7 +17,6 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
     using Google = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
     using IxneDex = global::IxneDex;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
-    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
 
     /// <summary>
     /// Builds OTA_HotelRateAmountNotifRQ messages for the hotel price feed, sends them, and logs
