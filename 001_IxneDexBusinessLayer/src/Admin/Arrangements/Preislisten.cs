@@ -16,7 +16,7 @@ namespace IxneDex.BusinessLayer.Admin.Arrangements
 
         public List<Kinderpreisstufen> L_Kps { get; set; }
 
-        public List<Kategorie> L_K { get; set; }
+        public List<Konfiguration.Kategorie> L_K { get; set; }
 
         public EnumWaehrung enumWaehrung { get; set; }
 
@@ -43,7 +43,7 @@ namespace IxneDex.BusinessLayer.Admin.Arrangements
 
         public List<Kinderpreisstufen> L_Kps { get; set; }
 
-        public List<Kategorie> L_K { get; set; }
+        public List<Konfiguration.Kategorie> L_K { get; set; }
 
         /// <summary>
         /// Preise je Arrangement

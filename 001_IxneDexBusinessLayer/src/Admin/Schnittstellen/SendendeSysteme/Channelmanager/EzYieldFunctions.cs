@@ -50,7 +50,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
             {
                 EzYield EzYield_Temp = new EzYield();                    //Temporär
 
-                EzYield_Temp.L_K = new System.Collections.Generic.List<EmpfangendeSysteme.Mapping>();     //Initialisierung
+                EzYield_Temp.L_K = new System.Collections.Generic.List<global::IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping>();     //Initialisierung
 
                 string sAbfrage = "select * from SCHNITTSTELLE_EZYIELD where HOTEL_ID='" + cAllgemein.Check_Eingaben(sHotelId, true) + "'";
                 DataTable dt = cSql.Get_DataFromDatabase(sAbfrage);

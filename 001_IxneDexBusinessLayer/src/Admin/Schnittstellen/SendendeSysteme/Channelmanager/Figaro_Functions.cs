@@ -70,7 +70,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
             {
                 Figaro Figaro_Temp = new Figaro();                    //Temporär
 
-                Figaro_Temp.L_K = new System.Collections.Generic.List<EmpfangendeSysteme.Mapping>();     //Initialisierung
+                Figaro_Temp.L_K = new System.Collections.Generic.List<global::IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping>();     //Initialisierung
 
                 string sAbfrage = "select * from SCHNITTSTELLE_FIGARO where HOTEL_ID='" + cAllgemein.Check_Eingaben(sHotelId, true) + "'";
                 DataTable dt = cSql.Get_DataFromDatabase(sAbfrage);

@@ -31,7 +31,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             try
             {
                 Hs3 Hs3_Temp = new Hs3();
-                Hs3_Temp.L_K = new System.Collections.Generic.List<IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Mapping>();
+                Hs3_Temp.L_K = new System.Collections.Generic.List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping>();
 
                 string sSQL = "select * from SCHNITTSTELLE_HS3 where HOTEL_ID='" + clsFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
                 DataTable dt_Temp = DB.Get_DataFromDatabase(sSQL);

@@ -31,7 +31,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             try
             {
                 Xsoft Xsoft_Temp = new Xsoft();
-                Xsoft_Temp.L_K = new System.Collections.Generic.List<IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware.Mapping>();
+                Xsoft_Temp.L_K = new System.Collections.Generic.List<IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping>();
 
                 string sSQL = "select * from SCHNITTSTELLE_XSOFT where HOTEL_ID='" + clsFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
                 DataTable dt_Temp = DB.Get_DataFromDatabase(sSQL);
