@@ -34,7 +34,12 @@ namespace IxneDex.BusinessLayer.Admin.Angebotmanager
             /// HTML Editor
             /// </summary>
             [Display(Name = "EditorPerMailHtml", ResourceType = typeof(Beschriftung))]
-            HtmlEditor = 2
+            HtmlEditor = 2,
+
+            /// <summary>
+            /// Anderer Name für TextvorlageImChat: die Textvorlage wird als Kommunikation (Chat) zum Angebot gespeichert
+            /// </summary>
+            Kommunikation = TextvorlageImChat
         };
 
         /// <summary>

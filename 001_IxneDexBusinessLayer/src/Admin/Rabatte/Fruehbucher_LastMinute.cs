@@ -71,6 +71,10 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
             public const IxneDex.BusinessLayer.EnumPreisart Betrag = IxneDex.BusinessLayer.EnumPreisart.Betrag;
             public const IxneDex.BusinessLayer.EnumPreisart Prozentual = IxneDex.BusinessLayer.EnumPreisart.Prozent;
             public const IxneDex.BusinessLayer.EnumPreisart Standard = IxneDex.BusinessLayer.EnumPreisart.Prozent;
+            /// <summary>
+            /// Anderer Name für Betrag (fester Preisnachlass)
+            /// </summary>
+            public const IxneDex.BusinessLayer.EnumPreisart Preis = IxneDex.BusinessLayer.EnumPreisart.Betrag;
         }
         /// <summary>
         /// Day count whose meaning depends on enumFrist; its label is the first part of a split

@@ -131,7 +131,7 @@ namespace IxneDex.BusinessLayer.Webservice.Konfiguration
                                             // enables only the id at index 2.
                                             if (oF.Get_Integer(oF.Get_Daten(sBonusKategorien, iBonusKategorie)) > 0 && Kategorie_Ids.Length - 1 >= oF.Get_Integer(oF.Get_Daten(sBonusKategorien, iBonusKategorie)) && Kategorie_Ids[oF.Get_Integer(oF.Get_Daten(sBonusKategorien, iBonusKategorie))] != Guid.Empty)
                                             {
-                                                Kategorie oKategorie = oBonus.L_K.FirstOrDefault(o => o.KId == Kategorie_Ids[oF.Get_Integer(oF.Get_Daten(sBonusKategorien, iBonusKategorie))]);
+                                                global::IxneDex.BusinessLayer.Kategorie oKategorie = oBonus.L_K.FirstOrDefault(o => o.KId == Kategorie_Ids[oF.Get_Integer(oF.Get_Daten(sBonusKategorien, iBonusKategorie))]);
                                                 if (oKategorie != null)
                                                 {
                                                     oKategorie.bAktiv = true;

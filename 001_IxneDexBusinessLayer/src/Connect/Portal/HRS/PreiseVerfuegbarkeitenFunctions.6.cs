@@ -398,17 +398,17 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                             Admin.Rabatte.HotDeal HotDeal_Temp = HotDealFunctions_Temp.Get_HotDeal(HotDealListe_Temp.List_HotDeal[i].Id, "Connect", "");
                                                                             if (HotDeal_Temp != null && HotDeal_Temp.L_K != null)
                                                                             {
-                                                                                Admin.Rabatte.HotDealSubClasses.Kategorie HotDealKategorie_Temp = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                                                                global::IxneDex.BusinessLayer.Kategorie HotDealKategorie_Temp = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                                                                 if (HotDealKategorie_Temp != null && HotDealKategorie_Temp.bAktiv && HotDeal_Temp.L_Z != null)
                                                                                 {
                                                                                     // The year of the special offer is matched against
                                                                                     // the row's year. A week that reaches into the next
                                                                                     // year still checks the offer against the row's
                                                                                     // year.
-                                                                                    Admin.Rabatte.HotDealSubClasses.Zulassen HotDeal_Zulassen = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
+                                                                                    global::IxneDex.BusinessLayer.Zulassen HotDeal_Zulassen = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
                                                                                     if (HotDeal_Zulassen != null && HotDeal_Zulassen.L_A != null)
                                                                                     {
-                                                                                        Admin.Rabatte.HotDealSubClasses.Aktiv HotDeal_Aktiv = HotDeal_Zulassen.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
+                                                                                        global::IxneDex.BusinessLayer.Aktiv HotDeal_Aktiv = HotDeal_Zulassen.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
                                                                                         if (HotDeal_Aktiv != null && HotDeal_Aktiv.bAktiv)
                                                                                         {
                                                                                             for (DateTime DT_Datum = DateTime_Datum_HRS_Start.Date; DT_Datum <= DateTime_Datum_HRS_End.Date; DT_Datum = DT_Datum.AddDays(1))
@@ -458,7 +458,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                                                     {
                                                                                                         if (HotDeal_Temp.L_P != null)
                                                                                                         {
-                                                                                                            Admin.Rabatte.HotDealSubClasses.Preis HotDeal_Preis = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                                                                                            global::IxneDex.BusinessLayer.Preis HotDeal_Preis = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                                                                                             if (HotDeal_Preis != null)
                                                                                                             {
                                                                                                                 // When a special-offer price exists for the
@@ -576,13 +576,13 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                             Admin.Rabatte.HotDeal HotDeal_Temp = HotDealFunctions_Temp.Get_HotDeal(HotDealListe_Temp.List_HotDeal[i].Id, "Connect", "");
                                                                             if (HotDeal_Temp != null && HotDeal_Temp.L_K != null)
                                                                             {
-                                                                                Admin.Rabatte.HotDealSubClasses.Kategorie HotDealKategorie_Temp = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                                                                global::IxneDex.BusinessLayer.Kategorie HotDealKategorie_Temp = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                                                                 if (HotDealKategorie_Temp != null && HotDealKategorie_Temp.bAktiv && HotDeal_Temp.L_Z != null)
                                                                                 {
-                                                                                    Admin.Rabatte.HotDealSubClasses.Zulassen HotDeal_Zulassen = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
+                                                                                    global::IxneDex.BusinessLayer.Zulassen HotDeal_Zulassen = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
                                                                                     if (HotDeal_Zulassen != null && HotDeal_Zulassen.L_A != null)
                                                                                     {
-                                                                                        Admin.Rabatte.HotDealSubClasses.Aktiv HotDeal_Aktiv = HotDeal_Zulassen.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
+                                                                                        global::IxneDex.BusinessLayer.Aktiv HotDeal_Aktiv = HotDeal_Zulassen.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
                                                                                         if (HotDeal_Aktiv != null && HotDeal_Aktiv.bAktiv)
                                                                                         {
                                                                                             for (DateTime DT_Datum = DateTime_Datum_HRS_Start.Date; DT_Datum <= DateTime_Datum_HRS_End.Date; DT_Datum = DT_Datum.AddDays(1))
@@ -629,7 +629,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                                                     {
                                                                                                         if (HotDeal_Temp.L_P != null)
                                                                                                         {
-                                                                                                            Admin.Rabatte.HotDealSubClasses.Preis HotDeal_Preis = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                                                                                            global::IxneDex.BusinessLayer.Preis HotDeal_Preis = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                                                                                             if (HotDeal_Preis != null)
                                                                                                             {
                                                                                                                 dPreis = Get_Preis(HRS_Temp, sHotelId, PreisDatum_Temp.dPreis, Kategorie_Temp.Id, DT_Datum, List_HpVpZuschlagDaten, Preisliste_HpVpZuschlag, iBelegungZeitraumAnz, bHotlineV4Aktiv, true, HotDeal_Preis.dPreis, HotDeal_Temp.enumPreisart);
