@@ -44,7 +44,7 @@ namespace IxneDex.BusinessLayer
                 List<Admin.Rabatte.Bonus> List_Bonus = BonusFunctions.Get_BonusListe(sHotelId);
                 List<Admin.Rabatte.Fruehbucher_LastMinute> List_Fruehbucher_LastMinute = Fruehbucher_LastMinuteFunctions.Get_FruehbucherLastminuteListe(sHotelId);
                 Admin.Rabatte.HotDealListe HotDealListe = HotDealFunctions.Get_HotDealListe(sHotelId);
-                IxneDex.BusinessLayer.Admin.Konfiguration.KategorieListe KategorieListe = KategorieFunctions.Get_Kategorieliste(sHotelId, false, "");
+                List<IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie> KategorieListe = KategorieFunctions.Get_Kategorieliste(sHotelId, false, "");
 
 
                 List<HpVpZuschlagDaten> List_HpVpZuschlaege = HpVpZuschlagDatenFunctions.Get_HpVpZuschlaege(sHotelId);

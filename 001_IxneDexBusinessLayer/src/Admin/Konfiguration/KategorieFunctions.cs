@@ -89,15 +89,22 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
                         Kategorie_Temp.L_V = new List<Verpflegungen>();
                         Kategorie_Temp.L_B = new List<Bild>();
 
+                        // Je HP/VP-Zuschlag des Hotels ein Eintrag; ohne Zeile in KATEGORIE_VERPFLEGUNG
+                        // ist er inaktiv und hat eine leere Id
+                        DataTable dtZuschlag = objSqlFunctions.Get_DataFromDatabase("select * from HPVPZUSCHLAEGE where HOTEL_ID='" + objFunctions.Check_Eingaben(Kategorie_Temp.sHotelId, true, -1) + "' order by SORTIERUNG");
                         DataTable dtVerpflegung = objSqlFunctions.Get_DataFromDatabase("select * from KATEGORIE_VERPFLEGUNG where KATEGORIE_ID='" + Id + "'");
-                        for (int i = 0; i < dtVerpflegung.Rows.Count; i++)
+                        for (int i = 0; i < dtZuschlag.Rows.Count; i++)
                         {
+                            Guid VId = (Guid)objFunctions.Check_NullValues(dtZuschlag.Rows[i]["ID"], "GUID");
+                            DataRow[] drVerpflegung = dtVerpflegung.Select("VERPFLEGUNG_ID='" + VId + "'");
                             Kategorie_Temp.L_V.Add(new Verpflegungen
                             {
-                                Id = (Guid)objFunctions.Check_NullValues(dtVerpflegung.Rows[i]["ID"], "GUID"),
-                                sHotelId = objFunctions.Check_NullValues(dtVerpflegung.Rows[i]["HOTEL_ID"], "STRING").ToString(),
-                                VId = (Guid)objFunctions.Check_NullValues(dtVerpflegung.Rows[i]["VERPFLEGUNG_ID"], "GUID"),
-                                bAktiv = Convert.ToBoolean(objFunctions.Check_NullValues(dtVerpflegung.Rows[i]["AKTIV"], "BOOL"))
+                                Id = drVerpflegung.Length > 0 ? (Guid)objFunctions.Check_NullValues(drVerpflegung[0]["ID"], "GUID") : Guid.Empty,
+                                sHotelId = Kategorie_Temp.sHotelId,
+                                VId = VId,
+                                sBez = objFunctions.Get_BezeichnungZumAnzeigen(dtZuschlag, i),
+                                sMapping = objFunctions.Check_NullValues(dtZuschlag.Rows[i]["MAPPING"], "STRING").ToString(),
+                                bAktiv = drVerpflegung.Length > 0 && Convert.ToBoolean(objFunctions.Check_NullValues(drVerpflegung[0]["AKTIV"], "BOOL"))
                             });
                         }
 
@@ -177,6 +184,80 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
             catch (Exception e)
             {
                 objFunctions.Write_ProtokollFehler(Kategorie_Temp?.sHotelId, "IxneDex.BusinessLayer/Admin", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, e.Message, e.StackTrace);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Speichert die geänderte Kategorie und ihre Verpflegungen (L_V: vorhandene Zeilen werden
+        /// geändert, Einträge mit leerer Id angelegt). Gibt true wenn erfolgreich
+        /// </summary>
+        /// <param name="Kategorie_Temp"></param>
+        /// <param name="sUser"></param>
+        public bool Update_Kategorie(Kategorie Kategorie_Temp, string sUser)
+        {
+            Functions objFunctions = new Functions();
+            SqlFunctions objSqlFunctions = new SqlFunctions();
+
+            try
+            {
+                if (Kategorie_Temp == null || Kategorie_Temp.Id == Guid.Empty)
+                {
+                    return false;
+                }
+
+                using (System.Transactions.TransactionScope scope = new System.Transactions.TransactionScope())
+                {
+                    // Texte laufen über Check_Eingaben, alle anderen Werte sind Zahl oder bool.
+                    string sql = "update KATEGORIE set " +
+                        "SORTIERUNG='" + Kategorie_Temp.iSortierung + "', " +
+                        "MAPPING='" + objFunctions.Check_Eingaben(Kategorie_Temp.sMapping, true, -1) + "', " +
+                        "ANZAHL_ZIMMER='" + Kategorie_Temp.iAnzZimmer + "', " +
+                        "BELEGUNG_MIN='" + Kategorie_Temp.iMin + "', " +
+                        "BELEGUNG_STD='" + Kategorie_Temp.iStd + "', " +
+                        "BELEGUNG_MAX='" + Kategorie_Temp.iMax + "', " +
+                        "KINDER_MAX='" + Kategorie_Temp.iKinderMax + "', " +
+                        "PREISGESTALTUNG='" + (int)Kategorie_Temp.enumPreisArt + "', " +
+                        "EINZELBETT='" + Kategorie_Temp.bEinzelbett + "', DOPPELBETT='" + Kategorie_Temp.bDoppelbett + "', KING_SIZE_BETT='" + Kategorie_Temp.bKingSizeBett + "', " +
+                        "ALLERGIKERBETTWAESCHE='" + Kategorie_Temp.bAllergikerbettwaesche + "', DUSCHE='" + Kategorie_Temp.bDusche + "', BADEWANNE='" + Kategorie_Temp.bBadewanne + "', " +
+                        "WHIRLPOOL='" + Kategorie_Temp.bWhirlpool + "', BALKON='" + Kategorie_Temp.bBalkon + "', TERRASSE='" + Kategorie_Temp.bTerrasse + "', " +
+                        "RAUCHERZIMMER='" + Kategorie_Temp.bRaucherzimmer + "', NICHTRAUCHERZIMMER='" + Kategorie_Temp.bNichtraucherzimmer + "', SITZBEREICH='" + Kategorie_Temp.bSitzbereich + "', " +
+                        "FERNSEHER='" + Kategorie_Temp.bFernseher + "', INTERNET='" + Kategorie_Temp.bInternet + "', KLIMAANLAGE='" + Kategorie_Temp.bKlimaanlage + "', " +
+                        "SAFE='" + Kategorie_Temp.bSafe + "', MINIBAR='" + Kategorie_Temp.bMinibar + "', KAFFEEMASCHINE='" + Kategorie_Temp.bKaffeemaschine + "', " +
+                        "WASSERKOCHER='" + Kategorie_Temp.bWasserkocher + "', KUECHE='" + Kategorie_Temp.bKueche + "', KUEHLSCHRANK='" + Kategorie_Temp.bKuehlschrank + "', " +
+                        "WASCHMASCHINE='" + Kategorie_Temp.bWaschmaschine + "', SPUELMASCHINE='" + Kategorie_Temp.bSpuelmaschine + "', MIKROWELLE='" + Kategorie_Temp.bMikrowelle + "', " +
+                        "BARRIEREFREI='" + Kategorie_Temp.bBarrierefrei + "', FOEHN='" + Kategorie_Temp.bFoehn + "', SAUNA='" + Kategorie_Temp.bSauna + "', " +
+                        objFunctions.Get_BezeichnungSqlUpdate(Kategorie_Temp) + ", " + objFunctions.Get_BeschreibungSqlUpdate(Kategorie_Temp) + ", " +
+                        "GEAENDERT_VON='" + objFunctions.Check_Eingaben(sUser, true, -1) + "', " +
+                        "GEAENDERT_DATUM='" + DateTime.Now + "' " +
+                        "where ID='" + Kategorie_Temp.Id + "'";
+                    objSqlFunctions.Save_DataToDatabase(sql, false);
+
+                    if (Kategorie_Temp.L_V != null)
+                    {
+                        foreach (Verpflegungen Verpflegung_Temp in Kategorie_Temp.L_V)
+                        {
+                            if (Verpflegung_Temp.Id != Guid.Empty)
+                            {
+                                objSqlFunctions.Save_DataToDatabase("update KATEGORIE_VERPFLEGUNG set AKTIV='" + Verpflegung_Temp.bAktiv + "', GEAENDERT_VON='" + objFunctions.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now + "' where ID='" + Verpflegung_Temp.Id + "'", false);
+                            }
+                            else
+                            {
+                                Verpflegung_Temp.Id = Guid.NewGuid();
+                                objSqlFunctions.Save_DataToDatabase("insert KATEGORIE_VERPFLEGUNG (ID, HOTEL_ID, KATEGORIE_ID, VERPFLEGUNG_ID, AKTIV, ERFASST_VON, ERFASST_DATUM, GEAENDERT_VON, GEAENDERT_DATUM) values('" + Verpflegung_Temp.Id + "', '" + objFunctions.Check_Eingaben(Kategorie_Temp.sHotelId, true, -1) + "', '" + Kategorie_Temp.Id + "', '" + Verpflegung_Temp.VId + "', '" + Verpflegung_Temp.bAktiv + "', '" + objFunctions.Check_Eingaben(sUser, true, -1) + "', '" + DateTime.Now + "', '" + objFunctions.Check_Eingaben(sUser, true, -1) + "', '" + DateTime.Now + "')", false);
+                            }
+                        }
+                    }
+
+                    scope.Complete();
+                }
+
+                objFunctions.Write_ProtokollDaten(new XmlSerializer(typeof(Kategorie)), Kategorie_Temp, "BEARBEITEN", "Kategorie", sUser, Kategorie_Temp.sHotelId, Kategorie_Temp.Id.ToString());
+                return true;
+            }
+            catch (Exception e)
+            {
+                objFunctions.Write_ProtokollFehler(Kategorie_Temp.sHotelId, "IxneDex.BusinessLayer/Admin", this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, e.Message, e.StackTrace);
                 return false;
             }
         }

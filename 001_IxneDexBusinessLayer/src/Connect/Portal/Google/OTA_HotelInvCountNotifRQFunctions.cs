@@ -15,6 +15,8 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
     using IxneDex = global::IxneDex;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using Preisliste = global::IxneDex.BusinessLayer.Admin.Preise.Preisliste;
+    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
     /// <summary>
     /// Dient per OTA 10.2 zum Aktualisieren von Inventardaten
     /// </summary>
