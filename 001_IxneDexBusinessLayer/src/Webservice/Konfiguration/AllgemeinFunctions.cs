@@ -5,6 +5,7 @@ using System.Web.Security;
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
     using IxneDex = global::IxneDex;
+    using Database = global::IxneDex.BusinessLayer;
     /// <summary>
     /// Maps the positional string arrays sent through the web service onto the admin layer's
     /// Allgemein settings and saves them. Each array slot has a fixed meaning, so the indexes below

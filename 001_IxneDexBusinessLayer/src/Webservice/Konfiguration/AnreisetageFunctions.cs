@@ -7,6 +7,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
     using Anreisetage = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.Anreisetage;
+    using Database = global::IxneDex.BusinessLayer;
     /// <summary>
     /// Applies arrival day flags sent as text to the stored arrival day plan of one hotel and one
     /// year.

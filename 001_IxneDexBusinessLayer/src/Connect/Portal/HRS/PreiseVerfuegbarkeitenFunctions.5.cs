@@ -115,7 +115,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                     // the rates.
                                     if (HRS_Temp.List_Verfuegbarkeiten != null)
                                     {
-                                        Admin.Schnittstellen.EmpfangendeSysteme.Portal.Verfuegbarkeit Verfuegbarkeit_HRS_Rate = HRS_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                        global::IxneDex.BusinessLayer.Verfuegbarkeit Verfuegbarkeit_HRS_Rate = HRS_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                         if (Verfuegbarkeit_HRS_Rate != null)
                                         {
                                             iKontigent = Verfuegbarkeit_HRS_Rate.iVerfuegbarkeit;

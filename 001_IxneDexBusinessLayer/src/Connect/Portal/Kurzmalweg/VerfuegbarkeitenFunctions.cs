@@ -25,7 +25,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg
         /// </summary>
         public void Send_DatenKomplett(string sHotelId, string sUser)
         {
-            global::IxneDex.BusinessLayer.Connect.Functions Functions_Temp = new Functions();
+            global::IxneDex.BusinessLayer.Functions Functions_Temp = new Functions();
             try
             {
                 global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.KurzmalwegFunctions KurzmalwegFunctions_Temp = new KurzmalwegFunctions();
@@ -148,7 +148,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg
                                             // when no entry exists for the category.
                                             if (Kurzmalweg_Temp.bVerfuegbarkeiten && Kurzmalweg_Temp.List_Verfuegbarkeiten != null)
                                             {
-                                                global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Verfuegbarkeit var_Verfuegbarkeit = Kurzmalweg_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == List_Kategorie[iKategorie].Id);
+                                                global::IxneDex.BusinessLayer.Verfuegbarkeit var_Verfuegbarkeit = Kurzmalweg_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == List_Kategorie[iKategorie].Id);
                                                 if (var_Verfuegbarkeit != null)
                                                 {
                                                     iVerfuegbarkeit = var_Verfuegbarkeit.iVerfuegbarkeit;
@@ -359,7 +359,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg
         /// <param name="sUser">User</param>
         public void Send_AnreisetageAenderung(DataTable DataTable_Temp, string sHotelId, string sUser)
         {
-            Connect.Functions Functions_Temp = new Functions();
+            Functions Functions_Temp = new Functions();
             try
             {
                 global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.KurzmalwegFunctions KurzmalwegFunctions_Temp = new KurzmalwegFunctions();
@@ -488,7 +488,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg
         /// </summary>
         public void Send_VerfuegbarkeitenAenderung(DataTable DataTable_Temp, string sHotelId, string sUser)
         {
-            global::IxneDex.BusinessLayer.Connect.Functions Functions_Temp = new Functions();
+            global::IxneDex.BusinessLayer.Functions Functions_Temp = new Functions();
             try
             {
                 global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.KurzmalwegFunctions KurzmalwegFunctions_Temp = new KurzmalwegFunctions();
@@ -540,7 +540,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg
                                         int iVerfuegbarkeit = 0;
                                         if (Kurzmalweg_Temp.List_Verfuegbarkeiten != null)
                                         {
-                                            global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Verfuegbarkeit var_Verfuegbarkeit = Kurzmalweg_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                            global::IxneDex.BusinessLayer.Verfuegbarkeit var_Verfuegbarkeit = Kurzmalweg_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                             if (var_Verfuegbarkeit != null)
                                             {
                                                 iVerfuegbarkeit = var_Verfuegbarkeit.iVerfuegbarkeit;

@@ -126,7 +126,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzurlaub
                                         int iAnzahl = 0;
                                         if (Kurzurlaub_Temp.List_Verfuegbarkeiten != null)
                                         {
-                                            Admin.Schnittstellen.EmpfangendeSysteme.Portal.Verfuegbarkeit Verfuegbarkeit_Temp = Kurzurlaub_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == List_Kategorie[iKategorie].Id);
+                                            global::IxneDex.BusinessLayer.Verfuegbarkeit Verfuegbarkeit_Temp = Kurzurlaub_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == List_Kategorie[iKategorie].Id);
 
                                             if (Verfuegbarkeit_Temp != null)
                                             {
@@ -383,7 +383,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzurlaub
                                         int iAnzahl = 0;
                                         if (Kurzurlaub_Temp.List_Verfuegbarkeiten != null)
                                         {
-                                            Admin.Schnittstellen.EmpfangendeSysteme.Portal.Verfuegbarkeit Verfuegbarkeit_Temp = Kurzurlaub_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                            global::IxneDex.BusinessLayer.Verfuegbarkeit Verfuegbarkeit_Temp = Kurzurlaub_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                             if (Verfuegbarkeit_Temp != null)
                                             {
                                                 iAnzahl = Verfuegbarkeit_Temp.iVerfuegbarkeit;

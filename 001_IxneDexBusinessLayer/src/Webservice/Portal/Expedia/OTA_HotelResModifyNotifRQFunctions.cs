@@ -20,6 +20,8 @@ namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia
 {
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
+    using V5 = global::IxneDex.BusinessLayer.IBE.V5;
+    using Expedia = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Expedia;
     public class OTA_HotelResModifyNotifRQFunctions
     {
         #region Constructor
@@ -34,7 +36,7 @@ namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia
         #region Public functions
         public string Save_Reservierung(ref string sHotelId, List<Systeme> List_Systeme, string sXml)
         {
-            Functions.Functions i = new Functions.Functions();
+            Functions i = new Functions();
 
             try
             {
