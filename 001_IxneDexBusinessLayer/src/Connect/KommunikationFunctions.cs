@@ -25,6 +25,7 @@ using IxneDex.BusinessLayer.IBE.V5;
 using IxneDex.Database;
 
 namespace IxneDex.BusinessLayer.Connect {
+    using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
     /// <summary>
     /// Entry point for the scheduled partner sync jobs. Each public method opens its own Functions
     /// helper, catches every exception itself and logs it, so one failing job never stops the

@@ -12,6 +12,8 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 {
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
+    using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
     using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     public class OTA_ResRetrieveRSFunctions
     {

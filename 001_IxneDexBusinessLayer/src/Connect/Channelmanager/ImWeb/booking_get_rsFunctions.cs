@@ -7,6 +7,9 @@ using IxneDex.BusinessLayer.Admin.Verwaltung;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.ImWeb
 {
+    using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
+    using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
     public class booking_get_rsFunctions
     {
         public booking_get_rsFunctions() { }

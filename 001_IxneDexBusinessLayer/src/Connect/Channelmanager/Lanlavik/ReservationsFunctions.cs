@@ -14,6 +14,9 @@ using IxneDex.BusinessLayer.IBE.V5;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
+    using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
+    using Preise = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.Preise;
     public class ReservationsFunctions
     {
         public ReservationsFunctions()

@@ -16,6 +16,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
+    using Preisliste = global::IxneDex.BusinessLayer.Admin.Preise.Preisliste;
     public partial class UpdateRequestFunctions
     {
             #region UpdateRequest - Anfrage fuer die Preise

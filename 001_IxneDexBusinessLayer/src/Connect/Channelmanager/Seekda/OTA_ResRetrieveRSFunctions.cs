@@ -16,6 +16,9 @@ using ExtraleistungDaten = IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleist
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
 {
+    using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
+    using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
     using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     public class OTA_ResRetrieveRSFunctions
     {

@@ -10,6 +10,7 @@ using IxneDex.BusinessLayer.Admin.Verwaltung;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
 {
+    using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
     using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     /// <summary>
     /// Turns an OTA_HotelResNotifRQ batch from the channel manager into bookings, changes or

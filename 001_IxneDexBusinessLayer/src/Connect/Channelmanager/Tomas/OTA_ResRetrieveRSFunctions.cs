@@ -9,6 +9,9 @@ using Stornierung = IxneDex.BusinessLayer.IBE.V5.StornierungFunctions;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Tomas
 {
+    using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
+    using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
     public class OTA_ResRetrieveRSFunctions
     {
         #region Konstruktoren

@@ -14,6 +14,8 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 {
+    using Preisliste = global::IxneDex.BusinessLayer.Admin.Preise.Preisliste;
+    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
     using BookingCom = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     using Mapping = global::IxneDex.BusinessLayer.Admin.Schnittstellen.Mapping;

@@ -14,6 +14,10 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 {
+    using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
+    using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
+    using BestaetigungFunctions = global::IxneDex.BusinessLayer.IBE.V5.BestaetigungFunctions;
     using IxneDex = global::IxneDex;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class OTA_HotelResModifyNotifRQFunctions

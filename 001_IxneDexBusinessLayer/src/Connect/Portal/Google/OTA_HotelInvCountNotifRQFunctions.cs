@@ -13,6 +13,8 @@ using Par = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
+    using Preisliste = global::IxneDex.BusinessLayer.Admin.Preise.Preisliste;
+    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
     using IxneDex = global::IxneDex;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     /// <summary>

@@ -14,6 +14,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
+    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
     using Google = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
     using IxneDex = global::IxneDex;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;

@@ -9,6 +9,8 @@ using System.Linq;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
+    using PreisDatum = global::IxneDex.BusinessLayer.Admin.Preise.PreisDatum;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class HRSHSVCategoryAvailabilitySaveRequestFunctions
     {

@@ -14,6 +14,9 @@ using IxneDex.BusinessLayer.WebReferences.WebService_HRS_Cloud;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
+    using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
     using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     public class HRSHSVReservationInformationResponseFunctions
     {

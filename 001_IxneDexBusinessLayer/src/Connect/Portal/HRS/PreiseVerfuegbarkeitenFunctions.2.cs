@@ -15,6 +15,7 @@ using IxneDex.BusinessLayer.WebReferences.WebService_HRS;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using PreisDatum = global::IxneDex.BusinessLayer.Admin.Preise.PreisDatum;
     using IxneDex = global::IxneDex;
     public partial class PreiseVerfuegbarkeitenFunctions
     {

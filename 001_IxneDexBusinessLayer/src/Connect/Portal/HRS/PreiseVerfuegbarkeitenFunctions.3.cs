@@ -25,6 +25,8 @@ using Hrs = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
+    using PreisDatum = global::IxneDex.BusinessLayer.Admin.Preise.PreisDatum;
     public partial class PreiseVerfuegbarkeitenFunctions
     {
 		#region *** Verfügbarkeitenänderung senden an HRS ***

@@ -13,6 +13,8 @@ using IxneDex.BusinessLayer.IBE.V5;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg
 {
+    using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
 	/// <summary>
 	/// Pulls package bookings from the Kurzmalweg SOAP channel for every hotel linked to the
 	/// interface and turns each one into a new, replaced or cancelled reservation.

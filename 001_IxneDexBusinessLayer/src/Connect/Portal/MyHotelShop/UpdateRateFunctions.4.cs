@@ -14,6 +14,7 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
+    using Preisliste = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.Preisliste;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     // ReSharper disable once InconsistentNaming
     public partial class UpdateRateFunctions

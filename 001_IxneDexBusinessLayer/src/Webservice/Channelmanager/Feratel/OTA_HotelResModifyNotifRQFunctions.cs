@@ -13,6 +13,8 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.Feratel
 {
+    using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
+    using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
  using IxneDex = global::IxneDex;
  /// <summary>
  /// Turns one OTA_HotelResModifyNotifRQ document into bookings in the booking engine and builds the
