@@ -514,5 +514,56 @@ namespace IxneDex.BusinessLayer
                 throw;
             }
         }
+
+        /// <summary>
+        /// Gegenstueck zu Get_Land(EnumLand): liefert zum ISO-Laendercode (zwei- oder dreistellig)
+        /// das Land. Leere oder unbekannte Codes ergeben wie dort Deutschland.
+        /// </summary>
+        public EnumLand Get_Land(string sLand)
+        {
+            try
+            {
+                string sCode = (sLand ?? "").Trim().ToUpperInvariant();
+
+                // Dreistellige Codes (z.B. HRS) auf den zweistelligen Code umsetzen
+                if (sCode.Length == 3)
+                {
+                    foreach (System.Globalization.CultureInfo Culture in System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.SpecificCultures))
+                    {
+                        try
+                        {
+                            System.Globalization.RegionInfo Region = new System.Globalization.RegionInfo(Culture.Name);
+                            if (Region.ThreeLetterISORegionName == sCode)
+                            {
+                                sCode = Region.TwoLetterISORegionName;
+                                break;
+                            }
+                        }
+                        catch (ArgumentException)
+                        {
+                        }
+                    }
+                }
+
+                if (sCode != "DE")
+                {
+                    foreach (EnumLand enumLand in Enum.GetValues(typeof(EnumLand)))
+                    {
+                        if (Get_Land(enumLand) == sCode)
+                        {
+                            return enumLand;
+                        }
+                    }
+                }
+
+                return EnumLand.Deutschland;
+            }
+            catch (Exception ex)
+            {
+                Write_ProtokollFehler("", "IxneDex.BusinessLayer", GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                Write_EmailFehler("", GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
+                throw;
+            }
+        }
     }
 }
