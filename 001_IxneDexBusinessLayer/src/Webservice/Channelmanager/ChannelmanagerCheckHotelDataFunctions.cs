@@ -58,7 +58,7 @@ namespace IxneDex.BusinessLayer.Webservice.Channelmanager
                             sMultiplier = "1",
                         };
 
-                        if ((int)List_Kategorie[i].enumPreisArt == (int)Enums.PreisArt.Person)
+                        if ((int)List_Kategorie[i].enumPreisArt == (int)global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                         {
                             obj_Room.sRateType = "ppp";
                         }
@@ -140,7 +140,7 @@ namespace IxneDex.BusinessLayer.Webservice.Channelmanager
                             RoomName = List_Kategorie[i].sBezDe,
                         };
 
-                        if ((int)List_Kategorie[i].enumPreisArt == (int)Enums.PreisArt.Person)
+                        if ((int)List_Kategorie[i].enumPreisArt == (int)global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                         {
                             obj_Room.ppp = "1";
                         }

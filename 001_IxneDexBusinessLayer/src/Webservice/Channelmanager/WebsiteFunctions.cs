@@ -368,7 +368,7 @@ namespace IxneDex.BusinessLayer.Webservice.Channelmanager
                                                             // count. Every other price type keeps a single entry
                                                             // with iAnz == -1, which then serves every
                                                             // occupancy.
-                                                            if (preis.enumPreisArt == EnumPreisArt.Personenbelegungsabhaengig)
+                                                            if (preis.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                             {
                                                                 person = preis.L_P.FirstOrDefault<Person>(o => (o.iAnz == iBelegung));
                                                             }
@@ -659,7 +659,7 @@ namespace IxneDex.BusinessLayer.Webservice.Channelmanager
                                 }
                                 // Per-occupancy prices are only read for occupancy-dependent
                                 // categories. Kategorie_Temp is not null-checked here.
-                                if ((DatenChannelmanager_Temp.List_Kategorie[i].List_Datum[j].RoomRateByOccupancy != null) && (Kategorie_Temp.enumPreisArt == EnumPreisArt.Personenbelegungsabhaengig))
+                                if ((DatenChannelmanager_Temp.List_Kategorie[i].List_Datum[j].RoomRateByOccupancy != null) && (Kategorie_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson))
                                 {
                                     if (DatenChannelmanager_Temp.List_Kategorie[i].List_Datum[j].RoomRateByOccupancy.sPreis1Person != null)
                                     {
@@ -707,7 +707,7 @@ namespace IxneDex.BusinessLayer.Webservice.Channelmanager
                                 }
                                 // Per-occupancy rates take precedence. Each non-empty rate is
                                 // saved for occupancies 1 to 9.
-                                if ((DatenChannelmanager_Temp.List_Kategorie[i].List_Datum[j].RoomRateByOccupancy != null) && (Kategorie_Temp.enumPreisArt == EnumPreisArt.Personenbelegungsabhaengig))
+                                if ((DatenChannelmanager_Temp.List_Kategorie[i].List_Datum[j].RoomRateByOccupancy != null) && (Kategorie_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson))
                                 {
                                     if (!string.IsNullOrWhiteSpace(str11))
                                     {
@@ -746,7 +746,7 @@ namespace IxneDex.BusinessLayer.Webservice.Channelmanager
                                         functions4.Add_PreisZurListe(ref preisList, gKategorieIdum_Mapping_Schnittstelle, str21, str21, str19, "0", "0", "9", sHotelId, true, true, true, true, true, true, true);
                                     }
                                 }
-                                else if (Kategorie_Temp.enumPreisArt == EnumPreisArt.Personenbelegungsabhaengig)
+                                else if (Kategorie_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                 {
                                     for (int k = 1; k <= 9; k++)
                                     {

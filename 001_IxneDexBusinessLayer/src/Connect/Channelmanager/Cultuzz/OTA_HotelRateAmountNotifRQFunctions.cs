@@ -446,7 +446,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                         // With occupancy pricing, each occupancy has its own price; any other
                         // price type uses the single price row keyed by iAnz == -1 for every
                         // occupancy.
-                        if (Preise_Temp.enumPreisArt == Preise.EnumPreisArt.Belegung)
+                        if (Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                         {
                             for (int iBelegung = iBelegungMin; iBelegung <= iBelegungMax; iBelegung++)
                             {
@@ -545,7 +545,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                 {
                     Preise Preise_Temp = Preisliste_Temp.L_P.FirstOrDefault(o => o.KId == KategorieId);
 
-                    if (Preise_Temp != null && Preise_Temp.L_Kps != null && Preise_Temp.enumPreisArt == Preise.EnumPreisArt.Belegung)
+                    if (Preise_Temp != null && Preise_Temp.L_Kps != null && Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                     {
                         for (int i = 0; i < List_Kinderpreisstufen.Count; i++)
                         {

@@ -342,7 +342,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                             {
                                 // For per-person pricing (pP), each guest count has its own price
                                 // entry, looked up by iAnz equal to the count.
-                                if (Preis_Temp.enumPreisArt == EnumPreisArt.pP)
+                                if (Preis_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                 {
                                     for (int i = iBelegungMin; i <= iBelegungMax; i++)
                                     {
@@ -602,7 +602,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                                                                         // per-guest-count entry for pP, otherwise the single
                                                                                         // entry under iAnz -1 with the surcharge and markup
                                                                                         // applied per count.
-                                                                                        if (Preise_Temp.enumPreisArt == EnumPreisArt.pP)
+                                                                                        if (Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                                                         {
                                                                                             Person_Temp = Preise_Temp.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                                                                                         }

@@ -300,7 +300,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                     {
                         if (Preise_Temp.L_P != null)
                         {
-                            if (Preise_Temp.enumPreisArt == Admin.Preise.EnumPreisArt.Personen)
+                            if (Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                             {
                                 for (int iBelegung = iBelegungMin; iBelegung <= iBelegungMax; iBelegung++)
                                 {

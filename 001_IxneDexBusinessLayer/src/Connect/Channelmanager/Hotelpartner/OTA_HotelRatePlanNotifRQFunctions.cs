@@ -338,7 +338,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
                                 // With per-occupancy pricing, each occupancy from min to max has
                                 // its own price element (iAnz). Other price types use one element
                                 // with iAnz -1, which is repeated for every occupancy.
-                                if (m_Preis.enumPreisArt == EnumPreisart.Belegung)
+                                if (m_Preis.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                 {
                                     // Min and max are both inclusive. An occupancy without a price
                                     // element, or without a value for this day, is skipped. The

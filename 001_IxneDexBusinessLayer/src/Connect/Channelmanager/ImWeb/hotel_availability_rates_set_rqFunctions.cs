@@ -399,7 +399,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.ImWeb
                     if ((Preis_Temp != null) && (Preis_Temp.L_P != null))
                     {
                         // Datum-Preise
-                        if (Preis_Temp.enumPreisArt == EnumPreisart.Datum)
+                        if (Preis_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                         {
                             // This stays 0 when no iStd price exists for the day. The extra bed
                             // surcharge is then the full iStd+1 price.

@@ -93,7 +93,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                     // matched on iAnz. Any other price type uses the single entry
                                     // stored under iAnz -1, so every occupancy gets the same base
                                     // price.
-                                    if (Preis_Temp.enumPreisArt == Admin.Preise.Preise.EnumPreisArt.Fix)
+                                    if (Preis_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                     {
                                         Person_Temp = Preis_Temp.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                                     }
@@ -246,7 +246,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                             // The base price is selected by the same Fix /
                                                             // per-occupancy rule as the standard rate above, so
                                                             // both stay consistent.
-                                                            if (Preis_Temp.enumPreisArt == Admin.Preise.Preise.EnumPreisArt.Fix)
+                                                            if (Preis_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                             {
                                                                 Person_Temp = Preis_Temp.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                                                             }

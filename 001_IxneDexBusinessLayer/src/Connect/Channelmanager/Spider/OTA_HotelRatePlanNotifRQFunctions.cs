@@ -433,7 +433,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                         if (Preise_Temp.L_P != null)
                         {
                             // --> Wenn Preisart Person
-                            if (Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Preise.EnumPreisArt.Person)
+                            if (Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                             {
                                 // Person pricing gives one amount for each occupancy from the
                                 // category minimum to its maximum, and only where a price row

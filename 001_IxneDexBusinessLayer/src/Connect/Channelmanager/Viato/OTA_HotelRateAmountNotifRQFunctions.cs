@@ -131,7 +131,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
                                         {
                                             if (Viato_Temp.bPreise && Preise_TempTemp.L_P != null)
                                             {
-                                                if (Preise_TempTemp.enumPreisArt == EnumPreisart.PreisAnzahlPersonen)
+                                                if (Preise_TempTemp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                 {
                                                     // With per-person pricing, each occupancy from iMin
                                                     // to iMax is sent with its own price. An occupancy

@@ -79,7 +79,7 @@ namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
                                             // Per-person pricing keeps one entry per guest count.
                                             // Any other price type stores a single entry under
                                             // iAnz == -1, which is reused for every occupancy.
-                                            if (Preis_Temp.enumPreisArt == EnumPreisart.Personenanzahl)
+                                            if (Preis_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                             {
                                                 Person_Belegung_Temp = Preis_Temp.L_P.FirstOrDefault(o => o.iAnz == iPersonen);
                                             }

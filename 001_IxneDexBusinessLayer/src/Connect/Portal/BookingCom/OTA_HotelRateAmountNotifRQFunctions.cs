@@ -161,7 +161,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 						// In per-room pricing only the occupancy equal to iMax is sent and no
 						// occupancy attribute is set, so one amount per day stands for the whole
 						// room.
-						if (BookingCom_Temp.enumPreisartBooking == Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom.EnumPreisartBooking.PreiseProZimmer)
+						if (BookingCom_Temp.enumPreisartBooking == Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom.EnumPreisartBooking.MaximaleBelegung)
 						{
 							iMin = Kategorie_Temp.iMax;
 							bRateAccessPreisDetailSingleRoomOccupancy = false;
@@ -502,7 +502,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 												if (iBelegung != 0)
 												{
 													bool bBelegungGueltig = true;
-													if (BookingCom_Temp.enumPreisartBooking == Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom.EnumPreisartBooking.PreiseProZimmer)
+													if (BookingCom_Temp.enumPreisartBooking == Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom.EnumPreisartBooking.MaximaleBelegung)
 													{
 														if ((iBelegung != Kategorie_Temp.iMax && Kategorie_Temp.enumPreisArt == Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson) || (iBelegung != -1 && Kategorie_Temp.enumPreisArt == Admin.Konfiguration.Kategorie.EnumPreisArt.ProZimmer))
 														{

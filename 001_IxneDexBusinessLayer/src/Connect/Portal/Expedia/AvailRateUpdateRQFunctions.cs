@@ -255,7 +255,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Expedia
                                 // The flat-price mode sends one price per day at the category's
                                 // standard occupancy. Otherwise one price per occupancy from min
                                 // to max is sent.
-                                if (Expedia_Temp.enumPreisart == EnumPreisart.Pauschal)
+                                if (Expedia_Temp.enumPreisart == global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Expedia.EnumPreisartExpedia.Tagespreise)
                                 {
                                     Update_Temp.Kategorie.RatenPlan.Rate.List_PreisProTag = new List<AvailRateUpdateRQ.PreisProTag>();
 
@@ -454,7 +454,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Expedia
                                     // Per-person prices hold one entry per occupancy between the
                                     // given minimum and maximum. Any other price type is read from
                                     // the single entry with person count -1.
-                                    if (Preise_Temp.enumPreisArt == EnumPreisArt.Pauschal)
+                                    if (Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                     {
                                         // In flat mode the caller passes the standard occupancy as
                                         // both min and max, so exactly one occupancy is looked up.
@@ -1385,7 +1385,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Expedia
                             break;
                     }
                     
-                    if (Expedia_Temp.enumPreisart == EnumPreisart.Pauschal)
+                    if (Expedia_Temp.enumPreisart == global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Expedia.EnumPreisartExpedia.Tagespreise)
                     {
                         Update_Temp.Kategorie.RatenPlan.Rate.List_PreisProTag = new List<AvailRateUpdateRQ.PreisProTag>();
 

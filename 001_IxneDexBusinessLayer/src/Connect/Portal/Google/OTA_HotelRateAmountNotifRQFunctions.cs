@@ -1637,7 +1637,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
                             // Occupancy-based price lists hold one entry per guest count. Other
                             // kinds store a single entry with iAnz -1, which is used for every
                             // guest count.
-                            if (Preise_ListPreise.enumPreisArt == Admin.Preise.Preise.EnumPreisArt.Belegung)
+                            if (Preise_ListPreise.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                             {
                                 Preise_PreisePerson = Preise_ListPreise.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                             }

@@ -617,7 +617,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
                             var dPeriode = 999d;
                             // For normal pricing, the price for the exact guest count is used.
                             // Otherwise the entry with iAnz -1 applies to every guest count.
-                            if (Preise_ListPreise.enumPreisArt == Preise.EnumPreisArt.normal)
+                            if (Preise_ListPreise.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                             {
                                 ListPreise = Preise_ListPreise.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                             }

@@ -296,7 +296,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                 // this occupancy. Any other pricing uses the single
                                                 // entry marked iAnz == -1. With no matching entry
                                                 // nothing is sent for this category.
-                                                if (cPreis.enumPreisArt == PreisArt.Person)
+                                                if (cPreis.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                 {
                                                     cPerson = cPreis.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                                                 }

@@ -249,7 +249,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 												// are looked up by the exact occupancy. Every other
 												// price type uses the single entry stored with iAnz
 												// -1.
-												if (Preise_Temp.enumPreisArt == Preis.EnumPreisart.Betrag)
+												if (Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
 												{
 													Person_Temp = Preise_Temp.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
 												}

@@ -204,7 +204,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                         // Prices per person are looked up by the occupancy
                                                         // count. Any other price type uses the single entry
                                                         // that has iAnz set to -1.
-                                                        if (Preise_Temp.enumPreisArt == Admin.Preise.Preise.EnumPreisart.Person)
+                                                        if (Preise_Temp.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                         {
                                                             Person_Temp = Preise_Temp.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                                                         }
@@ -223,7 +223,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                             if (Preis_Datum_Temp != null && Verfuegbarkeit_Datum_Temp != null)
                                                             {
                                                                 double dPreis;
-                                                                dPreis = Get_Preis(HRS_Temp, sHotelId, Preis_Datum_Temp.dPreis, Kategorie_Temp.Id, DateTime_Datum, List_HpVpZuschlaege, Preisliste_HpVpZuschlag, iPersonenzahl, blHotelHotlineV4, false, 0, Admin.Konfiguration.Kategorie.EnumPreisart.Betrag);
+                                                                dPreis = Get_Preis(HRS_Temp, sHotelId, Preis_Datum_Temp.dPreis, Kategorie_Temp.Id, DateTime_Datum, List_HpVpZuschlaege, Preisliste_HpVpZuschlag, iPersonenzahl, blHotelHotlineV4, false, 0, EnumPreisart.Betrag);
 
                                                                 if (HRS_Temp.enumHoteltyp == EnumHoteltyp.RateMode)
                                                                 {

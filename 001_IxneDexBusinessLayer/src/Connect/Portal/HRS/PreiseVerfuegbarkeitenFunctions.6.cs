@@ -283,7 +283,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                         // For a per-person price type the row with a
                                                         // matching person count is used. For any other price
                                                         // type the single row with count -1 is used.
-                                                        if (Preise_Kategorie.enumPreisArt == Admin.Preise.Preise.EnumPreisart.Personen)
+                                                        if (Preise_Kategorie.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                         {
                                                             Person_Temp = Preise_Kategorie.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                                                         }

@@ -16,6 +16,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 {
     using Preisliste = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.Preisliste;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using EnumPreisart = global::IxneDex.BusinessLayer.Admin.Rabatte.Bonus.EnumPreisart;
     // ReSharper disable once InconsistentNaming
     public partial class UpdateRateFunctions
     {
@@ -152,7 +153,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                                         // Only active hot deals with price type Preis are
                                                         // combined. Other price types are never sent as a
                                                         // rate variant.
-                                                        if (LHotDealListe_Temp.List_HotDeal[z].bAktiv == true && LHotDealListe_Temp.List_HotDeal[z].enumPreisart == enumPreisart.Preis)
+                                                        if (LHotDealListe_Temp.List_HotDeal[z].bAktiv == true && LHotDealListe_Temp.List_HotDeal[z].enumPreisart == HotDeal.EnumPreisart.Standard)
                                                         {
                                                             //Preis mit HotDeal
                                                             Add_Rate(ref OTA_HotelRateStandardRQRoomStay_Temp, sHotelId, LKinderpreisstufen_Temp, Myhotelshop_Temp, Mapping_Temp, Kategorie_Temp, DateTime_Temp, dBetrag,
@@ -168,7 +169,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                                                     // price type Preis and allowed with hot deals
                                                                     // (bHotDeal).
                                                                     if (LFruehbucher_LastMinute[q].bAktiv == true && LFruehbucher_LastMinute[q].enumPreisart == Fruehbucher_LastMinute.
-                                                                        EnumPreisart.Preis && LFruehbucher_LastMinute[q].bHotDeal == true)
+                                                                        EnumPreisart.Standard && LFruehbucher_LastMinute[q].bHotDeal == true)
                                                                     {
                                                                         //Preis mit HotDeal und FruehbucherTag
                                                                         Add_Rate(ref OTA_HotelRateStandardRQRoomStay_Temp, sHotelId, LKinderpreisstufen_Temp, Myhotelshop_Temp, Mapping_Temp, Kategorie_Temp,
@@ -292,7 +293,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                                     for (int q = 0; q < LFruehbucher_LastMinute.Count; q++)
                                                     {
                                                         if (LFruehbucher_LastMinute[q].bAktiv == true && LFruehbucher_LastMinute[q].enumPreisart == Fruehbucher_LastMinute.EnumPreisart.
-                                                            Preis && LFruehbucher_LastMinute[q].bTagespreis == true)
+                                                            Standard && LFruehbucher_LastMinute[q].bTagespreis == true)
                                                         {
                                                             //Preis mit Fruehbuchertag
                                                             Add_Rate(ref OTA_HotelRateStandardRQRoomStay_Temp, sHotelId, LKinderpreisstufen_Temp, Myhotelshop_Temp, Mapping_Temp, Kategorie_Temp,
@@ -412,7 +413,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                                 // The same filter as inside the supplement loop
                                                 // applies: only active hot deals of price type
                                                 // Preis.
-                                                if (LHotDealListe_Temp.List_HotDeal[z].bAktiv == true && LHotDealListe_Temp.List_HotDeal[z].enumPreisart == enumPreisart.Preis)
+                                                if (LHotDealListe_Temp.List_HotDeal[z].bAktiv == true && LHotDealListe_Temp.List_HotDeal[z].enumPreisart == HotDeal.EnumPreisart.Standard)
                                                 {
                                                     //Preis mit HotDeal
                                                     Add_Rate(ref OTA_HotelRateStandardRQRoomStay_Temp, sHotelId, LKinderpreisstufen_Temp, Myhotelshop_Temp, Mapping_Temp, Kategorie_Temp, DateTime_Temp, dBetrag,
@@ -427,7 +428,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                                             // only when it is active, of price type Preis and
                                                             // allowed with hot deals.
                                                             if (LFruehbucher_LastMinute[q].bAktiv == true && LFruehbucher_LastMinute[q].enumPreisart == Fruehbucher_LastMinute.
-                                                                EnumPreisart.Preis && LFruehbucher_LastMinute[q].bHotDeal == true)
+                                                                EnumPreisart.Standard && LFruehbucher_LastMinute[q].bHotDeal == true)
                                                             {
                                                                 //Preis mit HotDeal und FruehbucherTag
                                                                 Add_Rate(ref OTA_HotelRateStandardRQRoomStay_Temp, sHotelId, LKinderpreisstufen_Temp, Myhotelshop_Temp, Mapping_Temp, Kategorie_Temp,
@@ -546,7 +547,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                             for (int q = 0; q < LFruehbucher_LastMinute.Count; q++)
                                             {
                                                 if (LFruehbucher_LastMinute[q].bAktiv == true && LFruehbucher_LastMinute[q].enumPreisart == Fruehbucher_LastMinute.
-                                                    EnumPreisart.Preis && LFruehbucher_LastMinute[q].bTagespreis == true)
+                                                    EnumPreisart.Standard && LFruehbucher_LastMinute[q].bTagespreis == true)
                                                 {
                                                     //Preis mit Tagespreis
                                                     Add_Rate(ref OTA_HotelRateStandardRQRoomStay_Temp, sHotelId, LKinderpreisstufen_Temp, Myhotelshop_Temp, Mapping_Temp, Kategorie_Temp,

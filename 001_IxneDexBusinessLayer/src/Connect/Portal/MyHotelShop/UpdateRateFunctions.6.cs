@@ -111,9 +111,9 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                     // check. This relies on the caller passing a non-null object whenever its flag
                     // is set. Each "!bX || bX && ..." test means "not selected, or selected and
                     // valid".
-                    if (!bHotDeal || bHotDeal && HotDeal_Temp.enumPreisart == EnumPreisart.Standard)
+                    if (!bHotDeal || bHotDeal && HotDeal_Temp.enumPreisart == Admin.Rabatte.HotDeal.EnumPreisart.Standard)
                     {
-                        if (!bFruehbucher || bFruehbucher && FruehbucherLastMinute_Temp.enumPreisart == EnumPreisart.Standard)
+                        if (!bFruehbucher || bFruehbucher && FruehbucherLastMinute_Temp.enumPreisart == Admin.Rabatte.Fruehbucher_LastMinute.EnumPreisart.Standard)
                         {
                             // A bonus is accepted only as an amount per day or in the standard
                             // form. Any other price type drops the whole rate for this date.
@@ -407,7 +407,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                                                                             // offers only need the entry to exist.
                                                                                             if (Aktiv_Kurzzeit.bAktiv)
                                                                                             {
-                                                                                                if (Kurzzeit_Temp.enumPreisart == Kurzzeit.EnumPreisart.Standard)
+                                                                                                if (Kurzzeit_Temp.enumPreisart == Kurzzeit.EnumPreisart.Prozent)
                                                                                                 {
                                                                                                     dPreis = Math.Round((dPreis + ((Preis_Prozent_Kurzzeit / 100) * dPreis)), 2);
                                                                                                 }

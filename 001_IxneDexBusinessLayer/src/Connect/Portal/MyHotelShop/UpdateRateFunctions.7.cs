@@ -542,7 +542,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
                                                                                                                                                             // own entry (iAnz = occupancy). Otherwise the single
                                                                                                                                                             // entry with iAnz = -1 gives the same base price for
                                                                                                                                                             // every occupancy.
-                                                                                                                                                            if (Preise_ListPreise.enumPreisArt == Admin.Preise.Preise.EnumPreisArt.ProHotel)
+                                                                                                                                                            if (Preise_ListPreise.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                                                                                                                             {
                                                                                                                                                                 Person_Temp = Preise_ListPreise.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                                                                                                                                                             }
@@ -650,7 +650,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 
                                                                                                                                                                                 // A percentage of the price per stay. For example,
                                                                                                                                                                                 // 10% on 104.70 gives 115.17.
-                                                                                                                                                                                if (Kurzzeit_Temp.enumPreisart == Admin.Zusatzoptionen.Kurzzeit.EnumPreisart.ProzentProZeitraum)
+                                                                                                                                                                                if (Kurzzeit_Temp.enumPreisart == Admin.Zusatzoptionen.Kurzzeit.EnumPreisart.Prozent)
                                                                                                                                                                                 {
                                                                                                                                                                                     dPreis = Math.Round(dPreis + ((dPreisKinderpreisstufe / 100) * dPreis), 2);
                                                                                                                                                                                 }
@@ -823,7 +823,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.MyHotelShop
 
                                                                                                                                                                                 if (bKurzzeit && Kurzzeit_Temp != null && Aktiv_Hauptsaison_Kurzzeit.bAktiv)
                                                                                                                                                                                 {
-                                                                                                                                                                                    if (Kurzzeit_Temp.enumPreisart == Admin.Zusatzoptionen.Kurzzeit.EnumPreisart.ProzentProZeitraum)
+                                                                                                                                                                                    if (Kurzzeit_Temp.enumPreisart == Admin.Zusatzoptionen.Kurzzeit.EnumPreisart.Prozent)
                                                                                                                                                                                     {
                                                                                                                                                                                         dPreis = Math.Round(dPreis + ((dPreisKinderpreisstufe / 100) * dPreis), 2);
                                                                                                                                                                                     }

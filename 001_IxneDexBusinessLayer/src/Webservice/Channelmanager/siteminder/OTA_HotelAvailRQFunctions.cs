@@ -9,6 +9,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.siteminder
 {
+    using HpVpZuschlag = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
 	public class OTA_HotelAvailRQFunctions

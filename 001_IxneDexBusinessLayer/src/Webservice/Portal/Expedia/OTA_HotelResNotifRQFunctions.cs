@@ -23,7 +23,7 @@ namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia
         /// <param name="List_Systeme">Liste mit allen sendenden Systemen</param>
         /// <param name="sXml">Reservierungsdaten von Expedia</param>
         /// <returns>Antwort Xml</returns>
-        public string Save_Reservierung(ref string sHotelId, List<IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.Systeme> List_Systeme, string sXml)
+        public string Save_Reservierung(ref string sHotelId, List<IxneDex.BusinessLayer.Systeme> List_Systeme, string sXml)
         {
             // Created before the try block because the catch block uses it to log and mail the
             // error.
@@ -78,7 +78,7 @@ namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia
                 {
                     // The first configured sending system whose requestor id and password both
                     // match is accepted.
-                    IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.Systeme System_Temp = List_Systeme.FirstOrDefault(o => o.sRequestorId.Trim().ToUpper() == sSystemBenutzer.Trim().ToUpper() && o.sPasswort.Trim().ToUpper() == sSystemPasswort.Trim().ToUpper());
+                    IxneDex.BusinessLayer.Systeme System_Temp = List_Systeme.FirstOrDefault(o => o.sRequestorId.Trim().ToUpper() == sSystemBenutzer.Trim().ToUpper() && o.sPasswort.Trim().ToUpper() == sSystemPasswort.Trim().ToUpper());
                     if (System_Temp == null)
                     {
                         IxneDex.BusinessLayer.Webservice.Portal.Expedia.OTA_HotelResNotifRSFunctions OTA_HotelResNotifRSFunctions = new IxneDex.BusinessLayer.Webservice.Portal.Expedia.OTA_HotelResNotifRSFunctions();

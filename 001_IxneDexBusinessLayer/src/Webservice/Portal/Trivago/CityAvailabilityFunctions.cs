@@ -16,6 +16,8 @@ using Admin = IxneDex.BusinessLayer.Admin;
 
 namespace IxneDex.BusinessLayer.Webservice.Portal.Trivago
 {
+    using Allgemein = global::IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+    using HpVpZuschlag = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
     public class CityAvailabilityFunctions
     {
         public CityAvailabilityFunctions() { }

@@ -156,10 +156,10 @@ namespace IxneDex.BusinessLayer.Webservice.Portal.Trivago
 
                                                         switch (hotelAngebot.List_BuchbareZimmer[iBZ].List_Zimmer[iZi].List_RatenArrangement[iRA].List_Raten[iTa].enumAngebotArt)
                                                         {
-                                                            case IBE.EnumAngebotArt.Tagespreis: verfuegbarkeit.sArt = "rack rate"; break;
-                                                            case IBE.EnumAngebotArt.Arrangement: verfuegbarkeit.sArt = "package"; break;
-                                                            case IBE.EnumAngebotArt.HotDeal: verfuegbarkeit.sArt = "non ref"; break;
-                                                            case IBE.EnumAngebotArt.Fruehbucher: verfuegbarkeit.sArt = "rack rate"; break;
+                                                            case EnumAngebotArt.Tagespreis: verfuegbarkeit.sArt = "rack rate"; break;
+                                                            case EnumAngebotArt.Arrangement: verfuegbarkeit.sArt = "package"; break;
+                                                            case EnumAngebotArt.HotDeal: verfuegbarkeit.sArt = "non ref"; break;
+                                                            case EnumAngebotArt.Fruehbucher: verfuegbarkeit.sArt = "rack rate"; break;
                                                         }
 
                                                         for (int iPr = 0; iPr < hotelAngebot.List_BuchbareZimmer[iBZ].List_Zimmer[iZi].List_RatenArrangement[iRA].List_Raten[iTa].List_Preise.Count; iPr++)
