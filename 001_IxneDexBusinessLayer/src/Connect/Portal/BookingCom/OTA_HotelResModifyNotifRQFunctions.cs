@@ -27,6 +27,19 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
         /// </summary>
         public void Get_ReservierungenGeaendertStorniert()
         {
+            Get_Reservierungen(false, "", true);
+        }
+
+        /// <summary>
+        /// Holt Buchungen von Booking.com, speichert sie und meldet das Ergebnis zurück. bNeu: neue
+        /// Buchungen (OTA_HotelResNotif, siehe OTA_HotelResNotifRQFunctions) statt geänderter und
+        /// stornierter (OTA_HotelResModifyNotif); beide haben denselben Aufbau. sParameter wird an die
+        /// Abfrage-URL gehängt. Ohne bBestaetigen wird Booking.com der Erfolg nicht gemeldet.
+        /// </summary>
+        internal void Get_Reservierungen(bool bNeu, string sParameter, bool bBestaetigen)
+        {
+            string sNachricht = bNeu ? "OTA_HotelResNotif" : "OTA_HotelResModifyNotif";
+            string sUrl = "https://secure-supply-xml.booking.com/hotels/ota/" + sNachricht;
             Functions clsFunctions = new Functions();
             SqlFunctions clsSql = new SqlFunctions();
             OTA_HotelResModifyNotifRS.ReservierungenSuccess clsUebergabeReservierungen = new OTA_HotelResModifyNotifRS.ReservierungenSuccess();
@@ -42,12 +55,12 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                 Guid gExtraleistungId = Guid.Empty;
                 double dPreis = 0d;
 
-                clsFunctions.Write_ProtokollWebservice("Connect", "", "OTA_HotelResModifyNotifRQ", "https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif Request", "", "Booking", null, null);
-                sResponse = clsFunctions.Send_RequestDatatrans("https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif", "", "YOUR_BOOKING_USERNAME", "YOUR_BOOKING_PASSWORD", "text/xml", null);
-                clsFunctions.Write_ProtokollWebservice("Connect", sResponse, "OTA_HotelResModifyNotifRQ", "https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif Response", "", "Booking", null, null);
+                clsFunctions.Write_ProtokollWebservice("Connect", "", sNachricht + "RQ", sUrl + " Request", "", "Booking", null, null);
+                sResponse = clsFunctions.Send_RequestDatatrans(sUrl + sParameter, "", "YOUR_BOOKING_USERNAME", "YOUR_BOOKING_PASSWORD", "text/xml", null);
+                clsFunctions.Write_ProtokollWebservice("Connect", sResponse, sNachricht + "RQ", sUrl + " Response", "", "Booking", null, null);
                 if (!String.IsNullOrWhiteSpace(sResponse))
                 {
-                    XmlSerializer clsXml = new XmlSerializer(typeof(OTA_HotelResModifyNotifRQ.Reservierungen));
+                    XmlSerializer clsXml = Get_XmlSerializer(typeof(OTA_HotelResModifyNotifRQ.Reservierungen), bNeu);
                     StringReader srStringReader = new StringReader(sResponse);
                     OTA_HotelResModifyNotifRQ.Reservierungen clsAnfrage = (OTA_HotelResModifyNotifRQ.Reservierungen)clsXml.Deserialize(srStringReader);
                     if (clsAnfrage != null && clsAnfrage.List_Reservierung != null)
@@ -58,7 +71,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                             sHotelId = "";
                             bool bReservierungenHinzufuegen = true;
 
-                            XmlSerializer clsXmlAnfrageRequest = new XmlSerializer(typeof(OTA_HotelResModifyNotifRQ.Reservierung));
+                            XmlSerializer clsXmlAnfrageRequest = Get_XmlSerializer(typeof(OTA_HotelResModifyNotifRQ.Reservierung), bNeu);
                             string sAnfrageXml = clsFunctions.Get_ResponseXml(clsXmlAnfrageRequest, clsAnfrage.List_Reservierung[i], null, "UTF-8");
 
                             OTA_HotelResModifyNotifRS.Reservierung clsUebergabeReservierung = new OTA_HotelResModifyNotifRS.Reservierung();
@@ -75,7 +88,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                                         {
                                             sHotelCode = clsAnfrage.List_Reservierung[i].List_Zimmer[j].AllgemeineInfo.sHotelId;
                                             sHotelId = clsFunctions.Get_HotelIdIxneDex(sHotelCode, "BOOKING");
-                                            clsFunctions.Write_ProtokollWebservice("Connect", sAnfrageXml, "OTA_HotelResModifyNotifRQ", "https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif Response", sHotelId, "Booking", null, null);
+                                            clsFunctions.Write_ProtokollWebservice("Connect", sAnfrageXml, sNachricht + "RQ", sUrl + " Response", sHotelId, "Booking", null, null);
                                             break;
                                         }
                                     }
@@ -820,7 +833,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                                                     }
                                                     else
                                                     {
-                                                        clsFunctions.Write_ProtokollWebservice("Connect", "Kategorie ist nicht gemappt -> Reservierung kann nicht importiert werden", "OTA_HotelResModifyNotifRQ", "", sHotelId, "Booking");
+                                                        clsFunctions.Write_ProtokollWebservice("Connect", "Kategorie ist nicht gemappt -> Reservierung kann nicht importiert werden", sNachricht + "RQ", "", sHotelId, "Booking");
                                                     }
                                                 }
                                             }
@@ -1069,7 +1082,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 
                                                 if(clsReservierung != null && !String.IsNullOrWhiteSpace(sHotelId))
                                                 {
-                                                    clsFunctions.Write_ProtokollWebservice("Connect", sAnfrageXml, "OTA_HotelResModifyNotifRQ", "https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif Response", sHotelId, "Booking", null, null);
+                                                    clsFunctions.Write_ProtokollWebservice("Connect", sAnfrageXml, sNachricht + "RQ", sUrl + " Response", sHotelId, "Booking", null, null);
                                                     Admin.Schnittstellen.EmpfangendeSysteme.Portal.BookingCom clsBookingCom = new BookingComFunctions().Get_BookingCom(sHotelId, "Webservice", sHotelCode);
                                                     Allgemein clsAllgemeinDaten = new AllgemeinFunctions().Get_Allgemein(sHotelId);
                                                     //Überprüfen ob die Hotel-Id existiert
@@ -1171,27 +1184,66 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
             }
 
             //Success
-            if (clsUebergabeReservierungen.List_Reservierung != null && clsUebergabeReservierungen.List_Reservierung.Count > 0)
+            if (bBestaetigen && clsUebergabeReservierungen.List_Reservierung != null && clsUebergabeReservierungen.List_Reservierung.Count > 0)
             {
                 clsUebergabeReservierungen.sSuccess = "";
-                XmlSerializer clsXmlResponse = new XmlSerializer(typeof(OTA_HotelResModifyNotifRS.ReservierungenSuccess));
+                XmlSerializer clsXmlResponse = Get_XmlSerializer(typeof(OTA_HotelResModifyNotifRS.ReservierungenSuccess), bNeu);
                 string sXml = clsFunctions.Get_ResponseXml(clsXmlResponse, clsUebergabeReservierungen, null, "UTF-8");
-                string sResponse1 = clsFunctions.Send_Request("https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif", sXml, "YOUR_BOOKING_USERNAME", "YOUR_BOOKING_PASSWORD", "text/xml", false) + "\r\n";
-                clsFunctions.Write_ProtokollWebservice("Connect", sXml, "OTA_HotelResModifyNotifRQ", "", sHotelId, "Booking");
-                clsFunctions.Write_ProtokollWebservice("Connect", sXml, "OTA_HotelResModifyNotifRS", "https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif Request", "", "Booking");
-                clsFunctions.Write_ProtokollWebservice("Connect", sResponse1, "OTA_HotelResModifyNotifRS", "https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif Response", "", "Booking");
+                string sResponse1 = clsFunctions.Send_Request(sUrl, sXml, "YOUR_BOOKING_USERNAME", "YOUR_BOOKING_PASSWORD", "text/xml", false) + "\r\n";
+                clsFunctions.Write_ProtokollWebservice("Connect", sXml, sNachricht + "RQ", "", sHotelId, "Booking");
+                clsFunctions.Write_ProtokollWebservice("Connect", sXml, sNachricht + "RS", sUrl + " Request", "", "Booking");
+                clsFunctions.Write_ProtokollWebservice("Connect", sResponse1, sNachricht + "RS", sUrl + " Response", "", "Booking");
             }
 
             //Error
             if (clsUebergabeReservierungenFehler.List_Error != null && clsUebergabeReservierungenFehler.List_Error.Count > 0)
             {
-                XmlSerializer clsXmlResponse2 = new XmlSerializer(typeof(OTA_HotelResModifyNotifRS.ReservierungenSuccess));
+                XmlSerializer clsXmlResponse2 = Get_XmlSerializer(typeof(OTA_HotelResModifyNotifRS.ReservierungenSuccess), bNeu);
                 string sXml2 = clsFunctions.Get_ResponseXml(clsXmlResponse2, clsUebergabeReservierungenFehler, null, "UTF-8");
-                string sResponse2 = clsFunctions.Send_Request("https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif", sXml2, "YOUR_BOOKING_USERNAME", "YOUR_BOOKING_PASSWORD", "text/xml", false) + "\r\n";
+                string sResponse2 = clsFunctions.Send_Request(sUrl, sXml2, "YOUR_BOOKING_USERNAME", "YOUR_BOOKING_PASSWORD", "text/xml", false) + "\r\n";
                 clsFunctions.Write_EmailFehlerConnectFuerSupport("", sResponse, sXml2, "Booking", "");
-                clsFunctions.Write_ProtokollWebservice("Connect", sXml2, "OTA_HotelResModifyNotifRQ", "", sHotelId, "Booking");
-                clsFunctions.Write_ProtokollWebservice("Connect", sXml2, "OTA_HotelResModifyNotifRS", "https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif Request", "", "Booking");
-                clsFunctions.Write_ProtokollWebservice("Connect", sResponse2, "OTA_HotelResModifyNotifRS", "https://secure-supply-xml.booking.com/hotels/ota/OTA_HotelResModifyNotif Response", "", "Booking");
+                clsFunctions.Write_ProtokollWebservice("Connect", sXml2, sNachricht + "RQ", "", sHotelId, "Booking");
+                clsFunctions.Write_ProtokollWebservice("Connect", sXml2, sNachricht + "RS", sUrl + " Request", "", "Booking");
+                clsFunctions.Write_ProtokollWebservice("Connect", sResponse2, sNachricht + "RS", sUrl + " Response", "", "Booking");
+            }
+        }
+
+        private static readonly Dictionary<Type, XmlSerializer> Dictionary_XmlSerializerNeu = new Dictionary<Type, XmlSerializer>();
+
+        /// <summary>
+        /// Neue Buchungen (OTA_HotelResNotif) werden mit den Klassen der geänderten gelesen und
+        /// beantwortet; nur Wurzel, Liste und Buchung heißen dort OTA_HotelResNotifRQ/RS,
+        /// HotelReservations und HotelReservation. Diese Serializer werden je Typ einmal erzeugt, da
+        /// jeder mit Überschreibungen eine eigene Assembly lädt.
+        /// </summary>
+        private static XmlSerializer Get_XmlSerializer(Type tTyp, bool bNeu)
+        {
+            if (!bNeu)
+            {
+                return new XmlSerializer(tTyp);
+            }
+
+            lock (Dictionary_XmlSerializerNeu)
+            {
+                XmlSerializer clsXml;
+                if (!Dictionary_XmlSerializerNeu.TryGetValue(tTyp, out clsXml))
+                {
+                    XmlAttributeOverrides clsUeberschreibungen = new XmlAttributeOverrides();
+                    clsUeberschreibungen.Add(typeof(OTA_HotelResModifyNotifRQ.Reservierungen), new XmlAttributes { XmlRoot = new XmlRootAttribute("OTA_HotelResNotifRQ") { Namespace = "http://www.opentravel.org/OTA/2003/05" } });
+                    clsUeberschreibungen.Add(typeof(OTA_HotelResModifyNotifRQ.Reservierung), new XmlAttributes { XmlRoot = new XmlRootAttribute("HotelReservation") });
+                    clsUeberschreibungen.Add(typeof(OTA_HotelResModifyNotifRS.ReservierungenSuccess), new XmlAttributes { XmlRoot = new XmlRootAttribute("OTA_HotelResNotifRS") });
+                    foreach (Type[] tListe in new[] { new[] { typeof(OTA_HotelResModifyNotifRQ.Reservierungen), typeof(OTA_HotelResModifyNotifRQ.Reservierung) },
+                                                      new[] { typeof(OTA_HotelResModifyNotifRS.ReservierungenSuccess), typeof(OTA_HotelResModifyNotifRS.Reservierung) } })
+                    {
+                        XmlAttributes clsListe = new XmlAttributes { XmlArray = new XmlArrayAttribute("HotelReservations") };
+                        clsListe.XmlArrayItems.Add(new XmlArrayItemAttribute("HotelReservation", tListe[1]));
+                        clsUeberschreibungen.Add(tListe[0], "List_Reservierung", clsListe);
+                    }
+
+                    clsXml = new XmlSerializer(tTyp, clsUeberschreibungen);
+                    Dictionary_XmlSerializerNeu.Add(tTyp, clsXml);
+                }
+                return clsXml;
             }
         }
     }
