@@ -14,6 +14,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;
     using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
     using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;

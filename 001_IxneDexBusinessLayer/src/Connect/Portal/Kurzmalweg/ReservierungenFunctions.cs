@@ -13,6 +13,7 @@ using IxneDex.BusinessLayer.IBE.V5;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
     using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
 	/// <summary>

@@ -13,6 +13,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.Feratel
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
     using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
  using IxneDex = global::IxneDex;
