@@ -15,6 +15,7 @@ using IxneDex.BusinessLayer.WebReferences.WebService_HRS;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 {
+    using PreisDatum = global::IxneDex.BusinessLayer.Admin.Preise.PreisDatum;
     using IxneDex = global::IxneDex;
     public partial class PreiseVerfuegbarkeitenFunctions
     {
@@ -295,7 +296,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                 // this occupancy. Any other pricing uses the single
                                                 // entry marked iAnz == -1. With no matching entry
                                                 // nothing is sent for this category.
-                                                if (cPreis.enumPreisArt == PreisArt.Person)
+                                                if (cPreis.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                                                 {
                                                     cPerson = cPreis.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                                                 }
