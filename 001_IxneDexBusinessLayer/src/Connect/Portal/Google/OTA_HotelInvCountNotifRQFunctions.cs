@@ -17,8 +17,6 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
     using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
     using IxneDex = global::IxneDex;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
-    using Preisliste = global::IxneDex.BusinessLayer.Admin.Preise.Preisliste;
-    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
     /// <summary>
     /// Dient per OTA 10.2 zum Aktualisieren von Inventardaten
     /// </summary>
