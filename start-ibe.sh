@@ -1,0 +1,92 @@
+#!/usr/bin/env bash
+# Starts the IxneDex booking engine (IBE) on this machine: the stand-ins (PostgreSQL with the SQL Server
+# stand-in on 127.0.0.1:1433, the mail stand-in on 127.0.0.1:25), then the IBE server (005) on
+# http://127.0.0.1:5080, which brings the schema up to date at start. When tests/demo-hotel.sql exists and
+# its hotel is not in the database yet, it is loaded. The booking engine is then at
+# http://127.0.0.1:5080/ibe/{hotelId}. Ctrl+C stops the server and what this script started.
+set -uo pipefail
+cd "$(dirname "$0")"
+export LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
+ROOT=$(pwd)
+mkdir -p run/mail run/logs run/images
+
+started_mail=""
+server=""
+cleanup() {
+    [ -n "$server" ] && kill "$server" 2>/dev/null && wait "$server" 2>/dev/null
+    [ -n "$started_mail" ] && kill "$started_mail" 2>/dev/null
+    [ -x stubs/SqlServer/stop.sh ] && stubs/SqlServer/stop.sh
+}
+trap cleanup EXIT
+trap 'exit 130' INT TERM
+
+# The SQL Server stand-in on 127.0.0.1:1433 (keeps the data of earlier runs)
+if [ -x stubs/SqlServer/start.sh ]; then
+    stubs/SqlServer/start.sh || exit 1
+fi
+# The mail stand-in on 127.0.0.1:25: each message lands in run/mail/new
+if ! (exec 3<>/dev/tcp/127.0.0.1/25) 2>/dev/null; then
+    /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox run/mail >run/logs/smtp.log 2>&1 &
+    started_mail=$!
+fi
+
+# The server; its settings are in 005_IxneDexIBEBlazorServer/App.config (relative folders from here)
+dotnet build 005_IxneDexIBEBlazorServer/IxneDex.IBE.Blazor.Server.csproj -nologo -v q || exit 1
+dotnet 005_IxneDexIBEBlazorServer/bin/Debug/net10.0/IxneDex.IBE.Blazor.Server.dll "$@" &
+server=$!
+for i in $(seq 1 60); do
+    (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null && break
+    kill -0 "$server" 2>/dev/null || exit 1
+    sleep 1
+done
+
+# The demo hotel, once the schema is there: loaded through the stand-in (Mono's SqlClient) when absent
+demo=tests/demo-hotel.sql
+hotel=""
+if [ -f "$demo" ]; then
+    hotel=$(grep -ioP "insert\s+into\s+(dbo\.)?\[?HOTEL\]?\s*\(.*?\)\s*values\s*\(\s*N?'\K[^']+" "$demo" | head -1)
+    conn=$(grep -oP 'name="DefaultConnection"\s+connectionString="\K[^"]+' 005_IxneDexIBEBlazorServer/App.config)
+    loader=run/DemoHotelLaden.exe
+    if [ ! -f "$loader" ] || [ "$0" -nt "$loader" ]; then
+        cat >run/DemoHotelLaden.cs <<'EOF'
+// Loads a T-SQL file batch by batch (batches end at a line "GO") unless the hotel is in HOTEL already.
+// Arguments: connection string, file, hotel id (empty: load when HOTEL is empty).
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Text.RegularExpressions;
+
+public static class DemoHotelLaden
+{
+    public static int Main(string[] args)
+    {
+        using (SqlConnection sqlConnection = new SqlConnection(args[0]))
+        {
+            sqlConnection.Open();
+            SqlCommand sqlCommand = new SqlCommand(args[2] == "" ? "select count(*) from HOTEL" : "select count(*) from HOTEL where HOTEL_ID=@HOTEL_ID", sqlConnection);
+            sqlCommand.Parameters.AddWithValue("@HOTEL_ID", args[2]);
+            if (Convert.ToInt32(sqlCommand.ExecuteScalar()) > 0)
+            {
+                Console.WriteLine("demo hotel present");
+                return 0;
+            }
+            foreach (string sBatch in Regex.Split(File.ReadAllText(args[1]), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+            {
+                if (sBatch.Trim() != "")
+                {
+                    new SqlCommand(sBatch, sqlConnection).ExecuteNonQuery();
+                }
+            }
+            Console.WriteLine("demo hotel loaded");
+        }
+        return 0;
+    }
+}
+EOF
+        mcs -r:System.Data -out:"$loader" run/DemoHotelLaden.cs || exit 1
+    fi
+    mono "$loader" "$conn" "$demo" "$hotel" || echo "start-ibe.sh: loading $demo failed" >&2
+fi
+
+echo "IBE: http://127.0.0.1:5080/ibe/${hotel:-{hotelId\}}"
+wait "$server"
