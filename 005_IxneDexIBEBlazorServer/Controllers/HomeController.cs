@@ -110,7 +110,7 @@ namespace IxneDex.IBE.Blazor.Server.Controllers
         [HttpPost("Belegung/{sHotelId}")]
         public ActionResult<IBE> Belegung(string sHotelId, [FromBody] IBE IBE_Temp)
         {
-            return new BuchbareZimmerFunctions().Get_AnzahlPersonen(IBE_Temp);
+            return new BuchbareZimmerFunctions().Get_Belegung(IBE_Temp);
         }
 
         // POST /api/Home/BuchbareZimmer/{sHotelId}?sKategorieId=&sArrangementId=&noArrangement=  Body: IBE
@@ -118,7 +118,7 @@ namespace IxneDex.IBE.Blazor.Server.Controllers
         [HttpPost("BuchbareZimmer/{sHotelId}")]
         public ActionResult<IBE> BuchbareZimmer(string sHotelId, [FromQuery] string sKategorieId, [FromQuery] string sArrangementId, [FromQuery] bool noArrangement, [FromBody] IBE IBE_Temp)
         {
-            return new BuchbareZimmerFunctions().Get_BuchbareZimmer(IBE_Temp, sPfad: sPfad, sKategorieId: sKategorieId ?? "", sArrangementId: sArrangementId ?? "", noArrangement: noArrangement);
+            return new BuchbareZimmerFunctions().Get_BuchbareZimmer(IBE_Temp, sPfad, sKategorieId ?? "", sArrangementId ?? "", noArrangement);
         }
 
         // POST /api/Home/BuchbareExtraleistung/{sHotelId}  Body: IBE
