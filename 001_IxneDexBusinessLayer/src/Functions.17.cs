@@ -822,14 +822,14 @@ namespace IxneDex.BusinessLayer
         /// <param name="sSystem">Das entsprechende System für das die Kategorien serialisiert werden soll.</param>
         /// <param name="sAccountId">Die entsprechende AccountId für den Zugriff vom Partner und für das entsprechende System (BS, PM, OG, SV, BG, BC).</param>
         /// <returns>Die serialisierten Daten werden zurückgegeben.</returns>
-        public object Get_ZurueckgehalteneVerfuegbarkeiten(object Klasse_Temp, string sHotelId, string sSystem, string sAccountId = "")
+        public dynamic Get_ZurueckgehalteneVerfuegbarkeiten(object Klasse_Temp, string sHotelId, string sSystem, string sAccountId = "")
         {
             try
             {
                 Check_ZurueckgehalteneVerfuegbarkeiten(sHotelId);
                 SqlFunctions SqlFunctions_Main = new SqlFunctions();
                 KategorieFunctions KategorieFunctions_Temp = new KategorieFunctions();
-                List<Kategorie> List_Kategorien = KategorieFunctions_Temp.Get_Kategorieliste(sHotelId);
+                List<Admin.Konfiguration.Kategorie> List_Kategorien = KategorieFunctions_Temp.Get_Kategorieliste(sHotelId);
                 // The system name is trimmed and upper-cased before the query, so SYSTEM values
                 // must be stored in upper case to match. A null sSystem throws.
                 DataTable DataTable_ErstelleListe = SqlFunctions_Main.Get_DataFromDatabase("select ID, KATEGORIE_ID, VERFUEGBARKEIT from ZURUECKGEHALTENE_VERFUEGBARKEITEN where HOTEL_ID='" + (sHotelId ?? "").Replace("'", "''") + "' and ACCOUNT_ID='" + (sAccountId ?? "").Replace("'", "''") + "' and SYSTEM='" + sSystem.Trim().ToUpper().Replace("'", "''") + "'");

@@ -7,18 +7,16 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Transactions;
 using IxneDex.Database;
-using IxneDex.Functionality;
 using IxneDex.Translation.IBE;
 using IxneDex.Translation.Admin;
 using IxneDex.BusinessLayer.Admin;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.IBE.V5;
-using IxneDex.BusinessLayer.IBE.V5.Datenbank;
-using IxneDex.BusinessLayer.Translation.IBE;
 using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Angebotmanager
 {
+     using Verfuegbarkeit = global::IxneDex.BusinessLayer.IBE.V5.Verfuegbarkeit;
      /// <summary>
      /// Klasse Angebote &amp; Reservierungen.
      /// </summary>
@@ -45,7 +43,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                String sAnredeFrau;
                String sAnredeHerr;
 
-               List<Verfuegbarkeit> listVerfuegbarkeit_Unbuchbar;
+               List<BusinessLayer.IBE.V5.Verfuegbarkeit> listVerfuegbarkeit_Unbuchbar;
                Guid guidReservierung;
                Int32 iReservierungsnummer;
                Int32 iReservierungscode;
@@ -75,7 +73,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                          sAnredeFrau = "Frau";
                          sAnredeHerr = "Herr";
                     }
-                    listVerfuegbarkeit_Unbuchbar = new List<Verfuegbarkeit>();
+                    listVerfuegbarkeit_Unbuchbar = new List<BusinessLayer.IBE.V5.Verfuegbarkeit>();
                     
                     using (TransactionScope transactionScope = new TransactionScope())
                     {
@@ -391,7 +389,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                               IBE_Temp.sReservierungscode = iReservierungscode.ToString();
                               IBE_Temp.sReservierungsnummer = iReservierungsnummer.ToString();
 
-                              if (listVerfuegbarkeit_Unbuchbar.FindAll(delegate(Verfuegbarkeit o)
+                              if (listVerfuegbarkeit_Unbuchbar.FindAll(delegate(BusinessLayer.IBE.V5.Verfuegbarkeit o)
                               {
                                    return (o.ListDatumVerfuegbarkeit.FindAll(delegate(DatumVerfuegbarkeit p)
                                          {

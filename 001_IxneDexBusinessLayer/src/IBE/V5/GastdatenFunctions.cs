@@ -1,11 +1,10 @@
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 using IxneDex.BusinessLayer.IBE;
 using IxneDex.BusinessLayer.IBE.V5.Konfiguration;
-using IxneDex.BusinessLayer.Tools;
 using System;
 using System.Data.SqlClient;
 using System.Reflection;
-using static IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
+using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
 namespace IxneDex.BusinessLayer.IBE.V5
 {

@@ -7,12 +7,8 @@ using System.ComponentModel.DataAnnotations;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using IxneDex.BusinessLayer.Verwaltung;
-using IxneDex.Translation.Admin.Verwaltung;
-using IxneDex.Translation.Admin.Leitung;
-using IxneDex.BusinessLayer.Admin.Verbindung;
-using IxneDex.Database.Tables;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using IxneDex.BusinessLayer.Admin.Verwaltung;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 
 namespace IxneDex.BusinessLayer.IBE.V5
 {
@@ -762,6 +758,13 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
         public List<Verpflegungen> ListVerpflegungen { get; set; }
         public bool bHotlineV4Aktiv { get; set; }
+
+        /// <summary>
+        /// A category counts as bookable until a check takes it out; KategorieId is the Id under
+        /// the name the offer manager reads.
+        /// </summary>
+        public bool bAktiv { get; set; } = true;
+        public Guid KategorieId { get { return Id; } }
 
         public ZimmerDatenbank() { }
     }

@@ -2,11 +2,11 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Web.Security;
-using IxneDex.Database.DatenbankAccess;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Anreisetage = global::IxneDex.BusinessLayer.Admin.Zusatzoptionen.Anreisetage;
     /// <summary>
     /// Applies arrival day flags sent as text to the stored arrival day plan of one hotel and one
     /// year.

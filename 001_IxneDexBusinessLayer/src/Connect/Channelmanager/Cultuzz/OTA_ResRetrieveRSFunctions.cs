@@ -1,4 +1,4 @@
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
@@ -12,6 +12,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     public class OTA_ResRetrieveRSFunctions
     {
         public OTA_ResRetrieveRSFunctions()

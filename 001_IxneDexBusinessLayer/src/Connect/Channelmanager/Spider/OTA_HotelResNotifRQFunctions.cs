@@ -5,11 +5,12 @@ using System.IO;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager;
 using IxneDex.BusinessLayer.IBE.V5;
 using IxneDex.BusinessLayer;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
 {
+    using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
     /// <summary>
     /// Turns an OTA_HotelResNotifRQ batch from the channel manager into bookings, changes or
     /// cancellations of reservations, one hotel reservation at a time.

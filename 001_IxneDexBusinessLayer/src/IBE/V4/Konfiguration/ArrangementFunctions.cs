@@ -9,6 +9,7 @@ using System.Reflection;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     public class ArrangementFunctions
     {
         public ArrangementFunctions() { }
@@ -576,7 +577,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
         /// <param name="Allgemein_Temp"></param>
         /// <param name="List_Kinderpreisstufen"></param>
         /// <param name="List_Kategorie"></param>
-        public Preisliste Get_PreiselisteVerfuegbarkeit(List<ArrangementDaten> List_Arrangement, string sHotelId, string sAnreise, string sAbreise, Allgemein Allgemein_Temp, List<Kinderpreisstufen> List_Kinderpreisstufen, List<Kategorie> List_Kategorie)
+        public Preisliste Get_PreiselisteVerfuegbarkeit(List<ArrangementDaten> List_Arrangement, string sHotelId, string sAnreise, string sAbreise, Allgemein Allgemein_Temp, List<Kinderpreisstufen> List_Kinderpreisstufen, List<Admin.Konfiguration.Kategorie> List_Kategorie)
         {
             Functions Functions_Temp = new Functions();
 
@@ -608,7 +609,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                             iMin = Drivers_ArrangementDaten_Temp.iMin,
                             iMax = Drivers_ArrangementDaten_Temp.iMax
                         };
-                        foreach (Kategorie Kategorie_Temp in Preisliste_Temp.L_K)
+                        foreach (Admin.Konfiguration.Kategorie Kategorie_Temp in Preisliste_Temp.L_K)
                         {
                             // A category is kept for a package when their occupancy ranges
                             // overlap. For example, a category for 1 to 3 guests overlaps a

@@ -13,10 +13,9 @@ using System.Xml.Serialization;
 using System.Reflection;
 using System.Transactions;
 
-using IxneDex.Database_Namespace;
-using IxneDex.Translation.Portal;
 using IxneDex.Translation.Admin;
 using IxneDex.Translation.IBE;
+using IxneDex.BusinessLayer.IBE.V5.Konfiguration;
 
 namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 {

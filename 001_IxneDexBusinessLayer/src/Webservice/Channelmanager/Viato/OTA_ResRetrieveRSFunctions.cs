@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IxneDex.BusinessLayer.Admin.HilfeFunktionen;
 using System.Xml.Serialization;
 using System.IO;
 using System.Reflection;
 
 namespace IxneDex.BusinessLayer.Webservice.Channelmanager.Viato
 {
+    using IxneDex = global::IxneDex;
     /// <summary>
     /// Converts OTA reservation retrieval responses from the Viato channel manager into
     /// booking-engine reservations.

@@ -1,6 +1,6 @@
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.Database;
-using HotelReservation;
+using static IxneDex.BusinessLayer.Webservice.PMS.HS3.HotelReservation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +9,9 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Webservice.PMS.HS3
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
+	using IxneDex = global::IxneDex;
 	/// <summary>
 	/// Builds reservation XML from database bookings, merging records that share a reservation type
 	/// and number into one reservation with one room each.

@@ -8,17 +8,18 @@ using System.Threading;
 using System.Reflection;
 
 using IxneDex.BusinessLayer.Admin.Konfiguration;
-using IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+using static IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
-using IxneDex.BusinessLayer.IBE.Functions;
 using IxneDex.BusinessLayer.IBE.V5;
 
 namespace IxneDex.BusinessLayer.Webservice.Portal.Expedia
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
+    using KategorieFunctions = global::IxneDex.BusinessLayer.Admin.Konfiguration.KategorieFunctions;
     public class OTA_HotelResModifyNotifRQFunctions
     {
         #region Constructor
