@@ -44,48 +44,61 @@ done
 demo=tests/demo-hotel.sql
 hotel=""
 if [ -f "$demo" ]; then
-    hotel=$(grep -ioP "insert\s+into\s+(dbo\.)?\[?HOTEL\]?\s*\(.*?\)\s*values\s*\(\s*N?'\K[^']+" "$demo" | head -1)
     conn=$(grep -oP 'name="DefaultConnection"\s+connectionString="\K[^"]+' 005_IxneDexIBEBlazorServer/App.config)
     loader=run/DemoHotelLaden.exe
     if [ ! -f "$loader" ] || [ "$0" -nt "$loader" ]; then
         cat >run/DemoHotelLaden.cs <<'EOF'
-// Loads a T-SQL file batch by batch (batches end at a line "GO") unless the hotel is in HOTEL already.
-// Arguments: connection string, file, hotel id (empty: load when HOTEL is empty).
+// Loads a T-SQL file batch by batch (a batch ends at a line "GO") unless its hotel (the HOTEL_ID of its
+// first insert into HOTEL) is in the table HOTEL already; prints that hotel id last.
+// Arguments: connection string, file.
 using System;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 
 public static class DemoHotelLaden
 {
     public static int Main(string[] args)
     {
+        string sSql = File.ReadAllText(args[1]);
+        string sHotelId = "";
+        Match Match_Insert = Regex.Match(sSql, @"insert\s+(into\s+)?(\[?dbo\]?\.)?\[?HOTEL\]?\s*\(([^)]*)\)\s*values\s*\((.*?)\)\s*(;|$)", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Multiline);
+        if (Match_Insert.Success)
+        {
+            string[] sSpalten = Match_Insert.Groups[3].Value.Split(',').Select(o => o.Trim().Trim('[', ']').ToUpper()).ToArray();
+            string[] sWerte = Regex.Matches(Match_Insert.Groups[4].Value, @"N?'(?:[^']|'')*'|[^,\s][^,]*").Cast<Match>().Select(o => o.Value.Trim()).ToArray();
+            int iIndex = Array.IndexOf(sSpalten, "HOTEL_ID");
+            if (iIndex >= 0 && iIndex < sWerte.Length)
+            {
+                sHotelId = sWerte[iIndex].TrimStart('N').Trim('\'').Replace("''", "'");
+            }
+        }
         using (SqlConnection sqlConnection = new SqlConnection(args[0]))
         {
             sqlConnection.Open();
-            SqlCommand sqlCommand = new SqlCommand(args[2] == "" ? "select count(*) from HOTEL" : "select count(*) from HOTEL where HOTEL_ID=@HOTEL_ID", sqlConnection);
-            sqlCommand.Parameters.AddWithValue("@HOTEL_ID", args[2]);
-            if (Convert.ToInt32(sqlCommand.ExecuteScalar()) > 0)
+            SqlCommand sqlCommand = new SqlCommand(sHotelId == "" ? "select count(*) from HOTEL" : "select count(*) from HOTEL where HOTEL_ID=@HOTEL_ID", sqlConnection);
+            sqlCommand.Parameters.AddWithValue("@HOTEL_ID", sHotelId);
+            if (Convert.ToInt32(sqlCommand.ExecuteScalar()) == 0)
             {
-                Console.WriteLine("demo hotel present");
-                return 0;
-            }
-            foreach (string sBatch in Regex.Split(File.ReadAllText(args[1]), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
-            {
-                if (sBatch.Trim() != "")
+                foreach (string sBatch in Regex.Split(sSql, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
                 {
-                    new SqlCommand(sBatch, sqlConnection).ExecuteNonQuery();
+                    if (sBatch.Trim() != "")
+                    {
+                        new SqlCommand(sBatch, sqlConnection).ExecuteNonQuery();
+                    }
                 }
+                Console.Error.WriteLine("start-ibe.sh: demo hotel loaded");
             }
-            Console.WriteLine("demo hotel loaded");
         }
+        Console.WriteLine(sHotelId);
         return 0;
     }
 }
 EOF
         mcs -r:System.Data -out:"$loader" run/DemoHotelLaden.cs || exit 1
     fi
-    mono "$loader" "$conn" "$demo" "$hotel" || echo "start-ibe.sh: loading $demo failed" >&2
+    hotel=$(mono "$loader" "$conn" "$demo" | tail -1) || echo "start-ibe.sh: loading $demo failed" >&2
 fi
 
 echo "IBE: http://127.0.0.1:5080/ibe/${hotel:-{hotelId\}}"
