@@ -29,5 +29,29 @@ namespace IxneDex.IBE.Blazor.Server.Controllers
             IBE IBE_Temp = new Functions().Get_BuchungV5(resNr, hotelId, sprache);
             return new AdyenFunctions().CheckRedirectPaymentAndResponse(redirectResult, IBE_Temp, paymentMethod ?? "");
         }
+
+        // POST /api/Adyen/Payments/{resNr}/{hotelId}/{sprache}  Body: Daten des Drop-in (state.data)
+        // Die Antwort des Zahlungsdienstes geht als JSON-Text weiter (action oder Ergebnis); eine
+        // bestätigte Zahlung wird an der Reservierung vermerkt.
+        [HttpPost("Payments/{resNr}/{hotelId}/{sprache}")]
+        public ContentResult Payments(string resNr, string hotelId, string sprache, [FromBody] AdyenHelperModels.PaymentData PaymentData_Temp)
+        {
+            AdyenFunctions AdyenFunctions = new AdyenFunctions();
+            IBE IBE_Temp = new Functions().Get_BuchungV5(resNr, hotelId, sprache);
+            string sAntwort = AdyenFunctions.CheckPayment(PaymentData_Temp, IBE_Temp);
+            AdyenFunctions.CheckResponse(sAntwort, IBE_Temp, PaymentData_Temp != null && PaymentData_Temp.paymentMethod != null ? PaymentData_Temp.paymentMethod.type : "");
+            return Content(sAntwort, "application/json");
+        }
+
+        // POST /api/Adyen/PaymentDetails/{resNr}/{hotelId}/{sprache}  Body: Zusatzdaten des Drop-in (state.data)
+        // 3D-Secure (details.threeDSResult) oder die Daten anderer Zahlarten; die Antwort geht als
+        // JSON-Text weiter.
+        [HttpPost("PaymentDetails/{resNr}/{hotelId}/{sprache}")]
+        public ContentResult PaymentDetails(string resNr, string hotelId, string sprache, [FromBody] AdyenHelperModels.PaymentAdditionalDataResponse PaymentAdditionalDataResponse_Temp)
+        {
+            IBE IBE_Temp = new Functions().Get_BuchungV5(resNr, hotelId, sprache);
+            string sThreeDSResult = PaymentAdditionalDataResponse_Temp != null && PaymentAdditionalDataResponse_Temp.details != null ? PaymentAdditionalDataResponse_Temp.details.threeDSResult : null;
+            return Content(new AdyenFunctions().CheckRedirectPayment(sThreeDSResult, IBE_Temp, PaymentAdditionalDataResponse_Temp), "application/json");
+        }
     }
 }
