@@ -49,7 +49,7 @@ namespace IxneDex.IBE.Tests
 
             // Doppelzimmer Classic, priced per person: the price for two adults plus the child's price, each night
             Zimmer Doppelzimmer = List_Zimmer.Single(o => o.Id == IbeFixture.DoppelzimmerId);
-            Assert.Equal(6, Doppelzimmer.iVerfuegbarkeit);
+            Assert.Equal(Naechte(Anreise, Abreise).Min(o => (int)Wert("VERFUEGBARKEIT", IbeFixture.DoppelzimmerId, o, null, null)), Doppelzimmer.iVerfuegbarkeit);
             double dErwartet = Naechte(Anreise, Abreise).Sum(o => Preis("PREISE", IbeFixture.DoppelzimmerId, o, 0, 2) + Preis("PREISE", IbeFixture.DoppelzimmerId, o, 1, 0));
             Assert.Equal(dErwartet, Uebernachtung(Doppelzimmer).dGesamtpreis, 2);
             Assert.Equal(3, Uebernachtung(Doppelzimmer).List_Preise.Count);
@@ -80,18 +80,28 @@ namespace IxneDex.IBE.Tests
             }
         }
 
-        /// <summary>The price of one night in a day table: the row of its year, type and persons (children: PERSONENANZAHL 0), column TAGnnn of the day.</summary>
+        /// <summary>The price of one night in a day table: the row of its year, type and persons (children: PERSONENANZAHL 0).</summary>
         private static double Preis(string sTabelle, Guid KategorieId, DateTime Datum, int iPreistyp, int iPersonen)
+        {
+            return Wert(sTabelle, KategorieId, Datum, iPreistyp, iPersonen);
+        }
+
+        /// <summary>Column TAGnnn of the day in the category's row of its year in a day table.</summary>
+        private static double Wert(string sTabelle, Guid KategorieId, DateTime Datum, int? iPreistyp, int? iPersonen)
         {
             using (SqlConnection sqlConnection = IbeFixture.Open_Verbindung())
             {
                 SqlCommand sqlCommand = new SqlCommand("select TAG" + Datum.DayOfYear.ToString("000") + " from " + sTabelle +
-                    " where HOTEL_ID = @HOTEL_ID and KATEGORIE_ID = @KATEGORIE_ID and JAHR = @JAHR and PREISTYP = @PREISTYP and PERSONENANZAHL = @PERSONEN", sqlConnection);
+                    " where HOTEL_ID = @HOTEL_ID and KATEGORIE_ID = @KATEGORIE_ID and JAHR = @JAHR" +
+                    (iPreistyp.HasValue ? " and PREISTYP = @PREISTYP and PERSONENANZAHL = @PERSONEN" : ""), sqlConnection);
                 sqlCommand.Parameters.AddWithValue("@HOTEL_ID", IbeFixture.sHotelId);
                 sqlCommand.Parameters.AddWithValue("@KATEGORIE_ID", KategorieId);
                 sqlCommand.Parameters.AddWithValue("@JAHR", Datum.Year);
-                sqlCommand.Parameters.AddWithValue("@PREISTYP", iPreistyp);
-                sqlCommand.Parameters.AddWithValue("@PERSONEN", iPersonen);
+                if (iPreistyp.HasValue)
+                {
+                    sqlCommand.Parameters.AddWithValue("@PREISTYP", iPreistyp.Value);
+                    sqlCommand.Parameters.AddWithValue("@PERSONEN", iPersonen.Value);
+                }
                 return Convert.ToDouble(sqlCommand.ExecuteScalar());
             }
         }
