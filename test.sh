@@ -25,7 +25,7 @@ fi
 
 # The projects that compile; each joins as soon as it does
 projects="002_IxneDexDatabase/IxneDex.Database.csproj 004_IxneDexTranslationAdmin/IxneDex.Translation.Admin.csproj"
-tests="tests/IxneDex.Tests/IxneDex.Tests.csproj"
+tests="tests/IxneDex.Tests/IxneDex.Tests.csproj tests/IxneDex.IBE.Tests/IxneDex.IBE.Tests.csproj"
 
 status=0
 for p in $projects; do
