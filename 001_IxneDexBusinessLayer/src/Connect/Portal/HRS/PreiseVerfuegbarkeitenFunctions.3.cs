@@ -387,13 +387,13 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 																																		HotDeal HotDeal_Temp = HotDealFunctions_Temp.Get_HotDeal(HotDealListe_Temp.List_HotDeal[iHotDeal].Id, "Connect", "");
 																																		if (HotDeal_Temp != null && HotDeal_Temp.L_K != null)
 																																		{
-																																			Admin.Rabatte.HotDeal.Kategorie Kategorie_Temp1 = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == KategorieId);
+																																			global::IxneDex.BusinessLayer.Kategorie Kategorie_Temp1 = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == KategorieId);
 																																			if (Kategorie_Temp1 != null && Kategorie_Temp1.bAktiv == true && HotDeal_Temp.L_Z != null)
 																																			{
-																																				Admin.Rabatte.HotDeal.Zulassen Zulassen_Temp = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
+																																				global::IxneDex.BusinessLayer.Zulassen Zulassen_Temp = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
 																																				if (Zulassen_Temp != null && Zulassen_Temp.L_A != null)
 																																				{
-																																					Admin.Rabatte.HotDeal.Aktiv Aktiv_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
+																																					global::IxneDex.BusinessLayer.Aktiv Aktiv_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
 																																					// If a deal has no entry for the date, or the entry
 																																					// is inactive, the break ends the search over all
 																																					// remaining deals for this day and occupancy.
@@ -406,7 +406,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 																																					double dPreis_Temp = dPreis;
 																																					if (HotDeal_Temp.L_P != null)
 																																					{
-																																						Admin.Rabatte.HotDeal.Preis Preis_Temp1 = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == KategorieId);
+																																						global::IxneDex.BusinessLayer.Preis Preis_Temp1 = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == KategorieId);
 																																						if (Preis_Temp1 != null)
 																																						{
 																																							dPreis_Temp = Get_Preis(HrsManager_Temp, sHotelId, PreisDatum_Temp.dPreis, KategorieId, DateTime_Datum, List_Zuschlaege, PreislisteZuschlag_1, iBelegungTemp, bHlV4Aktiv, true, Preis_Temp1.dPreis, HotDeal_Temp.enumPreisart);
@@ -474,13 +474,13 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 																																		HotDeal HotDeal_Temp = HotDealFunctions_Temp.Get_HotDeal(HotDealListe_Temp.List_HotDeal[iHotDeal].Id, "Connect", "");
 																																		if (HotDeal_Temp != null && HotDeal_Temp.L_K != null)
 																																		{
-																																			Admin.Rabatte.HotDeal.Kategorie Kategorie_Temp1 = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == KategorieId);
+																																			global::IxneDex.BusinessLayer.Kategorie Kategorie_Temp1 = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == KategorieId);
 																																			if (Kategorie_Temp1 != null && Kategorie_Temp1.bAktiv == true && HotDeal_Temp.L_Z != null)
 																																			{
-																																				Admin.Rabatte.HotDeal.Zulassen Zulassen_Temp = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
+																																				global::IxneDex.BusinessLayer.Zulassen Zulassen_Temp = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
 																																				if (Zulassen_Temp != null && Zulassen_Temp.L_A != null)
 																																				{
-																																					Admin.Rabatte.HotDeal.Aktiv Aktiv_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
+																																					global::IxneDex.BusinessLayer.Aktiv Aktiv_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
 																																					if (Aktiv_Temp == null || Aktiv_Temp.bAktiv == false)
 																																					{
 																																						break;
@@ -490,7 +490,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 																																					double dPreis_Temp = dPreis;
 																																					if (HotDeal_Temp.L_P != null)
 																																					{
-																																						Admin.Rabatte.HotDeal.Preis Preis_Temp1 = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == KategorieId);
+																																						global::IxneDex.BusinessLayer.Preis Preis_Temp1 = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == KategorieId);
 																																						if (Preis_Temp1 != null)
 																																						{
 																																							dPreis_Temp = Get_Preis(HrsManager_Temp, sHotelId, PreisDatum_Temp.dPreis, KategorieId, DateTime_Datum, List_Zuschlaege, PreislisteZuschlag_1, iBelegungTemp, bHlV4Aktiv, true, Preis_Temp1.dPreis, HotDeal_Temp.enumPreisart);

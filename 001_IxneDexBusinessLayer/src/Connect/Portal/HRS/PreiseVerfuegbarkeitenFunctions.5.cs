@@ -308,19 +308,19 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                                 {
                                                                                     if (HotDeal_Temp.L_K != null)
                                                                                     {
-                                                                                        Admin.Rabatte.Kategorie Kategorie_Temp2 = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                                                                        global::IxneDex.BusinessLayer.Kategorie Kategorie_Temp2 = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                                                                         if (Kategorie_Temp2 != null)
                                                                                         {
                                                                                             if (Kategorie_Temp2.bAktiv)
                                                                                             {
                                                                                                 if (HotDeal_Temp.L_Z != null)
                                                                                                 {
-                                                                                                    Admin.Rabatte.Zulassen Zulassen_Temp = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
+                                                                                                    global::IxneDex.BusinessLayer.Zulassen Zulassen_Temp = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
                                                                                                     if (Zulassen_Temp != null)
                                                                                                     {
                                                                                                         if (Zulassen_Temp.L_A != null)
                                                                                                         {
-                                                                                                            Admin.Rabatte.Aktiv Aktiv_Datum_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
+                                                                                                            global::IxneDex.BusinessLayer.Aktiv Aktiv_Datum_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
                                                                                                             if (Aktiv_Datum_Temp != null)
                                                                                                             {
                                                                                                                 if (!Aktiv_Datum_Temp.bAktiv)
@@ -335,7 +335,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                                                                 double dPreisNeu = dPreis;
                                                                                                                 if (HotDeal_Temp.L_P != null)
                                                                                                                 {
-                                                                                                                    Admin.Rabatte.Preis Preis_Temp = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                                                                                                    global::IxneDex.BusinessLayer.Preis Preis_Temp = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                                                                                                     if (Preis_Temp != null)
                                                                                                                     {
                                                                                                                         dPreisNeu = Get_Preis(HRS_Temp, sHotelId, Preis_Datum_Temp.dPreis, Kategorie_Temp.Id, DateTime_Datum, List_HpVpZuschlaege, Preisliste_HpVpZuschlag, iPersonenzahl, blHotelHotlineV4, true, Preis_Temp.dPreis, HotDeal_Temp.enumPreisart);
@@ -435,19 +435,19 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                                 {
                                                                                     if (HotDeal_Temp.L_K != null)
                                                                                     {
-                                                                                        Admin.Rabatte.Kategorie Kategorie_Temp2 = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                                                                        global::IxneDex.BusinessLayer.Kategorie Kategorie_Temp2 = HotDeal_Temp.L_K.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                                                                         if (Kategorie_Temp2 != null)
                                                                                         {
                                                                                             if (Kategorie_Temp2.bAktiv)
                                                                                             {
                                                                                                 if (HotDeal_Temp.L_Z != null)
                                                                                                 {
-                                                                                                    Admin.Rabatte.Zulassen Zulassen_Temp = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
+                                                                                                    global::IxneDex.BusinessLayer.Zulassen Zulassen_Temp = HotDeal_Temp.L_Z.FirstOrDefault(o => o.iJahr == iJahrNeu);
                                                                                                     if (Zulassen_Temp != null)
                                                                                                     {
                                                                                                         if (Zulassen_Temp.L_A != null)
                                                                                                         {
-                                                                                                            Admin.Rabatte.Aktiv Aktiv_Datum_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
+                                                                                                            global::IxneDex.BusinessLayer.Aktiv Aktiv_Datum_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
                                                                                                             if (Aktiv_Datum_Temp != null)
                                                                                                             {
                                                                                                                 // This works like the RateMode branch: an offer
@@ -460,7 +460,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                                                                 double dPreisNeu = dPreis;
                                                                                                                 if (HotDeal_Temp.L_P != null)
                                                                                                                 {
-                                                                                                                    Admin.Rabatte.Preis Preis_Temp = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
+                                                                                                                    global::IxneDex.BusinessLayer.Preis Preis_Temp = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
                                                                                                                     if (Preis_Temp != null)
                                                                                                                     {
                                                                                                                         dPreisNeu = Get_Preis(HRS_Temp, sHotelId, Preis_Datum_Temp.dPreis, Kategorie_Temp.Id, DateTime_Datum, List_HpVpZuschlaege, Preisliste_HpVpZuschlag, iPersonenzahl, blHotelHotlineV4, true, Preis_Temp.dPreis, HotDeal_Temp.enumPreisart);
