@@ -7,6 +7,7 @@ using IxneDex.BusinessLayer.Admin.Verwaltung;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.ImWeb
 {
+    using IBE = global::IxneDex.BusinessLayer.IBE.V5.IBE;
     using Extraleistung = global::IxneDex.BusinessLayer.IBE.V5.Extraleistung;
     using Gast = global::IxneDex.BusinessLayer.IBE.V5.Gast;
     using Reservierung = global::IxneDex.BusinessLayer.IBE.V5.Reservierung;

@@ -428,8 +428,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                 Functions_Temp.Write_ProtokollWebservice("Connect", Content, "UpdateRequest", "https://v3.pms.lanlavik.de/api/default/update Request", sHotelId, "Lanlavik");
                                 NameValueCollection L_Header = new NameValueCollection()
                                 {
-                                    { "provider_name", Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Common.sSystemDirs21Benutzername },
-                                    { "provider_password", Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Common.sSystemDirs21Passwort }
+                                    { "provider_name", Common.sSystemDirs21Benutzername },
+                                    { "provider_password", Common.sSystemDirs21Passwort }
                                 };
                                 // Authenticates with the provider credentials in the request
                                 // headers and posts the XML as text/xml.

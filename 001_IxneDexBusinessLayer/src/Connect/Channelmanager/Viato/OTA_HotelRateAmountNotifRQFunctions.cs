@@ -12,6 +12,7 @@ using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
 {
+    using Viato = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Viato;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     /// <summary>
     /// Builds OTA_HotelRateAmountNotifRQ messages for one hotel and posts them to the channel

@@ -9,6 +9,7 @@ using OTA_ReadRQ = IxneDex.BusinessLayer.Connect.Channelmanager.Viato.OTA_ReadRQ
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
 {
+    using OTA_ResRetrieveRSFunctions = global::IxneDex.BusinessLayer.Webservice.Channelmanager.Viato.OTA_ResRetrieveRSFunctions;
     public class OTA_ReadRQFunctions
     {
         public OTA_ReadRQFunctions()
@@ -79,7 +80,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
 
                         string sResponse = functions_Temp.Send_Request("http://cmm3.cm/ix/ota", sXmlRequest.Substring(39), "", "", "text/xml", false, null, "POST", "", null, false, "");
                         
-                        otaResRetrieveRSFunctions_Temp.Save_Reservierungen(sHotelId, sResponse, Viato_Temp.Id.ToString());
+                        otaResRetrieveRSFunctions_Temp.Save_Reservierung(sResponse, sHotelId);
 
                         functions_Temp.Write_ProtokollWebservice("Connect", sXmlRequest, "OTA_ReadRQ", "OTA_ReadRQ Request", sHotelId, "Viato");
                         functions_Temp.Write_ProtokollWebservice("Connect", sResponse, "OTA_ReadRQ", "OTA_ResRetrieveRS Response", sHotelId, "Viato");

@@ -117,7 +117,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
 
                     // The XML is serialized once and reused for the log, the request and the
                     // support e-mail, so all three show the same payload.
-                    string sXml = Functions_Temp.Get_ResponseXml(new XmlSerializer(typeof(OTA_HotelInvCountNotifRQ.Verfuegbarkeiten)), RQ_Temp, "UTF-8");
+                    string sXml = Functions_Temp.Get_ResponseXml(new XmlSerializer(typeof(OTA_HotelInvCountNotifRQ.Verfuegbarkeiten)), RQ_Temp, null, "UTF-8");
                     // The request is logged before sending, so it is on record even if
                     // Send_Request throws.
                     Functions_Temp.Write_ProtokollWebservice("Connect", sXml, "OTA_HotelInvCountNotifRQ", "https://www.google.com/travel/hotels/uploads/ota/hotel_inv_count_notif Request", Google_Temp.sHotelId, "Google");
@@ -569,7 +569,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
                                         // One request per category and year. A failure is reported
                                         // for support but does not stop the remaining categories
                                         // or years.
-                                        string sXml = Functions_Temp.Get_ResponseXml(new XmlSerializer(typeof(OTA_HotelInvCountNotifRQ.Verfuegbarkeiten)), RQ_Temp, "UTF-8");
+                                        string sXml = Functions_Temp.Get_ResponseXml(new XmlSerializer(typeof(OTA_HotelInvCountNotifRQ.Verfuegbarkeiten)), RQ_Temp, null, "UTF-8");
                                         Functions_Temp.Write_ProtokollWebservice("Connect", sXml, "OTA_HotelInvCountNotifRQ", "https://www.google.com/travel/hotels/uploads/ota/hotel_inv_count_notif Request", sHotelId, "Google");
                                         string sResponse =
                                             Functions_Temp.Send_Request("https://www.google.com/travel/hotels/uploads/ota/hotel_inv_count_notif", sXml);
@@ -818,7 +818,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
                             // When no row qualified, no request is made and bError stays false.
                             if (RQ_Temp.Inventories.Inventory.Count > 0)
                             {
-                                string sXml = Functions_Temp.Get_ResponseXml(new XmlSerializer(typeof(OTA_HotelInvCountNotifRQ.Verfuegbarkeiten)), RQ_Temp, "UTF-8");
+                                string sXml = Functions_Temp.Get_ResponseXml(new XmlSerializer(typeof(OTA_HotelInvCountNotifRQ.Verfuegbarkeiten)), RQ_Temp, null, "UTF-8");
                                 Functions_Temp.Write_ProtokollWebservice("Connect", sXml, "OTA_HotelInvCountNotifRQ", "https://www.google.com/travel/hotels/uploads/ota/hotel_inv_count_notif Request", sHotelId, "Google");
                                 string sResponse =
                                     Functions_Temp.Send_Request("https://www.google.com/travel/hotels/uploads/ota/hotel_inv_count_notif", sXml);

@@ -25,7 +25,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
             try
             {
                 //nur Hotels
-                if (enumHoteltyp == Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRS.EnumHoteltyp.Hotel)
+                if (enumHoteltyp == Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRS.EnumHoteltyp.City)
                 {
                     Check_Rate(sHotelIdIxneDex, sSession);
                 }

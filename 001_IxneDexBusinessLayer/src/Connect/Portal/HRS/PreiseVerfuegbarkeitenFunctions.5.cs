@@ -225,7 +225,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                                                                 double dPreis;
                                                                 dPreis = Get_Preis(HRS_Temp, sHotelId, Preis_Datum_Temp.dPreis, Kategorie_Temp.Id, DateTime_Datum, List_HpVpZuschlaege, Preisliste_HpVpZuschlag, iPersonenzahl, blHotelHotlineV4, false, 0, EnumPreisart.Betrag);
 
-                                                                if (HRS_Temp.enumHoteltyp == EnumHoteltyp.RateMode)
+                                                                if (HRS_Temp.enumHoteltyp == Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRS.EnumHoteltyp.City)
                                                                 {
                                                                     // The contingent is subtracted from the free rooms
                                                                     // of the day before they are split. If the

@@ -300,7 +300,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 
                                                         if (Person_Temp != null && Preise_Kategorie.L_V != null)
                                                         {
-                                                            if (HRS_Temp.enumHoteltyp == Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRS.EnumHoteltyp.Gruppe)
+                                                            if (HRS_Temp.enumHoteltyp == Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRS.EnumHoteltyp.City)
                                                             {
                                                                 // Group hotels send only the trade-fair rate for the
                                                                 // week. The standard rate is sent only in the else

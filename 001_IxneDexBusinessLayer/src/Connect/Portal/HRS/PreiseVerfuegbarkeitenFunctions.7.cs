@@ -78,7 +78,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
 
                     #region -------------------- Deutschland --> Preis bleibt gleich immer inklusive Frühstück --------------------
 
-                    if (HRS_Temp.enumHoteltyp == EnumHrsHoteltype.Deutschland)
+                    if (HRS_Temp.enumHoteltyp == Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRS.EnumHoteltyp.City)
                     {
                         // Skipped only when the portal says "inclusive" and the own plan is
                         // breakfast, because both sides then include breakfast and no adjustment
@@ -180,7 +180,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                     // For every non-Deutschland hotel type, the portal reports a full meal-plan
                     // string. The adjustment works on the gap between that plan and the own plan,
                     // not on breakfast alone.
-                    if (HRS_Temp.enumHoteltyp != EnumHrsHoteltype.Deutschland)
+                    if (HRS_Temp.enumHoteltyp != Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRS.EnumHoteltyp.City)
                     {
                         // wenn unterschiedlich
                         if (sVerpflegung_HRS != sVerpflegung_Hotline && List_Verpflegung_Filter != null)
@@ -478,7 +478,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.HRS
                         if (obj_Verpflegung.Id != Guid.Empty)
                         {
                             // Hotelart Deutschland
-                            if (HRS_Temp.enumHoteltyp == EnumHrsHoteltype.Deutschland)
+                            if (HRS_Temp.enumHoteltyp == Admin.Schnittstellen.EmpfangendeSysteme.Portal.HRS.EnumHoteltyp.City)
                             {
                                 // Deutschland hotels report breakfast only, so Get_Preis compares
                                 // "inclusive" here against the own plan strings.

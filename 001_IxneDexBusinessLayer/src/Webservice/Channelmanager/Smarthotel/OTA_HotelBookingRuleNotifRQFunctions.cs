@@ -65,7 +65,7 @@ namespace IxneDex.BusinessLayer.Webservice.Channelmanager.Smarthotel
                                         // name "Smarthotel". The lookup in List_Systeme, the
                                         // mapping and the interface check below then use that
                                         // name, not the raw id.
-                                        if (!String.IsNullOrWhiteSpace(sSystemId) && sSystemId == Common.Common.sSystemIdSmarthotel)
+                                        if (!String.IsNullOrWhiteSpace(sSystemId) && sSystemId == Common.sSystemIdSmarthotel)
                                         {
                                             sSystemId = "Smarthotel";
                                         }
