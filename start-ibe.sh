@@ -8,7 +8,7 @@ set -uo pipefail
 cd "$(dirname "$0")"
 export LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
 ROOT=$(pwd)
-mkdir -p run/mail run/logs run/images
+mkdir -p run/mail/new run/mail/cur run/mail/tmp run/logs run/images
 
 started_mail=""
 server=""

@@ -4,7 +4,7 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export DOTNET_CLI_UI_LANGUAGE=en LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 MONO_IOMAP=all DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
-mkdir -p run/mail run/logs
+mkdir -p run/mail/new run/mail/cur run/mail/tmp run/logs
 
 started_mail=""
 cleanup() {

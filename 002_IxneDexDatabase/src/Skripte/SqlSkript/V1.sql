@@ -4,6 +4,8 @@
 
 CREATE TABLE ABREISETAGE (
     ID uniqueidentifier NOT NULL PRIMARY KEY,
+    ERFASST_DATUM datetime NULL,
+    ERFASST_VON nvarchar(max) NULL,
     GEAENDERT_DATUM datetime NULL,
     GEAENDERT_VON nvarchar(max) NULL,
     HOTEL_ID nvarchar(max) NULL,
@@ -641,6 +643,8 @@ CREATE TABLE ANGEBOTMANAGER_TEXTE_IBE (
 
 CREATE TABLE ANREISETAGE (
     ID uniqueidentifier NOT NULL PRIMARY KEY,
+    ERFASST_DATUM datetime NULL,
+    ERFASST_VON nvarchar(max) NULL,
     GEAENDERT_DATUM datetime NULL,
     GEAENDERT_VON nvarchar(max) NULL,
     HOTEL_ID nvarchar(max) NULL,
