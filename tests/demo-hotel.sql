@@ -775,10 +775,11 @@ SELECT NEWID(), N'demo', CAST(SUBSTRING(CAST(CAST(GETDATE() AS date) AS nvarchar
     25, 25, 25, 25, 25, 25
 FROM (VALUES (0), (1)) AS J(N)
 GO
--- The guest's confirmation mail (BestaetigungFunctions.Create_Bestaetigung fills the placeholders)
+-- The guest's confirmation mail: BestaetigungFunctions.Create_Bestaetigung fills the placeholders, those of each booked
+-- room between {=TextBereichZimmer} and {=TextBereichZimmerEnde}
 INSERT INTO BESTAETIGUNG (ID, HOTEL_ID, SPRACHE_DEUTSCH, SPRACHE_ENGLISCH, ERFASST_DATUM, ERFASST_VON)
 VALUES ('d3000000-0000-4000-8000-0000000000e1', N'demo',
-    N'<p>{=Briefanrede}</p><p>vielen Dank für Ihre Buchung im {=Hotelname}. Wir bestätigen Ihre Reservierung {=Reservierungsnummer}.</p><p>Anreise: {=Anreise}<br/>Abreise: {=Abreise}<br/>Gesamtpreis: {=Gesamtpreis}</p><p>{=Stornobedingung}</p><p>Ihr {=Hotelname}<br/>{=StrasseHausnummerHotel}, {=PlzOrtHotel}<br/>{=TelefonHotel}</p>',
-    N'<p>{=Briefanrede}</p><p>thank you for your booking at {=Hotelname}. We confirm your reservation {=Reservierungsnummer}.</p><p>Arrival: {=Anreise}<br/>Departure: {=Abreise}<br/>Total price: {=Gesamtpreis}</p><p>{=Stornobedingung}</p><p>{=Hotelname}<br/>{=StrasseHausnummerHotel}, {=PlzOrtHotel}<br/>{=TelefonHotel}</p>',
+    N'<p>{=Briefanrede},</p><p>vielen Dank für Ihre Buchung im {=Hotelname}. Wir haben für Sie verbindlich gebucht:</p>{=TextBereichZimmer}<p>Reservierungsnummer: {=Reservierungsnummer}<br/>Anreise: {=Anreise} - Abreise: {=Abreise}<br/>{=AnzahlErwachsene} Erwachsene, {=AnzahlKinder} Kinder<br/><b>{=Bezeichnung}</b><br/>Gesamtpreis für {=AnzahlNaechte} Nächte: {=Gesamtpreis} €<br/>Buchungsbedingungen: {=Stornobedingung}</p>{=TextBereichZimmerEnde}<p>{=Anrede} {=Vorname} {=Nachname}, {=Emailadresse}</p><p>{=Hotelname}<br/>{=StrasseHausnummerHotel}, {=PlzOrtHotel}<br/>{=TelefonHotel}</p>',
+    N'<p>{=Briefanrede},</p><p>thank you for your booking at {=Hotelname}. We have made a binding booking for you as follows:</p>{=TextBereichZimmer}<p>Reservation number: {=Reservierungsnummer}<br/>Arrival: {=Anreise} - Departure: {=Abreise}<br/>{=AnzahlErwachsene} adults, {=AnzahlKinder} children<br/><b>{=Bezeichnung}</b><br/>Total price for {=AnzahlNaechte} nights: {=Gesamtpreis} €<br/>Booking conditions: {=Stornobedingung}</p>{=TextBereichZimmerEnde}<p>{=Anrede} {=Vorname} {=Nachname}, {=Emailadresse}</p><p>{=Hotelname}<br/>{=StrasseHausnummerHotel}, {=PlzOrtHotel}<br/>{=TelefonHotel}</p>',
     GETDATE(), N'demo-hotel.sql')
 GO

@@ -89,7 +89,11 @@ namespace IxneDex.IBE.Tests
             }
             Assert.NotNull(sMail);
             Assert.Matches(new Regex("^Subject: .*" + Regex.Escape("(" + IBE_Temp.sReservierungsNr + ")"), RegexOptions.Multiline), sMail);
-            Assert.Contains(IBE_Temp.sReservierungsNr, sMail.Substring(sMail.IndexOf("\n\n", StringComparison.Ordinal)));
+            // the hotel's text (BESTAETIGUNG) with every placeholder filled, the booked room's among them
+            string sText = sMail.Substring(sMail.IndexOf("\n\n", StringComparison.Ordinal));
+            Assert.Matches("Reservierungsnummer: " + Regex.Escape(IBE_Temp.sReservierungsNr) + "\\b", sText);
+            Assert.Contains("Anreise: " + Anreise.ToString("dd.MM.yyyy"), sText);
+            Assert.DoesNotContain("{=", sText);
         }
 
         [Fact]
