@@ -14,6 +14,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag;
 
 namespace IxneDex.BusinessLayer.Connect.Portal.Google
 {
+    using Preise = global::IxneDex.BusinessLayer.Admin.Preise.Preise;
     using Google = global::IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal.Google;
     using IxneDex = global::IxneDex;
     using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
@@ -616,7 +617,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Google
                             var dPeriode = 999d;
                             // For normal pricing, the price for the exact guest count is used.
                             // Otherwise the entry with iAnz -1 applies to every guest count.
-                            if (Preise_ListPreise.enumPreisArt == Preise.EnumPreisArt.normal)
+                            if (Preise_ListPreise.enumPreisArt == global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie.EnumPreisArt.ProPerson)
                             {
                                 ListPreise = Preise_ListPreise.L_P.FirstOrDefault(o => o.iAnz == iBelegung);
                             }
