@@ -6,6 +6,7 @@ using IxneDex.BusinessLayer.Admin.Rabatte;
 
 namespace IxneDex.BusinessLayer.Webservice.Konfiguration
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Kategorie;
     /// <summary>
     /// Class für die Bonusprogramme-Bonusprogramme Einstellung (Alle Daten)
     /// </summary>

@@ -165,8 +165,8 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
 
                                         // Rate plan code "14" switches every meal option of the
                                         // category off. Any other code switches on those options
-                                        // whose surcharge is of type Verpflegung; options of other
-                                        // types keep their current state.
+                                        // whose surcharge is a meal (any type but KeineVerpflegung); KeineVerpflegung
+                                        // options keep their current state.
                                         if (clAnfrage.RatenPlaene.List_RatenPlan[ip].sRatePlanCode == "14")
                                         {
                                             if (clKategorie_Temp.L_V != null)
@@ -185,7 +185,7 @@ namespace IxneDex.BusinessLayer.Webservice.PMS.hotline
                                                 for (int iVerpflegung = 0; iVerpflegung < clKategorie_Temp.L_V.Count; iVerpflegung++) 
                                                 {
                                                     HpVpZuschlagDaten clVerpflegung = (from o in List_Zuschlag where o.Id == clKategorie_Temp.L_V[iVerpflegung].VId select o).FirstOrDefault();
-                                                    if ((clVerpflegung != null) && (clVerpflegung.enumZuschlagTyp == Admin.Zusatzoptionen.HpVpZuschlag.EnumZuschlagTyp.Verpflegung))
+                                                    if ((clVerpflegung != null) && (clVerpflegung.enumZuschlagTyp != Admin.Zusatzoptionen.HpVpZuschlag.EnumZuschlagTyp.KeineVerpflegung))
                                                     {
                                                         clKategorie_Temp.L_V[iVerpflegung].bAktiv = true;
                                                     }
