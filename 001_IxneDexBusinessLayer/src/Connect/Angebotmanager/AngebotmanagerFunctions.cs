@@ -516,7 +516,7 @@ namespace IxneDex.BusinessLayer.Connect.Angebotmanager
                                                     // at exactly that moment.
                                                     if (DateTime.Now > dtAngebot)
                                                     {
-                                                        if (List_NachrichtenNachAngebotsanfrage[j].enumVersandart == Admin.Angebotmanager.AngebotmanagerAutomatischeNachricht.EnumVersandart.Kommunikation)
+                                                        if (List_NachrichtenNachAngebotsanfrage[j].enumVersandart == Admin.Angebotmanager.AngebotmanagerAutomatischeNachricht.EnumVersandart.TextvorlageImChat)
                                                         {
                                                             // The template is looked up by TextvorlageId within
                                                             // the message's own template list. If no template
@@ -607,7 +607,7 @@ namespace IxneDex.BusinessLayer.Connect.Angebotmanager
 
                                                     if (DateTime.Now > dtAngebot)
                                                     {
-                                                        if (List_NachrichtenNachFreihalten[j].enumVersandart == Admin.Angebotmanager.AngebotmanagerAutomatischeNachricht.EnumVersandart.Kommunikation)
+                                                        if (List_NachrichtenNachFreihalten[j].enumVersandart == Admin.Angebotmanager.AngebotmanagerAutomatischeNachricht.EnumVersandart.TextvorlageImChat)
                                                         {
                                                             Admin.Angebotmanager.AngebotmanagerTextvorlage clsAngebotmanagerTextvorlage = List_NachrichtenNachFreihalten[j].List_Textvorlagen.FirstOrDefault(o => o.Id == List_NachrichtenNachFreihalten[j].TextvorlageId);
                                                             if (clsAngebotmanagerTextvorlage != null)
@@ -731,7 +731,7 @@ namespace IxneDex.BusinessLayer.Connect.Angebotmanager
                                                     // goes out at once.
                                                     if (DateTime.Now > dtAnkunft)
                                                     {
-                                                        if (List_NachrichtenNachBuchung[j].enumVersandart == Admin.Angebotmanager.AngebotmanagerAutomatischeNachricht.EnumVersandart.Kommunikation)
+                                                        if (List_NachrichtenNachBuchung[j].enumVersandart == Admin.Angebotmanager.AngebotmanagerAutomatischeNachricht.EnumVersandart.TextvorlageImChat)
                                                         {
                                                             Admin.Angebotmanager.AngebotmanagerTextvorlage clsAngebotmanagerTextvorlage = List_NachrichtenNachBuchung[j].List_Textvorlagen.FirstOrDefault(o => o.Id == List_NachrichtenNachBuchung[j].TextvorlageId);
                                                             if (clsAngebotmanagerTextvorlage != null)

@@ -46,6 +46,22 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzmalweg
     }
 
 
+    /// <summary>
+    /// Booker of the reservation; the portal sends it as key/value pairs (TITLE, FIRSTNAME, ...).
+    /// </summary>
+    public class Customer
+    {
+        public string Title { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
+        public string Phone { get; set; }
+        public string Street { get; set; }
+        public string Zip { get; set; }
+        public string City { get; set; }
+        public string Country { get; set; }
+    }
+
     public class Room
     {
         public int RoomId { get; set; }
