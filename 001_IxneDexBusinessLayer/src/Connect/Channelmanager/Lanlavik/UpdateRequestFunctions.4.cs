@@ -200,7 +200,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 
                                         if (Lanlavik_Temp.List_Verfuegbarkeiten != null)
                                         {
-                                            Verfuegbarkeit Verfuegbarkeit_Temp = Lanlavik_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KategorieLanlavik == Kategorie_Temp.Id.ToString());
+                                            Verfuegbarkeit Verfuegbarkeit_Temp = Lanlavik_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
 
                                             if (Verfuegbarkeit_Temp != null)
                                             {
@@ -251,7 +251,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                 // expire before the day being sent.
                                                 if (Convert.ToDateTime(List_Kontingente[i11].sVerfallsdatum).Date >= DateTime_Datum.Date)
                                                 {
-                                                    var Kontingent_Temp = List_KontingentVerfuegbarkeiten.FirstOrDefault(o => o.KId == List_Kontingente[i11].Id);
+                                                    var Kontingent_Temp = List_KontingentVerfuegbarkeiten.FirstOrDefault(o => o.Id == List_Kontingente[i11].Id);
 
                                                     if (Kontingent_Temp != null)
                                                     {
@@ -263,7 +263,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                             {
                                                                 if (KontingentKategorie_Temp.L_V != null)
                                                                 {
-                                                                    var KontingentVerfuegbarkeit_Temp = KontingentKategorie_Temp.L_V.FirstOrDefault(o => o.iTag == DateTime_Datum.Day);
+                                                                    var KontingentVerfuegbarkeit_Temp = KontingentKategorie_Temp.L_V.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
 
                                                                     if (KontingentVerfuegbarkeit_Temp != null)
                                                                     {

@@ -16,6 +16,7 @@ using IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 {
+    using Kategorie = global::IxneDex.BusinessLayer.Admin.Konfiguration.Kategorie;
     using Preisliste = global::IxneDex.BusinessLayer.Admin.Preise.Preisliste;
     public partial class UpdateRequestFunctions
     {
@@ -173,11 +174,11 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                 int iVerfuegbarkeitDTV = 0;
 
                                                 // Finds the connection's availability setting for
-                                                // the year of the date. It stays 0 when no entry
+                                                // the room category. It stays 0 when no entry
                                                 // exists.
                                                 if (Lanlavik_Temp.List_Verfuegbarkeiten != null)
                                                 {
-                                                    Verfuegbarkeit Verfuegbarkeit_Temp = Lanlavik_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.iJahr == DateTime_Datum.Year);
+                                                    Verfuegbarkeit Verfuegbarkeit_Temp = Lanlavik_Temp.List_Verfuegbarkeiten.FirstOrDefault(o => o.KId == Kategorie_Temp.Id);
 
                                                     if (Verfuegbarkeit_Temp != null)
                                                     {
@@ -232,17 +233,17 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 
                                                     if (bZeitraum == true)
                                                     {
-                                                        // When a day/occupancy list exists, the day must be
-                                                        // listed explicitly and its occupancy marked active.
+                                                        // When a calendar exists, the date must be listed
+                                                        // in its year and marked active.
                                                         // A missing entry closes the date.
                                                         if (ArrangementDaten_Temp.L_Z != null)
                                                         {
                                                             bZeitraum = false;
-                                                            Zulassen Zulassen_Temp = ArrangementDaten_Temp.L_Z.FirstOrDefault(o => o.iId == iTag);
+                                                            Zulassen Zulassen_Temp = ArrangementDaten_Temp.L_Z.FirstOrDefault(o => o.iJahr == DateTime_Datum.Year);
 
                                                             if (Zulassen_Temp != null && Zulassen_Temp.L_A != null)
                                                             {
-                                                                Aktiv Aktiv_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.iId == iPersonenanzahl);
+                                                                Aktiv Aktiv_Temp = Zulassen_Temp.L_A.FirstOrDefault(o => o.Datum.Date == DateTime_Datum.Date);
 
                                                                 if (Aktiv_Temp != null)
                                                                 {

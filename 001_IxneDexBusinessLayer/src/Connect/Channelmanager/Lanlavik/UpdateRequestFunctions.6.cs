@@ -138,7 +138,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                             int iAvailability = 0;
                                             if (Lanlavik_Hotel.List_Verfuegbarkeiten != null)
                                             {
-                                                var Verfuegbarkeit_Temp = Lanlavik_Hotel.List_Verfuegbarkeiten.FirstOrDefault(c => c.Kategorie_Id == Kategorie_Temp.Id);
+                                                var Verfuegbarkeit_Temp = Lanlavik_Hotel.List_Verfuegbarkeiten.FirstOrDefault(c => c.KId == Kategorie_Temp.Id);
                                                 if (Verfuegbarkeit_Temp != null)
                                                 {
                                                     iAvailability = Verfuegbarkeit_Temp.iVerfuegbarkeit;
@@ -296,7 +296,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                         // points at the meal plan sends its own rate under
                                                         // the rate code sMapSys. Each of these rates is
                                                         // built on the same row price dWert.
-                                                        List<Mapping> List_Systeme_Temp = Lanlavik_Hotel.L_R.Where(c => c.iId == List_Verpflegungen[iVerpflegung].Id).ToList();
+                                                        List<Mapping> List_Systeme_Temp = Lanlavik_Hotel.L_R.Where(c => c.VId == List_Verpflegungen[iVerpflegung].Id).ToList();
 
                                                         if (List_Systeme_Temp != null)
                                                         {
@@ -312,7 +312,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 
                                                                             if (Preise_Temp != null && Preise_Temp.L_PD != null)
                                                                             {
-                                                                                Admin.Zusatzoptionen.HpVpZuschlag.PreisDatum PreisDatum_Temp = Preise_Temp.L_PD.FirstOrDefault(c => c.iTag == DateTime_Datum.Day && c.iMonat == DateTime_Datum.Month && c.iJahr == DateTime_Datum.Year);
+                                                                                Admin.Zusatzoptionen.HpVpZuschlag.PreisDatum PreisDatum_Temp = Preise_Temp.L_PD.FirstOrDefault(c => c.Datum.Date == DateTime_Datum.Date);
 
                                                                                 if (PreisDatum_Temp != null)
                                                                                 {
@@ -369,7 +369,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 
                                                                             if (Kinderpreisstufe_Temp != null && Kinderpreisstufe_Temp.L_PD != null)
                                                                             {
-                                                                                Admin.Zusatzoptionen.HpVpZuschlag.PreisDatum PreisDatum_Temp = Kinderpreisstufe_Temp.L_PD.FirstOrDefault(c => c.iTag == DateTime_Datum.Day && c.iMonat == DateTime_Datum.Month && c.iJahr == DateTime_Datum.Year);
+                                                                                Admin.Zusatzoptionen.HpVpZuschlag.PreisDatum PreisDatum_Temp = Kinderpreisstufe_Temp.L_PD.FirstOrDefault(c => c.Datum.Date == DateTime_Datum.Date);
 
                                                                                 if (PreisDatum_Temp != null)
                                                                                 {
