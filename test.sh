@@ -4,7 +4,7 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export DOTNET_CLI_UI_LANGUAGE=en LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 MONO_IOMAP=all DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
-mkdir -p run/mail run/logs
+mkdir -p run/mail/new run/mail/cur run/mail/tmp run/logs
 
 started_mail=""
 cleanup() {
@@ -25,7 +25,7 @@ fi
 
 # The projects that compile; each joins as soon as it does
 projects="002_IxneDexDatabase/IxneDex.Database.csproj 004_IxneDexTranslationAdmin/IxneDex.Translation.Admin.csproj"
-tests="tests/IxneDex.Tests/IxneDex.Tests.csproj"
+tests="tests/IxneDex.Tests/IxneDex.Tests.csproj tests/IxneDex.IBE.Tests/IxneDex.IBE.Tests.csproj"
 
 status=0
 for p in $projects; do

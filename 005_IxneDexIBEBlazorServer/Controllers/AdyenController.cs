@@ -1,0 +1,57 @@
+using IxneDex.BusinessLayer;
+using IxneDex.BusinessLayer.IBE.V5.Konfiguration;
+using Microsoft.AspNetCore.Mvc;
+
+namespace IxneDex.IBE.Blazor.Server.Controllers
+{
+    using IBE = IxneDex.BusinessLayer.IBE.V5.IBE;
+
+    /// <summary>
+    /// Die Endpunkte unter /api/Adyen, die der AdyenService des Clients aufruft (Online-Zahlung).
+    /// Beide laden die gespeicherte Reservierung und reichen an AdyenFunctions weiter.
+    /// </summary>
+    [Route("api/Adyen")]
+    public class AdyenController : ControllerBase
+    {
+        // GET /api/Adyen/PaymentMethods/{resNr}/{hotelId}/{sprache}
+        // Die Antwort des Zahlungsdienstes ist JSON (PaymentMethodsResponse) und geht als Text weiter.
+        [HttpGet("PaymentMethods/{resNr}/{hotelId}/{sprache}")]
+        public ContentResult PaymentMethods(string resNr, string hotelId, string sprache)
+        {
+            IBE IBE_Temp = new Functions().Get_BuchungV5(resNr, hotelId, sprache);
+            return Content(new AdyenFunctions().GetPaymentMethods(IBE_Temp), "application/json");
+        }
+
+        // GET /api/Adyen/CheckRedirectPayment/{resNr}/{hotelId}/{sprache}?paymentMethod=&redirectResult=
+        [HttpGet("CheckRedirectPayment/{resNr}/{hotelId}/{sprache}")]
+        public ActionResult<IBE> CheckRedirectPayment(string resNr, string hotelId, string sprache, [FromQuery] string paymentMethod, [FromQuery] string redirectResult)
+        {
+            IBE IBE_Temp = new Functions().Get_BuchungV5(resNr, hotelId, sprache);
+            return new AdyenFunctions().CheckRedirectPaymentAndResponse(redirectResult, IBE_Temp, paymentMethod ?? "");
+        }
+
+        // POST /api/Adyen/Payments/{resNr}/{hotelId}/{sprache}  Body: Daten des Drop-in (state.data)
+        // Die Antwort des Zahlungsdienstes geht als JSON-Text weiter (action oder Ergebnis); eine
+        // bestätigte Zahlung wird an der Reservierung vermerkt.
+        [HttpPost("Payments/{resNr}/{hotelId}/{sprache}")]
+        public ContentResult Payments(string resNr, string hotelId, string sprache, [FromBody] AdyenHelperModels.PaymentData PaymentData_Temp)
+        {
+            AdyenFunctions AdyenFunctions = new AdyenFunctions();
+            IBE IBE_Temp = new Functions().Get_BuchungV5(resNr, hotelId, sprache);
+            string sAntwort = AdyenFunctions.CheckPayment(PaymentData_Temp, IBE_Temp);
+            AdyenFunctions.CheckResponse(sAntwort, IBE_Temp, PaymentData_Temp != null && PaymentData_Temp.paymentMethod != null ? PaymentData_Temp.paymentMethod.type : "");
+            return Content(sAntwort, "application/json");
+        }
+
+        // POST /api/Adyen/PaymentDetails/{resNr}/{hotelId}/{sprache}  Body: Zusatzdaten des Drop-in (state.data)
+        // 3D-Secure (details.threeDSResult) oder die Daten anderer Zahlarten; die Antwort geht als
+        // JSON-Text weiter.
+        [HttpPost("PaymentDetails/{resNr}/{hotelId}/{sprache}")]
+        public ContentResult PaymentDetails(string resNr, string hotelId, string sprache, [FromBody] AdyenHelperModels.PaymentAdditionalDataResponse PaymentAdditionalDataResponse_Temp)
+        {
+            IBE IBE_Temp = new Functions().Get_BuchungV5(resNr, hotelId, sprache);
+            string sThreeDSResult = PaymentAdditionalDataResponse_Temp != null && PaymentAdditionalDataResponse_Temp.details != null ? PaymentAdditionalDataResponse_Temp.details.threeDSResult : null;
+            return Content(new AdyenFunctions().CheckRedirectPayment(sThreeDSResult, IBE_Temp, PaymentAdditionalDataResponse_Temp), "application/json");
+        }
+    }
+}

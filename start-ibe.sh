@@ -1,0 +1,105 @@
+#!/usr/bin/env bash
+# Starts the IxneDex booking engine (IBE) on this machine: the stand-ins (PostgreSQL with the SQL Server
+# stand-in on 127.0.0.1:1433, the mail stand-in on 127.0.0.1:25), then the IBE server (005) on
+# http://127.0.0.1:5080, which brings the schema up to date at start. When tests/demo-hotel.sql exists and
+# its hotel is not in the database yet, it is loaded. The booking engine is then at
+# http://127.0.0.1:5080/ibe/{hotelId}. Ctrl+C stops the server and what this script started.
+set -uo pipefail
+cd "$(dirname "$0")"
+export LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
+ROOT=$(pwd)
+mkdir -p run/mail/new run/mail/cur run/mail/tmp run/logs run/images
+
+started_mail=""
+server=""
+cleanup() {
+    [ -n "$server" ] && kill "$server" 2>/dev/null && wait "$server" 2>/dev/null
+    [ -n "$started_mail" ] && kill "$started_mail" 2>/dev/null
+    [ -x stubs/SqlServer/stop.sh ] && stubs/SqlServer/stop.sh
+}
+trap cleanup EXIT
+trap 'exit 130' INT TERM
+
+# The SQL Server stand-in on 127.0.0.1:1433 (keeps the data of earlier runs)
+if [ -x stubs/SqlServer/start.sh ]; then
+    stubs/SqlServer/start.sh || exit 1
+fi
+# The mail stand-in on 127.0.0.1:25: each message lands in run/mail/new
+if ! (exec 3<>/dev/tcp/127.0.0.1/25) 2>/dev/null; then
+    /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox run/mail >run/logs/smtp.log 2>&1 &
+    started_mail=$!
+fi
+
+# The server; its settings are in 005_IxneDexIBEBlazorServer/App.config (relative folders from here)
+dotnet build 005_IxneDexIBEBlazorServer/IxneDex.IBE.Blazor.Server.csproj -nologo -v q || exit 1
+dotnet 005_IxneDexIBEBlazorServer/bin/Debug/net10.0/IxneDex.IBE.Blazor.Server.dll "$@" &
+server=$!
+for i in $(seq 1 60); do
+    (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null && break
+    kill -0 "$server" 2>/dev/null || exit 1
+    sleep 1
+done
+
+# The demo hotel, once the schema is there: loaded through the stand-in (Mono's SqlClient) when absent
+demo=tests/demo-hotel.sql
+hotel=""
+if [ -f "$demo" ]; then
+    conn=$(grep -oP 'name="DefaultConnection"\s+connectionString="\K[^"]+' 005_IxneDexIBEBlazorServer/App.config)
+    loader=run/DemoHotelLaden.exe
+    if [ ! -f "$loader" ] || [ "$0" -nt "$loader" ]; then
+        cat >run/DemoHotelLaden.cs <<'EOF'
+// Loads a T-SQL file batch by batch (a batch ends at a line "GO") unless its hotel (the HOTEL_ID of its
+// first insert into HOTEL) is in the table HOTEL already; prints that hotel id last.
+// Arguments: connection string, file.
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+public static class DemoHotelLaden
+{
+    public static int Main(string[] args)
+    {
+        string sSql = File.ReadAllText(args[1]);
+        string sHotelId = "";
+        Match Match_Insert = Regex.Match(sSql, @"insert\s+(into\s+)?(\[?dbo\]?\.)?\[?HOTEL\]?\s*\(([^)]*)\)\s*values\s*\((.*?)\)\s*(;|$)", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Multiline);
+        if (Match_Insert.Success)
+        {
+            string[] sSpalten = Match_Insert.Groups[3].Value.Split(',').Select(o => o.Trim().Trim('[', ']').ToUpper()).ToArray();
+            string[] sWerte = Regex.Matches(Match_Insert.Groups[4].Value, @"N?'(?:[^']|'')*'|[^,\s][^,]*").Cast<Match>().Select(o => o.Value.Trim()).ToArray();
+            int iIndex = Array.IndexOf(sSpalten, "HOTEL_ID");
+            if (iIndex >= 0 && iIndex < sWerte.Length)
+            {
+                sHotelId = sWerte[iIndex].TrimStart('N').Trim('\'').Replace("''", "'");
+            }
+        }
+        using (SqlConnection sqlConnection = new SqlConnection(args[0]))
+        {
+            sqlConnection.Open();
+            SqlCommand sqlCommand = new SqlCommand(sHotelId == "" ? "select count(*) from HOTEL" : "select count(*) from HOTEL where HOTEL_ID=@HOTEL_ID", sqlConnection);
+            sqlCommand.Parameters.AddWithValue("@HOTEL_ID", sHotelId);
+            if (Convert.ToInt32(sqlCommand.ExecuteScalar()) == 0)
+            {
+                foreach (string sBatch in Regex.Split(sSql, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                {
+                    if (sBatch.Trim() != "")
+                    {
+                        new SqlCommand(sBatch, sqlConnection).ExecuteNonQuery();
+                    }
+                }
+                Console.Error.WriteLine("start-ibe.sh: demo hotel loaded");
+            }
+        }
+        Console.WriteLine(sHotelId);
+        return 0;
+    }
+}
+EOF
+        mcs -r:System.Data -out:"$loader" run/DemoHotelLaden.cs || exit 1
+    fi
+    hotel=$(mono "$loader" "$conn" "$demo" | tail -1) || echo "start-ibe.sh: loading $demo failed" >&2
+fi
+
+echo "IBE: http://127.0.0.1:5080/ibe/${hotel:-{hotelId\}}"
+wait "$server"
