@@ -12,6 +12,7 @@ namespace IxneDex.BusinessLayer
 {
     namespace Webservice.Channelmanager.Feratel
     {
+        using Preis = global::IxneDex.BusinessLayer.IBE.V5.Preis;
         /// <summary>
         /// Diese Klasse enthält alle Functions rund um das OTA_HotelResNotifRQ_Feratel
         /// </summary>
