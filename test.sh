@@ -24,7 +24,7 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/25) 2>/dev/null; then
 fi
 
 # The projects that compile; each joins as soon as it does
-projects="002_IxneDexDatabase/IxneDex.Database.csproj 004_IxneDexTranslationAdmin/IxneDex.Translation.Admin.csproj"
+projects="IxneDex.sln"
 tests="tests/IxneDex.Tests/IxneDex.Tests.csproj tests/IxneDex.IBE.Tests/IxneDex.IBE.Tests.csproj"
 
 status=0
