@@ -13,7 +13,9 @@ cleanup() {
 }
 trap cleanup EXIT
 
-# The SQL Server stand-in on 127.0.0.1:1433, on a fresh database
+# The SQL Server stand-in on 127.0.0.1:1433, on a fresh test database (DBIxneDexTest in the tests'
+# configs), apart from the database that the start command keeps
+export IXNEDEX_DB=dbixnedextest
 if [ -x stubs/SqlServer/start.sh ]; then
     stubs/SqlServer/start.sh --fresh || exit 1
 fi

@@ -2,7 +2,8 @@
 # Starts the SQL Server stand-in on 127.0.0.1:1433 and, if needed, PostgreSQL 15 on 127.0.0.1:5432 with the
 # database dbixnedex (extension citext). Idempotent: whatever already runs is left alone; stop.sh stops only
 # what this script started. Usage: start.sh [--fresh]   (--fresh drops and recreates the database)
-# Settings: IXNEDEX_PG (Npgsql connection string, see Program.cs), IXNEDEX_TDS_PORT (default 1433).
+# Settings: IXNEDEX_PG (Npgsql connection string, see Program.cs), IXNEDEX_TDS_PORT (default 1433),
+# IXNEDEX_DB (the database made and emptied here, default dbixnedex).
 set -euo pipefail
 
 HERE="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
@@ -18,7 +19,7 @@ done
 
 PG_VERSION=15
 PG_CLUSTER=main
-DB=dbixnedex
+DB="${IXNEDEX_DB:-dbixnedex}"
 TDS_PORT="${IXNEDEX_TDS_PORT:-1433}"
 export IXNEDEX_PG="${IXNEDEX_PG:-Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres;Database=$DB}"
 
