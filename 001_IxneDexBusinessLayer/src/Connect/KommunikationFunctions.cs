@@ -1903,7 +1903,7 @@ namespace IxneDex.BusinessLayer.Connect {
                             UpdateRateFunctions oUpdateRateFunctions = new UpdateRateFunctions();
 
                             // The inventory full sync is also given a per-hotel image folder path.
-                            oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["Bildordner"], sHotelId));
+                            oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["BilderVerzeichnis"], "Images", sHotelId));
                             oUpdateRateFunctions.Send_DatenKomplett(sHotelId, "Connect");
                         }
                     }
@@ -2256,7 +2256,7 @@ namespace IxneDex.BusinessLayer.Connect {
                     UpdateInventoryFunctions oUpdateInventoryFunctions = new UpdateInventoryFunctions();
                     UpdateRateFunctions oUpdateRateFunctions = new UpdateRateFunctions();
 
-                    oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["Bildordner"], sHotelId));
+                    oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["BilderVerzeichnis"], "Images", sHotelId));
                     oUpdateRateFunctions.Send_DatenKomplett(sHotelId, "Connect");
 
                     functions.Write_SchnittstelleAblaufProtokoll("Hotel-ID: " + sHotelId + "; System: Myhotelshop; " + dtStart.ToString() + " - " + DateTime.Now.ToString(), "ConnectVollmeldung");

@@ -2102,7 +2102,7 @@ namespace IxneDex.BusinessLayer.Connect
                     global::IxneDex.BusinessLayer.Connect.Portal.MyHotelShop.UpdateInventoryFunctions oUpdateInventoryFunctions = new BusinessLayer.Connect.Portal.MyHotelShop.UpdateInventoryFunctions();
                     global::IxneDex.BusinessLayer.Connect.Portal.MyHotelShop.UpdateRateFunctions oUpdateRateFunctions = new BusinessLayer.Connect.Portal.MyHotelShop.UpdateRateFunctions();
 
-                    oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["Bildordner"], sHotelId));
+                    oUpdateInventoryFunctions.Send_DatenKomplett(sHotelId, "Connect", System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["BilderVerzeichnis"], "Images", sHotelId));
                     oUpdateRateFunctions.Send_DatenKomplett(sHotelId, "Connect");
                 }
             }
