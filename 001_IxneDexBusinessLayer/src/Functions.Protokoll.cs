@@ -13,8 +13,8 @@ namespace IxneDex.BusinessLayer
         private static readonly object oProtokollSperre = new object();
 
         /// <summary>
-        /// Ordner der Protokolle: die Einstellung "LogOrdner" (appSettings), sonst der Ordner "Logs"
-        /// im Arbeitsverzeichnis
+        /// Ordner der Protokolle: der Ordner "Logs" in der Einstellung "LogOrdner" (appSettings),
+        /// sonst im Arbeitsverzeichnis; SqlFunctions schreibt in denselben Ordner
         /// </summary>
         public string Get_LogOrdner()
         {
@@ -22,10 +22,10 @@ namespace IxneDex.BusinessLayer
 
             if (string.IsNullOrWhiteSpace(sLogOrdner))
             {
-                sLogOrdner = Path.Combine(Directory.GetCurrentDirectory(), "Logs");
+                sLogOrdner = Directory.GetCurrentDirectory();
             }
 
-            return sLogOrdner;
+            return Path.Combine(sLogOrdner, "Logs");
         }
 
         /// <summary>

@@ -335,21 +335,21 @@ namespace IxneDex.Database
                 string sPath = ConfigurationManager.AppSettings["LogOrdner"];
 
                 // Ordner "Logs" prüfen/erstellen
-                if (System.IO.Directory.Exists(sPath + @"\Logs\") == false)
+                if (System.IO.Directory.Exists(System.IO.Path.Combine(sPath, "Logs")) == false)
                 {
-                    System.IO.Directory.CreateDirectory(sPath + @"\Logs\");
+                    System.IO.Directory.CreateDirectory(System.IO.Path.Combine(sPath, "Logs"));
                     // The folder rights are set only when the folder is created. Folders that
                     // already exist are left as they are.
-                    Set_OrdnerSicherheit(sPath + @"\Logs\");
+                    Set_OrdnerSicherheit(System.IO.Path.Combine(sPath, "Logs"));
                 }
 
                 // Ordner "Fehler" prüfen/erstellen
-                if (!System.IO.Directory.Exists(sPath + @"\Logs\Fehler\"))
+                if (!System.IO.Directory.Exists(System.IO.Path.Combine(sPath, "Logs", "Fehler")))
                 {
-                    System.IO.Directory.CreateDirectory(sPath + @"\Logs\Fehler\");
+                    System.IO.Directory.CreateDirectory(System.IO.Path.Combine(sPath, "Logs", "Fehler"));
                     // This applies the rights to Logs again, not to the new Fehler folder. Fehler
                     // gets them only by inheritance from Logs.
-                    Set_OrdnerSicherheit(sPath + @"\Logs\");
+                    Set_OrdnerSicherheit(System.IO.Path.Combine(sPath, "Logs"));
                 }
 
                 // Logdatei im Ordner "Fehler" mit dem Tagesdatum als Namen. Sie enthält 
@@ -358,9 +358,9 @@ namespace IxneDex.Database
 
                 // The header line is written only when the file is created, that is, with the
                 // first error of the day.
-                if (!System.IO.File.Exists(sPath + @"\Logs\Fehler\" + sDatei))
+                if (!System.IO.File.Exists(System.IO.Path.Combine(sPath, "Logs", "Fehler", sDatei)))
                 {
-                    using (System.IO.StreamWriter sw = System.IO.File.AppendText(sPath + @"\Logs\Fehler\" + sDatei))
+                    using (System.IO.StreamWriter sw = System.IO.File.AppendText(System.IO.Path.Combine(sPath, "Logs", "Fehler", sDatei)))
                     {
                         // The column widths must match the entry line below so that the columns
                         // line up.
@@ -369,7 +369,7 @@ namespace IxneDex.Database
                 }
 
                 // Eintrag schreiben
-                using (System.IO.StreamWriter sw = System.IO.File.AppendText(sPath + @"\Logs\Fehler\" + sDatei))
+                using (System.IO.StreamWriter sw = System.IO.File.AppendText(System.IO.Path.Combine(sPath, "Logs", "Fehler", sDatei)))
                 {
                     // DateTime.Now.ToString() uses the current culture and is usually longer than
                     // 10 characters, so later columns shift.
