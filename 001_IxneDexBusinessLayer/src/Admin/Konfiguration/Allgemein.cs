@@ -1187,11 +1187,7 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
             /// <summary>
             /// Spanisch
             /// </summary>
-            [Display(Name = "Spanisch", ResourceType = typeof(Beschriftung))] spanisch = 5,
-            /// <summary>
-            /// Anderer Name für deutsch
-            /// </summary>
-            Deutsch = deutsch
+            [Display(Name = "Spanisch", ResourceType = typeof(Beschriftung))] spanisch = 5
         }
 
         /// <summary>

@@ -821,7 +821,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                                                             List_Preise = new List<Preis>()
                                                         };
                                                         clsRatenZiel.List_Preise = lPreise;
-                                                        if (clsAllgemeinDaten.enumSprache != Allgemein.EnumSprache.Deutsch)
+                                                        if (clsAllgemeinDaten.enumSprache != Allgemein.EnumSprache.deutsch)
                                                         {
                                                             clsZimmerZiel.sBezeichnung = clsKategorie.sBezEn;
                                                             clsZimmerZiel.sBeschreibung = clsKategorie.sBesEn;

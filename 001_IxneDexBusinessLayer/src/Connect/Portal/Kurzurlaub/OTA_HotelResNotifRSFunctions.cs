@@ -696,7 +696,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzurlaub
 														oRaten.List_Preise = List_Preise;
 
 														//Sprache wählen für Rate, Kategorie und Extra
-														if (oAllgemein.enumSprache != global::IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumSprache.Deutsch)
+														if (oAllgemein.enumSprache != global::IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumSprache.deutsch)
 														{
 															oZimmer.sBezeichnung = oKategorie.sBezEn;
 															oZimmer.sBeschreibung = oKategorie.sBesEn;
