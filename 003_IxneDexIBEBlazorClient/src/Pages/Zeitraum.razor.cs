@@ -105,6 +105,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
         /// <summary>
         /// A departure lies after the arrival, within the stay limits of the arrival day (0 means
         /// no limit), and every night between is available.
+        /// The departure day itself is available or free for departure only (the day after a free night).
         /// </summary>
         private bool IsAbreiseMoeglich(DateTime datum)
         {
@@ -126,7 +127,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                 }
             }
             Tag tag = GetTag(datum);
-            return tag == null || (tag.bVerfuegbarFuerAbreise && !tag.bAbreiseGesperrt);
+            return tag == null || ((tag.bVerfuegbar || tag.bVerfuegbarFuerAbreise) && !tag.bAbreiseGesperrt);
         }
 
         private async Task SelectDate(DateTime datum)
