@@ -1,5 +1,7 @@
 using System;
 using System.Configuration;
+using System.Linq;
+using System.Reflection;
 using IxneDex.BusinessLayer;
 using IxneDex.BusinessLayer.IBE.V5;
 using Microsoft.AspNetCore.Mvc;
@@ -7,6 +9,8 @@ using Microsoft.AspNetCore.Mvc;
 namespace IxneDex.IBE.Blazor.Server.Controllers
 {
     using IBE = IxneDex.BusinessLayer.IBE.V5.IBE;
+    using Allgemein = IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein;
+    using AllgemeinFunctions = IxneDex.BusinessLayer.Admin.Konfiguration.AllgemeinFunctions;
 
     /// <summary>
     /// Die Endpunkte unter /api/Home, die der HomeService des Clients aufruft. Jeder Endpunkt reicht
@@ -133,6 +137,14 @@ namespace IxneDex.IBE.Blazor.Server.Controllers
         [HttpPost("Gastdaten/{sHotelId}")]
         public ActionResult<IBE> Gastdaten(string sHotelId, [FromBody] IBE IBE_Temp)
         {
+            // Welche Felder sichtbar (SB) und Pflicht (PF) sind und ihre Reihenfolge (Index) stehen in
+            // der Konfiguration des Hotels unter denselben Namen (wie Functions.Get_BuchungV5 sie liest)
+            Allgemein Allgemein_Temp = new AllgemeinFunctions().Get_Allgemein(sHotelId);
+            foreach (PropertyInfo Property_IBE in typeof(IBE).GetProperties().Where(o => o.Name.EndsWith("SB") || o.Name.EndsWith("PF") || o.Name.EndsWith("Index")))
+            {
+                PropertyInfo Property_Allgemein = typeof(Allgemein).GetProperty(Property_IBE.Name);
+                if (Allgemein_Temp != null && Property_Allgemein != null && Property_Allgemein.PropertyType == Property_IBE.PropertyType) Property_IBE.SetValue(IBE_Temp, Property_Allgemein.GetValue(Allgemein_Temp));
+            }
             return new GastdatenFunctions().Get_Gastdaten(IBE_Temp);
         }
 
