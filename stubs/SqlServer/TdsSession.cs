@@ -33,6 +33,8 @@ public sealed class TdsSession
     public volatile NpgsqlCommand Running;   // command to cancel on attention
 
     public NpgsqlConnection Pg;
+    // with its password, which Pg.ConnectionString no longer holds once the connection is open
+    string PgConnectionString = "";
     public NpgsqlTransaction Tx;
     public long TxDescriptor;
     static long _txCounter;
@@ -254,9 +256,10 @@ public sealed class TdsSession
             csb.Database = database.ToLowerInvariant();
             csb.ApplicationName = "SqlServerStandIn spid " + Spid;
             csb.IncludeErrorDetail = true;
+            PgConnectionString = csb.ConnectionString;
             for (int attempt = 0; ; attempt++)
             {
-                Pg = new NpgsqlConnection(csb.ConnectionString);
+                Pg = new NpgsqlConnection(PgConnectionString);
                 try
                 {
                     Pg.Open();
@@ -318,7 +321,7 @@ public sealed class TdsSession
         {
             // broken PostgreSQL connection: open a fresh one
             try { Pg.Dispose(); } catch { }
-            Pg = new NpgsqlConnection(Pg.ConnectionString);
+            Pg = new NpgsqlConnection(PgConnectionString);
             Pg.Open();
             using var c = new NpgsqlCommand(SessionSettings, Pg);
             c.ExecuteNonQuery();
