@@ -24,32 +24,6 @@ namespace IxneDex.BusinessLayer.Admin.Preise
         public List<Kinderpreisstufe> L_Kps { get; set; }
 
         /// <summary>
-        /// Preisart der Preise: die der Kategorie (Kategorie.EnumPreisArt). Preise je Belegung
-        /// (Person, Personen, Belegung, normal) sind ProPerson, feste Zimmerpreise (Fix, ProHotel)
-        /// sind ProZimmer.
-        /// </summary>
-        public static class EnumPreisArt
-        {
-            public const Kategorie.EnumPreisArt ProPerson = Kategorie.EnumPreisArt.ProPerson;
-            public const Kategorie.EnumPreisArt ProZimmer = Kategorie.EnumPreisArt.ProZimmer;
-            public const Kategorie.EnumPreisArt Person = Kategorie.EnumPreisArt.ProPerson;
-            public const Kategorie.EnumPreisArt Personen = Kategorie.EnumPreisArt.ProPerson;
-            public const Kategorie.EnumPreisArt Belegung = Kategorie.EnumPreisArt.ProPerson;
-            public const Kategorie.EnumPreisArt normal = Kategorie.EnumPreisArt.ProPerson;
-            public const Kategorie.EnumPreisArt Fix = Kategorie.EnumPreisArt.ProZimmer;
-            public const Kategorie.EnumPreisArt ProHotel = Kategorie.EnumPreisArt.ProZimmer;
-        }
-
-        /// <summary>
-        /// Anderer Name für EnumPreisArt
-        /// </summary>
-        public static class EnumPreisart
-        {
-            public const Kategorie.EnumPreisArt Person = Kategorie.EnumPreisArt.ProPerson;
-            public const Kategorie.EnumPreisArt Personen = Kategorie.EnumPreisArt.ProPerson;
-        }
-
-        /// <summary>
         /// Value of PREISTYP in PREISE: 0 a price per number of persons, 1 a child price tier.
         /// </summary>
         public enum EnumPreisTyp
