@@ -42,19 +42,17 @@ done
 
 # The demo hotel, once the schema is there: loaded through the stand-in (Mono's SqlClient) when absent
 demo=tests/demo-hotel.sql
-hotel=""
+hotel=demo   # the hotel of tests/demo-hotel.sql
 if [ -f "$demo" ]; then
     conn=$(grep -oP 'name="DefaultConnection"\s+connectionString="\K[^"]+' 005_IxneDexIBEBlazorServer/App.config)
     loader=run/DemoHotelLaden.exe
     if [ ! -f "$loader" ] || [ "$0" -nt "$loader" ]; then
         cat >run/DemoHotelLaden.cs <<'EOF'
-// Loads a T-SQL file batch by batch (a batch ends at a line "GO") unless its hotel (the HOTEL_ID of its
-// first insert into HOTEL) is in the table HOTEL already; prints that hotel id last.
-// Arguments: connection string, file.
+// Loads a T-SQL file batch by batch (a batch ends at a line "GO") unless its hotel is in the table HOTEL
+// already. Arguments: connection string, file, hotel id.
 using System;
 using System.Data.SqlClient;
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 
 public static class DemoHotelLaden
@@ -62,22 +60,11 @@ public static class DemoHotelLaden
     public static int Main(string[] args)
     {
         string sSql = File.ReadAllText(args[1]);
-        string sHotelId = "";
-        Match Match_Insert = Regex.Match(sSql, @"insert\s+(into\s+)?(\[?dbo\]?\.)?\[?HOTEL\]?\s*\(([^)]*)\)\s*values\s*\((.*?)\)\s*(;|$)", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Multiline);
-        if (Match_Insert.Success)
-        {
-            string[] sSpalten = Match_Insert.Groups[3].Value.Split(',').Select(o => o.Trim().Trim('[', ']').ToUpper()).ToArray();
-            string[] sWerte = Regex.Matches(Match_Insert.Groups[4].Value, @"N?'(?:[^']|'')*'|[^,\s][^,]*").Cast<Match>().Select(o => o.Value.Trim()).ToArray();
-            int iIndex = Array.IndexOf(sSpalten, "HOTEL_ID");
-            if (iIndex >= 0 && iIndex < sWerte.Length)
-            {
-                sHotelId = sWerte[iIndex].TrimStart('N').Trim('\'').Replace("''", "'");
-            }
-        }
+        string sHotelId = args[2];
         using (SqlConnection sqlConnection = new SqlConnection(args[0]))
         {
             sqlConnection.Open();
-            SqlCommand sqlCommand = new SqlCommand(sHotelId == "" ? "select count(*) from HOTEL" : "select count(*) from HOTEL where HOTEL_ID=@HOTEL_ID", sqlConnection);
+            SqlCommand sqlCommand = new SqlCommand("select count(*) from HOTEL where HOTEL_ID=@HOTEL_ID", sqlConnection);
             sqlCommand.Parameters.AddWithValue("@HOTEL_ID", sHotelId);
             if (Convert.ToInt32(sqlCommand.ExecuteScalar()) == 0)
             {
@@ -91,15 +78,14 @@ public static class DemoHotelLaden
                 Console.Error.WriteLine("start-ibe.sh: demo hotel loaded");
             }
         }
-        Console.WriteLine(sHotelId);
         return 0;
     }
 }
 EOF
         mcs -r:System.Data -out:"$loader" run/DemoHotelLaden.cs || exit 1
     fi
-    hotel=$(mono "$loader" "$conn" "$demo" | tail -1) || echo "start-ibe.sh: loading $demo failed" >&2
+    mono "$loader" "$conn" "$demo" "$hotel" || echo "start-ibe.sh: loading $demo failed" >&2
 fi
 
-echo "IBE: http://127.0.0.1:5080/ibe/${hotel:-{hotelId\}}"
+echo "IBE: http://127.0.0.1:5080/ibe/$hotel"
 wait "$server"
