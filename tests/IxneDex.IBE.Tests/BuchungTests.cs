@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using IxneDex.BusinessLayer.IBE.V5;
+using IxneDex.IBE.Blazor.Client.Services;
 using Xunit;
 
 namespace IxneDex.IBE.Tests
@@ -61,7 +62,7 @@ namespace IxneDex.IBE.Tests
             DateTime Anreise = DateTime.Today.AddDays(30);
             string[] Mails_Vorher = Get_Mails();
 
-            IBE IBE_Temp = await Buchen(Anreise, 2);
+            IBE IBE_Temp = await Buchen(f.HomeService, Anreise, 2);
 
             Assert.False(string.IsNullOrEmpty(IBE_Temp.sReservierungsNr));
             using (SqlConnection sqlConnection = IbeFixture.Open_Verbindung())
@@ -99,7 +100,7 @@ namespace IxneDex.IBE.Tests
         [Fact]
         public async Task Stornierung_FindetDieBuchungUndStorniertSie()
         {
-            IBE IBE_Temp = await Buchen(DateTime.Today.AddDays(40), 3);
+            IBE IBE_Temp = await Buchen(f.HomeService, DateTime.Today.AddDays(40), 3);
             Assert.False(string.IsNullOrEmpty(IBE_Temp.sReservierungsNr));
             Stornierung Stornierung_Temp = new Stornierung { sHotelId = IbeFixture.sHotelId, sResNr = IBE_Temp.sReservierungsNr, sResCode = IBE_Temp.sReservierungsCode };
 
@@ -123,19 +124,20 @@ namespace IxneDex.IBE.Tests
         /// <summary>
         /// Books the Doppelzimmer Classic at its overnight rate for two adults, from Anreise for
         /// iNaechte nights, step by step as Index.razor.cs does, and returns the saved booking.
+        /// Auswahl, when given, is the guest's choice in the Extraleistung step.
         /// </summary>
-        private async Task<IBE> Buchen(DateTime Anreise, int iNaechte)
+        internal static async Task<IBE> Buchen(HomeService HomeService, DateTime Anreise, int iNaechte, Action<BuchbareZimmer> Auswahl = null)
         {
-            IBE IBE_Temp = (await f.HomeService.Initialize_IBE(IbeFixture.sHotelId, Anreise.ToString("dd.MM.yyyy"), Anreise.AddDays(iNaechte).ToString("dd.MM.yyyy"))).Value;
+            IBE IBE_Temp = (await HomeService.Initialize_IBE(IbeFixture.sHotelId, Anreise.ToString("dd.MM.yyyy"), Anreise.AddDays(iNaechte).ToString("dd.MM.yyyy"))).Value;
             Assert.Equal(Anreise, IBE_Temp.Anreise.Date);
             Assert.Equal("Demo Hotel am See", IBE_Temp.sHotelname);
             Assert.True(IBE_Temp.List_BuchbareZimmer[0].bAktiv);
 
             IBE_Temp.List_BuchbareZimmer[0].iAnzahlErwachsene = 2;
-            IBE_Temp = (await f.HomeService.Get_Belegung(IBE_Temp, IbeFixture.sHotelId)).Value;
+            IBE_Temp = (await HomeService.Get_Belegung(IBE_Temp, IbeFixture.sHotelId)).Value;
             Assert.Equal(2, IBE_Temp.iGesamtErwachsene);
 
-            IBE_Temp = (await f.HomeService.Get_BuchbareZimmer(IBE_Temp, null, IbeFixture.sHotelId, IBE_Temp.sKategorieId, IBE_Temp.sArrangementId, IBE_Temp.bNoArrangement)).Value;
+            IBE_Temp = (await HomeService.Get_BuchbareZimmer(IBE_Temp, null, IbeFixture.sHotelId, IBE_Temp.sKategorieId, IBE_Temp.sArrangementId, IBE_Temp.bNoArrangement)).Value;
             BuchbareZimmer Einheit = IBE_Temp.List_BuchbareZimmer[0];
             Assert.Equal(new[] { IbeFixture.DoppelzimmerId, IbeFixture.JuniorSuiteId }.OrderBy(o => o), Einheit.List_Zimmer.Select(o => o.Id).OrderBy(o => o));
 
@@ -148,9 +150,11 @@ namespace IxneDex.IBE.Tests
             double dGesamtpreis = Raten_Temp.dGesamtpreis;
             Assert.True(dGesamtpreis > 0);
 
-            IBE_Temp = (await f.HomeService.Get_BuchbareExtraleistung(IBE_Temp, IbeFixture.sHotelId)).Value;
-            IBE_Temp = (await f.HomeService.Get_Gastdaten(IBE_Temp, IbeFixture.sHotelId)).Value;
-            Assert.Equal(dGesamtpreis, IBE_Temp.dGesamtpreis);
+            IBE_Temp = (await HomeService.Get_BuchbareExtraleistung(IBE_Temp, IbeFixture.sHotelId)).Value;
+            Auswahl?.Invoke(IBE_Temp.List_BuchbareZimmer[0]);
+            double dExtraleistungen = IBE_Temp.List_BuchbareZimmer[0].List_Extraleistungen.Sum(o => o.dPreis * o.iMenge);
+            IBE_Temp = (await HomeService.Get_Gastdaten(IBE_Temp, IbeFixture.sHotelId)).Value;
+            Assert.Equal(dGesamtpreis + dExtraleistungen, IBE_Temp.dGesamtpreis);
 
             // the guest's form
             IBE_Temp.enumBestellerAnrede = IxneDex.BusinessLayer.Admin.Verwaltung.EnumAnrede.Herr;
@@ -163,8 +167,8 @@ namespace IxneDex.IBE.Tests
             IBE_Temp.sBestellerEmail = sGastEmail;
             IBE_Temp.bDatenschutz = true;
 
-            IBE_Temp = (await f.HomeService.Get_Zusammenfassung(IBE_Temp, IbeFixture.sHotelId)).Value;
-            IBE_Temp = (await f.HomeService.Save_Reservierung(IBE_Temp, IbeFixture.sHotelId, false)).Value;
+            IBE_Temp = (await HomeService.Get_Zusammenfassung(IBE_Temp, IbeFixture.sHotelId)).Value;
+            IBE_Temp = (await HomeService.Save_Reservierung(IBE_Temp, IbeFixture.sHotelId, false)).Value;
             return IBE_Temp;
         }
 
