@@ -190,10 +190,12 @@ namespace IxneDex.IBE.Blazor.Server.Controllers
         }
 
         // POST /api/Home/Stornierung/Storno  Body: Reservierung; 200 heißt storniert
+        // Die Statistik zählt die Stornierung im System, in dem Send_Bestaetigung die Buchung
+        // gezählt hat (ixnedex); im Protokoll steht IBE als Benutzer.
         [HttpPost("Stornierung/Storno")]
         public IActionResult StornierungStorno([FromBody] Reservierung Reservierung_Temp)
         {
-            if (new StornierungFunctions().Delete_Reservierung(Reservierung_Temp, true, "IBE"))
+            if (new StornierungFunctions().Delete_Reservierung(Reservierung_Temp, true, "ixnedex", "IBE"))
             {
                 return Ok();
             }

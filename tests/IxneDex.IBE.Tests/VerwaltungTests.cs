@@ -9,6 +9,12 @@ using Xunit;
 namespace IxneDex.IBE.Tests
 {
     using IBE = IxneDex.BusinessLayer.IBE.V5.IBE;
+    using Home = IxneDex.BusinessLayer.Admin.Home.Home;
+    using HomeFunctions = IxneDex.BusinessLayer.Admin.Home.HomeFunctions;
+    using ReservierungListe = IxneDex.BusinessLayer.Admin.Verwaltung.ReservierungListe;
+    using ReservierungenFunctions = IxneDex.BusinessLayer.Admin.Verwaltung.ReservierungenFunctions;
+    using Statistik = IxneDex.BusinessLayer.Admin.Verwaltung.Statistik;
+    using StatistikFunctions = IxneDex.BusinessLayer.Admin.Verwaltung.StatistikFunctions;
 
     /// <summary>
     /// The hotel's administration (001 Admin) as the admin site calls it, seen where the guest sees
@@ -61,6 +67,53 @@ namespace IxneDex.IBE.Tests
                 Assert.Equal("Pralinen", Abfrage(sqlConnection, "select BEZEICHNUNG_DEUTSCH from RESERVIERUNG_GESCHENK join GESCHENK on GESCHENK.ID = GESCHENK_ID where RESERVIERUNG_ID = @ID", ReservierungId));
                 Assert.Equal("Ruhiges Zimmer", Abfrage(sqlConnection, "select BEZEICHNUNG_DEUTSCH from RESERVIERUNG_WUNSCH join WUNSCH on WUNSCH.ID = WUNSCH_ID where RESERVIERUNG_ID = @ID", ReservierungId));
             }
+        }
+
+        [Fact]
+        public async Task Buchung_InReservierungslisteStatistikUndStartseite_StornierungGezaehlt()
+        {
+            Statistik Statistik_Vorher = Get_Statistik();
+            Home Home_Vorher = new HomeFunctions().Get_Home(IbeFixture.sHotelId);
+
+            // a booking and its confirmation, which counts it
+            IBE IBE_Temp = await BuchungTests.Buchen(f.HomeService, DateTime.Today.AddDays(124), 3);
+            Assert.False(string.IsNullOrEmpty(IBE_Temp.sReservierungsNr));
+            await f.HomeService.Send_Bestaetigung(IBE_Temp, IbeFixture.sHotelId);
+            double dPreis = IBE_Temp.dGesamtpreis;
+
+            // the reservations list finds it by the guest's name
+            ReservierungListe ReservierungListe_Temp = new ReservierungenFunctions().Get_Reservierungliste(new ReservierungListe { sHotelId = IbeFixture.sHotelId, sNachname = "Musterm" });
+            IxneDex.BusinessLayer.Admin.Verwaltung.Reservierung Reservierung_Liste = ReservierungListe_Temp.L_R.Single(o => o.sResNr == IBE_Temp.sReservierungsNr);
+            Assert.Equal(("Max", "Mustermann", DateTime.Today.AddDays(124), DateTime.Today.AddDays(127), dPreis), (Reservierung_Liste.sReVorname, Reservierung_Liste.sReNachname, Reservierung_Liste.Anreise.Date, Reservierung_Liste.Abreise.Date, Reservierung_Liste.dPreisNaechte));
+
+            // the statistics of this month and the dashboard count it
+            Statistik Statistik_Nachher = Get_Statistik();
+            Assert.Equal((Statistik_Vorher.dAnzBuch + 1, Statistik_Vorher.dNaechteBuch + 3, Statistik_Vorher.dAnzGes + 1), (Statistik_Nachher.dAnzBuch, Statistik_Nachher.dNaechteBuch, Statistik_Nachher.dAnzGes));
+            Assert.Equal(Statistik_Vorher.dUmsBuch + dPreis, Statistik_Nachher.dUmsBuch, 2);
+            Home Home_Nachher = new HomeFunctions().Get_Home(IbeFixture.sHotelId);
+            Assert.Equal((Home_Vorher.dAnzahl + 1, Home_Vorher.dNaechte + 3, Home_Vorher.dAnzahlIxneDex + 1), (Home_Nachher.dAnzahl, Home_Nachher.dNaechte, Home_Nachher.dAnzahlIxneDex));
+            Assert.Equal(Home_Vorher.dUmsatz + dPreis, Home_Nachher.dUmsatz, 2);
+
+            // the guest cancels it in the booking engine: counted as a cancellation, no longer as a booking
+            Reservierung Reservierung_Temp = (await f.HomeService.Get_Reservierung(new Stornierung { sHotelId = IbeFixture.sHotelId, sResNr = IBE_Temp.sReservierungsNr, sResCode = IBE_Temp.sReservierungsCode })).Value;
+            Assert.True((await f.HomeService.Delete_Reservierung(Reservierung_Temp)).Value);
+            Statistik Statistik_Storno = Get_Statistik();
+            Assert.Equal((Statistik_Vorher.dAnzStorno + 1, Statistik_Vorher.dNaechteStorno + 3, Statistik_Vorher.dAnzBuch, Statistik_Vorher.dAnzGes), (Statistik_Storno.dAnzStorno, Statistik_Storno.dNaechteStorno, Statistik_Storno.dAnzBuch, Statistik_Storno.dAnzGes));
+            Home Home_Storno = new HomeFunctions().Get_Home(IbeFixture.sHotelId);
+            Assert.Equal((Home_Vorher.dAnzahl, Home_Vorher.dAnzahlIxneDex), (Home_Storno.dAnzahl, Home_Storno.dAnzahlIxneDex));
+            Assert.True(new ReservierungenFunctions().Get_Reservierungliste(new ReservierungListe { sHotelId = IbeFixture.sHotelId, sNachname = "Mustermann" }).L_R.Single(o => o.sResNr == IBE_Temp.sReservierungsNr).bStorno);
+        }
+
+        /// <summary>The booking engine's statistics of this month, as the admin's statistics page asks for them.</summary>
+        private static Statistik Get_Statistik()
+        {
+            return new StatistikFunctions().Get_Statistik(new Statistik
+            {
+                sHotelId = IbeFixture.sHotelId,
+                enumSystem = IxneDex.BusinessLayer.Admin.Verwaltung.EnumSystem.IxneDex,
+                iJahrAkt = DateTime.Now.Year,
+                EnumMonat_Akt = (IxneDex.BusinessLayer.Admin.Verwaltung.EnumMonat)DateTime.Now.Month
+            });
         }
 
         /// <summary>The first value of sSql with @HOTEL_ID the demo hotel and @NR or @ID the given value.</summary>
