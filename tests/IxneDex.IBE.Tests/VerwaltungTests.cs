@@ -13,6 +13,7 @@ namespace IxneDex.IBE.Tests
     using HomeFunctions = IxneDex.BusinessLayer.Admin.Home.HomeFunctions;
     using ReservierungListe = IxneDex.BusinessLayer.Admin.Verwaltung.ReservierungListe;
     using ReservierungenFunctions = IxneDex.BusinessLayer.Admin.Verwaltung.ReservierungenFunctions;
+    using Preislisten = IxneDex.BusinessLayer.Admin.Arrangements.Preislisten;
     using Statistik = IxneDex.BusinessLayer.Admin.Verwaltung.Statistik;
     using StatistikFunctions = IxneDex.BusinessLayer.Admin.Verwaltung.StatistikFunctions;
 
@@ -102,6 +103,69 @@ namespace IxneDex.IBE.Tests
             Home Home_Storno = new HomeFunctions().Get_Home(IbeFixture.sHotelId);
             Assert.Equal((Home_Vorher.dAnzahl, Home_Vorher.dAnzahlIxneDex), (Home_Storno.dAnzahl, Home_Storno.dAnzahlIxneDex));
             Assert.True(new ReservierungenFunctions().Get_Reservierungliste(new ReservierungListe { sHotelId = IbeFixture.sHotelId, sNachname = "Mustermann" }).L_R.Single(o => o.sResNr == IBE_Temp.sReservierungsNr).bStorno);
+        }
+
+        [Fact]
+        public void Preise_ArrangementUndNurArrangements_ErreichenDasAngebot()
+        {
+            const string sUser = "VerwaltungTests";
+            DateTime Anreise = DateTime.Today.AddDays(130);
+
+            // a day price of the Doppelzimmer Classic for two adults, changed in the month's price list
+            IxneDex.BusinessLayer.Admin.Preise.PreiseFunctions PreiseFunctions_Temp = new IxneDex.BusinessLayer.Admin.Preise.PreiseFunctions();
+            IxneDex.BusinessLayer.Admin.Preise.Preisliste Preisliste_Temp = PreiseFunctions_Temp.Get_Preiseliste(IbeFixture.sHotelId, sUser, Anreise.Year, Anreise.Month);
+            List<IxneDex.BusinessLayer.Admin.Preise.PreisDatum> List_Preise = Preisliste_Temp.L_P.Single(o => o.KId == IbeFixture.DoppelzimmerId).L_P.Single(o => o.iAnz == 2).L_PD;
+            List_Preise.Single(o => o.Datum == Anreise).dPreis = 111.5;
+            Assert.True(PreiseFunctions_Temp.Update_Preise(Preisliste_Temp, IbeFixture.sHotelId, sUser));
+            double dPreisZweiteNacht = PreiseFunctions_Temp.Get_Preiseliste(IbeFixture.sHotelId, sUser, Anreise.AddDays(1).Year).L_P.Single(o => o.KId == IbeFixture.DoppelzimmerId).L_P.Single(o => o.iAnz == 2).L_PD.Single(o => o.Datum == Anreise.AddDays(1)).dPreis;
+
+            // a new arrangement of two nights, valid on these two nights, and its price for two adults
+            IxneDex.BusinessLayer.Admin.Arrangements.ArrangementDaten Arrangement_Temp = new IxneDex.BusinessLayer.Admin.Arrangements.ArrangementDaten
+            {
+                sHotelId = IbeFixture.sHotelId, bAktiv = true, sBezDe = "Frühlingstage", sBesDe = "Zwei Nächte im Frühling.", iSortierung = 2,
+                iMin = 1, iStd = 2, iMax = 3, iAnzNaechte = 2, bAnMo = true, bAnDi = true, bAnMi = true, bAnDo = true, bAnFr = true, bAnSa = true, bAnSo = true,
+                L_Z = Naechte(Anreise, 2).GroupBy(o => o.Year).Select(o => new IxneDex.BusinessLayer.Zulassen { iJahr = o.Key, L_A = o.Select(p => new IxneDex.BusinessLayer.Aktiv { Datum = p, bAktiv = true }).ToList() }).ToList()
+            };
+            Assert.True(new IxneDex.BusinessLayer.Admin.Arrangements.ArrangementDatenFunctions().Insert_Arrangement(Arrangement_Temp, sUser));
+            IxneDex.BusinessLayer.Admin.Arrangements.ArrangementPreiseFunctions ArrangementPreiseFunctions_Temp = new IxneDex.BusinessLayer.Admin.Arrangements.ArrangementPreiseFunctions();
+            Preislisten Preislisten_Temp = ArrangementPreiseFunctions_Temp.Get_Preisliste(IbeFixture.sHotelId, sUser, Arrangement_Temp.Id, Anreise.Year, Anreise.Month);
+            Preislisten_Temp.L_P[0].L_PA.Single().L_K.Single(o => o.KId == IbeFixture.DoppelzimmerId).L_P.Single(o => o.iAnz == 2).L_PD.Single(o => o.Datum == Anreise).dPreis = 345;
+            Assert.True(ArrangementPreiseFunctions_Temp.Update_Preise(Preislisten_Temp, IbeFixture.sHotelId, sUser));
+
+            // the offer: the overnight stay at the new day price, the new arrangement at its price
+            Zimmer Doppelzimmer = Get_Angebot(Anreise, 2).Single(o => o.Id == IbeFixture.DoppelzimmerId);
+            Assert.Equal(111.5 + dPreisZweiteNacht, Doppelzimmer.List_RatenArrangement.Single(o => o.ArrangementId == Guid.Empty && o.VerpflegungId == Guid.Empty).dPreisAb, 2);
+            Assert.Equal(("Frühlingstage", 345.0), Doppelzimmer.List_RatenArrangement.Where(o => o.ArrangementId == Arrangement_Temp.Id).Select(o => (o.sBezeichnung, o.List_Raten[0].dGesamtpreis)).Single());
+
+            // only arrangements on these nights: no day price is offered, the arrangements are
+            IxneDex.BusinessLayer.Admin.Arrangements.ArrangementZulassenFunctions ArrangementZulassenFunctions_Temp = new IxneDex.BusinessLayer.Admin.Arrangements.ArrangementZulassenFunctions();
+            IxneDex.BusinessLayer.Admin.Arrangements.ArrangementZulassenListe Zulassen_Temp = ArrangementZulassenFunctions_Temp.Get_ArrangementZulassenListe(IbeFixture.sHotelId, sUser);
+            foreach (IxneDex.BusinessLayer.Aktiv Aktiv_Temp in Zulassen_Temp.L_Z.SelectMany(o => o.L_A).Where(o => Naechte(Anreise, 2).Contains(o.Datum)))
+            {
+                Aktiv_Temp.bAktiv = true;
+            }
+            ArrangementZulassenFunctions_Temp.Update_ArrangementZulassen(Zulassen_Temp, IbeFixture.sHotelId, sUser);
+            Doppelzimmer = Get_Angebot(Anreise, 2).Single(o => o.Id == IbeFixture.DoppelzimmerId);
+            Assert.Equal(new[] { IbeFixture.ArrangementId, Arrangement_Temp.Id }.OrderBy(o => o), Doppelzimmer.List_RatenArrangement.Select(o => o.ArrangementId).OrderBy(o => o));
+        }
+
+        /// <summary>The booking engine's offer (Get_BuchbareZimmer) for two adults from Anreise for iNaechte nights.</summary>
+        private static List<Zimmer> Get_Angebot(DateTime Anreise, int iNaechte)
+        {
+            IBE IBE_Temp = new IBE
+            {
+                sHotelId = IbeFixture.sHotelId,
+                sSprache = "de-DE",
+                Anreise = Anreise,
+                Abreise = Anreise.AddDays(iNaechte),
+                List_BuchbareZimmer = new List<BuchbareZimmer> { new BuchbareZimmer { bAktiv = true, iAnzahlErwachsene = 2 } }
+            };
+            return new BuchbareZimmerFunctions().Get_BuchbareZimmer(IBE_Temp, "", "", "", false).List_BuchbareZimmer[0].List_Zimmer;
+        }
+
+        private static List<DateTime> Naechte(DateTime Anreise, int iNaechte)
+        {
+            return Enumerable.Range(0, iNaechte).Select(o => Anreise.AddDays(o)).ToList();
         }
 
         /// <summary>The booking engine's statistics of this month, as the admin's statistics page asks for them.</summary>
