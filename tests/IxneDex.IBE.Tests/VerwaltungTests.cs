@@ -149,6 +149,32 @@ namespace IxneDex.IBE.Tests
             Assert.Equal(new[] { IbeFixture.ArrangementId, Arrangement_Temp.Id }.OrderBy(o => o), Doppelzimmer.List_RatenArrangement.Select(o => o.ArrangementId).OrderBy(o => o));
         }
 
+        [Fact]
+        public void Verfuegbarkeiten_UndAusfuellhilfe_ErreichenDasAngebot()
+        {
+            const string sUser = "VerwaltungTests";
+            DateTime Anreise = DateTime.Today.AddDays(140);
+            IxneDex.BusinessLayer.Admin.Verfuegbarkeiten.VerfuegbarkeitenFunctions VerfuegbarkeitenFunctions_Temp = new IxneDex.BusinessLayer.Admin.Verfuegbarkeiten.VerfuegbarkeitenFunctions();
+
+            // no Doppelzimmer Classic left on the first night: the category drops out of the offer
+            IxneDex.BusinessLayer.Admin.Verfuegbarkeiten.Verfuegbarkeitenliste Liste_Temp = VerfuegbarkeitenFunctions_Temp.Get_Verfuegbarkeitenliste(IbeFixture.sHotelId, sUser, Anreise.Year);
+            Liste_Temp.L_V.Single(o => o.KId == IbeFixture.DoppelzimmerId).L_V.Single(o => o.Datum == Anreise).iAnz = 0;
+            Assert.True(VerfuegbarkeitenFunctions_Temp.Update_Verfuegbarkeiten(Liste_Temp, IbeFixture.sHotelId, sUser));
+            List<Guid> List_Kategorien = Get_Angebot(Anreise, 2).Select(o => o.Id).ToList();
+            Assert.DoesNotContain(IbeFixture.DoppelzimmerId, List_Kategorien);
+            Assert.Contains(IbeFixture.JuniorSuiteId, List_Kategorien);
+
+            // the fill helper: one Doppelzimmer Classic on every day of the next two nights
+            Liste_Temp = VerfuegbarkeitenFunctions_Temp.Get_Verfuegbarkeitenliste(IbeFixture.sHotelId, sUser, Anreise.AddDays(1).Year);
+            Liste_Temp.Ausfuellhilfe_Von = Anreise.AddDays(1);
+            Liste_Temp.Ausfuellhilfe_Bis = Anreise.AddDays(2);
+            Liste_Temp.L_V.Single(o => o.KId == IbeFixture.DoppelzimmerId).sAnz = "1";
+            Assert.True(VerfuegbarkeitenFunctions_Temp.Update_VerfuegbarkeitenAusfuellhilfe(Liste_Temp, IbeFixture.sHotelId, sUser));
+            List<Zimmer> List_Zimmer = Get_Angebot(Anreise.AddDays(1), 2);
+            Assert.Equal(1, List_Zimmer.Single(o => o.Id == IbeFixture.DoppelzimmerId).iVerfuegbarkeit);
+            Assert.Equal(2, List_Zimmer.Single(o => o.Id == IbeFixture.JuniorSuiteId).iVerfuegbarkeit);
+        }
+
         /// <summary>The booking engine's offer (Get_BuchbareZimmer) for two adults from Anreise for iNaechte nights.</summary>
         private static List<Zimmer> Get_Angebot(DateTime Anreise, int iNaechte)
         {
