@@ -175,6 +175,45 @@ namespace IxneDex.IBE.Tests
             Assert.Equal(2, List_Zimmer.Single(o => o.Id == IbeFixture.JuniorSuiteId).iVerfuegbarkeit);
         }
 
+        [Fact]
+        public void Mindestaufenthalt_AnreisetagUndAbreisetag_NehmenDasZimmerAusDemAngebot()
+        {
+            const string sUser = "VerwaltungTests";
+
+            // a minimum stay of three nights from this arrival day: two nights are no longer offered, three are
+            DateTime Anreise = DateTime.Today.AddDays(146);
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt.MindestaufenthaltFunctions MindestaufenthaltFunctions_Temp = new IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt.MindestaufenthaltFunctions();
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt.Mindestaufenthalt Mindestaufenthalt_Temp = MindestaufenthaltFunctions_Temp.Get_Mindestaufenthalt(IbeFixture.sHotelId, sUser, Anreise.Year, Anreise.Month);
+            Mindestaufenthalt_Temp.L_MK.Single(o => o.KId == IbeFixture.DoppelzimmerId).L_MD.Single(o => o.Datum == Anreise).iAnz = 3;
+            Assert.True(MindestaufenthaltFunctions_Temp.Update_Mindestaufenthalt(Mindestaufenthalt_Temp, IbeFixture.sHotelId, sUser));
+            Assert.False(Im_Angebot(Anreise, 2));
+            Assert.True(Im_Angebot(Anreise, 3));
+
+            // no arrival on this day; a day later is
+            Anreise = DateTime.Today.AddDays(150);
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.AnreisetageFunctions AnreisetageFunctions_Temp = new IxneDex.BusinessLayer.Admin.Zusatzoptionen.AnreisetageFunctions();
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.Anreisetage Anreisetage_Temp = AnreisetageFunctions_Temp.Get_Anreisetage(Anreise.Year, IbeFixture.sHotelId, sUser);
+            Anreisetage_Temp.L_AnK.Single(o => o.KId == IbeFixture.DoppelzimmerId).L_A.Single(o => o.Datum == Anreise).bAktiv = true;
+            Assert.True(AnreisetageFunctions_Temp.Update_Anreisetage(Anreisetage_Temp, IbeFixture.sHotelId, sUser));
+            Assert.False(Im_Angebot(Anreise, 2));
+            Assert.True(Im_Angebot(Anreise.AddDays(1), 2));
+
+            // no departure on this day; a day earlier is
+            DateTime Abreise = DateTime.Today.AddDays(156);
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.AbreisetageFunctions AbreisetageFunctions_Temp = new IxneDex.BusinessLayer.Admin.Zusatzoptionen.AbreisetageFunctions();
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.Abreisetage Abreisetage_Temp = AbreisetageFunctions_Temp.Get_Abreisetage(Abreise.Year, IbeFixture.sHotelId, sUser);
+            Abreisetage_Temp.L_AbK.Single(o => o.KId == IbeFixture.DoppelzimmerId).L_A.Single(o => o.Datum == Abreise).bAktiv = true;
+            Assert.True(AbreisetageFunctions_Temp.Update_Abreisetage(Abreisetage_Temp, IbeFixture.sHotelId, sUser));
+            Assert.False(Im_Angebot(Abreise.AddDays(-2), 2));
+            Assert.True(Im_Angebot(Abreise.AddDays(-2), 1));
+        }
+
+        /// <summary>True when the offer for two adults from Anreise for iNaechte nights holds the Doppelzimmer Classic.</summary>
+        private static bool Im_Angebot(DateTime Anreise, int iNaechte)
+        {
+            return Get_Angebot(Anreise, iNaechte).Any(o => o.Id == IbeFixture.DoppelzimmerId);
+        }
+
         /// <summary>The booking engine's offer (Get_BuchbareZimmer) for two adults from Anreise for iNaechte nights.</summary>
         private static List<Zimmer> Get_Angebot(DateTime Anreise, int iNaechte)
         {
