@@ -685,7 +685,7 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
                                       "'" + false.ToString() + "', '" + false.ToString() + "', '" + false.ToString() + "', '" + false.ToString() + "', " +
                                       "'" + false.ToString() + "', '" + false.ToString() + "', '" + false.ToString() + "', '" + false.ToString() + "', " +
                                       "'" + false.ToString() + "', '" + false.ToString() + "', '" + false.ToString() + "', '" + false.ToString() + "', " +
-                                      "'" + false.ToString() + "', '" + fe.Check_Eingaben(sUser, true, -1) + "', '" + DateTime.Now.ToString() + "')";
+                                      "'" + fe.Check_Eingaben(sUser, true, -1) + "', '" + DateTime.Now.ToString() + "')";
 
                         // The insert runs before the entries are built. If it throws, the list
                         // stays empty, and the next load tries the insert again.
