@@ -1911,7 +1911,7 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
                 }
 
                 //Logo
-                string pathToInlineLogo = "D:\\inetpub\\wwwroot\\AdminBereich\\Icons\\Logo_klein.png";
+                string pathToInlineLogo = Path.Combine(System.Configuration.ConfigurationManager.AppSettings["BilderVerzeichnis"], "Icons", "Logo_klein.png");
                 Attachment logo = new Attachment(pathToInlineLogo);
                 logo.ContentDisposition.Inline = true;
                 logo.ContentDisposition.DispositionType = "inline";

@@ -24,25 +24,25 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
             Functions functions = new Functions();
             try
             {
-                string sPfadLog = "C:";
-                if (!System.IO.Directory.Exists(sPfadLog + "\\Logs\\"))
+                string sPfadLog = functions.Get_LogOrdner();
+                if (!System.IO.Directory.Exists(sPfadLog))
                 {
-                    System.IO.Directory.CreateDirectory(sPfadLog + "\\Logs\\");
+                    System.IO.Directory.CreateDirectory(sPfadLog);
                 }
-                if (!System.IO.Directory.Exists(sPfadLog + "\\Logs\\Kunden\\"))
+                if (!System.IO.Directory.Exists(System.IO.Path.Combine(sPfadLog, "Kunden")))
                 {
-                    System.IO.Directory.CreateDirectory(sPfadLog + "\\Logs\\Kunden\\");
+                    System.IO.Directory.CreateDirectory(System.IO.Path.Combine(sPfadLog, "Kunden"));
                 }
-                if (!System.IO.Directory.Exists(sPfadLog + "\\Logs\\Kunden\\" + ReservierungListe_Temp.sHotelId))
+                if (!System.IO.Directory.Exists(System.IO.Path.Combine(sPfadLog, "Kunden", ReservierungListe_Temp.sHotelId)))
                 {
-                    System.IO.Directory.CreateDirectory(sPfadLog + "\\Logs\\Kunden\\" + ReservierungListe_Temp.sHotelId);
+                    System.IO.Directory.CreateDirectory(System.IO.Path.Combine(sPfadLog, "Kunden", ReservierungListe_Temp.sHotelId));
                 }
-                if (System.IO.File.Exists(sPfadLog + "\\Logs\\Kunden\\" + ReservierungListe_Temp.sHotelId + "\\Reservierungen.csv"))
+                if (System.IO.File.Exists(System.IO.Path.Combine(sPfadLog, "Kunden", ReservierungListe_Temp.sHotelId, "Reservierungen.csv")))
                 {
-                    System.IO.File.Delete(sPfadLog + "\\Logs\\Kunden\\" + ReservierungListe_Temp.sHotelId + "\\Reservierungen.csv");
+                    System.IO.File.Delete(System.IO.Path.Combine(sPfadLog, "Kunden", ReservierungListe_Temp.sHotelId, "Reservierungen.csv"));
                 }
                 ReservierungListe_Temp = Get_Reservierungliste(ReservierungListe_Temp, true);           
-                using (System.IO.StreamWriter writer = new System.IO.StreamWriter(sPfadLog + "\\Logs\\Kunden\\" + ReservierungListe_Temp.sHotelId + "\\Reservierungen.csv", false, System.Text.Encoding.Default))
+                using (System.IO.StreamWriter writer = new System.IO.StreamWriter(System.IO.Path.Combine(sPfadLog, "Kunden", ReservierungListe_Temp.sHotelId, "Reservierungen.csv"), false, System.Text.Encoding.Default))
                 { 
                     string sTextInfo = "";
                     sTextInfo = sTextInfo + Beschriftung.Buchungsdatum + ";";
@@ -211,7 +211,7 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                         writer.WriteLine(sInfo);
                     }
                 }
-                return sPfadLog + "\\Logs\\Kunden\\" + ReservierungListe_Temp.sHotelId + "\\Reservierungen.csv";
+                return System.IO.Path.Combine(sPfadLog, "Kunden", ReservierungListe_Temp.sHotelId, "Reservierungen.csv");
             }
             catch(Exception ex)
             {
