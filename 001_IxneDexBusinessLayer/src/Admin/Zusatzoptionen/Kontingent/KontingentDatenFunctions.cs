@@ -44,7 +44,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent
                 DataTable table = functions2.Get_DataFromDatabase("select * from KONTINGENT where HOTEL_ID='" + functions.Check_Eingaben(sHotelId, true, -1) + "' order by SORTIERUNG");
                 for (int i = 0; i < table.Rows.Count; i++)
                 {
-                    list.Add(new KontingentDaten { Id = (Guid) functions.Check_NullValues(table.Rows[i]["ID"], "GUID"), sHotelId = functions.Check_NullValues(table.Rows[i]["HOTEL_ID"], "STRING").ToString(), iSortierung = Convert.ToInt32(functions.Check_NullValues(table.Rows[i]["SORTIERUNG"], "INT")), sBez = functions.Check_NullValues(table.Rows[i]["BEZEICHNUNG"], "STRING").ToString(), bAktiv = Convert.ToBoolean(functions.Check_NullValues(table.Rows[i]["AKTIV"], "BOOL")), sVerfallsdatum = Convert.ToDateTime(functions.Check_NullValues(table.Rows[i]["VERFALLSDATUM"], "DATETIME")).ToString("dd.MM.yyyy") });
+                    list.Add(new KontingentDaten { Id = (Guid) functions.Check_NullValues(table.Rows[i]["ID"], "GUID"), sHotelId = functions.Check_NullValues(table.Rows[i]["HOTEL_ID"], "STRING").ToString(), iSortierung = Convert.ToInt32(functions.Check_NullValues(table.Rows[i]["SORTIERUNG"], "INT")), sBez = functions.Check_NullValues(table.Rows[i]["BEZEICHNUNG"], "STRING").ToString(), bAktiv = Convert.ToBoolean(functions.Check_NullValues(table.Rows[i]["AKTIV"], "BOOL")), sBuchungscode = functions.Check_NullValues(table.Rows[i]["BUCHUNGSCODE"], "STRING").ToString(), sVerfallsdatum = Convert.ToDateTime(functions.Check_NullValues(table.Rows[i]["VERFALLSDATUM"], "DATETIME")).ToString("dd.MM.yyyy") });
                 }
                 return list;
             }
