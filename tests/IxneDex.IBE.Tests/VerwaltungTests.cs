@@ -208,6 +208,37 @@ namespace IxneDex.IBE.Tests
             Assert.True(Im_Angebot(Abreise.AddDays(-2), 1));
         }
 
+        [Fact]
+        public void Halbpension_PreisGibtDerRateIhrenPreis()
+        {
+            const string sUser = "VerwaltungTests";
+            DateTime Anreise = DateTime.Today.AddDays(160);
+
+            // half board for the Doppelzimmer Classic, valid on these two nights, at 25.50 per adult and night
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlagDaten Zuschlag_Temp = new IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlagDaten
+            {
+                sHotelId = IbeFixture.sHotelId, sBezDe = "Halbpension", sBezEn = "Half board", sMapping = "HP",
+                enumZuschlagTyp = IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.EnumZuschlagTyp.Halbpension,
+                L_K = new List<IxneDex.BusinessLayer.Kategorie> { new IxneDex.BusinessLayer.Kategorie { KId = IbeFixture.DoppelzimmerId, bAktiv = true } },
+                L_Z = new List<IxneDex.BusinessLayer.Zulassen> { new IxneDex.BusinessLayer.Zulassen { iJahr = Anreise.Year, L_A = Naechte(Anreise, 2).Select(o => new IxneDex.BusinessLayer.Aktiv { Datum = o, bAktiv = true }).ToList() } }
+            };
+            Assert.True(new IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlagDatenFunctions().Insert_HpVpZuschlag(Zuschlag_Temp, sUser));
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlagPreiseFunctions HpVpZuschlagPreiseFunctions_Temp = new IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlagPreiseFunctions();
+            IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.Preisliste Preisliste_Temp = HpVpZuschlagPreiseFunctions_Temp.Get_Preisliste(IbeFixture.sHotelId, sUser, Anreise.Year);
+            foreach (IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag.PreisDatum PreisDatum_Temp in Preisliste_Temp.L_P.Single(o => o.VId == Zuschlag_Temp.Id).L_PD.Where(o => Naechte(Anreise, 2).Contains(o.Datum)))
+            {
+                PreisDatum_Temp.dPreis = 25.5;
+            }
+            Assert.True(HpVpZuschlagPreiseFunctions_Temp.Update_Preise(Preisliste_Temp, IbeFixture.sHotelId, sUser));
+
+            // the offer: "Übernachtung Halbpension" costs the overnight stay plus two adults' half board on both nights
+            Zimmer Doppelzimmer = Get_Angebot(Anreise, 2).Single(o => o.Id == IbeFixture.DoppelzimmerId);
+            double dUebernachtung = Doppelzimmer.List_RatenArrangement.Single(o => o.ArrangementId == Guid.Empty && o.VerpflegungId == Guid.Empty).List_Raten[0].dGesamtpreis;
+            RatenArrangement Halbpension = Doppelzimmer.List_RatenArrangement.Single(o => o.VerpflegungId == Zuschlag_Temp.Id);
+            Assert.Equal("Übernachtung Halbpension", Halbpension.sBezeichnung);
+            Assert.Equal(dUebernachtung + 2 * 2 * 25.5, Halbpension.List_Raten[0].dGesamtpreis, 2);
+        }
+
         /// <summary>True when the offer for two adults from Anreise for iNaechte nights holds the Doppelzimmer Classic.</summary>
         private static bool Im_Angebot(DateTime Anreise, int iNaechte)
         {
