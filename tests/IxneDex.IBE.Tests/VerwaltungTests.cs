@@ -11,9 +11,9 @@ namespace IxneDex.IBE.Tests
     using IBE = IxneDex.BusinessLayer.IBE.V5.IBE;
     using Home = IxneDex.BusinessLayer.Admin.Home.Home;
     using HomeFunctions = IxneDex.BusinessLayer.Admin.Home.HomeFunctions;
+    using Preislisten = IxneDex.BusinessLayer.Admin.Arrangements.Preislisten;
     using ReservierungListe = IxneDex.BusinessLayer.Admin.Verwaltung.ReservierungListe;
     using ReservierungenFunctions = IxneDex.BusinessLayer.Admin.Verwaltung.ReservierungenFunctions;
-    using Preislisten = IxneDex.BusinessLayer.Admin.Arrangements.Preislisten;
     using Statistik = IxneDex.BusinessLayer.Admin.Verwaltung.Statistik;
     using StatistikFunctions = IxneDex.BusinessLayer.Admin.Verwaltung.StatistikFunctions;
 
@@ -26,6 +26,7 @@ namespace IxneDex.IBE.Tests
     public class VerwaltungTests
     {
         private readonly IbeFixture f;
+        private const string sUser = "VerwaltungTests";
 
         public VerwaltungTests(IbeFixture Fixture)
         {
@@ -108,7 +109,6 @@ namespace IxneDex.IBE.Tests
         [Fact]
         public void Preise_ArrangementUndNurArrangements_ErreichenDasAngebot()
         {
-            const string sUser = "VerwaltungTests";
             DateTime Anreise = DateTime.Today.AddDays(130);
 
             // a day price of the Doppelzimmer Classic for two adults, changed in the month's price list
@@ -152,7 +152,6 @@ namespace IxneDex.IBE.Tests
         [Fact]
         public void Verfuegbarkeiten_UndAusfuellhilfe_ErreichenDasAngebot()
         {
-            const string sUser = "VerwaltungTests";
             DateTime Anreise = DateTime.Today.AddDays(140);
             IxneDex.BusinessLayer.Admin.Verfuegbarkeiten.VerfuegbarkeitenFunctions VerfuegbarkeitenFunctions_Temp = new IxneDex.BusinessLayer.Admin.Verfuegbarkeiten.VerfuegbarkeitenFunctions();
 
@@ -178,7 +177,6 @@ namespace IxneDex.IBE.Tests
         [Fact]
         public void Mindestaufenthalt_AnreisetagUndAbreisetag_NehmenDasZimmerAusDemAngebot()
         {
-            const string sUser = "VerwaltungTests";
 
             // a minimum stay of three nights from this arrival day: two nights are no longer offered, three are
             DateTime Anreise = DateTime.Today.AddDays(146);
@@ -211,7 +209,6 @@ namespace IxneDex.IBE.Tests
         [Fact]
         public void Halbpension_PreisGibtDerRateIhrenPreis()
         {
-            const string sUser = "VerwaltungTests";
             DateTime Anreise = DateTime.Today.AddDays(160);
 
             // half board for the Doppelzimmer Classic, valid on these two nights, at 25.50 per adult and night
