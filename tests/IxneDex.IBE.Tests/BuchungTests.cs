@@ -122,11 +122,13 @@ namespace IxneDex.IBE.Tests
 
         /// <summary>
         /// Books the Doppelzimmer Classic at its overnight rate for two adults, from Anreise for
-        /// iNaechte nights, step by step as Index.razor.cs does, and returns the saved booking.
+        /// iNaechte nights, step by step as Index.razor.cs does (with the link's booking code, if one is
+        /// given), and returns the saved booking.
         /// </summary>
-        private async Task<IBE> Buchen(DateTime Anreise, int iNaechte)
+        internal async Task<IBE> Buchen(DateTime Anreise, int iNaechte, string sBuchungsCode = null)
         {
             IBE IBE_Temp = (await f.HomeService.Initialize_IBE(IbeFixture.sHotelId, Anreise.ToString("dd.MM.yyyy"), Anreise.AddDays(iNaechte).ToString("dd.MM.yyyy"))).Value;
+            if (sBuchungsCode != null) { IBE_Temp.sBuchungsCode = sBuchungsCode; }
             Assert.Equal(Anreise, IBE_Temp.Anreise.Date);
             Assert.Equal("Demo Hotel am See", IBE_Temp.sHotelname);
             Assert.True(IBE_Temp.List_BuchbareZimmer[0].bAktiv);
