@@ -2,6 +2,7 @@ using IxneDex.BusinessLayer.Admin.Verwaltung;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 
 namespace IxneDex.BusinessLayer.IBE.V5
@@ -421,20 +422,28 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
                 string sResult = "";
 
+                // The insurer's address is the setting "AllianzServiceUrl" (appSettings); without it,
+                // its test address.
+                string sUrl = "https://ota-test.elviab2b.de/ota/services/Ota_Service";
+                if (ConfigurationManager.AppSettings["AllianzServiceUrl"] != null)
+                {
+                    sUrl = ConfigurationManager.AppSettings["AllianzServiceUrl"];
+                }
+
                 if (bDatatrans == true)///Testzugang (Datatrancs)
                 {
                     ///Link zum TEST schleif 
-                    sResult = fGlobalFunctions.Send_RequestDatatransTEST("https://ota-test.elviab2b.de/ota/services/Ota_Service", sSOAPRequest, "", "", "text/xml");
+                    sResult = fGlobalFunctions.Send_RequestDatatransTEST(sUrl, sSOAPRequest, "", "", "text/xml");
                 }
                 else
                 {
-                    sResult = fGlobalFunctions.Send_Request("https://ota-test.elviab2b.de/ota/services/Ota_Service", sSOAPRequest, "", "", "text/xml");
+                    sResult = fGlobalFunctions.Send_Request(sUrl, sSOAPRequest, "", "", "text/xml");
                 }
 
                 // The request is logged without the envelope, while the response is logged exactly
                 // as received.
-                fGlobalFunctions.Write_ProtokollWebservice("IBE", sRequest, sKlasse, "https://ota-test.elviab2b.de/ota/services/Ota_Service Request", sHotelId, "Allianz");
-                fGlobalFunctions.Write_ProtokollWebservice("IBE", sResult, sKlasse, "https://ota-test.elviab2b.de/ota/services/Ota_Service Response", sHotelId, "Allianz");
+                fGlobalFunctions.Write_ProtokollWebservice("IBE", sRequest, sKlasse, sUrl + " Request", sHotelId, "Allianz");
+                fGlobalFunctions.Write_ProtokollWebservice("IBE", sResult, sKlasse, sUrl + " Response", sHotelId, "Allianz");
 
                 return sResult;
             }
