@@ -11,10 +11,12 @@ ROOT=$(pwd)
 mkdir -p run/mail/new run/mail/cur run/mail/tmp run/logs run/images
 
 started_mail=""
+started_allianz=""
 server=""
 cleanup() {
     [ -n "$server" ] && kill "$server" 2>/dev/null && wait "$server" 2>/dev/null
     [ -n "$started_mail" ] && kill "$started_mail" 2>/dev/null
+    [ -n "$started_allianz" ] && kill "$started_allianz" 2>/dev/null
     [ -x stubs/SqlServer/stop.sh ] && stubs/SqlServer/stop.sh
 }
 trap cleanup EXIT
@@ -28,6 +30,13 @@ fi
 if ! (exec 3<>/dev/tcp/127.0.0.1/25) 2>/dev/null; then
     /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox run/mail >run/logs/smtp.log 2>&1 &
     started_mail=$!
+fi
+
+# The insurer's stand-in (stubs/Allianz) on 127.0.0.1:5097, the server's AllianzServiceUrl
+if ! (exec 3<>/dev/tcp/127.0.0.1/5097) 2>/dev/null; then
+    dotnet build stubs/Allianz/AllianzStandIn.csproj -nologo -v q || exit 1
+    dotnet stubs/Allianz/bin/Debug/net10.0/AllianzStandIn.dll >run/logs/allianz.log 2>&1 &
+    started_allianz=$!
 fi
 
 # The server; its settings are in 005_IxneDexIBEBlazorServer/App.config (relative folders from here)

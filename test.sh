@@ -7,8 +7,10 @@ export DOTNET_CLI_UI_LANGUAGE=en LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 MONO_IOMAP=
 mkdir -p run/mail/new run/mail/cur run/mail/tmp run/logs
 
 started_mail=""
+started_allianz=""
 cleanup() {
     [ -n "$started_mail" ] && kill "$started_mail" 2>/dev/null
+    [ -n "$started_allianz" ] && kill "$started_allianz" 2>/dev/null
     [ -x stubs/SqlServer/stop.sh ] && stubs/SqlServer/stop.sh
 }
 trap cleanup EXIT
@@ -33,6 +35,11 @@ status=0
 for p in $projects; do
     dotnet build "$p" -nologo -v q || status=1
 done
+# The insurer's stand-in (stubs/Allianz, built with the solution) on 127.0.0.1:5097, the tests' AllianzServiceUrl
+if ! (exec 3<>/dev/tcp/127.0.0.1/5097) 2>/dev/null; then
+    dotnet stubs/Allianz/bin/Debug/net10.0/AllianzStandIn.dll >run/logs/allianz.log 2>&1 &
+    started_allianz=$!
+fi
 passed=0; failed=0
 for t in $tests; do
     out=$(dotnet test "$t" -nologo 2>&1); rc=$?
