@@ -783,3 +783,9 @@ VALUES ('d3000000-0000-4000-8000-0000000000e1', N'demo',
     N'<p>{=Briefanrede},</p><p>thank you for your booking at {=Hotelname}. We have made a binding booking for you as follows:</p>{=TextBereichZimmer}<p>Reservation number: {=Reservierungsnummer}<br/>Arrival: {=Anreise} - Departure: {=Abreise}<br/>{=AnzahlErwachsene} adults, {=AnzahlKinder} children<br/><b>{=Bezeichnung}</b><br/>Total price for {=AnzahlNaechte} nights: {=Gesamtpreis} €<br/>Booking conditions: {=Stornobedingung}</p>{=TextBereichZimmerEnde}<p>{=Anrede} {=Vorname} {=Nachname}, {=Emailadresse}</p><p>{=Hotelname}<br/>{=StrasseHausnummerHotel}, {=PlzOrtHotel}<br/>{=TelefonHotel}</p>',
     GETDATE(), N'demo-hotel.sql')
 GO
+-- The cancellation insurance after a booking (BestaetigungFunctions.Get_Stornoversicherung): the licence ALLIANZ
+-- and an active SCHNITTSTELLE_ALLIANZ row; the offer comes from the insurer's stand-in (stubs/Allianz)
+UPDATE LIZENZEN SET ALLIANZ = 1 WHERE HOTEL_ID = N'demo';
+INSERT INTO SCHNITTSTELLE_ALLIANZ (ID, HOTEL_ID, AKTIV, AGENTURNUMMER, GEAENDERT_DATUM, GEAENDERT_VON)
+VALUES ('d3000000-0000-4000-8000-000000001601', N'demo', 1, N'', GETDATE(), N'demo-hotel.sql')
+GO

@@ -124,7 +124,7 @@ namespace IxneDex.IBE.Tests
         /// Books the Doppelzimmer Classic at its overnight rate for two adults, from Anreise for
         /// iNaechte nights, step by step as Index.razor.cs does, and returns the saved booking.
         /// </summary>
-        private async Task<IBE> Buchen(DateTime Anreise, int iNaechte)
+        internal async Task<IBE> Buchen(DateTime Anreise, int iNaechte)
         {
             IBE IBE_Temp = (await f.HomeService.Initialize_IBE(IbeFixture.sHotelId, Anreise.ToString("dd.MM.yyyy"), Anreise.AddDays(iNaechte).ToString("dd.MM.yyyy"))).Value;
             Assert.Equal(Anreise, IBE_Temp.Anreise.Date);
