@@ -3,6 +3,7 @@ using IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme;
 using IxneDex.Database;
 using Newtonsoft.Json;
 using System;
+using System.Configuration;
 using System.Data;
 using System.Reflection;
 using System.Web;
@@ -11,6 +12,19 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
 {
     public class AdyenFunctions
     {
+        /// <summary>
+        /// Liest eine Adresse aus den Einstellungen (appSettings); ohne Einstellung gilt die feste Adresse
+        /// </summary>
+        private string Get_Einstellung(string sSchluessel, string sUrl)
+        {
+            string sEinstellung = ConfigurationManager.AppSettings[sSchluessel];
+            if (sEinstellung != null)
+            {
+                sUrl = sEinstellung;
+            }
+            return sUrl;
+        }
+
         /// <summary>
         /// Ermittelt Betrag, Währung und Händlerkonto für den Kreditkartenpartner des Hotels
         /// </summary>
@@ -171,7 +185,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                 });
 
                 //Api-Url
-                string sAdyenApiUrl = "https://pay-api.booking-portal.example/paysvc/webapi/pay/Adyen/paymentPage/paymentMethods?test=" + bTest;
+                string sAdyenApiUrl = Get_Einstellung("AdyenApiUrl", "https://pay-api.booking-portal.example") + "/paysvc/webapi/pay/Adyen/paymentPage/paymentMethods?test=" + bTest;
 
                 string OutputText = fFunctions.Send_Request(sAdyenApiUrl, sRequestData, "", "", "application/json", false, null, "POST");
                 fFunctions.Write_ProtokollWebservice("Payment", sRequestData, "GetPaymentMethods", sAdyenApiUrl + " Request", IBE_Temp.sHotelId, "Adyen");
@@ -233,8 +247,10 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                     executeThreeD = "true"
                 };
                 oRequestData.channel = "Web";
-                oRequestData.origin = "https://ibev5.booking-portal.example";
-                oRequestData.returnUrl = "https://ibev5.booking-portal.example/ibe/" + IBE_Temp.sHotelId + "/" + IBE_Temp.sSprache + "/" + IBE_Temp.sReservierungsNr + "/true/" + data.paymentMethod.type;
+                //Adresse der Buchungsmaschine (Einstellung IbeUrl)
+                string sIbeUrl = Get_Einstellung("IbeUrl", "https://ibev5.booking-portal.example");
+                oRequestData.origin = sIbeUrl;
+                oRequestData.returnUrl = sIbeUrl + "/ibe/" + IBE_Temp.sHotelId + "/" + IBE_Temp.sSprache + "/" + IBE_Temp.sReservierungsNr + "/true/" + data.paymentMethod.type;
                 oRequestData.merchantAccount = IBE_Temp.sAdyenMerchantId;
                 oRequestData.amount = new AdyenHelperModels.PaymentPageAmount
                 {
@@ -325,7 +341,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
 
 
                 //Api-Url
-                string sAdyenApiUrl = "https://pay-api.booking-portal.example/paysvc/webapi/pay/Adyen/paymentPage/payments?test=" + bTest;
+                string sAdyenApiUrl = Get_Einstellung("AdyenApiUrl", "https://pay-api.booking-portal.example") + "/paysvc/webapi/pay/Adyen/paymentPage/payments?test=" + bTest;
 
                 string OutputText = fFunctions.Send_Request(sAdyenApiUrl, sAdyenRequestData, "", "", "application/json", false, null, "POST");
                 fFunctions.Write_ProtokollWebservice("Payment", sAdyenRequestData, "GetPayment", sAdyenApiUrl + " Request", IBE_Temp.sHotelId, "Adyen");
@@ -469,7 +485,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                 });
 
                 //Api-Url
-                string sAdyenApiUrl = "https://gateway-api.booking-portal.example/paysvc/webapi/pay/Adyen/paymentPage/paymentDetails?test=" + bTest;
+                string sAdyenApiUrl = Get_Einstellung("AdyenApiUrl", "https://gateway-api.booking-portal.example") + "/paysvc/webapi/pay/Adyen/paymentPage/paymentDetails?test=" + bTest;
 
                 string OutputText = fFunctions.Send_Request(sAdyenApiUrl, sRequestData, "", "", "application/json", false, null, "POST");
                 fFunctions.Write_ProtokollWebservice("Payment", sRequestData, "GetRedirectPayment", sAdyenApiUrl + " Request", IBE_Temp.sHotelId, "Adyen");
