@@ -11,10 +11,12 @@ ROOT=$(pwd)
 mkdir -p run/mail/new run/mail/cur run/mail/tmp run/logs run/images
 
 started_mail=""
+started_payment=""
 server=""
 cleanup() {
     [ -n "$server" ] && kill "$server" 2>/dev/null && wait "$server" 2>/dev/null
     [ -n "$started_mail" ] && kill "$started_mail" 2>/dev/null
+    [ -n "$started_payment" ] && kill "$started_payment" 2>/dev/null
     [ -x stubs/SqlServer/stop.sh ] && stubs/SqlServer/stop.sh
 }
 trap cleanup EXIT
@@ -28,6 +30,13 @@ fi
 if ! (exec 3<>/dev/tcp/127.0.0.1/25) 2>/dev/null; then
     /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox run/mail >run/logs/smtp.log 2>&1 &
     started_mail=$!
+fi
+
+# The payment stand-in (stubs/PaymentGateway): the payment service and Adyen's Drop-in on 127.0.0.1:5095
+if ! (exec 3<>/dev/tcp/127.0.0.1/5095) 2>/dev/null; then
+    dotnet build stubs/PaymentGateway/PaymentGateway.csproj -nologo -v q || exit 1
+    dotnet stubs/PaymentGateway/bin/Debug/net10.0/PaymentGateway.dll >run/logs/payment.log 2>&1 &
+    started_payment=$!
 fi
 
 # The server; its settings are in 005_IxneDexIBEBlazorServer/App.config (relative folders from here)

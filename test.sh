@@ -7,8 +7,10 @@ export DOTNET_CLI_UI_LANGUAGE=en LANG=de_DE.UTF-8 LC_ALL=de_DE.UTF-8 MONO_IOMAP=
 mkdir -p run/mail/new run/mail/cur run/mail/tmp run/logs
 
 started_mail=""
+started_payment=""
 cleanup() {
     [ -n "$started_mail" ] && kill "$started_mail" 2>/dev/null
+    [ -n "$started_payment" ] && kill "$started_payment" 2>/dev/null
     [ -x stubs/SqlServer/stop.sh ] && stubs/SqlServer/stop.sh
 }
 trap cleanup EXIT
@@ -33,6 +35,12 @@ status=0
 for p in $projects; do
     dotnet build "$p" -nologo -v q || status=1
 done
+# The payment stand-in (stubs/PaymentGateway) on 127.0.0.1:5095, once built
+if ! (exec 3<>/dev/tcp/127.0.0.1/5095) 2>/dev/null; then
+    dotnet stubs/PaymentGateway/bin/Debug/net10.0/PaymentGateway.dll >run/logs/payment.log 2>&1 &
+    started_payment=$!
+    for i in $(seq 1 30); do (exec 3<>/dev/tcp/127.0.0.1/5095) 2>/dev/null && break; sleep 0.5; done
+fi
 passed=0; failed=0
 for t in $tests; do
     out=$(dotnet test "$t" -nologo 2>&1); rc=$?
