@@ -1,6 +1,8 @@
+using System.Configuration;
 using IxneDex.BusinessLayer;
 using IxneDex.BusinessLayer.IBE.V5.Konfiguration;
 using Microsoft.AspNetCore.Mvc;
+using Newtonsoft.Json.Linq;
 
 namespace IxneDex.IBE.Blazor.Server.Controllers
 {
@@ -8,7 +10,8 @@ namespace IxneDex.IBE.Blazor.Server.Controllers
 
     /// <summary>
     /// Die Endpunkte unter /api/Adyen, die der AdyenService des Clients aufruft (Online-Zahlung).
-    /// Beide laden die gespeicherte Reservierung und reichen an AdyenFunctions weiter.
+    /// Sie laden die gespeicherte Reservierung und reichen an AdyenFunctions weiter; dazu die Adresse
+    /// des Drop-in für helper.js und die Benachrichtigung (Webhook) des Zahlungsdienstes.
     /// </summary>
     [Route("api/Adyen")]
     public class AdyenController : ControllerBase
@@ -52,6 +55,34 @@ namespace IxneDex.IBE.Blazor.Server.Controllers
             IBE IBE_Temp = new Functions().Get_BuchungV5(resNr, hotelId, sprache);
             string sThreeDSResult = PaymentAdditionalDataResponse_Temp != null && PaymentAdditionalDataResponse_Temp.details != null ? PaymentAdditionalDataResponse_Temp.details.threeDSResult : null;
             return Content(new AdyenFunctions().CheckRedirectPayment(sThreeDSResult, IBE_Temp, PaymentAdditionalDataResponse_Temp), "application/json");
+        }
+
+        // GET /api/Adyen/DropIn
+        // Die Adresse, von der helper.js den Drop-in lädt (Einstellung AdyenDropInUrl); leer, wenn
+        // nicht gesetzt: dann lädt helper.js von Adyen.
+        [HttpGet("DropIn")]
+        public ContentResult DropIn()
+        {
+            return Content(ConfigurationManager.AppSettings["AdyenDropInUrl"] ?? "", "text/plain");
+        }
+
+        // POST /api/Adyen/Webhook  Body: Benachrichtigung des Zahlungsdienstes (notificationItems mit
+        // NotificationRequestItem). Jede erfolgreiche Autorisierung (etwa einer zunächst offenen Zahlung)
+        // geht an CheckWebhook, das die Reservierung als bezahlt vermerkt; die Antwort "[accepted]"
+        // bestätigt den Empfang.
+        [HttpPost("Webhook")]
+        public ContentResult Webhook([FromBody] JObject Benachrichtigung)
+        {
+            foreach (JToken Eintrag in Benachrichtigung?["notificationItems"] ?? new JArray())
+            {
+                JToken Item = Eintrag["NotificationRequestItem"];
+                if (Item != null && (string)Item["eventCode"] == "AUTHORISATION" && (string)Item["success"] == "true")
+                {
+                    new AdyenFunctions().CheckWebhook((string)Item["merchantReference"], (string)Item["merchantAccountCode"], (string)Item["paymentMethod"],
+                        (string)Item["pspReference"], (string)Item["amount"]?["value"], (string)Item["amount"]?["currency"]);
+                }
+            }
+            return Content("[accepted]", "text/plain");
         }
     }
 }

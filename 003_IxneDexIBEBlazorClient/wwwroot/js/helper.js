@@ -69,16 +69,20 @@
             return sprache;
         },
 
+        // The Drop-in comes from the address the server's setting AdyenDropInUrl gives
+        // (/api/Adyen/DropIn), else from Adyen's hosts.
         AddScriptAdyen: function (test) {
-            var host = test ? "https://checkoutshopper-test.adyen.com" : "https://checkoutshopper-live.adyen.com";
-            if (!document.getElementById("adyen-css")) {
-                var link = document.createElement("link");
-                link.id = "adyen-css";
-                link.rel = "stylesheet";
-                link.href = host + "/checkoutshopper/sdk/5.53.2/adyen.css";
-                document.head.appendChild(link);
-            }
-            return loadScript("adyen-script", host + "/checkoutshopper/sdk/5.53.2/adyen.js");
+            return fetch("/api/Adyen/DropIn").then(function (response) { return response.text(); }).then(function (host) {
+                host = host || (test ? "https://checkoutshopper-test.adyen.com" : "https://checkoutshopper-live.adyen.com");
+                if (!document.getElementById("adyen-css")) {
+                    var link = document.createElement("link");
+                    link.id = "adyen-css";
+                    link.rel = "stylesheet";
+                    link.href = host + "/checkoutshopper/sdk/5.53.2/adyen.css";
+                    document.head.appendChild(link);
+                }
+                return loadScript("adyen-script", host + "/checkoutshopper/sdk/5.53.2/adyen.js");
+            });
         },
 
         // Mounts Adyen's Drop-in into #component-container. Payments and their details go to the
