@@ -783,6 +783,68 @@ VALUES ('d3000000-0000-4000-8000-0000000000e1', N'demo',
     N'<p>{=Briefanrede},</p><p>thank you for your booking at {=Hotelname}. We have made a binding booking for you as follows:</p>{=TextBereichZimmer}<p>Reservation number: {=Reservierungsnummer}<br/>Arrival: {=Anreise} - Departure: {=Abreise}<br/>{=AnzahlErwachsene} adults, {=AnzahlKinder} children<br/><b>{=Bezeichnung}</b><br/>Total price for {=AnzahlNaechte} nights: {=Gesamtpreis} €<br/>Booking conditions: {=Stornobedingung}</p>{=TextBereichZimmerEnde}<p>{=Anrede} {=Vorname} {=Nachname}, {=Emailadresse}</p><p>{=Hotelname}<br/>{=StrasseHausnummerHotel}, {=PlzOrtHotel}<br/>{=TelefonHotel}</p>',
     GETDATE(), N'demo-hotel.sql')
 GO
+-- The cancellation insurance after a booking (BestaetigungFunctions.Get_Stornoversicherung): the licence ALLIANZ
+-- and an active SCHNITTSTELLE_ALLIANZ row; the offer comes from the insurer's stand-in (stubs/Allianz)
+UPDATE LIZENZEN SET ALLIANZ = 1 WHERE HOTEL_ID = N'demo';
+INSERT INTO SCHNITTSTELLE_ALLIANZ (ID, HOTEL_ID, AKTIV, AGENTURNUMMER, GEAENDERT_DATUM, GEAENDERT_VON)
+VALUES ('d3000000-0000-4000-8000-000000001601', N'demo', 1, N'', GETDATE(), N'demo-hotel.sql')
+GO
+-- The demo hotel "demozahlung" (online payment): a copy of the hotel "demo" above, with the ADYEN licence and
+-- SCHNITTSTELLE_ADYEN active with a merchant id and payment required (ZAHLUNG_PFLICHT), so the booking engine
+-- asks for payment between summary and confirmation. Each table's demo rows are copied through a scratch table;
+-- ids d3000000-... become d5000000-..., the day tables' rows get new ids.
+SELECT * INTO DEMOZAHLUNG_KOPIE FROM HOTEL WHERE HOTEL_ID = N'demo'
+UPDATE DEMOZAHLUNG_KOPIE SET HOTEL_ID = N'demozahlung', ID = CAST(REPLACE(CAST(ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier)
+INSERT INTO HOTEL SELECT * FROM DEMOZAHLUNG_KOPIE
+DROP TABLE DEMOZAHLUNG_KOPIE
+GO
+INSERT INTO LIZENZEN (ID, HOTEL_ID, IBEV5, IBE, KREDITKARTEN, ADYEN, ALLIANZ, ERV_AT, ERV_DE, ONEPAGE)
+VALUES ('d5000000-0000-4000-8000-000000000002', N'demozahlung', 1, 1, 0, 1, 0, 0, 0, 0)
+GO
+INSERT INTO SCHNITTSTELLE_ADYEN (ID, HOTEL_ID, AKTIV, ZAHLUNG_PFLICHT, MERCHANTID, GEAENDERT_DATUM, GEAENDERT_VON)
+VALUES ('d5000000-0000-4000-8000-0000000000f1', N'demozahlung', 1, 1, N'DemoHotelAmSeeECOM', GETDATE(), N'demo-hotel.sql')
+GO
+SELECT * INTO DEMOZAHLUNG_KOPIE FROM KINDERPREISSTUFEN WHERE HOTEL_ID = N'demo'
+UPDATE DEMOZAHLUNG_KOPIE SET HOTEL_ID = N'demozahlung', ID = CAST(REPLACE(CAST(ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier)
+INSERT INTO KINDERPREISSTUFEN SELECT * FROM DEMOZAHLUNG_KOPIE
+DROP TABLE DEMOZAHLUNG_KOPIE
+GO
+SELECT * INTO DEMOZAHLUNG_KOPIE FROM KATEGORIE WHERE HOTEL_ID = N'demo'
+UPDATE DEMOZAHLUNG_KOPIE SET HOTEL_ID = N'demozahlung', ID = CAST(REPLACE(CAST(ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier)
+INSERT INTO KATEGORIE SELECT * FROM DEMOZAHLUNG_KOPIE
+DROP TABLE DEMOZAHLUNG_KOPIE
+GO
+SELECT * INTO DEMOZAHLUNG_KOPIE FROM VERFUEGBARKEIT WHERE HOTEL_ID = N'demo'
+UPDATE DEMOZAHLUNG_KOPIE SET HOTEL_ID = N'demozahlung', ID = NEWID(),
+    KATEGORIE_ID = CAST(REPLACE(CAST(KATEGORIE_ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier)
+INSERT INTO VERFUEGBARKEIT SELECT * FROM DEMOZAHLUNG_KOPIE
+DROP TABLE DEMOZAHLUNG_KOPIE
+GO
+SELECT * INTO DEMOZAHLUNG_KOPIE FROM PREISE WHERE HOTEL_ID = N'demo'
+UPDATE DEMOZAHLUNG_KOPIE SET HOTEL_ID = N'demozahlung', ID = NEWID(),
+    KATEGORIE_ID = CAST(REPLACE(CAST(KATEGORIE_ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier),
+    KINDERPREISSTUFE_ID = CAST(REPLACE(CAST(KINDERPREISSTUFE_ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier)
+INSERT INTO PREISE SELECT * FROM DEMOZAHLUNG_KOPIE
+DROP TABLE DEMOZAHLUNG_KOPIE
+GO
+SELECT * INTO DEMOZAHLUNG_KOPIE FROM ARRANGEMENT_DATEN WHERE HOTEL_ID = N'demo'
+UPDATE DEMOZAHLUNG_KOPIE SET HOTEL_ID = N'demozahlung', ID = CAST(REPLACE(CAST(ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier)
+INSERT INTO ARRANGEMENT_DATEN SELECT * FROM DEMOZAHLUNG_KOPIE
+DROP TABLE DEMOZAHLUNG_KOPIE
+GO
+SELECT * INTO DEMOZAHLUNG_KOPIE FROM ARRANGEMENT_PREISE WHERE HOTEL_ID = N'demo'
+UPDATE DEMOZAHLUNG_KOPIE SET HOTEL_ID = N'demozahlung', ID = NEWID(),
+    ARRANGEMENT_ID = CAST(REPLACE(CAST(ARRANGEMENT_ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier),
+    KATEGORIE_ID = CAST(REPLACE(CAST(KATEGORIE_ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier),
+    KINDERPREISSTUFE_ID = CAST(REPLACE(CAST(KINDERPREISSTUFE_ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier)
+INSERT INTO ARRANGEMENT_PREISE SELECT * FROM DEMOZAHLUNG_KOPIE
+DROP TABLE DEMOZAHLUNG_KOPIE
+GO
+SELECT * INTO DEMOZAHLUNG_KOPIE FROM BESTAETIGUNG WHERE HOTEL_ID = N'demo'
+UPDATE DEMOZAHLUNG_KOPIE SET HOTEL_ID = N'demozahlung', ID = CAST(REPLACE(CAST(ID AS nvarchar(36)), N'd3000000', N'd5000000') AS uniqueidentifier)
+INSERT INTO BESTAETIGUNG SELECT * FROM DEMOZAHLUNG_KOPIE
+DROP TABLE DEMOZAHLUNG_KOPIE
+GO
 -- Extras, gifts and wishes of the booking engine's Extraleistung step (Get_Extraleistungen, Get_WuenscheGeschenke):
 -- two extras in one group (a wellness pass per person, a parking space per room and night), two gifts and two
 -- wishes, all valid every day (DURCHGEHEND_GUELTIG) and offered for both categories

@@ -40,7 +40,7 @@ namespace IxneDex.IBE.Tests
             // the demo hotel's extras, gifts and wishes in the Extraleistung step; the guest takes
             // one of each extra, a gift and a wish (ZusatzleistungListe.ChangeMenge, ToggleGeschenk, ToggleWunsch)
             double dExtraleistungen = 0;
-            IBE IBE_Temp = await BuchungTests.Buchen(f.HomeService, DateTime.Today.AddDays(120), 2, Einheit =>
+            IBE IBE_Temp = await new BuchungTests(f).Buchen(DateTime.Today.AddDays(120), 2, null, Einheit =>
             {
                 Assert.Equal(new[] { "Wellness-Eintritt", "Parkplatz" }, Einheit.List_Extraleistungen.Select(o => o.sBezeichnung));
                 Assert.Equal(new[] { "Flasche Sekt", "Pralinen" }, Einheit.List_Geschenke.Select(o => o.sBezeichnung));
@@ -78,7 +78,7 @@ namespace IxneDex.IBE.Tests
             Home Home_Vorher = new HomeFunctions().Get_Home(IbeFixture.sHotelId);
 
             // a booking and its confirmation, which counts it
-            IBE IBE_Temp = await BuchungTests.Buchen(f.HomeService, DateTime.Today.AddDays(124), 3);
+            IBE IBE_Temp = await new BuchungTests(f).Buchen(DateTime.Today.AddDays(124), 3);
             Assert.False(string.IsNullOrEmpty(IBE_Temp.sReservierungsNr));
             await f.HomeService.Send_Bestaetigung(IBE_Temp, IbeFixture.sHotelId);
             double dPreis = IBE_Temp.dGesamtpreis;
