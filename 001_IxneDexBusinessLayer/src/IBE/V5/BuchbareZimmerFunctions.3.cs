@@ -445,7 +445,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
                     continue;
                 }
 
-                RatenArrangement RatenArrangement_Temp = Create_RatenArrangement(ZimmerDatenbank_Temp.Id, Arrangement_Temp.sBezDe, Arrangement_Temp.Id, Guid.Empty, "", -1, 1000 + Arrangement_Temp.iSortierung, Arrangement_Temp.bVerlaengerbar ? Arrangement_Temp.iAnzVerlaengerung : 0, EnumAngebotArt.Arrangement, List_Preise, DateTime_Anreise, DateTime_Abreise, bZahlungErforderlich);
+                RatenArrangement RatenArrangement_Temp = Create_RatenArrangement(ZimmerDatenbank_Temp.Id, Arrangement_Temp.sBezDe, Arrangement_Temp.Id, Guid.Empty, "", -1, 1000 + Arrangement_Temp.iSortierung, iTage - Arrangement_Temp.iAnzNaechte, EnumAngebotArt.Arrangement, List_Preise, DateTime_Anreise, DateTime_Abreise, bZahlungErforderlich);
                 RatenArrangement_Temp.List_Raten[0].sBeschreibung = Arrangement_Temp.sBesDe;
                 Zimmer_Temp.List_RatenArrangement.Add(RatenArrangement_Temp);
             }
