@@ -20,7 +20,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
         /// <param name="DateTime_Anreise">Anreise</param>
         /// <param name="DateTime_Abreise">Abreise</param>
         /// <param name="iTageAnreise">Tage Anreise</param>
-        private void Get_FruehbucherLastminute(ref IBE IBE_Temp, int iIndex, DateTime DateTime_Anreise, DateTime DateTime_Abreise, int iTageAnreise)
+        internal void Get_FruehbucherLastminute(ref IBE IBE_Temp, int iIndex, DateTime DateTime_Anreise, DateTime DateTime_Abreise, int iTageAnreise)
         {
             // This instance is used only to log errors in the catch block.
             Functions myFunction = new Functions();
@@ -188,7 +188,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
         /// <param name="iIndex">Index</param>
         /// <param name="DateTime_Anreise">Anreise</param>
         /// <param name="DateTime_Abreise">Abreise</param>
-        private void Get_Kurzzeit(ref IBE IBE_Temp, int iIndex, DateTime DateTime_Anreise, DateTime DateTime_Abreise)
+        internal void Get_Kurzzeit(ref IBE IBE_Temp, int iIndex, DateTime DateTime_Anreise, DateTime DateTime_Abreise)
         {
             // As in the other methods, any exception is logged through this instance before it is
             // rethrown.
@@ -403,7 +403,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
         /// <param name="DateTime_Anreise">Anreise</param>
         /// <param name="DateTime_Abreise">Abreise</param>
         /// <param name="iTageAnreise">Tage Anreise</param>
-        private void Get_Bonus(ref IBE IBE_Temp, int iIndex, DateTime DateTime_Anreise, DateTime DateTime_Abreise, int iTageAnreise)
+        internal void Get_Bonus(ref IBE IBE_Temp, int iIndex, DateTime DateTime_Anreise, DateTime DateTime_Abreise, int iTageAnreise)
         {
             Functions myFunction = new Functions();
 

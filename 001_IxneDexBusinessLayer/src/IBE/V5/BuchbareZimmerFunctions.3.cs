@@ -76,6 +76,13 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 IBE_Temp.bBuchungsCodeVorhanden = IBE_Temp.KontingentId != Guid.Empty;
                 KontingentFunctions_Temp.Check_VerfuegbarkeitenKontingent(ref ListMoeglicheZimmer, IBE_Temp.sHotelId, DateTime_Anreise, DateTime_Abreise, IBE_Temp.sBuchungsCode);
 
+                // Firmenpreise gelten für den Firmencode, den der Gast mitbringt; Hot Deals für den
+                // Aufenthalt werden eigene Raten.
+                Konfiguration.FirmenFunctions FirmenFunctions_Temp = new Konfiguration.FirmenFunctions();
+                List_Firmen = !String.IsNullOrWhiteSpace(IBE_Temp.sBuchungsCode) && FirmenFunctions_Temp.Check_Firmencode(IBE_Temp) ? FirmenFunctions_Temp.Get_FirmenListeVerfuegbarkeit(IBE_Temp) : new List<Admin.Rabatte.Firmen>();
+                IBE_Temp.bBuchungsCodeVorhanden = IBE_Temp.bBuchungsCodeVorhanden || List_Firmen.Count > 0;
+                List_HotDeal = new Konfiguration.HotDealFunctions().Get_HotDealListeVerfuegbarkeit(IBE_Temp);
+
                 // Kategorien, deren Mindestaufenthalt länger als der Aufenthalt ist, fallen weg.
                 Check_Mindestaufenthalt(ref ListMoeglicheZimmer, IBE_Temp.sHotelId, DateTime_Anreise, DateTime_Abreise, null, iTage);
 
@@ -165,6 +172,9 @@ namespace IxneDex.BusinessLayer.IBE.V5
                         {
                             Get_RatenArrangement(ref Zimmer_Temp, ZimmerDatenbank_Temp, List_Arrangements, Preisliste_Arrangements, i, DateTime_Anreise, DateTime_Abreise, bZahlungErforderlich);
                         }
+
+                        // Firmenpreis, Frühbucher/Last Minute, Kurzzeitaufpreis und Bonus je Rate
+                        Get_Rabatte(Zimmer_Temp, DateTime_Anreise, DateTime_Abreise);
 
                         if (Zimmer_Temp.List_RatenArrangement.Count > 0)
                         {
@@ -337,10 +347,28 @@ namespace IxneDex.BusinessLayer.IBE.V5
             string sUebernachtung = bDeutsch ? "Übernachtung" : "Overnight stay";
             Zimmer_Temp.List_RatenArrangement.Add(Create_RatenArrangement(ZimmerDatenbank_Temp.Id, sUebernachtung, Guid.Empty, Guid.Empty, "", -1, 0, 0, EnumAngebotArt.Tagespreis, List_Preise, DateTime_Anreise, DateTime_Abreise, bZahlungErforderlich));
 
+            // Hot Deals der Kategorie: je eine eigene Rate zum Übernachtungspreis, um den Nachlass
+            // des Hot Deals (Betrag oder Prozent vom Gesamtpreis) gesenkt
+            foreach (Admin.Rabatte.HotDeal HotDeal_Temp in List_HotDeal.Where(o => o.L_K.Any(k => k.KId == ZimmerDatenbank_Temp.Id && k.bAktiv)))
+            {
+                BusinessLayer.Preis Preis_HotDeal = HotDeal_Temp.L_P.FirstOrDefault(o => o.KId == ZimmerDatenbank_Temp.Id);
+                if (Preis_HotDeal == null || Preis_HotDeal.dPreis == 0) { continue; }
+                RatenArrangement RatenArrangement_HotDeal = Create_RatenArrangement(ZimmerDatenbank_Temp.Id, HotDeal_Temp.sBezDe, Guid.Empty, Guid.Empty, "", -1, 500 + HotDeal_Temp.iSortierung, 0, EnumAngebotArt.HotDeal, Copy_Preise(List_Preise), DateTime_Anreise, DateTime_Abreise, bZahlungErforderlich);
+                Raten Raten_HotDeal = RatenArrangement_HotDeal.List_Raten[0];
+                Raten_HotDeal.bAngebotHotDeal = true;
+                Raten_HotDeal.enumGarantie = HotDeal_Temp.enumGarantie;
+                double dRabatt = HotDeal_Temp.enumPreisart == EnumPreisart.Betrag ? Preis_HotDeal.dPreis : Math.Round((Preis_HotDeal.dPreis / 100) * Raten_HotDeal.dGesamtpreis, 2);
+                Raten_HotDeal.dGesamtpreisRabatt = Math.Round(Raten_HotDeal.dGesamtpreis - dRabatt, 2);
+                Raten_HotDeal.sRabatt = HotDeal_Temp.sBezDe;
+                // Der Nachlass steht wie im Angebotmanager ganz auf der ersten Nacht.
+                Raten_HotDeal.List_Preise[0].dPreis = Math.Round(Raten_HotDeal.List_Preise[0].dPreis - dRabatt, 2);
+                Zimmer_Temp.List_RatenArrangement.Add(RatenArrangement_HotDeal);
+            }
+
             // Wählbare Verpflegungen: je eine eigene Rate
             foreach (Admin.Zusatzoptionen.HpVpZuschlag.HpVpZuschlagDaten Verpflegung_Temp in List_Verpflegung.Where(o => !o.bBuchungPflicht).OrderBy(o => o.iSortierung))
             {
-                List<Preis> List_PreiseVerpflegung = List_Preise.Select(o => new Preis { Datum = o.Datum, dPreis = o.dPreis, dPreisNormal = o.dPreisNormal, dPreisErwachsene = o.dPreisErwachsene, dPreisKind = o.dPreisKind, dPreisVerpflegung = o.dPreisVerpflegung }).ToList();
+                List<Preis> List_PreiseVerpflegung = Copy_Preise(List_Preise);
                 if (Add_PreisVerpflegung(List_PreiseVerpflegung, Preisliste_Verpflegung, Verpflegung_Temp.Id, BuchbareZimmer_Temp))
                 {
                     Zimmer_Temp.List_RatenArrangement.Add(Create_RatenArrangement(ZimmerDatenbank_Temp.Id, sUebernachtung + " " + Verpflegung_Temp.sBezDe, Guid.Empty, Verpflegung_Temp.Id, Verpflegung_Temp.sBezDe, (int)Verpflegung_Temp.enumZuschlagTyp, Verpflegung_Temp.iSortierung + 1, 0, EnumAngebotArt.Tagespreis, List_PreiseVerpflegung, DateTime_Anreise, DateTime_Abreise, bZahlungErforderlich));
@@ -495,6 +523,91 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 dPreisAb = Raten_Temp.dGesamtpreis,
                 List_Raten = new List<Raten> { Raten_Temp }
             };
+        }
+
+        /// <summary>
+        /// Eine Kopie der Tagespreise, für eine weitere Rate zu denselben Nächten.
+        /// </summary>
+        private List<Preis> Copy_Preise(List<Preis> List_Preise)
+        {
+            return List_Preise.Select(o => new Preis { Datum = o.Datum, dPreis = o.dPreis, dPreisNormal = o.dPreisNormal, dPreisErwachsene = o.dPreisErwachsene, dPreisKind = o.dPreisKind, dPreisVerpflegung = o.dPreisVerpflegung }).ToList();
+        }
+
+        /// <summary>
+        /// Die Rabatte und Aufpreise je Rate der Kategorie: zuerst der Firmenpreis (Preis je Nacht
+        /// für die Belegung, plus Verpflegung) auf die Tagespreis-Raten, dann wie im Angebotmanager
+        /// (AngeboteFunctions.Get_Angebote) Frühbucher/Last Minute, der Kurzzeitaufpreis und der
+        /// Bonus, wenn Check_Bonuscode einen Bonus findet. Dazu geht jede Rate als Angebot mit
+        /// ihren Tagespreisen in die Funktionen des Angebotmanagers; zurück kommen Gesamtpreis,
+        /// dGesamtpreisRabatt, sRabatt und je Nacht der Preis mit Rabatt- und Aufpreisanteil.
+        /// </summary>
+        private void Get_Rabatte(Zimmer Zimmer_Temp, DateTime DateTime_Anreise, DateTime DateTime_Abreise)
+        {
+            List<Raten> List_Raten = Zimmer_Temp.List_RatenArrangement.SelectMany(o => o.List_Raten).ToList();
+
+            // Firmenpreis: bei "Firmenpreis und günstiger" nur, wenn er unter dem Preis der Rate liegt
+            Admin.Rabatte.Firmen Firmen_Temp = List_Firmen.FirstOrDefault(o => o.L_K.Any(k => k.KId == Zimmer_Temp.Id && k.bAktiv));
+            double dFirmenpreis = Firmen_Temp == null ? 0 : new[] { 0, Firmen_Temp.dPreis1Person, Firmen_Temp.dPreis2Personen, Firmen_Temp.dPreis3Personen, Firmen_Temp.dPreis4Personen }.ElementAtOrDefault(iAnzahlPersonenGesamt);
+            foreach (Raten Raten_Temp in List_Raten.Where(o => dFirmenpreis > 0 && o.enumAngebotArt == EnumAngebotArt.Tagespreis))
+            {
+                double dGesamtpreisFirma = Math.Round(Raten_Temp.List_Preise.Sum(o => dFirmenpreis + o.dPreisVerpflegung), 2);
+                if (Firmen_Temp.enumBuchungsauswahl == Admin.Rabatte.Firmen.EnumBuchungsauswahl.Beides && dGesamtpreisFirma >= Raten_Temp.dGesamtpreis)
+                {
+                    continue;
+                }
+                foreach (Preis Preis_Temp in Raten_Temp.List_Preise)
+                {
+                    Preis_Temp.dPreis = Math.Round(dFirmenpreis + Preis_Temp.dPreisVerpflegung, 2);
+                }
+                Raten_Temp.dGesamtpreisRabatt = dGesamtpreisFirma;
+                Raten_Temp.sRabatt = Firmen_Temp.sFirma;
+            }
+
+            BusinessLayer.Angebotmanager.IBE Angebotmanager_Temp = new BusinessLayer.Angebotmanager.IBE { sHotelId = IBE_Temp.sHotelId, sSprache = IBE_Temp.sSprache };
+            Angebotmanager_Temp.List_Zimmer.Add(new BusinessLayer.Angebotmanager.Zimmer { DateTime_Anreise = DateTime_Anreise, DateTime_Abreise = DateTime_Abreise });
+            Angebotmanager_Temp.List_Zimmer[0].List_Angebote = List_Raten.Select(o => new BusinessLayer.Angebotmanager.ZimmerAngebote
+            {
+                DateTime_Anreise = DateTime_Anreise,
+                DateTime_Abreise = DateTime_Abreise,
+                KategorieId = Zimmer_Temp.Id,
+                enumAngebotArt = o.enumAngebotArt,
+                iBelegungErwachsene = iAnzahlErwachsene,
+                dGesamtpreis = o.dGesamtpreis,
+                dGesamtpreisRabatt = o.dGesamtpreisRabatt,
+                sRabatt = o.sRabatt,
+                List_Tagespreise = o.List_Preise.Select(p => new BusinessLayer.Angebotmanager.Tagespreis { DateTime_Datum = p.Datum, dPreis = p.dPreis, dPreisLogis = p.dPreis - p.dPreisVerpflegung, dPreisAufpreis = p.dPreisAufpreis }).ToList()
+            }).ToList();
+
+            BusinessLayer.Angebotmanager.AngeboteFunctions AngeboteFunctions_Temp = new BusinessLayer.Angebotmanager.AngeboteFunctions();
+            AngeboteFunctions_Temp.Get_FruehbucherLastminute(ref Angebotmanager_Temp, 0, DateTime_Anreise, DateTime_Abreise, iTageAnreise);
+            AngeboteFunctions_Temp.Get_Kurzzeit(ref Angebotmanager_Temp, 0, DateTime_Anreise, DateTime_Abreise);
+            if (new Konfiguration.BonusFunctions().Check_Bonuscode(IBE_Temp.sHotelId, "", DateTime_Anreise, DateTime_Abreise))
+            {
+                AngeboteFunctions_Temp.Get_Bonus(ref Angebotmanager_Temp, 0, DateTime_Anreise, DateTime_Abreise, iTageAnreise);
+            }
+
+            for (int i = 0; i < List_Raten.Count; i++)
+            {
+                BusinessLayer.Angebotmanager.ZimmerAngebote Angebot_Temp = Angebotmanager_Temp.List_Zimmer[0].List_Angebote[i];
+                List_Raten[i].enumAngebotArt = Angebot_Temp.enumAngebotArt;
+                List_Raten[i].dGesamtpreis = Math.Round(Angebot_Temp.dGesamtpreis, 2);
+                List_Raten[i].dGesamtpreisRabatt = Math.Round(Angebot_Temp.dGesamtpreisRabatt, 2);
+                List_Raten[i].sRabatt = Angebot_Temp.sRabatt;
+                for (int j = 0; j < List_Raten[i].List_Preise.Count; j++)
+                {
+                    // Tagespreis = Normalpreis - Rabatt + Aufpreis (wie BuchbareExtraleistungFunctions sie liest)
+                    Preis Preis_Temp = List_Raten[i].List_Preise[j];
+                    Preis_Temp.dPreisAufpreis = Math.Round(Angebot_Temp.List_Tagespreise[j].dPreisAufpreis, 2);
+                    Preis_Temp.dPreis = Math.Round(Angebot_Temp.List_Tagespreise[j].dPreis, 2);
+                    Preis_Temp.dPreisRabatt = Math.Round(Preis_Temp.dPreisNormal + Preis_Temp.dPreisAufpreis - Preis_Temp.dPreis, 2);
+                    Preis_Temp.sNameRabatt = Preis_Temp.dPreisRabatt != 0 ? List_Raten[i].sRabatt : "";
+                }
+            }
+
+            foreach (RatenArrangement RatenArrangement_Temp in Zimmer_Temp.List_RatenArrangement)
+            {
+                RatenArrangement_Temp.dPreisAb = RatenArrangement_Temp.List_Raten[0].dGesamtpreisRabatt > 0 ? RatenArrangement_Temp.List_Raten[0].dGesamtpreisRabatt : RatenArrangement_Temp.List_Raten[0].dGesamtpreis;
+            }
         }
 
         /// <summary>

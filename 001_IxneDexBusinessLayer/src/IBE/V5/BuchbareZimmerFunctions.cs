@@ -28,6 +28,10 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
         private List<Admin.Zusatzoptionen.Stornofrist> ListStornofrist = new List<Admin.Zusatzoptionen.Stornofrist>();
 
+        private List<Admin.Rabatte.Firmen> List_Firmen = new List<Admin.Rabatte.Firmen>();
+
+        private List<Admin.Rabatte.HotDeal> List_HotDeal = new List<Admin.Rabatte.HotDeal>();
+
         private IBE IBE_Temp = new IBE();
         Admin.Konfiguration.Allgemein Allgemein_Temp = new Admin.Konfiguration.Allgemein();
         private string sPfadBilder = "";
