@@ -123,9 +123,10 @@ namespace IxneDex.IBE.Tests
         /// <summary>
         /// Books the Doppelzimmer Classic at its overnight rate for two adults, from Anreise for
         /// iNaechte nights, step by step as Index.razor.cs does (with the link's booking code, if one is
-        /// given), and returns the saved booking.
+        /// given), and returns the saved booking. Auswahl, when given, is the guest's choice in the
+        /// Extraleistung step.
         /// </summary>
-        internal async Task<IBE> Buchen(DateTime Anreise, int iNaechte, string sBuchungsCode = null)
+        internal async Task<IBE> Buchen(DateTime Anreise, int iNaechte, string sBuchungsCode = null, Action<BuchbareZimmer> Auswahl = null)
         {
             IBE IBE_Temp = (await f.HomeService.Initialize_IBE(IbeFixture.sHotelId, Anreise.ToString("dd.MM.yyyy"), Anreise.AddDays(iNaechte).ToString("dd.MM.yyyy"))).Value;
             if (sBuchungsCode != null) { IBE_Temp.sBuchungsCode = sBuchungsCode; }
@@ -151,8 +152,10 @@ namespace IxneDex.IBE.Tests
             Assert.True(dGesamtpreis > 0);
 
             IBE_Temp = (await f.HomeService.Get_BuchbareExtraleistung(IBE_Temp, IbeFixture.sHotelId)).Value;
+            Auswahl?.Invoke(IBE_Temp.List_BuchbareZimmer[0]);
+            double dExtraleistungen = IBE_Temp.List_BuchbareZimmer[0].List_Extraleistungen.Sum(o => o.dPreis * o.iMenge);
             IBE_Temp = (await f.HomeService.Get_Gastdaten(IBE_Temp, IbeFixture.sHotelId)).Value;
-            Assert.Equal(dGesamtpreis, IBE_Temp.dGesamtpreis);
+            Assert.Equal(dGesamtpreis + dExtraleistungen, IBE_Temp.dGesamtpreis);
 
             // the guest's form
             IBE_Temp.enumBestellerAnrede = IxneDex.BusinessLayer.Admin.Verwaltung.EnumAnrede.Herr;
