@@ -20,6 +20,9 @@ namespace IxneDex.IBE.Blazor.Client.Pages
         [Inject]
         public IJSHelper JSHelper { get; set; }
 
+        [Inject]
+        private NavigationManager navigationManager { get; set; }
+
         public bool addRoomVisible { get; set; } = true;
 
         public bool displayPromotionInput { get; set; }
