@@ -92,6 +92,7 @@ namespace IxneDex.IBE.Tests
             // the hotel's text (BESTAETIGUNG) with every placeholder filled, the booked room's among them
             string sText = sMail.Substring(sMail.IndexOf("\n\n", StringComparison.Ordinal));
             Assert.Matches("Reservierungsnummer: " + Regex.Escape(IBE_Temp.sReservierungsNr) + "\\b", sText);
+            Assert.Contains("Reservierungscode: " + IBE_Temp.List_BuchbareZimmer[0].sReservierungsCode + "<", sText);
             Assert.Contains("Anreise: " + Anreise.ToString("dd.MM.yyyy"), sText);
             Assert.DoesNotContain("{=", sText);
         }
