@@ -348,11 +348,12 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                 }
                 else
                 {
-                    foreach (string land in Enum.GetNames(typeof(EnumLand)))
+                    IxneDex.BusinessLayer.Functions Functions_Temp = new IxneDex.BusinessLayer.Functions();
+                    foreach (EnumLand land in Enum.GetValues(typeof(EnumLand)))
                     {
                         builder.OpenElement(11, "option");
-                        builder.AddAttribute(12, "value", land);
-                        builder.AddContent(13, land);
+                        builder.AddAttribute(12, "value", land.ToString());
+                        builder.AddContent(13, Functions_Temp.Get_LandBezeichnung(land));
                         builder.CloseElement();
                     }
                 }
