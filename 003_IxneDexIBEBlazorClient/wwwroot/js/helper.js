@@ -242,7 +242,9 @@
 
             function oeffnen(input, regel, id) {
                 schliessen();
-                var gewaehlt = parseDate(input.value) || erster;
+                // An empty field, or one still holding DateTime's default (01.01.0001), opens at the first day.
+                var gewaehlt = parseDate(input.value);
+                gewaehlt = gewaehlt !== null && gewaehlt >= erster ? gewaehlt : erster;
                 var monat = new Date(gewaehlt.getFullYear(), gewaehlt.getMonth(), 1);
                 var popup = document.createElement("div");
                 popup.className = "datepicker-popup";
