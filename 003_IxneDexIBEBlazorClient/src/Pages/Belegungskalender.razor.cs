@@ -273,7 +273,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
                 alterKind10 = 0;
             }
 
-            string url = "https://ibev5.booking.example/ibe/" + sHotelId + "/calendar/" + anreise.ToString("dd-MM-yyyy") + "/" + abreise.ToString("dd-MM-yyyy");
+            string url = navigationManager.BaseUri + "ibe/" + sHotelId + "/calendar/" + anreise.ToString("dd-MM-yyyy") + "/" + abreise.ToString("dd-MM-yyyy");
 
             if (!string.IsNullOrEmpty(sKategorieId))
             {

@@ -257,7 +257,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
             {
                 // Otherwise the page rebuilds the hotel's start URL and keeps the original query
                 // string, for example "?lang=de".
-                string uri = $"https://ibe.booking-portal.example/ibe/{IBE_Temp.sHotelId}";
+                string uri = $"{navigationManager.BaseUri}ibe/{IBE_Temp.sHotelId}";
                 if (navigationManager.Uri.Contains("?"))
                     uri += $"?{navigationManager.Uri.Substring(navigationManager.Uri.IndexOf("?") + 1)}";
                 navigationManager.NavigateTo(uri, true);

@@ -203,7 +203,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
 		private async Task SendData()
 		{
 			// Adapt bookings time if needed
-			string url = "https://v5.reservation.example/ibe/" + sHotelId + "/quickcheck/" + Anreise.ToString("dd-MM-yyyy");
+			string url = navigationManager.BaseUri + "ibe/" + sHotelId + "/quickcheck/" + Anreise.ToString("dd-MM-yyyy");
 
 			if (!showDeparture)
 			{

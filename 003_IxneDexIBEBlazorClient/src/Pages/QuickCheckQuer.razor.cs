@@ -238,7 +238,7 @@ namespace IxneDex.IBE.Blazor.Client.Pages
         private async Task SendData()
         {
             // QC_Url Zielseite
-            var QC_Url = "https://ibev5.booking-portal.example/ibe/" + sHotelId + "/quickcheck/" + Anreise.ToString("dd-MM-yyyy");
+            var QC_Url = navigationManager.BaseUri + "ibe/" + sHotelId + "/quickcheck/" + Anreise.ToString("dd-MM-yyyy");
 
             // Falls DeparturPicker aus dann Anzahl der Nächte nutzen
             if (!showDeparture)
