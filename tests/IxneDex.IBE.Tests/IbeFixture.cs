@@ -6,8 +6,11 @@ using System.IO;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Bunit;
+using IxneDex.IBE.Blazor.Client.Interfaces;
 using IxneDex.IBE.Blazor.Client.Services;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace IxneDex.IBE.Tests
@@ -60,6 +63,24 @@ namespace IxneDex.IBE.Tests
                 }
                 return Dir.FullName;
             }
+        }
+
+        /// <summary>
+        /// A bUnit context for the client's pages (003): its services wired as the client's Program.cs
+        /// wires them, on an HttpClient to the server in the test process; JS calls answer nothing.
+        /// </summary>
+        public BunitContext Create_BunitContext()
+        {
+            BunitContext Context = new BunitContext();
+            Context.Services.AddScoped(sp => Factory.CreateClient());
+            Context.Services.AddScoped<IHomeService, HomeService>();
+            Context.Services.AddScoped<IAllianzService, AllianzService>();
+            Context.Services.AddScoped<IAdyenService, AdyenService>();
+            Context.Services.AddScoped<IJSHelper, JSHelper>();
+            Context.Services.AddLocalization();
+            Context.JSInterop.Mode = JSRuntimeMode.Loose;
+            Context.JSInterop.Setup<string>("Helper.getCulture").SetResult("de-DE");
+            return Context;
         }
 
         public static SqlConnection Open_Verbindung()

@@ -3,9 +3,6 @@ using System.Linq;
 using AngleSharp.Dom;
 using Bunit;
 using IxneDex.BusinessLayer.IBE.V5;
-using IxneDex.IBE.Blazor.Client.Interfaces;
-using IxneDex.IBE.Blazor.Client.Services;
-using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace IxneDex.IBE.Tests
@@ -31,15 +28,7 @@ namespace IxneDex.IBE.Tests
         [Fact]
         public void Index_ZeigtImZimmerschrittDieKategorienUndPreiseDesServers()
         {
-            using BunitContext Context = new BunitContext();
-            Context.Services.AddScoped(sp => f.Factory.CreateClient());
-            Context.Services.AddScoped<IHomeService, HomeService>();
-            Context.Services.AddScoped<IAllianzService, AllianzService>();
-            Context.Services.AddScoped<IAdyenService, AdyenService>();
-            Context.Services.AddScoped<IJSHelper, JSHelper>();
-            Context.Services.AddLocalization();
-            Context.JSInterop.Mode = JSRuntimeMode.Loose;
-            Context.JSInterop.Setup<string>("Helper.getCulture").SetResult("de-DE");
+            using BunitContext Context = f.Create_BunitContext();
 
             // a calendar link with dates and two adults opens directly at the room step
             DateTime Anreise = DateTime.Today.AddDays(50);
