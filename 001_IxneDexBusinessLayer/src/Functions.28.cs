@@ -799,7 +799,7 @@ namespace IxneDex.BusinessLayer
                         }
                     case Admin.Konfiguration.Allgemein.EnumLand.SintMaarten:
                         {
-                            return Translation.Admin.Beschriftung.SC;
+                            return Translation.Admin.Beschriftung.SX;
                         }
                     case Admin.Konfiguration.Allgemein.EnumLand.Slowakei:
                         {

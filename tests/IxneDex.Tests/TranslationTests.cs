@@ -25,5 +25,14 @@ namespace IxneDex.Tests
         {
             Assert.Equal("Reservierungsnummer", IxneDex.Translation.IBE.Beschriftung.Reservierungsnummer);
         }
+
+        [Fact]
+        public void CountryName_IsTheLabelOfItsCountry()
+        {
+            Beschriftung.Culture = new CultureInfo("de-DE");
+            IxneDex.BusinessLayer.Functions Functions_Temp = new IxneDex.BusinessLayer.Functions();
+            Assert.Equal("Österreich", Functions_Temp.Get_LandBezeichnung(IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumLand.Oesterreich));
+            Assert.Equal("Sint Maarten", Functions_Temp.Get_LandBezeichnung(IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumLand.SintMaarten));
+        }
     }
 }
