@@ -175,13 +175,13 @@ namespace IxneDex.IBE.Tests
             get { return Path.Combine(IbeFixture.sRepository, "run", "mail", "new"); }
         }
 
-        private static string[] Get_Mails()
+        internal static string[] Get_Mails()
         {
             return Directory.Exists(sMailOrdner) ? Directory.GetFiles(sMailOrdner) : new string[0];
         }
 
         /// <summary>A message of the mail stand-in as text: encoded header words and a base64 or quoted-printable body decoded.</summary>
-        private static string Lesen_Mail(string sDatei)
+        internal static string Lesen_Mail(string sDatei)
         {
             string sText = File.ReadAllText(sDatei).Replace("\r\n", "\n");
             int iTrenner = sText.IndexOf("\n\n", StringComparison.Ordinal);

@@ -200,16 +200,16 @@ namespace IxneDex.Tests
             Assert.Equal(4, (int)Inventory.Element("InvCounts").Element("InvCount").Attribute("Count"));
         }
 
-        /// <summary>A hotel of the test (its row; AllgemeinFunctions.Insert_Allgemein would mail a logo
-        /// from a fixed Windows path), its town's coordinates (so the portal asks no geo service) and
-        /// its licences as the master administrator gives them, with or without the booking engine.</summary>
+        /// <summary>A hotel as the master administrator creates it, with its town's coordinates (so the
+        /// portal asks no geo service) and its licences, with or without the booking engine.</summary>
         private static void Anlegen_Hotel(string sHotelId, string sHotelname, string sOrt, bool bIbe)
         {
-            Ausfuehren("insert HOTEL (ID, HOTEL_ID, HOTELNAME, STRASSE, ORT, INTERNET, WAEHRUNG, ANZAHL_STERNE, NUR_ANFRAGEN, GELOESCHT) values (@P0, @P1, @P2, 'Uferweg 1', @P3, @P4, 0, 3, 0, 0)", Guid.NewGuid(), sHotelId, sHotelname, sOrt, "https://" + sHotelId + ".example");
             if (Ausfuehren("select count(*) from GPSDATEN where ORT = @P0", sOrt) == 0)
             {
                 Ausfuehren("insert GPSDATEN (ID, ORT, LAND, LATITUDE, LONGITUDE) values (@P0, @P1, 'DE', '47.6', '9.5')", Guid.NewGuid(), sOrt);
             }
+            Assert.True(new AllgemeinFunctions().Insert_Allgemein(sHotelId, sHotelname, "Geheim-123", "Uferweg 1", "88000", sOrt, "", "hotel@" + sHotelId + ".example",
+                Allgemein.EnumLand.Deutschland, sUser, false, "https://" + sHotelId + ".example", "+49 7541 1"));
             Assert.True(new LizenzFunctions().Insert_Lizenz(sHotelId, sUser, bIbe));
         }
 
