@@ -81,12 +81,7 @@ namespace IxneDex.IBE.Tests
             await f.HomeService.Send_Bestaetigung(IBE_Temp, IbeFixture.sHotelId);
 
             // the guest's confirmation: to the guest, with the reservation number in its subject
-            string sMail = null;
-            for (int i = 0; i < 50 && sMail == null; i++)
-            {
-                sMail = Get_Mails().Except(Mails_Vorher).Select(Lesen_Mail).FirstOrDefault(o => o.Contains("To: " + sGastEmail));
-                if (sMail == null) { Thread.Sleep(100); }
-            }
+            string sMail = Warten_Mail(Mails_Vorher, o => o.Contains("To: " + sGastEmail));
             Assert.NotNull(sMail);
             Assert.Matches(new Regex("^Subject: .*" + Regex.Escape("(" + IBE_Temp.sReservierungsNr + ")"), RegexOptions.Multiline), sMail);
             // the hotel's text (BESTAETIGUNG) with every placeholder filled, the booked room's among them
@@ -182,6 +177,18 @@ namespace IxneDex.IBE.Tests
         internal static string[] Get_Mails()
         {
             return Directory.Exists(sMailOrdner) ? Directory.GetFiles(sMailOrdner) : new string[0];
+        }
+
+        /// <summary>The first new message of the mail stand-in (not in Mails_Vorher) that Bedingung accepts, decoded; null after 5 s.</summary>
+        internal static string Warten_Mail(string[] Mails_Vorher, Func<string, bool> Bedingung)
+        {
+            string sMail = null;
+            for (int i = 0; i < 50 && sMail == null; i++)
+            {
+                sMail = Get_Mails().Except(Mails_Vorher).Select(Lesen_Mail).FirstOrDefault(Bedingung);
+                if (sMail == null) { Thread.Sleep(100); }
+            }
+            return sMail;
         }
 
         /// <summary>A message of the mail stand-in as text: encoded header words and a base64 or quoted-printable body decoded.</summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading;
 using IxneDex.BusinessLayer.Admin.Angebotmanager;
 using IxneDex.BusinessLayer.Admin.Konfiguration;
 using IxneDex.BusinessLayer.Admin.Verwaltung;
@@ -57,7 +56,8 @@ namespace IxneDex.IBE.Tests
             };
             Assert.True(new BestaetigungFunctions().Send_BestaetigungAngebot(Anfrage, "", false, Guid.Empty, Guid.Empty));
 
-            string sMail = Warten_Mail(Mails_Vorher, sGastEmail);
+            string sMail = BuchungTests.Warten_Mail(Mails_Vorher, o => o.Contains("To: " + sGastEmail));
+            Assert.NotNull(sMail);
             Assert.Contains("Sehr geehrte Frau Angebot", sMail);
             Guid AngebotId = new Guid(Regex.Match(sMail, "/Angebote/" + IbeFixture.sHotelId + "/Angebot/true/([0-9a-f-]{36})").Groups[1].Value);
 
@@ -95,7 +95,9 @@ namespace IxneDex.IBE.Tests
                     Assert.Equal(sGastEmail, Reader.GetString(4));
                 }
             }
-            Assert.Contains("Ihre Buchung bei", Warten_Mail(Mails_Vorher, sGastEmail));
+            string sMailBuchung = BuchungTests.Warten_Mail(Mails_Vorher, o => o.Contains("To: " + sGastEmail));
+            Assert.NotNull(sMailBuchung);
+            Assert.Contains("Ihre Buchung bei", sMailBuchung);
         }
 
         [Fact]
@@ -158,22 +160,6 @@ namespace IxneDex.IBE.Tests
                 sqlCommand.Parameters.AddWithValue("@JAHR", Datum.Year);
                 return Convert.ToInt32(sqlCommand.ExecuteScalar());
             }
-        }
-
-        /// <summary>The first new message of the mail stand-in to sEmpfaenger, decoded.</summary>
-        private static string Warten_Mail(string[] Mails_Vorher, string sEmpfaenger)
-        {
-            for (int i = 0; i < 50; i++)
-            {
-                string sMail = BuchungTests.Get_Mails().Except(Mails_Vorher).Select(BuchungTests.Lesen_Mail).FirstOrDefault(o => o.Contains("To: " + sEmpfaenger));
-                if (sMail != null)
-                {
-                    return sMail;
-                }
-                Thread.Sleep(100);
-            }
-            Assert.Fail("no mail to " + sEmpfaenger);
-            return null;
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Threading.Tasks;
 using IxneDex.BusinessLayer.IBE.V5;
 using IxneDex.IBE.Blazor.Client.Services;
@@ -74,12 +73,7 @@ namespace IxneDex.IBE.Tests
             IBE_Temp = (await f.HomeService.Get_Reservierung(IBE_Temp.sReservierungsNr, sHotelId, IBE_Temp.sSprache)).Value;
             Assert.True(IBE_Temp.bBezahlt);
             await f.HomeService.Send_Bestaetigung(IBE_Temp, sHotelId);
-            string sMail = null;
-            for (int i = 0; i < 50 && sMail == null; i++)
-            {
-                sMail = BuchungTests.Get_Mails().Except(Mails_Vorher).Select(BuchungTests.Lesen_Mail).FirstOrDefault(o => Regex.IsMatch(o, "^Subject: .*" + Regex.Escape("(" + IBE_Temp.sReservierungsNr + ")"), RegexOptions.Multiline));
-                if (sMail == null) { Thread.Sleep(100); }
-            }
+            string sMail = BuchungTests.Warten_Mail(Mails_Vorher, o => Regex.IsMatch(o, "^Subject: .*" + Regex.Escape("(" + IBE_Temp.sReservierungsNr + ")"), RegexOptions.Multiline));
             Assert.NotNull(sMail);
         }
 
