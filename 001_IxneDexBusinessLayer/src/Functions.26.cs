@@ -119,7 +119,14 @@ namespace IxneDex.BusinessLayer
             try
             {
                 string sKey = "YOUR_BING_MAPS_KEY";
-                string sRequest = "http://dev.virtualearth.net/REST/v1/Locations?locality=" + sOrt + "&o=xml&include=ciso2&key=" + sKey;
+                // The geocoding service's address is the setting "GeoServiceUrl" (appSettings); without it,
+                // the service's own address.
+                string sUrl = "http://dev.virtualearth.net/REST/v1/Locations";
+                if (System.Configuration.ConfigurationManager.AppSettings["GeoServiceUrl"] != null)
+                {
+                    sUrl = System.Configuration.ConfigurationManager.AppSettings["GeoServiceUrl"];
+                }
+                string sRequest = sUrl + "?locality=" + sOrt + "&o=xml&include=ciso2&key=" + sKey;
                 string sResponse = Get_XmlResponse(sRequest);
 
                 XmlSerializer Response_Serialize = new XmlSerializer(typeof(Geodaten.Response));

@@ -26,23 +26,28 @@ namespace IxneDex.Tests
         }
 
         [Fact]
-        public void Insert_Allgemein_NeuesHotel_SendetDieWillkommensmailMitLogo()
+        public void Insert_Allgemein_NeuesHotel_SendetDieWillkommensmailMitLogoUndSpeichertDieKoordinatenDesOrts()
         {
-            // the town's coordinates are known, so no geocoding service is asked
-            using (SqlConnection sqlConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString))
-            {
-                sqlConnection.Open();
-                SqlCommand sqlCommand = new SqlCommand("insert GPSDATEN (ID, ORT, LAND, LATITUDE, LONGITUDE) values (@ID, @ORT, 'DE', '47.65', '9.48')", sqlConnection);
-                sqlCommand.Parameters.AddWithValue("@ID", Guid.NewGuid());
-                sqlCommand.Parameters.AddWithValue("@ORT", "Friedrichshafen");
-                sqlCommand.ExecuteNonQuery();
-            }
             // run/mail beside run/logs (test.sh)
             string sMailOrdner = Path.Combine(ConfigurationManager.AppSettings["LogOrdner"], "..", "mail", "new");
             string sEmail = sHotelId + "@neues-hotel.example";
 
-            Assert.True(new AllgemeinFunctions().Insert_Allgemein(sHotelId, "Hotel Seeblick", "Geheim-123", "Uferweg 2", "88045", "Friedrichshafen", "",
-                sEmail, Allgemein.EnumLand.Deutschland, "test", true, "https://www.neues-hotel.example", "+49 7541 1111"));
+            // Meersburg is not in GPSDATEN yet: its coordinates come from the geocoding service (stubs/Geodaten)
+            Assert.True(new AllgemeinFunctions().Insert_Allgemein(sHotelId, "Hotel Seeblick", "Geheim-123", "Uferweg 2", "88709", "Meersburg", "",
+                sEmail, Allgemein.EnumLand.Deutschland, "test", true, "https://www.neues-hotel.example", "+49 7532 1111"));
+            using (SqlConnection sqlConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString))
+            {
+                sqlConnection.Open();
+                SqlCommand sqlCommand = new SqlCommand("select LAND, LATITUDE, LONGITUDE from GPSDATEN where ORT = @ORT", sqlConnection);
+                sqlCommand.Parameters.AddWithValue("@ORT", "Meersburg");
+                using (SqlDataReader Reader = sqlCommand.ExecuteReader())
+                {
+                    Assert.True(Reader.Read());
+                    Assert.Equal("DE", Reader.GetString(0));
+                    Assert.StartsWith("47.69", Reader.GetString(1));
+                    Assert.StartsWith("9.27", Reader.GetString(2));
+                }
+            }
 
             Assert.Equal("Hotel Seeblick", new AllgemeinFunctions().Get_Allgemein(sHotelId).sHotelname);
             string sMail = Directory.GetFiles(sMailOrdner).Select(File.ReadAllText).SingleOrDefault(o => o.Contains("To: " + sEmail));

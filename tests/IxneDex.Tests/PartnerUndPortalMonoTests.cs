@@ -114,6 +114,29 @@ namespace IxneDex.Tests
         }
 
         [Fact]
+        public void Portalsuche_NachOrt_ListetDieHotelsImUmkreisVon20Km()
+        {
+            // two hotels with their coordinates as the administrator enters them: one 4 km from Hagnau, one
+            // 22 km away; Hagnau is not in GPSDATEN
+            Anlegen_Hotel("h22-nah", "Hotel Seeterrasse", "H22-Seeufer", true, "47.69419,9.27113");
+            Anlegen_Hotel("h22-fern", "Hotel Hinterland", "H22-Hinterland", true, "47.84,9.49");
+            string sAnreise = DateTime.Today.AddDays(260).ToString("dd.MM.yyyy");
+            string sAbreise = DateTime.Today.AddDays(262).ToString("dd.MM.yyyy");
+
+            Home Home_Temp = new HotelsFunctions().Get_Hotelliste(new Home { sOrt = "Hagnau", sAnreise = sAnreise, sAbreise = sAbreise }, "");
+
+            BusinessLayer.Portal.Hotel Hotel_Temp = Assert.Single(Home_Temp.L_HF, o => o.sHotelId == "h22-nah");
+            Assert.InRange(Hotel_Temp.dEntfernung, 3, 5);
+            Assert.DoesNotContain(Home_Temp.L_HF, o => o.sHotelId == "h22-fern");
+            Assert.Equal(1, Ausfuehren("select count(*) from GPSDATEN where ORT = @P0 and LATITUDE like '47.67%'", "Hagnau"));
+
+            // a town that no list knows: kept without coordinates, so no hotel is near it
+            Home_Temp = new HotelsFunctions().Get_Hotelliste(new Home { sOrt = "H22-Nirgendwo", sAnreise = sAnreise, sAbreise = sAbreise }, "");
+            Assert.Empty(Home_Temp.L_HF);
+            Assert.Equal(1, Ausfuehren("select count(*) from GPSDATEN where ORT = @P0 and LATITUDE = ''", "H22-Nirgendwo"));
+        }
+
+        [Fact]
         public void Cultuzz_LegtDieZuordnungenAnUndSpeichertIhreCodes()
         {
             const string sHotelId = "h18b-cultuzz";
@@ -200,15 +223,12 @@ namespace IxneDex.Tests
             Assert.Equal(4, (int)Inventory.Element("InvCounts").Element("InvCount").Attribute("Count"));
         }
 
-        /// <summary>A hotel as the master administrator creates it, with its town's coordinates (so the
-        /// portal asks no geo service) and its licences, with or without the booking engine.</summary>
-        private static void Anlegen_Hotel(string sHotelId, string sHotelname, string sOrt, bool bIbe)
+        /// <summary>A hotel as the master administrator creates it (its town's coordinates come from the
+        /// geocoding service, stubs/Geodaten, which knows no made-up town), its coordinates when given, and
+        /// its licences, with or without the booking engine.</summary>
+        private static void Anlegen_Hotel(string sHotelId, string sHotelname, string sOrt, bool bIbe, string sGps = "")
         {
-            if (Ausfuehren("select count(*) from GPSDATEN where ORT = @P0", sOrt) == 0)
-            {
-                Ausfuehren("insert GPSDATEN (ID, ORT, LAND, LATITUDE, LONGITUDE) values (@P0, @P1, 'DE', '47.6', '9.5')", Guid.NewGuid(), sOrt);
-            }
-            Assert.True(new AllgemeinFunctions().Insert_Allgemein(sHotelId, sHotelname, "Geheim-123", "Uferweg 1", "88000", sOrt, "", "hotel@" + sHotelId + ".example",
+            Assert.True(new AllgemeinFunctions().Insert_Allgemein(sHotelId, sHotelname, "Geheim-123", "Uferweg 1", "88000", sOrt, sGps, "hotel@" + sHotelId + ".example",
                 Allgemein.EnumLand.Deutschland, sUser, false, "https://" + sHotelId + ".example", "+49 7541 1"));
             Assert.True(new LizenzFunctions().Insert_Lizenz(sHotelId, sUser, bIbe));
         }
