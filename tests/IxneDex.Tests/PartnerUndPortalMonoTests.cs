@@ -134,6 +134,14 @@ namespace IxneDex.Tests
             Home_Temp = new HotelsFunctions().Get_Hotelliste(new Home { sOrt = "H22-Nirgendwo", sAnreise = sAnreise, sAbreise = sAbreise }, "");
             Assert.Empty(Home_Temp.L_HF);
             Assert.Equal(1, Ausfuehren("select count(*) from GPSDATEN where ORT = @P0 and LATITUDE = ''", "H22-Nirgendwo"));
+
+            // the start list without a town: the default town München, found under its German name, lists the
+            // hotel in Garching, 14 km from its centre
+            Anlegen_Hotel("h25-garching", "Hotel Isarauen", "H25-Vorort", true, "48.25,11.65");
+            Home_Temp = new HotelsFunctions().Get_Hotelliste(new Home { sOrt = "", sAnreise = sAnreise, sAbreise = sAbreise }, "");
+            Assert.Equal("München", Home_Temp.sOrt);
+            Assert.InRange(Assert.Single(Home_Temp.L_HF, o => o.sHotelId == "h25-garching").dEntfernung, 12, 16);
+            Assert.Equal(1, Ausfuehren("select count(*) from GPSDATEN where ORT = @P0 and LATITUDE like '48.13%' and LONGITUDE like '11.57%'", "München"));
         }
 
         [Fact]
