@@ -178,6 +178,7 @@ namespace IxneDex.BusinessLayer.Admin.Angebotmanager
                                             + "', PLZ_PFLICHTFELD='" + Angebotmanager_Temp.bPlzPF + "', ORT_SICHTBAR='" + Angebotmanager_Temp.bOrtSB + "', ORT_PFLICHTFELD='" + Angebotmanager_Temp.bOrtPF 
                                             + "', LAND_SICHTBAR='" + Angebotmanager_Temp.bLandSB + "', LAND_PFLICHTFELD='" + Angebotmanager_Temp.bLandPF + "', TELEFON_SICHTBAR='" + Angebotmanager_Temp.bTelefonSB
                                             + "', TELEFON_PFLICHTFELD='" + Angebotmanager_Temp.bTelefonPF + "', FAX_SICHTBAR='" + Angebotmanager_Temp.bFaxSB + "', FAX_PFLICHTFELD='" + Angebotmanager_Temp.bFaxPF
+                                            + "', EMAIL_SICHTBAR='" + Angebotmanager_Temp.bEmailSB + "', EMAIL_PFLICHTFELD='" + Angebotmanager_Temp.bEmailPF
                                             + "', BLACKOUT_MONTAG='" + Angebotmanager_Temp.bBlackoutMontag + "', BLACKOUT_MONTAG_VON='" + functions.Check_Eingaben(Angebotmanager_Temp.sBlackoutMontagVon, true, -1) 
                                             + "', BLACKOUT_MONTAG_BIS='" + functions.Check_Eingaben(Angebotmanager_Temp.sBlackoutMontagBis, true, -1) + "', BLACKOUT_DIENSTAG='" + Angebotmanager_Temp.bBlackoutDienstag 
                                             + "', BLACKOUT_DIENSTAG_VON='" + functions.Check_Eingaben(Angebotmanager_Temp.sBlackoutDienstagVon, true, -1) + "', BLACKOUT_DIENSTAG_BIS='" + functions.Check_Eingaben(Angebotmanager_Temp.sBlackoutDienstagBis, true, -1)
