@@ -156,6 +156,9 @@ namespace IxneDex.BusinessLayer.Admin.Arrangements
                                 };
                                 Preise.L_K.Add(ArrangementKategorie_Temp);
 
+                                if (ArrangementKategorie_Temp.iMax > Arrangement.iMax)
+                                    ArrangementKategorie_Temp.iMax = Arrangement.iMax;
+
                                 // Preislisten.iMin and iMax start at 100 and 0, so the first
                                 // category always replaces them. With no categories they stay 100
                                 // and 0.
@@ -1727,10 +1730,10 @@ namespace IxneDex.BusinessLayer.Admin.Arrangements
                                         // Pro Kategorie die vorhandene Anzahl Personen prüfen, bei nicht gefundenen Personen einfügen
                                         if (Preislisten_Temp.L_P[iJahr].L_PA[iArrangement].L_K[iListKategorie].L_P != null)
                                         {
-                                            // Uses the category's iMax. In the month overloads
-                                            // this value has already been capped at the
-                                            // arrangement's maximum, so no rows are created above
-                                            // it.
+                                            // Uses the category's iMax. In Get_Preisliste and the
+                                            // month overloads this value has already been capped
+                                            // at the arrangement's maximum, so no rows are created
+                                            // above it.
                                             for (int iBelegung = 1; iBelegung <= Preislisten_Temp.L_P[iJahr].L_PA[iArrangement].L_K[iListKategorie].iMax; iBelegung++)
                                             {
                                                 if (Preislisten_Temp.L_P[iJahr].L_PA[iArrangement].L_K[iListKategorie].L_P.FirstOrDefault(o => o.iAnz == iBelegung) == null)
