@@ -1401,6 +1401,7 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
                         "BEZEICHNUNG_PERSONEN='" + Allgemein_Temp.bBezeichnungPersonen + "', " +
                         "ONEPAGE='" + Allgemein_Temp.bOnePage + "', " +
                         "DEUTSCH='" + Allgemein_Temp.bDe + "', " +
+                        "ENGLISCH='" + Allgemein_Temp.bEn + "', " +
                         "FRANZOESISCH='" + Allgemein_Temp.bFr + "', " +
                         "ITALIENISCH='" + Allgemein_Temp.bIt + "', " +
                         "NIEDERLAENDISCH='" + Allgemein_Temp.bNl + "', " +
@@ -1900,7 +1901,7 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
                 email.ReplyToList.Add(new MailAddress(Common.sEmailNoreply));
 
                 //Empfänger
-                if (bBestaetigung == true)
+                if (bBestaetigung == true && !String.IsNullOrWhiteSpace(sEmail) && new EmailAddressAttribute().IsValid(sEmail))
                 {
                     email.To.Add(sEmpfaenger);
                     email.Bcc.Add(new MailAddress("info@hoteldesk.example"));
