@@ -134,7 +134,7 @@ namespace IxneDex.BusinessLayer.Admin.Konfiguration
       {
         if (Kinderpreisstufen_Temp != null)
         {
-          if (cSqlFunction.Get_DataFromDatabase("select top 1 * from KINDERPREISSTUFEN where HOTEL_ID='" + cFunctions.Check_Eingaben(Kinderpreisstufen_Temp.sHotelId, true, -1) + "' and ID <> '" + Kinderpreisstufen_Temp.Id + "' and (KINDERPREISSTUFE_VON <= '" + Kinderpreisstufen_Temp.iVon + "' and KINDERPREISSTUFE_BIS >= '" + Kinderpreisstufen_Temp.iVon + "' or KINDERPREISSTUFE_VON <= '" + Kinderpreisstufen_Temp.iBis + "' and KINDERPREISSTUFE_BIS >= '" + Kinderpreisstufen_Temp.iBis + "')").Rows.Count == 0)
+          if (cSqlFunction.Get_DataFromDatabase("select top 1 * from KINDERPREISSTUFEN where HOTEL_ID='" + cFunctions.Check_Eingaben(Kinderpreisstufen_Temp.sHotelId, true, -1) + "' and ID <> '" + Kinderpreisstufen_Temp.Id + "' and (KINDERPREISSTUFE_VON <= '" + Kinderpreisstufen_Temp.iBis + "' and KINDERPREISSTUFE_BIS >= '" + Kinderpreisstufen_Temp.iVon + "')").Rows.Count == 0)
           {
             if (Kinderpreisstufen_Temp.iVon < Kinderpreisstufen_Temp.iBis)
             {
