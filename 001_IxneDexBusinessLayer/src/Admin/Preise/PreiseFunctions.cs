@@ -791,6 +791,11 @@ namespace IxneDex.BusinessLayer.Admin.Preise
                         {                            
                             for (int iYear = Preisliste_Temp.Ausfuellhilfe_Von.Year; iYear <= Preisliste_Temp.Ausfuellhilfe_Bis.Year; iYear++)
                             {
+                                if (iYear != Preisliste_Temp.iJahr)
+                                {
+                                    Get_Preiseliste(sHotelId, sUser, iYear);
+                                }
+
                                 #region Verfuegbarkeiten
                                 try
                                 {
@@ -851,7 +856,7 @@ namespace IxneDex.BusinessLayer.Admin.Preise
                                             }
                                         }
 
-                                        sSql = sSql + " GEAENDERT_VON='" + myFunctions.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where ID='" + Preisliste_Temp.L_P[iListPreise].Id + "' and HOTEL_ID='" + myFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
+                                        sSql = sSql + " GEAENDERT_VON='" + myFunctions.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where KATEGORIE_ID='" + Preisliste_Temp.L_P[iListPreise].KId + "' and JAHR='" + iYear.ToString() + "' and HOTEL_ID='" + myFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
 
                                         myDatabaseFunctions.Save_DataToDatabase(sSql, false);
                                     }
@@ -913,7 +918,7 @@ namespace IxneDex.BusinessLayer.Admin.Preise
                                                     }
                                                 }
 
-                                                sSql = sSql + " GEAENDERT_VON='" + myFunctions.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where ID='" + Preisliste_Temp.L_P[iListPreise].L_P[iListPerson].Id + "' and HOTEL_ID='" + myFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
+                                                sSql = sSql + " GEAENDERT_VON='" + myFunctions.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where KATEGORIE_ID='" + Preisliste_Temp.L_P[iListPreise].KId + "' and PREISTYP='0' and PERSONENANZAHL='" + Preisliste_Temp.L_P[iListPreise].L_P[iListPerson].iAnz + "' and JAHR='" + iYear.ToString() + "' and HOTEL_ID='" + myFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
 
                                                 myDatabaseFunctions.Save_DataToDatabase(sSql, false);
                                             }
@@ -977,7 +982,7 @@ namespace IxneDex.BusinessLayer.Admin.Preise
                                                     }
                                                 }
 
-                                                sSql = sSql + " GEAENDERT_VON='" + myFunctions.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where ID='" + Preisliste_Temp.L_P[iListPreise].L_Kps[iListKinderpreisstufe].Id + "' and HOTEL_ID='" + myFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
+                                                sSql = sSql + " GEAENDERT_VON='" + myFunctions.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where KATEGORIE_ID='" + Preisliste_Temp.L_P[iListPreise].KId + "' and PREISTYP='1' and KINDERPREISSTUFE_ID='" + Preisliste_Temp.L_P[iListPreise].L_Kps[iListKinderpreisstufe].KId + "' and JAHR='" + iYear.ToString() + "' and HOTEL_ID='" + myFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
 
                                                 myDatabaseFunctions.Save_DataToDatabase(sSql, false);
                                             }
@@ -1347,7 +1352,7 @@ namespace IxneDex.BusinessLayer.Admin.Preise
                                 Preisliste_Temp.L_P[i].L_Kps = Preisliste_Temp.L_P[i].L_Kps.OrderBy(o => o.iVon).ToList();
                             }
 
-                            if (Preisliste_Temp.L_P[i].L_V != null && Preisliste_Temp.L_P[i].L_V.Count == 0)
+                            if (Preisliste_Temp.L_P[i].L_V != null && Preisliste_Temp.L_P[i].L_V.Count == 0 && Preisliste_Temp.L_P[i].Id == System.Guid.Empty)
                             {
                                 Insert_Verfuegbarkeiten(ref Preisliste_Temp, Preisliste_Temp.L_P[i].KId, Preisliste_Temp.iJahr, Preisliste_Temp.L_P[i].sHotelId, sUser);
                             }
