@@ -706,10 +706,10 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
 
             try
             {
-                // Stored calendar rows are read only for an existing programme that is not valid
-                // throughout. Otherwise a calendar for the current year and the next two is built
-                // in memory, with every day set to bDurchgehendGueltig.
-                if (BonusId != Guid.Empty && !Bonus_Temp.bDurchgehendGueltig)
+                // Stored calendar rows are read for an existing programme; for one valid
+                // throughout every day is shown active. Otherwise a calendar for the current year
+                // and the next two is built in memory, with every day set to bDurchgehendGueltig.
+                if (BonusId != Guid.Empty)
                 {
                     // Limits the rows to the current year and the next two, ordered by year. Years
                     // outside this window stay in the table but are not loaded.
@@ -737,7 +737,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                             string sFeld = "TAG" + iTag.ToString().PadLeft(3, '0');
                             DateTime dtDatum1 = new DateTime(Convert.ToInt32(objFunctions.Check_NullValues(dtZulassen.Rows[i1]["JAHR"], "INT")), 1, 1);
                             DateTime dtDatum = dtDatum1.AddDays(iTag - 1);
-                            bool bFeld = Convert.ToBoolean(objFunctions.Check_NullValues(dtZulassen.Rows[i1][sFeld], "BOOL"));
+                            bool bFeld = Bonus_Temp.bDurchgehendGueltig || Convert.ToBoolean(objFunctions.Check_NullValues(dtZulassen.Rows[i1][sFeld], "BOOL"));
                             // Skips days that roll into the following year. This only happens for
                             // TAG366 in a non-leap year.
                             if (dtDatum.Year == Convert.ToInt32(objFunctions.Check_NullValues(dtZulassen.Rows[i1]["JAHR"], "INT")))
@@ -819,9 +819,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                         }
                     }
                 }
-                // Year rows are added only when L_Z exists. For programmes valid throughout, the
-                // calendar was built in memory, so these year rows already exist on L_Z and
-                // nothing is inserted.
+                // Year rows are added only when L_Z exists.
                 if (Bonus_Temp.L_Z != null)
                 {
                     // Covers the current year and the next two, matching the window used when
@@ -838,7 +836,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                                 iJahr = iJahr
                             };
                             // The new year row is inserted before its days are filled in memory.
-                            // The in-memory days all start inactive.
+                            // The in-memory days all start as bDurchgehendGueltig.
                             objFunctions.Insert_Aktiv(id, Bonus_Temp.Id, Z, "BONUS_AKTIV", "BONUS_ID", Bonus_Temp.sHotelId, sUser);
                             DateTime dtDatum = new DateTime(iJahr, 1, 1);
                             if (Z.iJahr == DateTime.Now.Year)
@@ -847,7 +845,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                             }
                             for (DateTime i3 = dtDatum; i3 <= new DateTime(iJahr, 12, 31); i3 = i3.AddDays(1.0))
                             {
-                                objFunctions.Add_Aktiv(ref Z, i3, false);
+                                objFunctions.Add_Aktiv(ref Z, i3, Bonus_Temp.bDurchgehendGueltig);
                             }
                             Bonus_Temp.L_Z.Add(Z);
                         }
