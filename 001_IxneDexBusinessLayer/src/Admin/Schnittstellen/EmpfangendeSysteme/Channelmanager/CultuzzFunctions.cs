@@ -134,7 +134,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                                                 ABREISE='" + Cultuzz_Temp.bAbreise.ToString() + @"',
                                                 RESERVIERUNGEN='" + Cultuzz_Temp.bReservierungen.ToString() + @"',
                                                 PREISART_AUFPREIS='" + ((int)Cultuzz_Temp.enumPreisart).ToString() + @"',
-                                                AUFPREIS='" + Cultuzz_Temp.dAufpreis.ToString() + @"',
+                                                AUFPREIS='" + Cultuzz_Temp.dAufpreis.ToString().Replace(",", ".") + @"',
                                                 GEAENDERT_VON='" + fClassFunctions.Check_Eingaben(sUser, true) + @"',
                                                 GEAENDERT_DATUM='" + DateTime.Now.ToString() + @"'
                                             where ID='" + Cultuzz_Temp.Id + @"'";
@@ -168,7 +168,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                                                     '" + Cultuzz_Temp.bAbreise.ToString() + @"', 
                                                     '" + Cultuzz_Temp.bReservierungen.ToString() + @"', 
                                                     '" + ((int)Cultuzz_Temp.enumPreisart).ToString() + @"', 
-                                                    '" + Cultuzz_Temp.dAufpreis.ToString() + @"', 
+                                                    '" + Cultuzz_Temp.dAufpreis.ToString().Replace(",", ".") + @"', 
                                                     '" + fClassFunctions.Check_Eingaben(sUser, true) + @"', 
                                                     '" + DateTime.Now.ToString() + @"'
                                                 )";
