@@ -353,7 +353,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                             "   '" + Lanlavik_Temp.bAbreise + "', " +
                             "   '" + Lanlavik_Temp.bReservierungen + "', " +
                             "   '" + (int)Lanlavik_Temp.enumPreisart + "', " +
-                            "   '" + Lanlavik_Temp.dAufpreis + "', " +
+                            "   '" + Lanlavik_Temp.dAufpreis.ToString().Replace(",", ".") + "', " +
                             "   '" + Functions.Check_Eingaben(Lanlavik_Temp.sRateCodeStandard, true, -1).Trim() + "', " +
                             "   '" + Lanlavik_Temp.bArrangement + "', " +
                             "   '" + Lanlavik_Temp.bKinderpreise + "', " +
@@ -410,7 +410,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                             "   RESERVIERUNGEN='" + Lanlavik_Temp.bReservierungen + "', " +
                             "   ARRANGEMENTS='" + Lanlavik_Temp.bArrangement + "', " +
                             "   PREISART_AUFPREIS='" + (int)Lanlavik_Temp.enumPreisart + "', " +
-                            "   AUFPREIS='" + Lanlavik_Temp.dAufpreis + "', " +
+                            "   AUFPREIS='" + Lanlavik_Temp.dAufpreis.ToString().Replace(",", ".") + "', " +
                             "   GEAENDERT_VON='" + Functions.Check_Eingaben(sUser, true, -1) + "', " +
                             "   GEAENDERT_DATUM='" + DateTime.Now + "' " +
                             "   where ID='" + Lanlavik_Temp.Id + "'";
