@@ -409,7 +409,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                             Feratel_Temp.bAbreise.ToString() + @"', '" +
                             Feratel_Temp.bReservierungen.ToString() + @"', '" +
                             ((int)Feratel_Temp.enumPreisart).ToString() + @"', '" +
-                            Feratel_Temp.dAufpreis.ToString() + @"', '" +
+                            Feratel_Temp.dAufpreis.ToString().Replace(",", ".") + @"', '" +
                             Feratel_Temp.VerpflegungPreisId.ToString() + @"', '" +
                             ex.Check_Eingaben(sUser, true) + @"', '" +
                             DateTime.Now.ToString() + @"')";
@@ -465,7 +465,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                             @"', ABREISE='" + Feratel_Temp.bAbreise.ToString() +
                             @"', RESERVIERUNGEN='" + Feratel_Temp.bReservierungen.ToString() +
                             @"', PREISART_AUFPREIS='" + ((int)Feratel_Temp.enumPreisart).ToString() +
-                            @"', AUFPREIS='" + Feratel_Temp.dAufpreis.ToString() +
+                            @"', AUFPREIS='" + Feratel_Temp.dAufpreis.ToString().Replace(",", ".") +
                             @"', VERPFLEGUNG_PREIS_ID='" + Feratel_Temp.VerpflegungPreisId.ToString() +
                             @"', GEAENDERT_VON='" + ex.Check_Eingaben(sUser, true) + @"', GEAENDERT_DATUM='" + DateTime.Now.ToString() + @"' where ID='" + Feratel_Temp.Id.ToString() + @"'";
 
