@@ -120,7 +120,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                                                 + "', ABREISE='" + HotelNetSolutions_Temp.bAbreise
                                                 + "', RESERVIERUNGEN='" + HotelNetSolutions_Temp.bReservierungen
                                                 + "', PREISART_AUFPREIS='" + (int)HotelNetSolutions_Temp.enumPreisart
-                                                + "', AUFPREIS='" + HotelNetSolutions_Temp.dAufpreis
+                                                + "', AUFPREIS='" + HotelNetSolutions_Temp.dAufpreis.ToString().Replace(",", ".")
                                                 + "', GEAENDERT_VON='" + functions.Check_Eingaben(sUser, true, -1)
                                                 + "', GEAENDERT_DATUM='" + DateTime.Now
                                                 + "' where ID='" + HotelNetSolutions_Temp.Id + "'";
@@ -152,7 +152,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                                                 + HotelNetSolutions_Temp.bAbreise + "', '"
                                                 + HotelNetSolutions_Temp.bReservierungen + "', '"
                                                 + (int)HotelNetSolutions_Temp.enumPreisart + "', '"
-                                                + HotelNetSolutions_Temp.dAufpreis + "', '"
+                                                + HotelNetSolutions_Temp.dAufpreis.ToString().Replace(",", ".") + "', '"
                                                 + functions.Check_Eingaben(sUser, true, -1) + "', '"
                                                 + DateTime.Now
                                                 + "')";
