@@ -136,7 +136,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
               sSQL += ", ABREISE='" + ImWeb_Temp.bAbreise + "'";
               sSQL += ", RESERVIERUNGEN='" + ImWeb_Temp.bReservierungen + "'";
               sSQL += ", PREISART_AUFPREIS='" + (int)ImWeb_Temp.enumPreisart + "'";
-              sSQL += ", AUFPREIS='" + ImWeb_Temp.dAufpreis + "'";
+              sSQL += ", AUFPREIS='" + ImWeb_Temp.dAufpreis.ToString().Replace(",", ".") + "'";
               sSQL += ", GEAENDERT_VON='" + z.Check_Eingaben(sUser, true) + "'";
               sSQL += ", GEAENDERT_DATUM='" + System.DateTime.Now + "'";
 
@@ -172,7 +172,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
               sSQL += ", '" + ImWeb_Temp.bAbreise + "'";
               sSQL += ", '" + ImWeb_Temp.bReservierungen + "'";
               sSQL += ", '" + (int)ImWeb_Temp.enumPreisart + "'";
-              sSQL += ", '" + ImWeb_Temp.dAufpreis + "'";
+              sSQL += ", '" + ImWeb_Temp.dAufpreis.ToString().Replace(",", ".") + "'";
               sSQL += ", '" + z.Check_Eingaben(sUser, true) + "'";
               sSQL += ", '" + System.DateTime.Now + "')";
 
