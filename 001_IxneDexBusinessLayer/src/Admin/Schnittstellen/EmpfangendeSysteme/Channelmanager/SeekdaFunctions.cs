@@ -170,7 +170,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                             Seekda_Temp.bReservierungen.ToString() + "', '" +
                             Seekda_Temp.bArrangement.ToString() + "', '" +
                             ((int)Seekda_Temp.enumPreisart).ToString() + "', '" +
-                            Seekda_Temp.dAufpreis.ToString() + "', '" +
+                            Seekda_Temp.dAufpreis.ToString().Replace(",", ".") + "', '" +
                             clsFunctions.Check_Eingaben(sUser, true) + "', '" +
                             DateTime.Now.ToString() + "')";
 
@@ -236,7 +236,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                             Seekda_Temp.bReservierungen.ToString() + "', ARRANGEMENTS='" +
                             Seekda_Temp.bArrangement.ToString() + "', PREISART_AUFPREIS='" +
                             ((int)Seekda_Temp.enumPreisart).ToString() + "', AUFPREIS='" +
-                            Seekda_Temp.dAufpreis.ToString() + "', GEAENDERT_VON='" +
+                            Seekda_Temp.dAufpreis.ToString().Replace(",", ".") + "', GEAENDERT_VON='" +
                             clsFunctions.Check_Eingaben(sUser, true) + "', GEAENDERT_DATUM='" +
                             DateTime.Now.ToString() + "' where ID='" +
                             Seekda_Temp.Id.ToString() + "'";
