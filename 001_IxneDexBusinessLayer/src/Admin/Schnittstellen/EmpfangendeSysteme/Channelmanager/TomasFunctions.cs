@@ -279,7 +279,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                         string sSql = @"insert SCHNITTSTELLE_TOMAS (ID, HOTEL_ID, AKTIV, HOTELID_TOMAS, PREISE, VERFUEGBARKEITEN, MINDESTAUFENTHALT, ANREISE, ABREISE, RESERVIERUNGEN, PREISART_AUFPREIS, AUFPREIS, RATECODE_STANDARD, TERMINAL_ID, BENUTZER, PASSWORT, PREISART_PREISE, GEAENDERT_VON, GEAENDERT_DATUM) values ('" + Tomas_Temp.Id + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sHotelId, true, -1) + "', '" +
                         Tomas_Temp.bAktiv + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sHotelIdTomas, true, -1).Trim() + "', '" + Tomas_Temp.bPreise + "', '" +
                         Tomas_Temp.bVerfuegbarkeiten + "', '" + Tomas_Temp.bMindestaufenthalt + "', '" + Tomas_Temp.bAnreise + "', '" + Tomas_Temp.bAbreise + "', '" + Tomas_Temp.bReservierungen + "', '" + (int)Tomas_Temp.enumPreisart + "', '" +
-                        Tomas_Temp.dAufpreis + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sRateCodeStandard, true, -1) + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sTerminalId, true, -1) + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sBenutzer, true, -1) + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sPasswort, true, -1) + "', '" + (int)Tomas_Temp.enumPreisartTomas + "', '" +
+                        Tomas_Temp.dAufpreis.ToString().Replace(",", ".") + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sRateCodeStandard, true, -1) + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sTerminalId, true, -1) + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sBenutzer, true, -1) + "', '" + objFunctions.Check_Eingaben(Tomas_Temp.sPasswort, true, -1) + "', '" + (int)Tomas_Temp.enumPreisartTomas + "', '" +
                         objFunctions.Check_Eingaben(sUser, true, -1) + "', '" + DateTime.Now + "')";
 
                         objSqlFunctions.Save_DataToDatabase(sSql, false);
@@ -329,7 +329,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                                     "', MINDESTAUFENTHALT='" + Tomas_Temp.bMindestaufenthalt + "', ANREISE='" + Tomas_Temp.bAnreise +
                                     "', ABREISE='" + Tomas_Temp.bAbreise + "', RESERVIERUNGEN='" + Tomas_Temp.bReservierungen + "', PREISART_AUFPREIS='" +
                             (int)Tomas_Temp.enumPreisart + "', AUFPREIS='" +
-                                    Tomas_Temp.dAufpreis + "', TERMINAL_ID='" + objFunctions.Check_Eingaben(Tomas_Temp.sTerminalId, true, -1) + "', BENUTZER='" + objFunctions.Check_Eingaben(Tomas_Temp.sBenutzer, true, -1) + "', PASSWORT='" + objFunctions.Check_Eingaben(Tomas_Temp.sPasswort, true, -1) + "', PREISART_PREISE='" + (int)Tomas_Temp.enumPreisartTomas + "', GEAENDERT_VON='" +
+                                    Tomas_Temp.dAufpreis.ToString().Replace(",", ".") + "', TERMINAL_ID='" + objFunctions.Check_Eingaben(Tomas_Temp.sTerminalId, true, -1) + "', BENUTZER='" + objFunctions.Check_Eingaben(Tomas_Temp.sBenutzer, true, -1) + "', PASSWORT='" + objFunctions.Check_Eingaben(Tomas_Temp.sPasswort, true, -1) + "', PREISART_PREISE='" + (int)Tomas_Temp.enumPreisartTomas + "', GEAENDERT_VON='" +
                                     objFunctions.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now + "' where " +
                                     "ID='" + Tomas_Temp.Id + "'";
 
