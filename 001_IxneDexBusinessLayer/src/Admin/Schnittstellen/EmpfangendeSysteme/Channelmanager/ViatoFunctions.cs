@@ -126,7 +126,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                             string _sql_Temp1 = "update SCHNITTSTELLE_VIATO set AKTIV='" + Viato_Temp.bAktiv + "', HOTELID_VIATO='" + _Functions_BL.Check_Eingaben(Viato_Temp.sHotelIdViato, true, -1).Trim() + "', " +
                                                     "CHANNELMANAGER_ID='" + _Functions_BL.Check_Eingaben(Viato_Temp.sRequestorId, true, -1).Trim() + "', PREISE='" + Viato_Temp.bPreise + "', VERFUEGBARKEITEN='" + Viato_Temp.bVerfuegbarkeiten + "', " +
                                                     "MINDESTAUFENTHALT='" + Viato_Temp.bMindestaufenthalt + "', ANREISE='" + Viato_Temp.bAnreise + "', ABREISE='" + Viato_Temp.bAbreise + "', RESERVIERUNGEN='" + Viato_Temp.bReservierungen + "', " +
-                                                    "PREISART_AUFPREIS='" + Convert.ToInt32(Viato_Temp.enumPreisart) + "', AUFPREIS='" + Viato_Temp.dAufpreis + "', GEAENDERT_VON='" + _Functions_BL.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now + "' " +
+                                                    "PREISART_AUFPREIS='" + Convert.ToInt32(Viato_Temp.enumPreisart) + "', AUFPREIS='" + Viato_Temp.dAufpreis.ToString().Replace(",", ".") + "', GEAENDERT_VON='" + _Functions_BL.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now + "' " +
                                                "where ID='" + Viato_Temp.Id + "'";
 
                             _SqlFunctions.Save_DataToDatabase(_sql_Temp1, false);
@@ -144,7 +144,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelm
                             string _sql_Temp1 = "insert SCHNITTSTELLE_VIATO (ID, HOTEL_ID, AKTIV, HOTELID_VIATO, CHANNELMANAGER_ID, TYP, PREISE, VERFUEGBARKEITEN, MINDESTAUFENTHALT, ANREISE, ABREISE, RESERVIERUNGEN, PREISART_AUFPREIS, AUFPREIS, GEAENDERT_VON, GEAENDERT_DATUM) " +
                                                           "values ('" + Viato_Temp.Id + "', '" + _Functions_BL.Check_Eingaben(Viato_Temp.sHotelId, true, -1) + "', '" + Viato_Temp.bAktiv + "', '" + _Functions_BL.Check_Eingaben(Viato_Temp.sHotelIdViato, true, -1).Trim() + "', " +
                                                                  "'" + _Functions_BL.Check_Eingaben(Viato_Temp.sRequestorId, true, -1).Trim() + "', 'E', '" + Viato_Temp.bPreise + "', '" + Viato_Temp.bVerfuegbarkeiten + "', '" + Viato_Temp.bMindestaufenthalt + "', " +
-                                                                 "'" + Viato_Temp.bAnreise + "', '" + Viato_Temp.bAbreise + "', '" + Viato_Temp.bReservierungen + "', '" + Convert.ToInt32(Viato_Temp.enumPreisart) + "', '" + Viato_Temp.dAufpreis + "', " +
+                                                                 "'" + Viato_Temp.bAnreise + "', '" + Viato_Temp.bAbreise + "', '" + Viato_Temp.bReservierungen + "', '" + Convert.ToInt32(Viato_Temp.enumPreisart) + "', '" + Viato_Temp.dAufpreis.ToString().Replace(",", ".") + "', " +
                                                                  "'" + _Functions_BL.Check_Eingaben(sUser, true, -1) + "', '" + DateTime.Now + "')";
 
                             _SqlFunctions.Save_DataToDatabase(_sql_Temp1, false);
