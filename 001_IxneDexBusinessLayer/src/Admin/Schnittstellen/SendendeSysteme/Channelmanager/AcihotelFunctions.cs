@@ -56,7 +56,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     C_Acihotel.Id = Guid.Empty;
                     C_Acihotel.sHotelId = sHotelId;
                     C_Acihotel.bAktiv = false;
-                    C_Acihotel.sKennwort = DatumVergabe.ToString("ddMMyyHHmm");
+                    C_Acihotel.sKennwort = Get_ZufallsKennwort(DatumVergabe.ToString("ddMMyyHHmm").Length);
                     C_Acihotel.bVerfuegbarkeitAutomatisch = false;
                 }
                 C_Acihotel = C_Functions.Get_MappingKategorie(C_Acihotel, sHotelId);
@@ -67,6 +67,22 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 C_Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, a_Exception.Message, a_Exception.StackTrace);
                 throw;
             }
+        }
+
+        //Get_ZufallsKennwort
+        private static string Get_ZufallsKennwort(int iLaenge)
+        {
+            var sb = new System.Text.StringBuilder(iLaenge);
+            using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create())
+            {
+                var b = new byte[1];
+                while (sb.Length < iLaenge)
+                {
+                    rng.GetBytes(b);
+                    if (b[0] < 250) sb.Append((char)('0' + b[0] % 10));
+                }
+            }
+            return sb.ToString();
         }
 
         //InsertOrUpdateData
