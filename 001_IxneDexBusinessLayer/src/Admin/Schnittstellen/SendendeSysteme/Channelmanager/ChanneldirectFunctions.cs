@@ -69,7 +69,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     C_Channeldirect.Id = Guid.Empty;
                     C_Channeldirect.sHotelId = sHotelId;
                     C_Channeldirect.bAktiv = false;
-                    C_Channeldirect.sKennwort = DatumVergabe.ToString("ddMMyyHHmm");
+                    C_Channeldirect.sKennwort = Erzeuge_Kennwort(10);
                     C_Channeldirect.bVerfuegbarkeitAutomatisch = false;
                 }
                 C_Channeldirect = C_Functions.Get_MappingKategorie(C_Channeldirect, sHotelId);
@@ -80,6 +80,24 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 C_Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, a_Exception.Message, a_Exception.StackTrace);
                 throw;
             }
+        }
+        private static string Erzeuge_Kennwort(int iLaenge)
+        {
+            const string sZeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            var sb = new System.Text.StringBuilder(iLaenge);
+            byte[] b = new byte[1];
+            using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create())
+            {
+                while (sb.Length < iLaenge)
+                {
+                    rng.GetBytes(b);
+                    if (b[0] < 248)
+                    {
+                        sb.Append(sZeichen[b[0] % sZeichen.Length]);
+                    }
+                }
+            }
+            return sb.ToString();
         }
         //InsertOrUpdateData
         public bool InsertOrUpdateData(Channeldirect Channeldirect_Temp, string sUser)
