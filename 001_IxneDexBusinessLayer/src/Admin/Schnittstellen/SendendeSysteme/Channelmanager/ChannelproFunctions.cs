@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
+using System.Security.Cryptography;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
@@ -69,7 +70,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     C_Channelpro.Id = Guid.Empty;
                     C_Channelpro.sHotelId = sHotelId;
                     C_Channelpro.bAktiv = false;
-                    C_Channelpro.sKennwort = DatumVergabe.ToString("ddMMyyHHmm");
+                    C_Channelpro.sKennwort = Create_Kennwort(DatumVergabe.ToString("ddMMyyHHmm").Length);
                     C_Channelpro.bVerfuegbarkeitAutomatisch = false;
                 }
                 C_Channelpro = C_Functions.Get_MappingKategorie(C_Channelpro, sHotelId);
@@ -80,6 +81,22 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 C_Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, a_Exception.Message, a_Exception.StackTrace);
                 throw;
             }
+        }
+        private static string Create_Kennwort(int iLaenge)
+        {
+            const string sZeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            char[] aKennwort = new char[iLaenge];
+            byte[] aByte = new byte[1];
+            using (var rng = new RNGCryptoServiceProvider())
+            {
+                int i = 0;
+                while (i < iLaenge)
+                {
+                    rng.GetBytes(aByte);
+                    if (aByte[0] < 248) aKennwort[i++] = sZeichen[aByte[0] % sZeichen.Length];
+                }
+            }
+            return new string(aKennwort);
         }
         //InsertOrUpdateData
         public bool InsertOrUpdateData(Channelpro Channelpro_Temp, string sUser)
