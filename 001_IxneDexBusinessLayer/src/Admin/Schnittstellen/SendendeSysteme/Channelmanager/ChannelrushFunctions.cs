@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager
@@ -18,6 +19,25 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
         public ChannelrushFunctions()
         {
 
+        }
+
+        private static string Create_Kennwort(int iLaenge)
+        {
+            char[] aZeichen = new char[iLaenge];
+            byte[] aByte = new byte[1];
+            using (RandomNumberGenerator oRng = RandomNumberGenerator.Create())
+            {
+                int i = 0;
+                while (i < iLaenge)
+                {
+                    oRng.GetBytes(aByte);
+                    if (aByte[0] < 250)
+                    {
+                        aZeichen[i++] = (char)('0' + aByte[0] % 10);
+                    }
+                }
+            }
+            return new string(aZeichen);
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)
@@ -70,7 +90,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     Channelrush.Id = Guid.Empty;
                     Channelrush.sHotelId = sHotelId;
                     Channelrush.bAktiv = false;
-                    Channelrush.sKennwort = dZeitstempel.ToString("ddMMyyHHmm");
+                    Channelrush.sKennwort = Create_Kennwort(dZeitstempel.ToString("ddMMyyHHmm").Length);
                     Channelrush.bVerfuegbarkeitAutomatisch = false;
                 }
                 Channelrush = oFunction.Get_MappingKategorie(Channelrush, sHotelId);
