@@ -125,8 +125,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     }
                     else
                     {
-                        strSql = "insert SCHNITTSTELLE_CULTUZZ (ID, HOTEL_ID, AKTIV, KENNWORT, VERFUEGBARKEIT_AUTOMATISCH, GEAENDERT_VON, GEAENDERT_DATUM) values (" +
+                        strSql = "insert SCHNITTSTELLE_CULTUZZ (ID, TYP, HOTEL_ID, AKTIV, KENNWORT, VERFUEGBARKEIT_AUTOMATISCH, GEAENDERT_VON, GEAENDERT_DATUM) values (" +
                         "'" + Guid.NewGuid().ToString() +
+                        "', 'S" +
                         "', '" + oFunction.Check_Eingaben(Cultuzz_Temp.sHotelId, true) +
                         "', '" + Cultuzz_Temp.bAktiv +
                         "', '" + oFunction.Check_Eingaben(Cultuzz_Temp.sKennwort, true) +
