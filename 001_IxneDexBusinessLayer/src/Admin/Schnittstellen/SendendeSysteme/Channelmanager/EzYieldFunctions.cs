@@ -3,6 +3,7 @@ using IxneDex.Translation.IBE;
 using System;
 using System.Data;
 using System.Net.Mail;
+using System.Security.Cryptography;
 using System.Web;
 using System.Xml.Serialization;
 
@@ -13,6 +14,26 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
         public EzYieldFunctions()
         {
 
+        }
+
+        /// <summary>
+        /// Erzeugt ein zufälliges numerisches Kennwort
+        /// </summary>
+        /// <param name="iLaenge">Anzahl Ziffern</param>
+        /// <returns>Kennwort</returns>
+        private static string Get_ZufallsKennwort(int iLaenge)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            byte[] b = new byte[1];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                while (sb.Length < iLaenge)
+                {
+                    rng.GetBytes(b);
+                    if (b[0] < 250) sb.Append((char)('0' + b[0] % 10));
+                }
+            }
+            return sb.ToString();
         }
 
         /// <summary>
@@ -83,7 +104,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     EzYield_Temp.Id = Guid.Empty;                      //Es gibt noch keinen Datensatz in der DB
                     EzYield_Temp.sHotelId = sHotelId;
                     EzYield_Temp.bAktiv = false;
-                    EzYield_Temp.sKennwort = dtErfassung.ToString("ddMMyyHHmm");
+                    EzYield_Temp.sKennwort = Get_ZufallsKennwort(dtErfassung.ToString("ddMMyyHHmm").Length);
                     EzYield_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
