@@ -2,6 +2,7 @@ using IxneDex.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Security.Cryptography;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager
 {
@@ -96,7 +97,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     l_Gnaes_Temp.Id = Guid.Empty;
                     l_Gnaes_Temp.sHotelId = sHotelId;
                     l_Gnaes_Temp.bAktiv = false;
-                    l_Gnaes_Temp.sKennwort = l_Datum.ToString("ddMMyyHHmm");
+                    l_Gnaes_Temp.sKennwort = Create_Kennwort("ddMMyyHHmm".Length);
                     l_Gnaes_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -111,6 +112,25 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
 
                 throw;
             }
+        }
+
+        private static string Create_Kennwort(int iLaenge)
+        {
+            const string l_Zeichen = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
+            var l_Bytes = new byte[iLaenge];
+            var l_Ergebnis = new char[iLaenge];
+
+            using (var l_Rng = RandomNumberGenerator.Create())
+            {
+                l_Rng.GetBytes(l_Bytes);
+            }
+
+            for (int i = 0; i < iLaenge; i++)
+            {
+                l_Ergebnis[i] = l_Zeichen[l_Bytes[i] % l_Zeichen.Length];
+            }
+
+            return new string(l_Ergebnis);
         }
 
         public bool InsertOrUpdateData(Gnaes Gnaes_Temp, string sUser)
