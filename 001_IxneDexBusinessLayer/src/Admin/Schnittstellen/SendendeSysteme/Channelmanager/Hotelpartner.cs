@@ -143,9 +143,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     }
                     else
                     {
-                        l_Query = "insert SCHNITTSTELLE_HOTELPARTNER (ID, HOTEL_ID, AKTIV, KENNWORT, VERFUEGBARKEIT_AUTOMATISCH, GEAENDERT_VON, GEAENDERT_DATUM) values ('" +
+                        l_Query = "insert SCHNITTSTELLE_HOTELPARTNER (ID, HOTEL_ID, TYP, AKTIV, KENNWORT, VERFUEGBARKEIT_AUTOMATISCH, GEAENDERT_VON, GEAENDERT_DATUM) values ('" +
                                         System.Guid.NewGuid() + "', '" +
-                                        l_Functions.Check_Eingaben(Hotelpartner_Temp.sHotelId, true, -1) + "', '" +
+                                        l_Functions.Check_Eingaben(Hotelpartner_Temp.sHotelId, true, -1) + "', 'S', '" +
                                         Hotelpartner_Temp.bAktiv + "', '" +
                                         l_Functions.Check_Eingaben(Hotelpartner_Temp.sKennwort, true, -1) + "', '" +
                                         Hotelpartner_Temp.bVerfuegbarkeitAutomatisch + "', '" +
