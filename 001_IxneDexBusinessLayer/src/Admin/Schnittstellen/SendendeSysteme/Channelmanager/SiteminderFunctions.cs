@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
+using System.Security.Cryptography;
 using System.Data;
 using System.ComponentModel.DataAnnotations;
 using IxneDex.Translation.Admin;
@@ -76,7 +77,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     Siteminder_Temp.Id = Guid.Empty;
                     Siteminder_Temp.sHotelId = sHotelId;
                     Siteminder_Temp.bAktiv = false;
-                    Siteminder_Temp.sKennwort = dDatum.ToString("ddMMyyHHmm");
+                    Siteminder_Temp.sKennwort = Get_ZufallsKennwort(10);
                     Siteminder_Temp.bVerfuegbarkeitAutomatisch = false;
                     Siteminder_Temp.sHotelname = "";
                 }
@@ -153,6 +154,28 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
 
             //Wenn man bis hier hin kommt, dann ist die Aktion fehlgeschlagen
             return false;
+        }
+
+        /// <summary>Zufälliges numerisches Kennwort erzeugen</summary>
+        /// <param name="iLaenge">Anzahl Ziffern</param>
+        /// <returns>Kennwort</returns>
+        private static string Get_ZufallsKennwort(int iLaenge)
+        {
+            char[] cZeichen = new char[iLaenge];
+            byte[] bPuffer = new byte[1];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                int i = 0;
+                while (i < iLaenge)
+                {
+                    rng.GetBytes(bPuffer);
+                    if (bPuffer[0] < 250)
+                    {
+                        cZeichen[i++] = (char)('0' + bPuffer[0] % 10);
+                    }
+                }
+            }
+            return new string(cZeichen);
         }
     }
 }
