@@ -4,6 +4,7 @@ using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
 using System.Web.Configuration;
 using System.Xml.Serialization;
 
@@ -69,7 +70,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     _aida.Id = Guid.Empty;
                     _aida.sHotelId = sHotelId;
                     _aida.bAktiv = false;
-                    _aida.sKennwort = createdDate.ToString("ddMMyyHHmm");
+                    _aida.sKennwort = Create_Kennwort();
                     _aida.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -137,6 +138,26 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
+        }
+
+        private static string Create_Kennwort()
+        {
+            const string zeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            char[] kennwort = new char[10];
+            byte[] puffer = new byte[1];
+            using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
+            {
+                int n = 0;
+                while (n < kennwort.Length)
+                {
+                    rng.GetBytes(puffer);
+                    if (puffer[0] < 248)
+                    {
+                        kennwort[n++] = zeichen[puffer[0] % zeichen.Length];
+                    }
+                }
+            }
+            return new string(kennwort);
         }
     }
 }
