@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
+using System.Security.Cryptography;
 using System.Transactions;
 using System.Xml.Serialization;
 using IxneDex.Translation.Admin;
@@ -28,6 +29,24 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
         public FidelioFunctions()
         {
 
+        }
+
+        private static string Create_Kennwort(int iLaenge)
+        {
+            System.Text.StringBuilder sbKennwort = new System.Text.StringBuilder(iLaenge);
+            byte[] bZufall = new byte[1];
+            using (RandomNumberGenerator objRng = RandomNumberGenerator.Create())
+            {
+                while (sbKennwort.Length < iLaenge)
+                {
+                    objRng.GetBytes(bZufall);
+                    if (bZufall[0] < 250)
+                    {
+                        sbKennwort.Append((char)('0' + bZufall[0] % 10));
+                    }
+                }
+            }
+            return sbKennwort.ToString();
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)
@@ -85,7 +104,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     _Fidelio.Id = Guid.Empty;
                     _Fidelio.sHotelId = sHotelId;
                     _Fidelio.bAktiv = false;
-                    _Fidelio.sKennwort = erfasstDatum.ToString("ddMMyyHHmm");
+                    _Fidelio.sKennwort = Create_Kennwort(10);
                     _Fidelio.bVerfuegbarkeitAutomatisch = false;
                 }
                 _Fidelio = (Fidelio)objFunctions.Get_MappingKategorie(_Fidelio, sHotelId);
