@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
+using System.Security.Cryptography;
 using System.Transactions;
 using System.Xml.Serialization;
 
@@ -28,6 +29,26 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
         public FrontmanagerFunctions()
         {
 
+        }
+
+        private static string Create_Kennwort()
+        {
+            const string sZeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            char[] cKennwort = new char[10];
+            byte[] bZufall = new byte[1];
+            using (RandomNumberGenerator objZufall = RandomNumberGenerator.Create())
+            {
+                int i = 0;
+                while (i < cKennwort.Length)
+                {
+                    objZufall.GetBytes(bZufall);
+                    if (bZufall[0] < 248)
+                    {
+                        cKennwort[i++] = sZeichen[bZufall[0] % sZeichen.Length];
+                    }
+                }
+            }
+            return new string(cKennwort);
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)
@@ -85,7 +106,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     _Frontmanager.Id = Guid.Empty;
                     _Frontmanager.sHotelId = sHotelId;
                     _Frontmanager.bAktiv = false;
-                    _Frontmanager.sKennwort = erfasstDatum.ToString("ddMMyyHHmm");
+                    _Frontmanager.sKennwort = Create_Kennwort();
                     _Frontmanager.bVerfuegbarkeitAutomatisch = false;
                 }
                 _Frontmanager = (Frontmanager)objFunctions.Get_MappingKategorie(_Frontmanager, sHotelId);
