@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Xml.Serialization;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
@@ -83,7 +84,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     hope.Id = Guid.Empty;
                     hope.sHotelId = sHotelId;
                     hope.bAktiv = false;
-                    hope.sKennwort = strErfasstAm.ToString("ddMMyyHHmm");
+                    var kennwortBytes = new byte[5];
+                    using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(kennwortBytes);
+                    hope.sKennwort = BitConverter.ToString(kennwortBytes).Replace("-", "");
                     hope.bVerfuegbarkeitAutomatisch = false;
                 }
 
