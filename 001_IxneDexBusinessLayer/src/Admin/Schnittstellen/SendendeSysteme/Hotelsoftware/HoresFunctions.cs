@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Serialization;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
@@ -23,6 +25,22 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     MethodBase.GetCurrentMethod().Name, ex.Message,
                     ex.StackTrace);
             }
+        }
+
+        private static string Create_Kennwort(int iLaenge)
+        {
+            var sb = new StringBuilder();
+            using (var rng = RandomNumberGenerator.Create())
+            {
+                var b = new byte[1];
+                while (sb.Length < iLaenge)
+                {
+                    rng.GetBytes(b);
+                    if (b[0] < 250) sb.Append((char) ('0' + b[0] % 10));
+                }
+            }
+
+            return sb.ToString();
         }
 
         public Hores Get_Hores(string sHotelId)
@@ -67,7 +85,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     hores.Id = Guid.Empty;
                     hores.sHotelId = sHotelId;
                     hores.bAktiv = false;
-                    hores.sKennwort = strErfasstAm.ToString("ddMMyyHHmm");
+                    hores.sKennwort = Create_Kennwort(strErfasstAm.ToString("ddMMyyHHmm").Length);
                     hores.bVerfuegbarkeitAutomatisch = false;
                 }
 
