@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Xml.Serialization;
 using System.Data;
 using System.Diagnostics;
+using System.Security.Cryptography;
 
 using System.Linq;
 using System.Web;
@@ -71,7 +72,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Hotline_Temp.Id = Guid.NewGuid();
                     Hotline_Temp.sHotelId = sHotelId;
                     Hotline_Temp.bAktiv = false;
-                    Hotline_Temp.sKennwort = Erstellung.ToString("ddMMyyHHmm");
+                    Hotline_Temp.sKennwort = Create_Kennwort(10);
                     Hotline_Temp.bVerfuegbarkeitAutomatisch = false;
                     Hotline_Temp.enumVersion = Hotline.EnumVersion.V3;
                 }
@@ -196,6 +197,26 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 clsFunctions.Write_ProtokollFehler(Hotline_Temp.sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodInfo.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
                 throw;
             }
+        }
+
+        private static string Create_Kennwort(int iLaenge)
+        {
+            char[] cKennwort = new char[iLaenge];
+            byte[] bZufall = new byte[1];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                int i = 0;
+                while (i < iLaenge)
+                {
+                    rng.GetBytes(bZufall);
+                    if (bZufall[0] < 250)
+                    {
+                        cKennwort[i] = (char)('0' + (bZufall[0] % 10));
+                        i++;
+                    }
+                }
+            }
+            return new string(cKennwort);
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)
