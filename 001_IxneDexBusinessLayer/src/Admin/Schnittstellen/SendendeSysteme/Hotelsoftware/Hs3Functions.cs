@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
@@ -65,7 +66,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Hs3_Temp.Id = System.Guid.Empty;
                     Hs3_Temp.sHotelId = sHotelId;
                     Hs3_Temp.bAktiv = false;
-                    Hs3_Temp.sKennwort = dtErfasst.ToString("ddMMyyHHmm");
+                    Hs3_Temp.sKennwort = Get_ZufallsKennwort(dtErfasst.ToString("ddMMyyHHmm").Length);
                     Hs3_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -121,6 +122,24 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
+        }
+
+        private static string Get_ZufallsKennwort(int iLaenge)
+        {
+            char[] aZeichen = new char[iLaenge];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                byte[] aByte = new byte[1];
+                for (int i = 0; i < iLaenge; i++)
+                {
+                    do
+                    {
+                        rng.GetBytes(aByte);
+                    } while (aByte[0] >= 250);
+                    aZeichen[i] = (char)('0' + aByte[0] % 10);
+                }
+            }
+            return new string(aZeichen);
         }
     }
 }
