@@ -2,6 +2,8 @@ using IxneDex.Database;
 using System;
 using System.Data;
 using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
@@ -101,7 +103,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Protel_Temp.Id = Guid.Empty;
                     Protel_Temp.sHotelId = sHotelId;
                     Protel_Temp.bAktiv = false;
-                    Protel_Temp.sKennwort = dErstelltDatum.ToString("ddMMyyHHmm");
+                    Protel_Temp.sKennwort = Get_ZufallsKennwort(10);
                     Protel_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -154,6 +156,27 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// Zufälliges numerisches Kennwort erzeugen
+        /// </summary>
+        private static string Get_ZufallsKennwort(int iLaenge)
+        {
+            StringBuilder sb = new StringBuilder();
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                byte[] b = new byte[1];
+                while (sb.Length < iLaenge)
+                {
+                    rng.GetBytes(b);
+                    if (b[0] < 250)
+                    {
+                        sb.Append((char)('0' + b[0] % 10));
+                    }
+                }
+            }
+            return sb.ToString();
         }
         #endregion
 
