@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Data;
 using System.Xml.Serialization;
+using System.Security.Cryptography;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
@@ -16,6 +17,26 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
 
         public SihotFunctions()
         {
+        }
+
+        private static string Create_Kennwort()
+        {
+            const string sZeichen = "0123456789";
+            char[] cKennwort = new char[10];
+            byte[] bZufall = new byte[1];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                int i = 0;
+                while (i < cKennwort.Length)
+                {
+                    rng.GetBytes(bZufall);
+                    if (bZufall[0] < 250)
+                    {
+                        cKennwort[i++] = sZeichen[bZufall[0] % sZeichen.Length];
+                    }
+                }
+            }
+            return new string(cKennwort);
         }
 
         #endregion
@@ -81,7 +102,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Sihot.Id = Guid.Empty;
                     Sihot.sHotelId = sHotelId;
                     Sihot.bAktiv = false;
-                    Sihot.sKennwort = dErfDatum.ToString("ddMMyyHHmm");
+                    Sihot.sKennwort = Create_Kennwort();
                     Sihot.bVerfuegbarkeitAutomatisch = false;
                 }
 
