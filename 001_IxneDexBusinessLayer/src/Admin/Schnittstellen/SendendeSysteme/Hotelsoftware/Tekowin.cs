@@ -7,6 +7,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using System.ComponentModel.DataAnnotations;
+using System.Security.Cryptography;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
 {
@@ -16,6 +17,26 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
 
         public TekowinFunctions()
         {
+        }
+
+        private static string Create_Kennwort(int iLaenge)
+        {
+            const string sZeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            char[] cKennwort = new char[iLaenge];
+            byte[] bZufall = new byte[1];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                int i = 0;
+                while (i < iLaenge)
+                {
+                    rng.GetBytes(bZufall);
+                    if (bZufall[0] < 248)
+                    {
+                        cKennwort[i++] = sZeichen[bZufall[0] % sZeichen.Length];
+                    }
+                }
+            }
+            return new string(cKennwort);
         }
 
         #endregion
@@ -81,7 +102,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Tekowin.Id = Guid.Empty;
                     Tekowin.sHotelId = sHotelId;
                     Tekowin.bAktiv = false;
-                    Tekowin.sKennwort = dErfDatum.ToString("ddMMyyHHmm");
+                    Tekowin.sKennwort = Create_Kennwort(dErfDatum.ToString("ddMMyyHHmm").Length);
                     Tekowin.bVerfuegbarkeitAutomatisch = false;
                 }
 
