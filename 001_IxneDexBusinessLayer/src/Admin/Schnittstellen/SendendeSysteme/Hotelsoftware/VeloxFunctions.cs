@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
@@ -65,7 +66,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Velox_Temp.Id = System.Guid.Empty;
                     Velox_Temp.sHotelId = sHotelId;
                     Velox_Temp.bAktiv = false;
-                    Velox_Temp.sKennwort = dtErfasst.ToString("ddMMyyHHmm");
+                    Velox_Temp.sKennwort = Get_ZufallsKennwort(10);
                     Velox_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -121,6 +122,22 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
+        }
+
+        private static string Get_ZufallsKennwort(int iLaenge)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(iLaenge);
+            byte[] arrByte = new byte[1];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                while (sb.Length < iLaenge)
+                {
+                    rng.GetBytes(arrByte);
+                    if (arrByte[0] < 250)
+                        sb.Append((char)('0' + arrByte[0] % 10));
+                }
+            }
+            return sb.ToString();
         }
     }
 }
