@@ -7,6 +7,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using System.ComponentModel.DataAnnotations;
+using System.Security.Cryptography;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
 {
@@ -16,6 +17,26 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
 
         public WinhotelFunctions()
         {
+        }
+
+        private static string Create_Kennwort()
+        {
+            char[] cZeichen = new char[10];
+            byte[] bZufall = new byte[1];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                int i = 0;
+                while (i < cZeichen.Length)
+                {
+                    rng.GetBytes(bZufall);
+                    if (bZufall[0] < 250)
+                    {
+                        cZeichen[i] = (char)('0' + bZufall[0] % 10);
+                        i++;
+                    }
+                }
+            }
+            return new string(cZeichen);
         }
 
         #endregion
@@ -81,7 +102,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Winhotel.Id = Guid.Empty;
                     Winhotel.sHotelId = sHotelId;
                     Winhotel.bAktiv = false;
-                    Winhotel.sKennwort = dErfDatum.ToString("ddMMyyHHmm");
+                    Winhotel.sKennwort = Create_Kennwort();
                     Winhotel.bVerfuegbarkeitAutomatisch = false;
                 }
 
