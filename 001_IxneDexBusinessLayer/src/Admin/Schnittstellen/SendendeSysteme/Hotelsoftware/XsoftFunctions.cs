@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
@@ -65,7 +66,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Xsoft_Temp.Id = System.Guid.Empty;
                     Xsoft_Temp.sHotelId = sHotelId;
                     Xsoft_Temp.bAktiv = false;
-                    Xsoft_Temp.sKennwort = dtErfasst.ToString("ddMMyyHHmm");
+                    Xsoft_Temp.sKennwort = Get_ZufallsKennwort(10);
                     Xsoft_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -121,6 +122,22 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
+        }
+
+        private static string Get_ZufallsKennwort(int iLaenge)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            byte[] b = new byte[1];
+            using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
+            {
+                while (sb.Length < iLaenge)
+                {
+                    rng.GetBytes(b);
+                    if (b[0] < 250)
+                        sb.Append((char)('0' + b[0] % 10));
+                }
+            }
+            return sb.ToString();
         }
     }
 }
