@@ -154,8 +154,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme
                     else
                     {
                         //fuegt die Daten ein
+                        Etracker_Temp.Id = System.Guid.NewGuid();
                         string sDbSql = "insert SCHNITTSTELLE_ETRACKER (ID, HOTEL_ID, AKTIV, SCHLUESSEL, GEAENDERT_VON, GEAENDERT_DATUM) values " +
-                                 "('" + System.Guid.NewGuid().ToString() + "', " +
+                                 "('" + Etracker_Temp.Id.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(Etracker_Temp.sHotelId) + "', " +
                                  "'" + Etracker_Temp.bAktiv.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(Etracker_Temp.sSchluessel).Trim() + "', " +
