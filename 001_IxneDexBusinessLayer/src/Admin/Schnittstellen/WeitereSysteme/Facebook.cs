@@ -151,8 +151,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme
                     else
                     {
                         //fuegt die Daten ein
+                        Facebook_Temp.Id = System.Guid.NewGuid();
                         string sDbSql = "insert SCHNITTSTELLE_FACEBOOK (ID, HOTEL_ID, AKTIV, PIXELID, GEAENDERT_VON, GEAENDERT_DATUM) values " +
-                                 "('" + System.Guid.NewGuid().ToString() + "', " +
+                                 "('" + Facebook_Temp.Id.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(Facebook_Temp.sHotelId) + "', " +
                                  "'" + Facebook_Temp.bAktiv.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(Facebook_Temp.sPixel).Trim() + "', " +
