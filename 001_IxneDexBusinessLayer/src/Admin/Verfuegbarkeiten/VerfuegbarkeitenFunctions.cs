@@ -198,6 +198,12 @@ namespace IxneDex.BusinessLayer.Admin.Verfuegbarkeiten
                                             dtBis = new DateTime(iJahr, 12, 31);
                                         }
 
+                                        Guid IdJahr = Verfuegbarkeitenliste_Temp.L_V[iListVerfuegbarkeiten].Id;
+                                        if (iJahr != Verfuegbarkeitenliste_Temp.iJahr) {
+                                            Verfuegbarkeiten Verfuegbarkeiten_Jahr = Get_Verfuegbarkeitenliste(sHotelId, sUser, iJahr).L_V.FirstOrDefault(o => o.KId == Verfuegbarkeitenliste_Temp.L_V[iListVerfuegbarkeiten].KId);
+                                            IdJahr = Verfuegbarkeiten_Jahr != null ? Verfuegbarkeiten_Jahr.Id : Guid.Empty;
+                                        }
+
                                         string sSql;
                                         sSql = "update VERFUEGBARKEIT set ";
                                         for (int iTag = dtVon.DayOfYear; iTag <= dtBis.DayOfYear; iTag++) {
@@ -234,7 +240,7 @@ namespace IxneDex.BusinessLayer.Admin.Verfuegbarkeiten
                                                 Aenderungen_Temp.List_Tage.Add(iTag);
                                             }
                                         }
-                                        sSql += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now.ToString() + "' where ID='" + Verfuegbarkeitenliste_Temp.L_V[iListVerfuegbarkeiten].Id.ToString() + "' and HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true, -1) + "'";
+                                        sSql += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now.ToString() + "' where ID='" + IdJahr.ToString() + "' and HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true, -1) + "'";
                                         SqlFunctions_Temp.Save_DataToDatabase(sSql, false);
                                     }
                                     catch (Exception e) {
