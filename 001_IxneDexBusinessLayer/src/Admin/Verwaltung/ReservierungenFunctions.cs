@@ -138,7 +138,7 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sVBez + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRate + ";";
                         sInfo = sInfo + (ReservierungListe_Temp.L_R[i].bNewsletter==true?"1;":";");
-                        sInfo = sInfo + ReservierungListe_Temp.L_R[i].sSonderwuensche + ";";
+                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sSonderwuensche ?? "").Replace("\"", "\"\"") + "\";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].enumWaehrung.GetAttribute<System.ComponentModel.DataAnnotations.DisplayAttribute>().Name + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sQuelle + ";";
                         sInfo = sInfo + (ReservierungListe_Temp.L_R[i].bBezahlt == true ? "1;" : ";");
@@ -163,8 +163,8 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                         sInfo = sInfo + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReAnrede + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReTitel + ";";
-                        sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReVorname + ";";
-                        sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReNachname + ";";
+                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sReVorname ?? "").Replace("\"", "\"\"") + "\";";
+                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sReNachname ?? "").Replace("\"", "\"\"") + "\";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReFirma + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReStrasse + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRePlz + ";";
@@ -175,8 +175,8 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReEmail + ";";
                         sInfo = sInfo + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Anrede + ";";
-                        sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Vorname + ";";
-                        sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Nachname + ";";
+                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sRe2Vorname ?? "").Replace("\"", "\"\"") + "\";";
+                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sRe2Nachname ?? "").Replace("\"", "\"\"") + "\";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Firma + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Strasse + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Plz + ";";
@@ -194,7 +194,7 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                             }
                             sGast = sGast + String.Format("Gast {0}: {1}", g+1, sGast2);
                         }
-                        sInfo = sInfo + sGast + ";";
+                        sInfo = sInfo + "\"" + sGast.Replace("\"", "\"\"") + "\";";
                         string sExtralsitung = "";
                         for(int j=0; j < ReservierungListe_Temp.L_R[i].L_E.Count; j++)
                         {
@@ -671,6 +671,7 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                 Reservierung Reservierung_Temp = new Reservierung();
                 Reservierung_Temp.L_E = new List<Extraleistung>();
                 Reservierung_Temp.L_G = new List<Gast>();
+                Reservierung_Temp.L_P = new List<Preis>();
                 Reservierung_Temp.L_Ges = new List<Geschenk>();
                 Reservierung_Temp.L_W = new List<Wunsch>();
                 string sSql = "select * from RESERVIERUNG where ID='" + ReservierungId.ToString() + "' and HOTEL_ID='"+functions.Check_Eingaben(sHotelId,true)+"'";
