@@ -253,6 +253,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                             dStart = new DateTime(iJahr, 1, 1);
                                         if (iJahr != Abreisetage_Temp.Ausfuellhilfe_Bis.Year)
                                             dEnde = new DateTime(iJahr, 12, 31);
+                                        if (iJahr != Abreisetage_Temp.iJahr)
+                                            Get_Abreisetage(iJahr, sHotelId, sUser);
 
                                         sStmt = "update ABREISETAGE set ";
 
@@ -297,10 +299,10 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                             }
                                         }
 
-                                        // The WHERE clause uses the category's loaded Id for every
-                                        // year in the loop, so each year's statement hits the same
+                                        // The WHERE clause selects the category's row for the year
+                                        // of this loop pass, so each year's statement hits its own
                                         // row.
-                                        sStmt = sStmt + " GEAENDERT_VON='" + cs.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now.ToString() + "' where ID='" + Abreisetage_Temp.L_AbK[i].Id.ToString() + "' and HOTEL_ID='" + cs.Check_Eingaben(sHotelId, true, -1) + "'";
+                                        sStmt = sStmt + " GEAENDERT_VON='" + cs.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now.ToString() + "' where KATEGORIE_ID='" + Abreisetage_Temp.L_AbK[i].KId.ToString() + "' and JAHR='" + iJahr.ToString() + "' and HOTEL_ID='" + cs.Check_Eingaben(sHotelId, true, -1) + "'";
                                         SqlFunctions_Temp.Save_DataToDatabase(sStmt, false);
                                     }
                                     catch (Exception ex)
