@@ -219,6 +219,11 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                             Von_Temp = new DateTime(iYear, 1, 1);
                                         }
 
+                                        if (iYear != Anreisetage_Temp.iJahr)
+                                        {
+                                            Get_Anreisetage(iYear, sHotelId, sUser);
+                                        }
+
                                         if (iYear != Anreisetage_Temp.Ausfuellhilfe_Bis.Year)
                                         {
                                             Bis_Temp = new DateTime(iYear, 12, 31);
@@ -261,7 +266,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                                 sQuery = sQuery + sTag + "='" + Anreisetage_Temp.L_AnK[i].bAktiv + "', ";
                                             }
                                         }
-                                        sQuery = sQuery + " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now + "' where ID='" + Anreisetage_Temp.L_AnK[i].Id + "' and HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true, -1) + "'";
+                                        sQuery = sQuery + " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now + "' where KATEGORIE_ID='" + Anreisetage_Temp.L_AnK[i].KId + "' and JAHR='" + iYear.ToString() + "' and HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true, -1) + "'";
                                         SqlFunctions_Temp.Save_DataToDatabase(sQuery, false);
                                     }
                                     catch (Exception ex)
