@@ -301,6 +301,9 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                             dBis_Temp = new DateTime(iJahr, 12, 31);
                                         }
 
+                                        // Datensätze des Jahres anlegen, falls nicht vorhanden
+                                        Get_Buchungsgarantie(iJahr, sHotelId, sUser);
+
                                         // Einzelne Tage
                                         string sCommand_Temp = "update BUCHUNGSGARANTIE set ";
 
@@ -347,7 +350,9 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                         // Standards
                                         sCommand_Temp = sCommand_Temp + " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" +
                                             DateTime.Now.ToString() +
-                                            "' where ID='" + Buchungsgarantie_Temp.L_BK[iListAbreiseZulassen].Id.ToString() + "'";
+                                            "' where HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true, -1) +
+                                            "' and KATEGORIE_ID='" + Buchungsgarantie_Temp.L_BK[iListAbreiseZulassen].KId.ToString() +
+                                            "' and JAHR='" + iJahr.ToString() + "'";
 
                                         // Speichern
                                         SqlFunctions_Temp.Save_DataToDatabase(sCommand_Temp, false);
