@@ -272,6 +272,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen
                                             dtTageVon = new DateTime(iJahr, 1, 1);
                                         if (iJahr != Preisliste_Temp.Ausfuellhilfe_Bis.Year)
                                             dtTageBis = new DateTime(iJahr, 12, 31);
+                                        if (iJahr != Preisliste_Temp.iJahr)
+                                            Get_Preisliste(sHotelId, sUser, iJahr, 1);
 
                                         string sPreisWert = decimal.Parse(Preisliste_Temp.L_P[iPr].sPreis.Trim().Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
 
@@ -303,7 +305,9 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen
 
                                         sSql = sSql + " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true) +
                                                        "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() +
-                                                       "' where ID='" + Preisliste_Temp.L_P[iPr].Id.ToString() + "'";
+                                                       "' where HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true) +
+                                                       "' and EXTRALEISTUNG_ID='" + Preisliste_Temp.L_P[iPr].EId.ToString() +
+                                                       "' and JAHR='" + iJahr.ToString() + "'";
 
                                         SqlFunctions_Temp.Save_DataToDatabase(sSql);
                                     }
