@@ -592,6 +592,11 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
                                             datBis = new DateTime(iJahrKorrigiert, 12, 31);
                                         }
 
+                                        if (iJahrKorrigiert != Preisliste_Temp.iJahr)
+                                        {
+                                            Get_Preisliste(sHotelId, sUser, iJahrKorrigiert);
+                                        }
+
                                         string sSql = "update HPVPZUSCHLAEGE_PREISE set ";
                                         for (int k = datVon.DayOfYear; k <= datBis.DayOfYear; k++)
                                         {
@@ -627,7 +632,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
                                                 sSql += sTag + "='" + Preisliste_Temp.L_P[j].sPreis.Trim().Replace(",", ".") + "', ";
                                             }
                                         }
-                                        sSql += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where ID='" + Preisliste_Temp.L_P[j].Id.ToString() + "'";
+                                        sSql += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where HPVPZUSCHLAG_ID='" + Preisliste_Temp.L_P[j].VId.ToString() + "' and PREISTYP='0' and JAHR='" + iJahrKorrigiert.ToString() + "'";
 
                                         SqlFunctions_Temp.Save_DataToDatabase(sSql, false);
                                     }
@@ -660,6 +665,11 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
                                                 if (iJahr != Preisliste_Temp.Ausfuellhilfe_Bis.Year)
                                                 {
                                                     datBis = new DateTime(iJahr, 12, 31);
+                                                }
+
+                                                if (iJahr != Preisliste_Temp.iJahr)
+                                                {
+                                                    Get_Preisliste(sHotelId, sUser, iJahr);
                                                 }
 
                                                 string sSql = "update HPVPZUSCHLAEGE_PREISE set ";
@@ -697,7 +707,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
                                                         sSql += sTag + "='" + Preisliste_Temp.L_P[j].L_Kps[i].sPreis.Trim().Replace(",", ".") + "', ";
                                                     }
                                                 }
-                                                sSql += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where ID='" + Preisliste_Temp.L_P[j].L_Kps[i].Id.ToString() + "'";
+                                                sSql += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true) + "', GEAENDERT_DATUM='" + System.DateTime.Now.ToString() + "' where HPVPZUSCHLAG_ID='" + Preisliste_Temp.L_P[j].VId.ToString() + "' and PREISTYP='1' and KINDERPREISSTUFE_ID='" + Preisliste_Temp.L_P[j].L_Kps[i].KpsId.ToString() + "' and JAHR='" + iJahr.ToString() + "'";
                                                 SqlFunctions_Temp.Save_DataToDatabase(sSql, false);
                                             }
                                             catch (Exception exp)
