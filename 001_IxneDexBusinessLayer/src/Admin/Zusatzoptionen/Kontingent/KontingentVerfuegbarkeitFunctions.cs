@@ -229,6 +229,10 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent
 										{
 											dBis = new DateTime(iJahr, 12, 31);
 										}
+										if (iJahr != KontingentVerfuegbarkeitListe_Temp.iJahr)
+										{
+											Get_KontingentVerfuegbarkeitListe(KontingentVerfuegbarkeitListe_Temp.sHotelId, sUser, KontingentVerfuegbarkeitListe_Temp.Id, iJahr, 1);
+										}
 										string sSql_Temp = "update KONTINGENT_VERFUEGBARKEIT set ";
 										for (int iTag = dVon.DayOfYear; iTag <= dBis.DayOfYear; iTag++)
 										{
@@ -266,7 +270,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent
 											}
 										}
 										sSql_Temp += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now.ToString() + "'";
-										sSql_Temp += " where ID='" + KontingentVerfuegbarkeitListe_Temp.L_K[iPos].Id.ToString() + "'";
+										sSql_Temp += " where HOTEL_ID='" + Functions_Temp.Check_Eingaben(KontingentVerfuegbarkeitListe_Temp.sHotelId, true, -1) + "' and JAHR='" + iJahr.ToString() + "' and KONTINGENT_ID='" + KontingentVerfuegbarkeitListe_Temp.Id.ToString() + "' and KATEGORIE_ID='" + KontingentVerfuegbarkeitListe_Temp.L_K[iPos].KId.ToString() + "'";
 										SqlFunctions_Temp.Save_DataToDatabase(sSql_Temp, false);
 									}
 									catch (Exception ex_Teil)
