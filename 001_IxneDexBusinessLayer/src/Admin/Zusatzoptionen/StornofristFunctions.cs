@@ -98,9 +98,9 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                         myStornofrist.iStornofrist1Tage = Convert.ToInt32(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST1TAGE"], "INT"));
                         myStornofrist.iStornofrist2Tage = Convert.ToInt32(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST2TAGE"], "INT"));
                         myStornofrist.iStornofrist3Tage = Convert.ToInt32(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST3TAGE"], "INT"));
-                        myStornofrist.dStornofrist2Prozent = Convert.ToInt32(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST2PROZENT"], "INT"));
-                        myStornofrist.dStornofrist3Prozent = Convert.ToInt32(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST3PROZENT"], "INT"));
-                        myStornofrist.dStornofrist4Prozent = Convert.ToInt32(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST4PROZENT"], "INT"));
+                        myStornofrist.dStornofrist2Prozent = Convert.ToDouble(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST2PROZENT"], "INT"));
+                        myStornofrist.dStornofrist3Prozent = Convert.ToDouble(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST3PROZENT"], "INT"));
+                        myStornofrist.dStornofrist4Prozent = Convert.ToDouble(myFunctions.Check_NullValues(dt.Rows[i]["STORNOFRIST4PROZENT"], "INT"));
                         myStornofrist.bTagespreis = Convert.ToBoolean(myFunctions.Check_NullValues(dt.Rows[i]["TAGESPREIS"], "BOOL"));
                         myStornofrist.bArrangement = Convert.ToBoolean(myFunctions.Check_NullValues(dt.Rows[i]["ARRANGEMENT"], "BOOL"));
                         myStornofrist.bHotDeal = Convert.ToBoolean(myFunctions.Check_NullValues(dt.Rows[i]["HOTDEAL"], "BOOL"));
@@ -598,7 +598,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
             try
             {
                 // Hier immer die Einträge vom aktuellen Jahr bis aktuelles Jahr + 2 holen...
-                if (StornofristId != Guid.Empty && Stornofrist_Temp.bDurchgehendGueltig == false)
+                if (StornofristId != Guid.Empty)
                 {
                     // Only this year up to two years ahead are loaded, even if older or later year
                     // rows exist in the table.
@@ -631,7 +631,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                         {
                             string keyDate = "TAG" + d.ToString().PadLeft(3, '0');
                             DateTime avDate = new DateTime(Convert.ToInt32(myFunctions.Check_NullValues(dt.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(d - 1);
-                            bool avlTmp = Convert.ToBoolean(myFunctions.Check_NullValues(dt.Rows[i][keyDate], "BOOL"));
+                            bool avlTmp = Stornofrist_Temp.bDurchgehendGueltig || Convert.ToBoolean(myFunctions.Check_NullValues(dt.Rows[i][keyDate], "BOOL"));
                             if (avDate.Year == Convert.ToInt32(myFunctions.Check_NullValues(dt.Rows[i]["JAHR"], "INT")))
                             {
                                 myFunctions.Add_Aktiv(ref myZulassen, avDate, avlTmp);
@@ -738,9 +738,10 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
 
                             for (DateTime date = startDate; date <= new DateTime(iJahr, 12, 31); date = date.AddDays(1))
                             {
-                                // New year rows start with every day inactive, beginning today in
-                                // the current year and on 1 January in later years.
-                                myZulassen.L_A.Add(new Aktiv() { bAktiv = false, Datum = date });
+                                // New year rows start with every day inactive (active for a rule
+                                // valid all year), beginning today in the current year and on
+                                // 1 January in later years.
+                                myZulassen.L_A.Add(new Aktiv() { bAktiv = Stornofrist_Temp.bDurchgehendGueltig, Datum = date });
                             }
 
                             Stornofrist_Temp.L_Z.Add(myZulassen);
