@@ -104,7 +104,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     amount = new AdyenHelperModels.PaymentPageAmount { currency = sW, value = Convert.ToInt32(db * 100) },
                     shopperLocale = sLanguage,
                     shopperReference = "CLE|" + IBE_Temp.sReservierungsnummer + "|" + sName,
-                    countryCode = sLanguage.Substring(0, 2).ToUpper(),
+                    countryCode = (sLanguage.IndexOf('-') > 0 ? sLanguage.Substring(sLanguage.IndexOf('-') + 1) : sLanguage.Substring(0, 2)).ToUpper(),
                     deliveryDate = anreise.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ"),
                     lineItems = new AdyenHelperModels.LineItem[] {
                         new AdyenHelperModels.LineItem {
@@ -458,6 +458,8 @@ namespace IxneDex.BusinessLayer.Angebotmanager
         {
             try
             {
+                bool bGutscheinAbgezogen = false;
+
                 if (IBE_Temp.List_Zimmer != null)
                 {
                     for (int iZ = 0; iZ < IBE_Temp.List_Zimmer.Count; iZ++)
@@ -495,7 +497,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         }
                                         else
                                         {
-                                            dBetrag = IBE_Temp.List_Zimmer[iZ].List_Angebote[iA].dAnzahlung;
+                                            dBetrag = dBetrag + IBE_Temp.List_Zimmer[iZ].List_Angebote[iA].dAnzahlung;
                                         }   
                                     }
                                     else
@@ -512,9 +514,10 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
                                     if (!string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && 
                                         string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && 
-                                        IBE_Temp.dGutscheinBetrag > 0)
+                                        IBE_Temp.dGutscheinBetrag > 0 && !bGutscheinAbgezogen)
                                     {
                                         dBetrag = dBetrag - IBE_Temp.dGutscheinBetrag;
+                                        bGutscheinAbgezogen = true;
                                     }
                                 }
                             }
