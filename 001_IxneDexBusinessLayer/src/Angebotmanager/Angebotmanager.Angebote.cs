@@ -338,9 +338,9 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                     break;
                             }
                         }
-                        // In the deposit case the flag goes back to false at the end, and
-                        // sBuchungsgarantie is not set in this branch.
-                        bGarantieErforderlich = false;
+                        // In the deposit case the text is in sVorauszahlung, so sBuchungsgarantie
+                        // is cleared rather than kept from an earlier call.
+                        sBuchungsgarantie = "";
                     }
                     else if (enumBuchungsgarantie == Admin.Konfiguration.Allgemein.EnumBuchungsgarantie.Kreditkarte)
                     {
@@ -684,18 +684,18 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                             // calls.
                                             if (iJahr == DateTimeAnreise.Year)
                                             {
-                                                // Each call overwrites bVerfuegbarkeit_Angebot, so
-                                                // for a stay that crosses New Year only the result
-                                                // of the last year checked counts for this offer.
-                                                bVerfuegbarkeit_Angebot = FunctionsIBE.Get_VerfuegbarkeitV5(ref List_Verfuegbarkeit_Temp, IBE_Temp.List_Zimmer[iZimmer].List_Angebote[iAngebot].KategorieId, IBE_Temp.sHotelId, DateTimeAnreise, new DateTime(DateTimeAnreise.Year, 12, 31), false);
+                                                // Each call is combined with the earlier ones, so
+                                                // for a stay that crosses New Year every year
+                                                // checked must be available for this offer.
+                                                bVerfuegbarkeit_Angebot &= FunctionsIBE.Get_VerfuegbarkeitV5(ref List_Verfuegbarkeit_Temp, IBE_Temp.List_Zimmer[iZimmer].List_Angebote[iAngebot].KategorieId, IBE_Temp.sHotelId, DateTimeAnreise, new DateTime(DateTimeAnreise.Year, 12, 31), false);
                                             }
                                             else if (iJahr == DateTimeAbreise.Year)
                                             {
-                                                bVerfuegbarkeit_Angebot = FunctionsIBE.Get_VerfuegbarkeitV5(ref List_Verfuegbarkeit_Temp, IBE_Temp.List_Zimmer[iZimmer].List_Angebote[iAngebot].KategorieId, IBE_Temp.sHotelId, new DateTime(DateTimeAbreise.Year, 1, 1), DateTimeAbreise, false);
+                                                bVerfuegbarkeit_Angebot &= FunctionsIBE.Get_VerfuegbarkeitV5(ref List_Verfuegbarkeit_Temp, IBE_Temp.List_Zimmer[iZimmer].List_Angebote[iAngebot].KategorieId, IBE_Temp.sHotelId, new DateTime(DateTimeAbreise.Year, 1, 1), DateTimeAbreise, false);
                                             }
                                             else
                                             {
-                                                bVerfuegbarkeit_Angebot = FunctionsIBE.Get_VerfuegbarkeitV5(ref List_Verfuegbarkeit_Temp, IBE_Temp.List_Zimmer[iZimmer].List_Angebote[iAngebot].KategorieId, IBE_Temp.sHotelId, new DateTime(iJahr, 1, 1), new DateTime(iJahr, 12, 31), false);
+                                                bVerfuegbarkeit_Angebot &= FunctionsIBE.Get_VerfuegbarkeitV5(ref List_Verfuegbarkeit_Temp, IBE_Temp.List_Zimmer[iZimmer].List_Angebote[iAngebot].KategorieId, IBE_Temp.sHotelId, new DateTime(iJahr, 1, 1), new DateTime(iJahr, 12, 31), false);
                                             }
                                         }
                                     }
