@@ -1583,7 +1583,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     "<td>" +
                     "<p>" +
                     "<label>" + sAchtung1 + "</label><br />" +
-                    "<label>" + sAchtung2 + " <a href=\"mailto:" + IBE_Temp.sBestellerEmail + "\">" + IBE_Temp.sBestellerEmail + "</a></label>" +
+                    "<label>" + sAchtung2 + " <a href=\"mailto:" + WebUtility.HtmlEncode(IBE_Temp.sBestellerEmail) + "\">" + WebUtility.HtmlEncode(IBE_Temp.sBestellerEmail) + "</a></label>" +
                     "<br /><br />" +
                     "</p>" +
                     "</td>" +
