@@ -176,6 +176,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                 // This is the amount sent to the provider.
                 double dGesamt = 0;
                 string sMerchant = "";
+                bool bGutscheinAbgezogen = false;
 
                 if (IBE_Temp.List_Zimmer != null)
                 {
@@ -241,9 +242,8 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         else
                                         {
                                             // For a fixed deposit that is not a hot deal, the
-                                            // deposit amount is assigned to dGesamt rather than
-                                            // added to it.
-                                            dGesamt = IBE_Temp.List_Zimmer[i].List_Angebote[ii].dAnzahlung;
+                                            // deposit amount is added to dGesamt.
+                                            dGesamt += IBE_Temp.List_Zimmer[i].List_Angebote[ii].dAnzahlung;
                                         }
                                     }
                                     else
@@ -258,12 +258,13 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         }
                                     }
 
-                                    // The voucher is subtracted once for each selected offer, and
+                                    // The voucher is subtracted once per booking, and
                                     // only when there is a voucher number, no voucher error and a
                                     // positive amount.
-                                    if (string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) == false && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) == true && IBE_Temp.dGutscheinBetrag > 0)
+                                    if (bGutscheinAbgezogen == false && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) == false && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) == true && IBE_Temp.dGutscheinBetrag > 0)
                                     {
                                         dGesamt -= IBE_Temp.dGutscheinBetrag;
+                                        bGutscheinAbgezogen = true;
                                     }
 
                                     if (string.IsNullOrWhiteSpace(sMerchant) == false)
