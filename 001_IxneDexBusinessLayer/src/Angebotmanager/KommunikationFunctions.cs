@@ -360,6 +360,9 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                             myFunctions.Write_EmailFehlerMailVersand(sHotelId, AngebotId.ToString(), "Fehler beim Senden der E-Mail", bGast ? sEmpfaenger : "", bGast ? "" : sEmpfaenger, bGast);
                         }
                     }
+
+                    myMailMessage.Dispose();
+                    mySmtpClient.Dispose();
                 }
             }
 
