@@ -147,7 +147,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         }
                                         else
                                         {
-                                            dBetrag = IBE_Temp.List_Zimmer[i].List_Angebote[y].dAnzahlung;
+                                            dBetrag += IBE_Temp.List_Zimmer[i].List_Angebote[y].dAnzahlung;
                                         }
                                     }
                                     else
@@ -162,11 +162,6 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         }
                                     }
 
-                                    if (!String.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && String.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
-                                    {
-                                        dBetrag -= IBE_Temp.dGutscheinBetrag;
-                                    }
-
                                     if (!String.IsNullOrWhiteSpace(sDescription))
                                     {
                                         sDescription += "\r\n";
@@ -177,6 +172,11 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                             }
                         }
                     }
+                }
+
+                if (!String.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && String.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
+                {
+                    dBetrag -= IBE_Temp.dGutscheinBetrag;
                 }
 
                 PaymentPageInitialize Six_PaymentPageInitialize = new PaymentPageInitialize();
