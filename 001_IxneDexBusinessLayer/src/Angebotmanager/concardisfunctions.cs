@@ -38,6 +38,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
 
                 var dGesamtpreis = 0.0d;
                 var sBeschreibung = "";
+                var bGutscheinAbgezogen = false;
                 var sTransaktionsId = DateTime.Now.Year + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00") + DateTime.Now.Hour.ToString("00") + DateTime.Now.Minute.ToString("00") + DateTime.Now.Second.ToString("00") + DateTime.Now.Millisecond.ToString("000");
                 IBE_Temp.sSixTransactionId = sTransaktionsId;
 
@@ -99,7 +100,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         //Fester Betrag
                                         else
                                         {
-                                            dGesamtpreis = IBE_Temp.List_Zimmer[i1].List_Angebote[i2].dAnzahlung;
+                                            dGesamtpreis = dGesamtpreis + IBE_Temp.List_Zimmer[i1].List_Angebote[i2].dAnzahlung;
                                         }
                                     }
                                     else
@@ -115,9 +116,10 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                                         }
                                     }
 
-                                    if (!String.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && String.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
+                                    if (!bGutscheinAbgezogen && !String.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && String.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
                                     {
                                         dGesamtpreis -= IBE_Temp.dGutscheinBetrag;
+                                        bGutscheinAbgezogen = true;
                                     }
 
                                     if (!String.IsNullOrWhiteSpace(sBeschreibung))
