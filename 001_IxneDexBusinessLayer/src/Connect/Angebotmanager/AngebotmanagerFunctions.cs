@@ -861,7 +861,7 @@ namespace IxneDex.BusinessLayer.Connect.Angebotmanager
                             DataTable tblAngeboteFreihalten = sqlfunctions.Get_DataFromDatabase("select ANGEBOTE.ID, ANGEBOTE.ANGEBOT_NUMMER, RESERVIERUNG.ID AS RESERVIERUNG_ID, RESERVIERUNG.BUCHUNGSDATUM as BUCHUNGSDATUM, RESERVIERUNG.ANREISE as ANREISE, " +
                                                                                                                 "RESERVIERUNG.ABREISE as ABREISE, RESERVIERUNG.VORMERKUNG_ANGEBOT as VORMERKUNG_ANGEBOT from ANGEBOTE left join RESERVIERUNG on ANGEBOTE.ANGEBOT_NUMMER = RESERVIERUNG.ANGEBOT_NUMMER " +
                                                                                                                 "where ANGEBOTE.DEAKTIVIERT='" + false.ToString() + "' and ANGEBOTE.HOTEL_ID='" + Check_SqlText(sHotelId) + "' and RESERVIERUNG.STORNIERT='" + false.ToString() +
-                                                                                                                "' and RESERVIERUNG.BEARBEITET='" + false.ToString() + "' and RESERVIERUNG.VORMERKUNG_ANGEBOT='" + false.ToString() + "' and " +
+                                                                                                                "' and RESERVIERUNG.BEARBEITET='" + false.ToString() + "' and RESERVIERUNG.VORMERKUNG_ANGEBOT='" + true.ToString() + "' and " +
                                                                                                                 "(RESERVIERUNG.ALLE_NACHRICHTEN_GESENDET_FREIHALTEN='" + false.ToString() + "' or RESERVIERUNG.ALLE_NACHRICHTEN_GESENDET_FREIHALTEN is null) and " +
                                                                                                                 "RESERVIERUNG.ANGEBOT_NUMMER is not null");
                             //Angebote mit Nummer und auch mit Buchung
@@ -1253,12 +1253,6 @@ namespace IxneDex.BusinessLayer.Connect.Angebotmanager
                     mailmessage.SubjectEncoding = System.Text.Encoding.UTF8;
                     mailmessage.BodyEncoding = System.Text.Encoding.UTF8;
                     mailmessage.Headers.Add("Message-ID", string.Format("<{0}@{1}>", DateTime.Now.ToString("yyyyMMddHHmmssffff"), "mail.example"));
-                    mailmessage.To.Add(new System.Net.Mail.MailAddress(sEmpfaenger));
-                    mailmessage.ReplyToList.Add(new System.Net.Mail.MailAddress(sHotelEmail1));
-                    if (!string.IsNullOrWhiteSpace(sHotelEmail2))
-                    {
-                        mailmessage.ReplyToList.Add(new System.Net.Mail.MailAddress(sHotelEmail2));
-                    }
 
 
                     var emailValidator = new System.ComponentModel.DataAnnotations.EmailAddressAttribute();
@@ -1268,6 +1262,13 @@ namespace IxneDex.BusinessLayer.Connect.Angebotmanager
                     {
                         try
                         {
+                            mailmessage.To.Add(new System.Net.Mail.MailAddress(sEmpfaenger));
+                            mailmessage.ReplyToList.Add(new System.Net.Mail.MailAddress(sHotelEmail1));
+                            if (!string.IsNullOrWhiteSpace(sHotelEmail2))
+                            {
+                                mailmessage.ReplyToList.Add(new System.Net.Mail.MailAddress(sHotelEmail2));
+                            }
+
                             smtpclient.Send(mailmessage);
                         }
                         catch (Exception)
