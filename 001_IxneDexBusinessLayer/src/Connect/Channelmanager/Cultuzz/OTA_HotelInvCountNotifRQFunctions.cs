@@ -318,8 +318,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
         /// <summary>
         /// Returns true when two entries may be merged into one date range. Counts and count types
-        /// are compared position by position. When either list is null, or every position of the
-        /// old list matches the new one, the result is true. Any exception yields false, so the
+        /// are compared position by position. When either list is null, or both lists have the same
+        /// length and every position matches, the result is true. Any exception yields false, so the
         /// entries stay separate.
         /// </summary>
         private bool Check_Daten(string sHotelId, OTA_HotelInvCountNotifRQ.Inventory Inventory_Alt, OTA_HotelInvCountNotifRQ.Inventory Inventory_Neu)
@@ -329,6 +329,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
             {
                 if (Inventory_Alt.List_InvCount != null && Inventory_Neu.List_InvCount != null)
                 {
+                    if (Inventory_Alt.List_InvCount.Count != Inventory_Neu.List_InvCount.Count)
+                    {
+                        return false;
+                    }
                     for (int i = 0; i < Inventory_Alt.List_InvCount.Count; i++)
                     {
                         // If the new entry has fewer counts than the old one, they are not merged.
@@ -458,10 +462,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                 if (sKategorieMapping != Kategorie_Temp.sMapping)
                                 {
-                                    // Looks for an existing entry with the same inventory code
-                                    // before creating one. A new entry is also created when the
-                                    // found one has a blank code.
-                                    OTA_HotelInvCountNotifRQ.Inventory Inventory_Neu = Verfuegbarkeiten_Temp.List_Inventory.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sKategorieMapping);
+                                    // Each changed day gets its own entry; days of the same
+                                    // category are joined into ranges after sorting.
+                                    OTA_HotelInvCountNotifRQ.Inventory Inventory_Neu = null;
                                     if (Inventory_Neu == null || string.IsNullOrWhiteSpace(Inventory_Neu.StatusApplicationControl.sInvCode))
                                     {
                                         Inventory_Neu = new OTA_HotelInvCountNotifRQ.Inventory();
@@ -546,11 +549,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                         {
                             if (i + 1 < Verfuegbarkeiten_Temp.List_Inventory.Count)
                             {
-                                // Neighbours with equal counts are joined when their dates touch.
+                                // Neighbours of the same category with equal counts are joined
+                                // when their dates touch.
                                 // The range is extended at its start or its end, the neighbour is
                                 // removed, and i-- compares the widened range with its new
                                 // neighbour. Neighbours whose dates do not touch stay separate.
-                                if (Check_Daten(sHotelId, Verfuegbarkeiten_Temp.List_Inventory[i], Verfuegbarkeiten_Temp.List_Inventory[i + 1]))
+                                if (Verfuegbarkeiten_Temp.List_Inventory[i].StatusApplicationControl.sInvCode == Verfuegbarkeiten_Temp.List_Inventory[i + 1].StatusApplicationControl.sInvCode && Check_Daten(sHotelId, Verfuegbarkeiten_Temp.List_Inventory[i], Verfuegbarkeiten_Temp.List_Inventory[i + 1]))
                                 {
                                     if (Functions_Temp.Get_Datetime(Verfuegbarkeiten_Temp.List_Inventory[i].StatusApplicationControl.sStart).Date == Functions_Temp.Get_Datetime(Verfuegbarkeiten_Temp.List_Inventory[i + 1].StatusApplicationControl.sEnd).AddDays(1).Date)
                                     {
