@@ -204,11 +204,11 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                         {
                                             Get_Preis(ref Rate_Temp, Preisliste_Kategorie, List_Kategorien_Temp[i].Id, DateTime_Temp, List_Kategorien_Temp[i].iMin, List_Kategorien_Temp[i].iMax, sHotelId, sWaehrung, Cultuzz_Temp);
                                             Get_Kinderpreis(ref Rate_Temp, Preisliste_Kategorie, List_Kategorien_Temp[i].Id, DateTime_Temp, List_Kinderpreisstufen_Temp, sHotelId, sWaehrung, Cultuzz_Temp);
+                                            RateAmountMessage_Temp.List_Rate.Add(Rate_Temp);
                                         }
 
-                                        // The first day opens the current run. Its rate is not yet
-                                        // in List_Rate, so Check_Daten sees no rates to compare
-                                        // while the run grows.
+                                        // The first day opens the current run, and each later day
+                                        // is compared with it through its rates.
                                         if (DateTime_Temp == DateTime_Start.Date)
                                         {
                                             RateAmountMessage_Neu = RateAmountMessage_Temp;
@@ -226,8 +226,6 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                             }
                                             else
                                             {
-                                                RateAmountMessage_Temp.List_Rate.Add(Rate_Temp);
-
                                                 Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Temp);
                                                 Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Neu);
                                             }
@@ -328,13 +326,18 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
         #region private bool Check_Daten(string sHotelId, OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Alt, OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Neu)
         /// <summary>
         /// Returns true when two messages carry the same restrictions and guest amounts, meaning
-        /// they can share one date range. Dates and room code are not compared.
+        /// they can share one date range. Dates are not compared; different room codes differ.
         /// </summary>
         private bool Check_Daten(string sHotelId, OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Alt, OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Neu)
         {
             Functions Functions_Temp = new Functions();
             try
             {
+                if (RateAmountMessage_Alt.StatusApplicationControl.sInvCode != RateAmountMessage_Neu.StatusApplicationControl.sInvCode)
+                {
+                    return false;
+                }
+
                 // If either side has no rate list, the messages count as equal.
                 if (RateAmountMessage_Alt.List_Rate != null && RateAmountMessage_Neu.List_Rate != null)
                 {
@@ -354,6 +357,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                 return false;
                             }
 
+                            // Arrival and departure flags are the same on all weekdays.
+                            if (RateAmountMessage_Alt.List_Rate[i].sMon != RateAmountMessage_Neu.List_Rate[i].sMon)
+                            {
+                                return false;
+                            }
+
                             // Names are compared only when both rates have a description, so a
                             // missing description on one side does not count as a difference.
                             if (RateAmountMessage_Alt.List_Rate[i].RateDescription != null && RateAmountMessage_Neu.List_Rate[i].RateDescription != null)
@@ -366,6 +375,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                             if (RateAmountMessage_Alt.List_Rate[i].List_BaseByGuestAmt != null && RateAmountMessage_Neu.List_Rate[i].List_BaseByGuestAmt != null)
                             {
+                                // A day without prices does not merge with a day that has them.
+                                if (RateAmountMessage_Alt.List_Rate[i].List_BaseByGuestAmt.Count != RateAmountMessage_Neu.List_Rate[i].List_BaseByGuestAmt.Count)
+                                {
+                                    return false;
+                                }
+
                                 // Amounts are compared in list order, so the price helpers must
                                 // add entries in the same order every day for merging to work.
                                 for (int k = 0; k < RateAmountMessage_Alt.List_Rate[i].List_BaseByGuestAmt.Count; k++)
@@ -479,7 +494,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                         // Example: 88.00 becomes 8800.
                                         Rate_Temp.List_BaseByGuestAmt.Add(new OTA_HotelRateAmountNotifRQ.BaseByGuestAmt
                                         {
-                                            dAmountAfterTax = (dPreis_Temp * 100),
+                                            dAmountAfterTax = Math.Round(dPreis_Temp * 100),
                                             sCurrencyCode = sWaehrung,
                                             sDecimalPlaces = "2",
                                             sNumberOfGuests = iBelegung.ToString(),
@@ -501,13 +516,27 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                 if (PreisDatum_Temp != null)
                                 {
+                                    double dPreis_Temp = PreisDatum_Temp.dPreis;
+
+                                    // Same surcharge rule as in the occupancy branch.
+                                    if (Cultuzz_Temp.dAufpreis > 0 && dPreis_Temp > 0)
+                                    {
+                                        if (Cultuzz_Temp.enumPreisart == EnumPreisart.Betrag)
+                                        {
+                                            dPreis_Temp = dPreis_Temp + Cultuzz_Temp.dAufpreis;
+                                        }
+                                        else
+                                        {
+                                            dPreis_Temp = dPreis_Temp + ((dPreis_Temp / 100) * Cultuzz_Temp.dAufpreis);
+                                        }
+                                    }
+
                                     for (int iBelegung = iBelegungMin; iBelegung <= iBelegungMax; iBelegung++)
                                     {
-                                        // This branch uses the raw price and adds no surcharge,
-                                        // unlike the occupancy branch.
+                                        // Every occupancy gets the same price, surcharge included.
                                         Rate_Temp.List_BaseByGuestAmt.Add(new OTA_HotelRateAmountNotifRQ.BaseByGuestAmt
                                         {
-                                            dAmountAfterTax = (PreisDatum_Temp.dPreis * 100),
+                                            dAmountAfterTax = Math.Round(dPreis_Temp * 100),
                                             sCurrencyCode = sWaehrung,
                                             sDecimalPlaces = "2",
                                             sNumberOfGuests = iBelegung.ToString(),
@@ -575,7 +604,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                     Rate_Temp.List_BaseByGuestAmt.Add(new OTA_HotelRateAmountNotifRQ.BaseByGuestAmt
                                     {
-                                        dAmountAfterTax = (dPreis_Temp * 100),
+                                        dAmountAfterTax = Math.Round(dPreis_Temp * 100),
                                         sCurrencyCode = sWaehrung,
                                         sDecimalPlaces = "2",
                                         sNumberOfGuests = "1",
@@ -622,6 +651,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                     if (MindestaufenthaltKategorie_Temp != null && MindestaufenthaltKategorie_Temp.L_MD != null)
                     {
                         int iAnz = 1;
+                        bool bGefunden = false;
 
                         DateTime DateTime_Start_Intern = DateTime_Start;
 
@@ -631,6 +661,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                             if (MindestaufenthaltDatum != null)
                             {
+                                bGefunden = true;
                                 // Values below 1 are raised to 1. This changes the loaded object
                                 // itself, not just a copy.
                                 if (MindestaufenthaltDatum.iAnz < 1)
@@ -644,7 +675,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                 {
                                     iAnz = MindestaufenthaltDatum.iAnz;
                                 }
-                                else if (MindestaufenthaltDatum.iAnz != iAnz || DateTime_Temp.Date == new DateTime(iJahr, 12, 31).Date)
+                                else if (MindestaufenthaltDatum.iAnz != iAnz)
                                 {
                                     OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
                                     {
@@ -685,6 +716,42 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                 }
                             }
                         }
+
+                        // The run still open at year end is sent up to 31 December.
+                        if (bGefunden == true)
+                        {
+                            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Ende = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
+                            {
+                                StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
+                                {
+                                    sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
+                                    sEnd = new DateTime(iJahr, 12, 31).ToString("yyyy-MM-dd"),
+                                    sInvCode = sMapping,
+                                    sRatePlanType = "13",
+                                    sIsRoom = "1",
+                                    sOverride = "1"
+                                }
+                            };
+
+                            RateAmountMessage_Ende.List_Rate.Add(new OTA_HotelRateAmountNotifRQ.Rate
+                            {
+                                RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
+                                {
+                                    sName = "LengthOfStay"
+                                },
+                                sMon = "True",
+                                sTue = "True",
+                                sWeds = "True",
+                                sThur = "True",
+                                sFri = "True",
+                                sSat = "True",
+                                sSun = "True",
+                                sMinLos = iAnz.ToString(),
+                                sMaxLos = "999"
+                            });
+
+                            Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Ende);
+                        }
                     }
                 }
             }
@@ -720,6 +787,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                     if (AnreisetageKategorie_Temp != null && AnreisetageKategorie_Temp.L_A != null)
                     {
                         bool bAktiv = false;
+                        bool bGefunden = false;
 
                         DateTime DateTime_Start_Intern = DateTime_Start;
 
@@ -729,11 +797,13 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                             if (Aktiv_Temp != null)
                             {
+                                bGefunden = true;
+
                                 if (DateTime_Temp.Date == DateTime_Start.Date)
                                 {
                                     bAktiv = Aktiv_Temp.bAktiv;
                                 }
-                                else if (Aktiv_Temp.bAktiv != bAktiv || DateTime_Temp.Date == new DateTime(iJahr, 12, 31).Date)
+                                else if (Aktiv_Temp.bAktiv != bAktiv)
                                 {
                                     // All seven weekdays get the same flag, because the rule is
                                     // stored per date, not per weekday.
@@ -780,6 +850,46 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                 }
                             }
                         }
+
+                        // The run still open at year end is sent up to 31 December.
+                        if (bGefunden == true)
+                        {
+                            String sMonTueWeThFrSaSu = "False";
+                            if (bAktiv == true)
+                            {
+                                sMonTueWeThFrSaSu = "True";
+                            }
+
+                            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Ende = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
+                            {
+                                StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
+                                {
+                                    sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
+                                    sEnd = new DateTime(iJahr, 12, 31).ToString("yyyy-MM-dd"),
+                                    sInvCode = sMapping,
+                                    sRatePlanType = "13",
+                                    sIsRoom = "1",
+                                    sOverride = "1"
+                                }
+                            };
+
+                            RateAmountMessage_Ende.List_Rate.Add(new OTA_HotelRateAmountNotifRQ.Rate
+                            {
+                                RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
+                                {
+                                    sName = "ArrivalDays"
+                                },
+                                sMon = sMonTueWeThFrSaSu,
+                                sTue = sMonTueWeThFrSaSu,
+                                sWeds = sMonTueWeThFrSaSu,
+                                sThur = sMonTueWeThFrSaSu,
+                                sFri = sMonTueWeThFrSaSu,
+                                sSat = sMonTueWeThFrSaSu,
+                                sSun = sMonTueWeThFrSaSu
+                            });
+
+                            Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Ende);
+                        }
                     }
                 }
             }
@@ -815,6 +925,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                     if (AbreisetageKategorie_Temp != null && AbreisetageKategorie_Temp.L_A != null)
                     {
                         bool bAktiv = false;
+                        bool bGefunden = false;
 
                         DateTime DateTime_Start_Intern = DateTime_Start;
 
@@ -824,11 +935,13 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                             if (Aktiv_Temp != null)
                             {
+                                bGefunden = true;
+
                                 if (DateTime_Temp.Date == DateTime_Start.Date)
                                 {
                                     bAktiv = Aktiv_Temp.bAktiv;
                                 }
-                                else if (Aktiv_Temp.bAktiv != bAktiv || DateTime_Temp.Date == new DateTime(iJahr, 12, 31).Date)
+                                else if (Aktiv_Temp.bAktiv != bAktiv)
                                 {
                                     String sMonTueWeThFrSaSu = "False";
                                     if (bAktiv == true)
@@ -872,6 +985,46 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                     DateTime_Start_Intern = DateTime_Temp;
                                 }
                             }
+                        }
+
+                        // The run still open at year end is sent up to 31 December.
+                        if (bGefunden == true)
+                        {
+                            String sMonTueWeThFrSaSu = "False";
+                            if (bAktiv == true)
+                            {
+                                sMonTueWeThFrSaSu = "True";
+                            }
+
+                            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Ende = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
+                            {
+                                StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
+                                {
+                                    sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
+                                    sEnd = new DateTime(iJahr, 12, 31).ToString("yyyy-MM-dd"),
+                                    sInvCode = sMapping,
+                                    sRatePlanType = "13",
+                                    sIsRoom = "1",
+                                    sOverride = "1"
+                                }
+                            };
+
+                            RateAmountMessage_Ende.List_Rate.Add(new OTA_HotelRateAmountNotifRQ.Rate
+                            {
+                                RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
+                                {
+                                    sName = "DepartureDays"
+                                },
+                                sMon = sMonTueWeThFrSaSu,
+                                sTue = sMonTueWeThFrSaSu,
+                                sWeds = sMonTueWeThFrSaSu,
+                                sThur = sMonTueWeThFrSaSu,
+                                sFri = sMonTueWeThFrSaSu,
+                                sSat = sMonTueWeThFrSaSu,
+                                sSun = sMonTueWeThFrSaSu
+                            });
+
+                            Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Ende);
                         }
                     }
                 }
