@@ -118,10 +118,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                 if (sMapping != Kategorie_Temp.sMapping)
                                 {
-                                    // The lookup finds an earlier message with this room code, so
-                                    // rows for the same room overwrite its dates and add rates to
-                                    // it instead of getting one message per day.
-                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = Preise_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping);
+                                    // The lookup finds an earlier message with this room code and
+                                    // day, or one still without a date, so rows for the same room
+                                    // and day add rates to it while each day gets its own message.
+                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = Preise_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping && (o.StatusApplicationControl.sStart == null || o.StatusApplicationControl.sStart == new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT")) - 1).ToString("yyyy-MM-dd")));
 
                                     if (RateAmountMessage_Temp == null || String.IsNullOrWhiteSpace(RateAmountMessage_Temp.StatusApplicationControl.sInvCode) == true)
                                     {
@@ -175,14 +175,13 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                         OTA_HotelRateAmountNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRateAmountNotifRQ.BaseByGuestAmt
                                         {
-                                            dAmountAfterTax = (dWert * 100),
+                                            dAmountAfterTax = Math.Round(dWert * 100),
                                             sCurrencyCode = sWaehrung,
                                             sDecimalPlaces = "2"
                                         };
 
-                                        // Each row overwrites the start and end date of the shared
-                                        // message for its room, so the last row decides the dates
-                                        // sent.
+                                        // Each row sets the start and end date of the message for
+                                        // its room and day.
                                         RateAmountMessage_Temp.StatusApplicationControl.sStart = DateTime_Wert.ToString("yyyy-MM-dd");
                                         RateAmountMessage_Temp.StatusApplicationControl.sEnd = DateTime_Wert.ToString("yyyy-MM-dd");
                                         RateAmountMessage_Temp.StatusApplicationControl.sRatePlanType = "13";
@@ -251,11 +250,11 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                     }
                 }
 
-                // Unlike the full sync, any response without "ERROR", or with "SUCCESS", counts as
-                // accepted and marks every row of the table, including skipped ones, as sent.
+                // A response with "SUCCESS" and without "ERROR" counts as accepted and marks every
+                // row of the table, including skipped ones, as sent.
                 if (String.IsNullOrWhiteSpace(sResponse) == false)
                 {
-                    if (sResponse.ToUpper().Contains("SUCCESS") == true || sResponse.ToUpper().Contains("ERROR") == false)
+                    if (sResponse.ToUpper().Contains("SUCCESS") == true && sResponse.ToUpper().Contains("ERROR") == false)
                     {
                         Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "CULTUZZ");
                     }
@@ -344,7 +343,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                 if (sMapping != Kategorie_Temp.sMapping)
                                 {
-                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = Preise_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping);
+                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = Preise_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping && o.StatusApplicationControl.sStart == new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT")) - 1).ToString("yyyy-MM-dd"));
 
                                     if (RateAmountMessage_Temp == null || String.IsNullOrWhiteSpace(RateAmountMessage_Temp.StatusApplicationControl.sInvCode) == true)
                                     {
@@ -441,7 +440,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                 if (String.IsNullOrWhiteSpace(sResponse) == false)
                 {
-                    if (sResponse.ToUpper().Contains("SUCCESS") == true || sResponse.ToUpper().Contains("ERROR") == false)
+                    if (sResponse.ToUpper().Contains("SUCCESS") == true && sResponse.ToUpper().Contains("ERROR") == false)
                     {
                         Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "CULTUZZ");
                     }
@@ -526,7 +525,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                 if (sMapping != Kategorie_Temp.sMapping)
                                 {
-                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = Preise_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping);
+                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = Preise_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping && o.StatusApplicationControl.sStart == new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT")) - 1).ToString("yyyy-MM-dd"));
 
                                     if (RateAmountMessage_Temp == null || String.IsNullOrWhiteSpace(RateAmountMessage_Temp.StatusApplicationControl.sInvCode) == true)
                                     {
@@ -627,7 +626,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                 if (String.IsNullOrWhiteSpace(sResponse) == false)
                 {
-                    if (sResponse.ToUpper().Contains("SUCCESS") == true || sResponse.ToUpper().Contains("ERROR") == false)
+                    if (sResponse.ToUpper().Contains("SUCCESS") == true && sResponse.ToUpper().Contains("ERROR") == false)
                     {
                         Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "CULTUZZ");
                     }
@@ -713,7 +712,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                 if (sMapping != Kategorie_Temp.sMapping)
                                 {
-                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = Preise_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping);
+                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = Preise_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping && o.StatusApplicationControl.sStart == new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT")) - 1).ToString("yyyy-MM-dd"));
 
                                     if (RateAmountMessage_Temp == null || String.IsNullOrWhiteSpace(RateAmountMessage_Temp.StatusApplicationControl.sInvCode) == true)
                                     {
@@ -813,7 +812,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                 if (String.IsNullOrWhiteSpace(sResponse) == false)
                 {
-                    if (sResponse.ToUpper().Contains("SUCCESS") == true || sResponse.ToUpper().Contains("ERROR") == false)
+                    if (sResponse.ToUpper().Contains("SUCCESS") == true && sResponse.ToUpper().Contains("ERROR") == false)
                     {
                         Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "CULTUZZ");
                     }
