@@ -377,7 +377,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
             [XmlElement("StateProv")]
             public string sStateProv { get; set; }
 
-            [XmlElement("CountryName")]
+            [XmlIgnore]
             public string sCountryName { get; set; }
 
             [XmlElement("CountryName")]
