@@ -239,8 +239,14 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                                                                     }
 
                                                                                     Raten_Temp.List_Preise.Add(Preis_Temp);
-                                                                                    RatenArrangement_Temp.List_Raten.Add(Raten_Temp);
-                                                                                    Zimmer_Temp.List_RatenArrangement.Add(RatenArrangement_Temp);
+                                                                                    if (!RatenArrangement_Temp.List_Raten.Contains(Raten_Temp))
+                                                                                    {
+                                                                                        RatenArrangement_Temp.List_Raten.Add(Raten_Temp);
+                                                                                    }
+                                                                                    if (!Zimmer_Temp.List_RatenArrangement.Contains(RatenArrangement_Temp))
+                                                                                    {
+                                                                                        Zimmer_Temp.List_RatenArrangement.Add(RatenArrangement_Temp);
+                                                                                    }
                                                                                 }
                                                                             }
                                                                         }
@@ -270,8 +276,16 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                                                 iIndex = IBE_Temp.List_BuchbareZimmer.Count
                                                             });
 
-                                                            Buchbar_Temp.List_Zimmer.Add(Zimmer_Temp);
-                                                            IBE_Temp.List_BuchbareZimmer.Add(Buchbar_Temp);
+                                                            BuchbareZimmer BuchbarEinheit_Temp = new BuchbareZimmer()
+                                                            {
+                                                                bAktiv = Buchbar_Temp.bAktiv,
+                                                                DateTime_Buchungsdatum = Buchbar_Temp.DateTime_Buchungsdatum,
+                                                                dGesamtpreis = Buchbar_Temp.dGesamtpreis,
+                                                                List_Zimmer = new List<Zimmer>()
+                                                            };
+
+                                                            BuchbarEinheit_Temp.List_Zimmer.Add(Zimmer_Temp);
+                                                            IBE_Temp.List_BuchbareZimmer.Add(BuchbarEinheit_Temp);
                                                         }
                                                     }
                                                 }
@@ -494,7 +508,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                             // loop. The match uses the category code in sMapping
                                             // and the 1-based unit number in iAnzahl. If no unit
                                             // matches, this guest's counts and names are dropped.
-                                            ZimmerZuordnung ZimmerZuordnung_Temp = List_ZimmerZuordnung_Temp.FirstOrDefault(o => o.sMapping == BuchungenRS_Temp.List_HotelReservation[iReservierung].List_ResGuest[iGast].sResGuestRPH.Substring(3, BuchungenRS_Temp.List_HotelReservation[iReservierung].List_ResGuest[iGast].sResGuestRPH.LastIndexOf("-")) && o.iAnzahl == Functions_Temp.Get_Integer(BuchungenRS_Temp.List_HotelReservation[iReservierung].List_ResGuest[iGast].sGroupEventCode));
+                                            ZimmerZuordnung ZimmerZuordnung_Temp = List_ZimmerZuordnung_Temp.FirstOrDefault(o => o.sMapping == BuchungenRS_Temp.List_HotelReservation[iReservierung].List_ResGuest[iGast].sResGuestRPH.Substring(3, BuchungenRS_Temp.List_HotelReservation[iReservierung].List_ResGuest[iGast].sResGuestRPH.LastIndexOf("-") - 3) && o.iAnzahl == Functions_Temp.Get_Integer(BuchungenRS_Temp.List_HotelReservation[iReservierung].List_ResGuest[iGast].sGroupEventCode));
                                             if (ZimmerZuordnung_Temp != null)
                                             {
                                                 if (!String.IsNullOrWhiteSpace(ZimmerZuordnung_Temp.sMapping))
