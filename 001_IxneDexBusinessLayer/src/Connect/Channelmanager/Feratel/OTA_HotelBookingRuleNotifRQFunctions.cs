@@ -125,11 +125,15 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                             {
                                                 // Days more than 800 days ahead are never sent. When
                                                 // the limit falls inside a year, the loop stops
-                                                // before 31 December. The flush branch above is then
-                                                // never reached, and the last open range is not
-                                                // added.
+                                                // before 31 December. The flush branch below is then
+                                                // never reached, so the last open range is added
+                                                // here.
                                                 if (DateTime_Temp.Date > DateTime.Now.AddDays(800).Date)
                                                 {
+                                                    if (DateTime_Temp != dtStart.Date)
+                                                    {
+                                                        RuleMessage_Temp.List_BookingRule.Add(BookingRule_Alt);
+                                                    }
                                                     break;
                                                 }
 
@@ -313,7 +317,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
 
                 // The comparison is one-sided. Only the entries of the old rule are checked
                 // against the new one, so a new rule with extra LengthOfStay entries still counts
-                // as equal. A null list on either side skips the check.
+                // as equal. A null list on only one side makes the rules unequal.
+                if ((BookingRule_Alt.List_LengthOfStay == null) != (BookingRule_Neu.List_LengthOfStay == null))
+                {
+                    return false;
+                }
+
                 if (BookingRule_Alt.List_LengthOfStay != null && 
                     BookingRule_Neu.List_LengthOfStay != null)
                 {
@@ -669,6 +678,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                 }
                             }
 
+                            Buchungsregeln_Temp.RuleMessages.List_RuleMessage = Buchungsregeln_Temp.RuleMessages.List_RuleMessage.Where(o => o.List_BookingRule.Count > 0).ToList();
+
                             // When no row produced a message, no request is sent and all collected
                             // row numbers are cleaned up as successful.
                             if (Buchungsregeln_Temp.RuleMessages.List_RuleMessage.Count > 0)
@@ -764,20 +775,19 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                     }
                 }
 
-                // List.Remove deletes only the first occurrence. When a number was added by
-                // several channel entries, one failure removes only one copy, and the row is still
-                // cleaned up through the other copies.
+                // Every copy of a failed row number is removed, even when several channel entries
+                // added it, so the row is not cleaned up.
                 if (ListeNichtSenden.Count > 0)
                 {
                     for (int i = 0; i < ListeNichtSenden.Count; i++)
                     {
                         // Failed row numbers are removed so those rows are not cleaned up.
-                        Liste.Remove(ListeNichtSenden[i]);
+                        Liste.RemoveAll(o => o == ListeNichtSenden[i]);
                     }
                 }
 
                 //Loescht die Tabelleneintraege
-                if (Liste.Count == 0)
+                if (Liste.Count == 0 && ListeNichtSenden.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "FERATEL", 0); //Loeschkriterien
                 }
@@ -1020,12 +1030,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                 {
                     for (int i = 0; i < ListeNichtSenden.Count; i++)
                     {
-                        Liste.Remove(ListeNichtSenden[i]);
+                        Liste.RemoveAll(o => o == ListeNichtSenden[i]);
                     }
                 }
 
                 //Loescht die Tabelleneintraege
-                if (Liste.Count == 0)
+                if (Liste.Count == 0 && ListeNichtSenden.Count == 0)
                 {
                     // Cleanup with 0 when no row numbers remain.
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "FERATEL", 0); //Loeschkriterien
@@ -1268,12 +1278,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                 {
                     for (int i = 0; i < ListeNichtSenden.Count; i++)
                     {
-                        Liste.Remove(ListeNichtSenden[i]);
+                        Liste.RemoveAll(o => o == ListeNichtSenden[i]);
                     }
                 }
 
                 //Loescht die Tabelleneintraege
-                if (Liste.Count == 0)
+                if (Liste.Count == 0 && ListeNichtSenden.Count == 0)
                 {
                     // Cleanup with 0 when no row numbers remain.
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "FERATEL", 0); //Loeschkriterien
