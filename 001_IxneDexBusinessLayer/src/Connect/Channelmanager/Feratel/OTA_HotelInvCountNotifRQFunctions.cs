@@ -134,9 +134,13 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                             // The window is capped at 800 days from today. If the
                                             // cap falls inside the last year, the loop breaks
                                             // before the 31 December flush, so the last open range
-                                            // of that year is not sent.
+                                            // of that year is added here first.
                                             if (DateTime_Temp.Date > DateTime.Now.AddDays(800).Date)
                                             {
+                                                if (DateTime_Temp.Date != DateTime_ControlEnd.Date)
+                                                {
+                                                    Verfuegbarkeiten.Inventories.List_Inventory.Add(Inventory_Temp);
+                                                }
                                                 break;
                                             }
                                             var Inventory_Neu = new OTA_HotelInvCountNotifRQ.Inventory()
@@ -309,10 +313,13 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
 
             try
             {
-                // An Inventory with an empty list is equal to any other, because the loop never
-                // runs.
+                // Two Inventories with empty lists are equal, because the loop never runs.
                 if (Inventory_Alt.List_InvCount != null && Inventory_Neu.List_InvCount != null)
                 {
+                    if (Inventory_Alt.List_InvCount.Count != Inventory_Neu.List_InvCount.Count)
+                    {
+                        return false;
+                    }
                     for (int i = 0; i < Inventory_Alt.List_InvCount.Count; i++)
                     {
                         if (Inventory_Neu.List_InvCount.Count > i)
@@ -429,25 +436,22 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                         // as sent later.
                                         if (sMapping != Kategorie_Temp.sMapping)
                                         {
-                                            // All rows with the same platform code write into the
-                                            // same Inventory object. sStart and sEnd are
-                                            // overwritten by the last row, while every row's
-                                            // InvCount is appended. A later row for another day
-                                            // therefore replaces the date and adds to the count
-                                            // list.
-                                            var Verfuegbarkeit = Verfuegbarkeiten.Inventories.List_Inventory.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping);
+                                            int iTag = Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT"));
+                                            // TAG is a 1-based day of the year. For example, JAHR
+                                            // 2024 and TAG 60 give 1 January plus 59 days, which
+                                            // is 29 February.
+                                            DateTime DateTime_Datum = new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(iTag - 1));
+
+                                            // Rows with the same platform code and the same day
+                                            // write into the same Inventory object, whose InvCount
+                                            // is appended. Every other day gets its own Inventory.
+                                            var Verfuegbarkeit = Verfuegbarkeiten.Inventories.List_Inventory.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping && (string.IsNullOrEmpty(o.StatusApplicationControl.sStart) || o.StatusApplicationControl.sStart == DateTime_Datum.ToString("yyyy-MM-dd")));
                                             if (Verfuegbarkeit == null || string.IsNullOrWhiteSpace(Verfuegbarkeit.StatusApplicationControl.sInvCode))
                                             {
                                                 Verfuegbarkeit = new OTA_HotelInvCountNotifRQ.Inventory();
                                                 Verfuegbarkeit.StatusApplicationControl.sInvCode = sMapping;
                                                 Verfuegbarkeiten.Inventories.List_Inventory.Add(Verfuegbarkeit);
                                             }
-
-                                            int iTag = Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT"));
-                                            // TAG is a 1-based day of the year. For example, JAHR
-                                            // 2024 and TAG 60 give 1 January plus 59 days, which
-                                            // is 29 February.
-                                            DateTime DateTime_Datum = new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(iTag - 1));
                                             int iZimmer = Functions_Temp.Get_Integer(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["WERT_NEU"], "STRING").ToString());
                                             iZimmer = iZimmer - iFreiAbKategorie;
 
@@ -514,7 +518,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                 // collapse.
                                 for (int i = 0; i < Verfuegbarkeiten.Inventories.List_Inventory.Count; i++)
                                 {
-                                    if (i + 1 < Verfuegbarkeiten.Inventories.List_Inventory.Count && Check_Daten(sHotelId, Verfuegbarkeiten.Inventories.List_Inventory[i], Verfuegbarkeiten.Inventories.List_Inventory[i + 1]))
+                                    if (i + 1 < Verfuegbarkeiten.Inventories.List_Inventory.Count && Verfuegbarkeiten.Inventories.List_Inventory[i].StatusApplicationControl.sInvCode == Verfuegbarkeiten.Inventories.List_Inventory[i + 1].StatusApplicationControl.sInvCode && Check_Daten(sHotelId, Verfuegbarkeiten.Inventories.List_Inventory[i], Verfuegbarkeiten.Inventories.List_Inventory[i + 1]))
                                     {
                                         if (Functions_Temp.Get_Datetime(Verfuegbarkeiten.Inventories.List_Inventory[i].StatusApplicationControl.sEnd).Date == Functions_Temp.Get_Datetime(Verfuegbarkeiten.Inventories.List_Inventory[i + 1].StatusApplicationControl.sStart).Date)
                                         {
@@ -564,21 +568,19 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                 }
 
 
-                // Failed ids are removed from the sent list, one occurrence per failure. Ids that
-                // appear in several rows or in several platform accounts may therefore still
-                // remain.
+                // Failed ids are removed from the sent list with every occurrence, so an id that
+                // failed for any platform account is not marked as sent.
                 if (List_Ids_Fehler.Count > 0)
                 {
                     for (int i = 0; i < List_Ids_Fehler.Count; i++)
                     {
-                        List_Ids_Gesendet.Remove(List_Ids_Fehler[i]);
+                        List_Ids_Gesendet.RemoveAll(o => o == List_Ids_Fehler[i]);
                     }
                 }
 
-                // When no id is left, for example with an empty table or all rows failed, the call
-                // is made once with id 0. Otherwise each remaining id is marked individually as
-                // processed for FERATEL.
-                if (List_Ids_Gesendet.Count == 0)
+                // When no id was collected and none failed, the call is made once with id 0.
+                // Otherwise each remaining id is marked individually as processed for FERATEL.
+                if (List_Ids_Gesendet.Count == 0 && List_Ids_Fehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "FERATEL", 0);
                 }
