@@ -96,9 +96,13 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                                         // third year the loop may end before 31 December or
                                                         // run no days at all. Dates past the horizon are
                                                         // then never sent, and any run still open in
-                                                        // RateAmountMessage_Alt is not added to the request.
+                                                        // RateAmountMessage_Alt is added to the request first.
                                                         if (DateTime_Temp1.Date > DateTime.Now.AddDays(800).Date)
                                                         {
+                                                            if (DateTime_Temp1.Date > DateTime_Temp.Date)
+                                                            {
+                                                                OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Alt);
+                                                            }
                                                             break;
                                                         }
 
@@ -141,9 +145,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                                         else
                                                         {
                                                             // 31 December is the one point where the open run is
-                                                            // written out. It is only written if the loop
-                                                            // reaches this date, so a year cut short by the
-                                                            // 800-day break leaves its last run unsent.
+                                                            // written out. It is only written here if the loop
+                                                            // reaches this date. A year cut short by the
+                                                            // 800-day break writes its last run at the break.
                                                             if (DateTime_Temp1 == new DateTime(iJahr, 12, 31))
                                                             {
                                                                 // If the last day matches the open run, the run is
@@ -155,7 +159,6 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                                                 }
                                                                 else
                                                                 {
-                                                                    RateAmountMessage_Neu.List_Rate.Add(Rate_Temp);
                                                                     OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Neu);
                                                                     OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Alt);
                                                                 }
@@ -545,11 +548,11 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                                                     {
                                                                         if (Preise_Temp.L_V != null)
                                                                         {
-                                                                            // One message is kept per mapped category code. If a
-                                                                            // category has several changed days, later rows
-                                                                            // overwrite its start and end date and append
-                                                                            // another rate to the same message.
-                                                                            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMappingRate);
+                                                                            // One message is kept per mapped category code and
+                                                                            // day. A later row for the same day replaces that
+                                                                            // day's rate in the same message.
+                                                                            DateTime DateTime_Tag = new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[j]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[j]["TAG"], "INT")) - 1);
+                                                                            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMappingRate && (string.IsNullOrEmpty(o.StatusApplicationControl.sStart) || o.StatusApplicationControl.sStart == DateTime_Tag.ToString("yyyy-MM-dd")));
                                                                             if (RateAmountMessage_Temp == null || string.IsNullOrWhiteSpace(RateAmountMessage_Temp.StatusApplicationControl.sInvCode))
                                                                             {
                                                                                 RateAmountMessage_Temp = new OTA_HotelRateAmountNotifRQ.RateAmountMessage();
@@ -642,6 +645,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                                                                         }
                                                                                     }
 
+                                                                                    RateAmountMessage_Temp.List_Rate.Clear();
                                                                                     RateAmountMessage_Temp.List_Rate.Add(Rate_Temp);
                                                                                 }
                                                                             }
@@ -670,7 +674,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                                                 // back so the widened message is compared with its
                                                 // new neighbour. Example: 05-01, 05-02 and 05-03
                                                 // with equal rates become one message 05-01..05-03.
-                                                if (j + 1 < OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage.Count && Check_Daten(sHotelId, OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage[j], OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage[j + 1]) == true)
+                                                if (j + 1 < OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage.Count && OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage[j].StatusApplicationControl.sInvCode == OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage[j + 1].StatusApplicationControl.sInvCode && Check_Daten(sHotelId, OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage[j], OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage[j + 1]) == true)
                                                 {
                                                     DateTime DateTime_Datum_Temp = Functions_Temp.Get_Datetime(OTA_HotelRateAmountNotifRQ_Temp.RateAmountMessages.List_RateAmountMessage[j].StatusApplicationControl.sEnd);
                                                     DateTime_Datum_Temp = DateTime_Datum_Temp.AddDays(1);
@@ -718,19 +722,19 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Feratel
                     }
                 }
 
-                // Rows of a failed send are taken out before marking. Remove drops one occurrence
-                // per call.
+                // Rows of a failed send are taken out before marking. RemoveAll drops every
+                // occurrence of each number.
                 if (NummernDelete.Count > 0)
                 {
                     for (int i = 0; i < NummernDelete.Count; i++)
                     {
-                        Nummern_Temp.Remove(NummernDelete[i]);
+                        Nummern_Temp.RemoveAll(o => o == NummernDelete[i]);
                     }
                 }
 
-                // When no row number is left, the update is called once with 0. Otherwise it is
-                // called for each remaining number.
-                if (Nummern_Temp.Count == 0)
+                // When no row number was collected and none failed, the update is called once with
+                // 0. Otherwise it is called for each remaining number.
+                if (Nummern_Temp.Count == 0 && NummernDelete.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "FERATEL", 0);
                 }
