@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Data;
 using System.Xml;
 using System.Xml.Serialization;
+using System.Text.RegularExpressions;
 
 namespace IxneDex.BusinessLayer.Connect.Channelmanager
 {
@@ -359,8 +360,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager
 
                             //Protokolleintrag
                             oFunctions.Write_ProtokollWebservice("Connect", sXMLProtokoll, "OTA_ReadRQ", "OTA_ReadRQ Request", sHotelId, "HotelNetSolutions", null, null);
-                            // The response is logged unmasked, exactly as received.
-                            oFunctions.Write_ProtokollWebservice("Connect", sResponse, "OTA_ReadRQ", "OTA_ResRetrieveRS Response", sHotelId, "HotelNetSolutions", null, null);
+                            // The response is logged with payment card number, series code and expiry date masked.
+                            oFunctions.Write_ProtokollWebservice("Connect", MaskPaymentCards(sResponse), "OTA_ReadRQ", "OTA_ResRetrieveRS Response", sHotelId, "HotelNetSolutions", null, null);
 
                             #endregion
                         }
@@ -380,6 +381,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager
 
             }
             #endregion
+
+            private static string MaskPaymentCards(string sXml)
+            {
+                if (string.IsNullOrEmpty(sXml)) return sXml;
+                return Regex.Replace(sXml, @"<(\w+:)?PaymentCard\b[^>]*>", m => Regex.Replace(m.Value, @"\b(CardNumber|SeriesCode|ExpireDate)\s*=\s*(""[^""]*""|'[^']*')", "$1=\"***\""));
+            }
         }
         #endregion
 
