@@ -271,8 +271,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                 if (!string.IsNullOrWhiteSpace(sRueckgabeString))
                                 {
                                     // Here support is emailed whenever a non-empty response lacks
-                                    // SUCCESS or contains ERROR, which is a stricter test than the
-                                    // one used for change sends.
+                                    // SUCCESS or contains ERROR.
                                     if (!sRueckgabeString.ToUpper().Contains("SUCCESS") || sRueckgabeString.ToUpper().Contains("ERROR"))
                                     {
                                         Functions_Temp.Write_EmailFehlerConnectFuerSupport(sHotelId, Get_XmlOhnePasswort(sRueckgabeStringSerialisiert, HotelNetSolutions_Temp.sMessagePasswort), sRueckgabeString, "HotelNetSolutions");
@@ -456,25 +455,25 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                 // category is skipped.
                                 if (sMapping != Kategorie_Temp.sMapping)
                                 {
-                                    //Inventory Objekt (Hinzufügen, falls noch nicht vorhanden!)
-                                    OTA_HotelInvCountNotifRQ.Inventory Inventory_Temp = OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping);
-                                    // A code that has been seen before reuses the same Inventory
-                                    // object. Each change row then overwrites sStart and sEnd and
-                                    // appends another InvCount, so the object ends up holding the
-                                    // last row's date with several counts.
-                                    if (Inventory_Temp == null || string.IsNullOrWhiteSpace(Inventory_Temp.StatusApplicationControl.sInvCode))
-                                    {
-                                        Inventory_Temp = new OTA_HotelInvCountNotifRQ.Inventory();
-                                        Inventory_Temp.StatusApplicationControl.sInvCode = sMapping;
-                                        OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory.Add(Inventory_Temp);
-                                    }
-
                                     //Datensatz erstellen
                                     int iTag = Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT"));
                                     // TAG is a day of the year counted from 1. For example, JAHR
                                     // 2024 with TAG 60 gives 1 January plus 59 days, which is 29
                                     // February 2024.
                                     DateTime DateTime_Datum = (new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1)).AddDays(iTag - 1);
+                                    string sDatum = DateTime_Datum.ToString("yyyy-MM-dd");
+
+                                    //Inventory Objekt (Hinzufügen, falls noch nicht vorhanden!)
+                                    OTA_HotelInvCountNotifRQ.Inventory Inventory_Temp = OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping && o.StatusApplicationControl.sStart == sDatum);
+                                    // A code and day that have been seen before reuse the same
+                                    // Inventory object, and the later row's count replaces the
+                                    // earlier one. Every other day gets its own Inventory.
+                                    if (Inventory_Temp == null || string.IsNullOrWhiteSpace(Inventory_Temp.StatusApplicationControl.sInvCode))
+                                    {
+                                        Inventory_Temp = new OTA_HotelInvCountNotifRQ.Inventory();
+                                        Inventory_Temp.StatusApplicationControl.sInvCode = sMapping;
+                                        OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory.Add(Inventory_Temp);
+                                    }
                                     int iAnz = Functions_Temp.Get_Integer(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["WERT_NEU"], "STRING").ToString());
                                     // The per-category deduction configured for the channel
                                     // manager is subtracted first. For example, WERT_NEU 10 with a
@@ -523,6 +522,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                     };
                                     Inventory_Temp.StatusApplicationControl.sStart = DateTime_Datum.ToString("yyyy-MM-dd");
                                     Inventory_Temp.StatusApplicationControl.sEnd = DateTime_Datum.ToString("yyyy-MM-dd");
+                                    Inventory_Temp.List_InvCount.Clear();
                                     Inventory_Temp.List_InvCount.Add(InvCount_Temp);
                                 }
                             }
@@ -545,7 +545,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                             // stepped back so that the same block is checked again against its new
                             // neighbour. This lets a run of many equal single days collapse into
                             // one range.
-                            if ((i + 1) < OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory.Count && Check_Daten(sHotelId, OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i], OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i + 1]))
+                            if ((i + 1) < OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory.Count && OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i].StatusApplicationControl.sInvCode == OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i + 1].StatusApplicationControl.sInvCode && Check_Daten(sHotelId, OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i], OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i + 1]))
                             {
                                 // Merge the following block into this one when the following block
                                 // ends on the day before this block starts, so the range grows
@@ -585,7 +585,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                 }
 
                 //Prüfung auf mögliche Fehlermeldung von Buchungsklassen
-                if (sRueckgabeString == "" || sRueckgabeString.ToUpper().Contains("SUCCESS") || !sRueckgabeString.ToUpper().Contains("ERROR"))
+                if (sRueckgabeString == "" || (sRueckgabeString.ToUpper().Contains("SUCCESS") && !sRueckgabeString.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "HOTELNETSOLUTIONS");
                 }
