@@ -334,7 +334,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                                 // scaling must stay in step with iDecimalPlaces.
                                                 OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt
                                                 {
-                                                    dAmountAfterTax = dPreis * 100,
+                                                    dAmountAfterTax = Math.Round(dPreis * 100),
                                                     sNumberOfGuests = iBelegung.ToString(),
                                                     iDecimalPlaces = 2,
                                                     sAgeQualifyingCode = "10"
@@ -397,7 +397,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                                 // neither sNumberOfGuests nor sAgeQualifyingCode.
                                                 OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt
                                                 {
-                                                    dAmountAfterTax = dPreis * 100,
+                                                    dAmountAfterTax = Math.Round(dPreis * 100),
                                                     iDecimalPlaces = 2
                                                 };
                                                 switch (enumWaehrung)
@@ -453,7 +453,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                             }
                                             OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt
                                             {
-                                                dAmountAfterTax = dPreis * 100,
+                                                dAmountAfterTax = Math.Round(dPreis * 100),
                                                 sNumberOfGuests = "1",
                                                 iDecimalPlaces = 2
                                             };
@@ -620,11 +620,15 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                                             };
                                         OTA_HotelRatePlanNotifRQ_Temp.RatePlans.List_RatePlan.Add(RatePlan_Temp);
                                     }
-                                    // Only the first rate found for the room code is reused, and
-                                    // sStart and sEnd are overwritten for each row. If several
-                                    // rows share a category, their amounts therefore build up on a
-                                    // single rate that keeps the date of the last row.
-                                    OTA_HotelRatePlanNotifRQ.Rate Rate_Temp = RatePlan_Temp.List_Rate.FirstOrDefault(o => o.sInvCode == sMapping);
+                                    int iTag = Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT"));
+                                    // TAG is a 1-based day of the year. TAG 1 of JAHR 2025 gives
+                                    // 2025-01-01, and TAG 32 gives 2025-02-01.
+                                    DateTime date = new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1);
+                                    date = date.AddDays(iTag - 1);
+                                    // The rate for the room code and this row's day is reused. Rows
+                                    // for the same category and day build up on one rate, and each
+                                    // other day gets a rate of its own.
+                                    OTA_HotelRatePlanNotifRQ.Rate Rate_Temp = RatePlan_Temp.List_Rate.FirstOrDefault(o => o.sInvCode == sMapping && o.sStart == date.ToString("yyyy-MM-dd"));
                                     OTA_HotelRatePlanNotifRQ.SellableProduct SellableProduct_Temp = RatePlan_Temp.List_SellableProduct.FirstOrDefault(o => o.sInvCode == sMapping);
                                     if (Rate_Temp == null || String.IsNullOrWhiteSpace(Rate_Temp.sInvCode))
                                     {
@@ -644,13 +648,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                         RatePlan_Temp.List_SellableProduct.Add(SellableProduct_Temp);
                                     }
 
-                                    int iTag = Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT"));
                                     Guid KinderpreisstufeId = (Guid) Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["KINDERPREISSTUFE_ID"], "GUID");
                                     int iPersonenanzahl = Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["PERSONENANZAHL"], "INT"));
-                                    // TAG is a 1-based day of the year. TAG 1 of JAHR 2025 gives
-                                    // 2025-01-01, and TAG 32 gives 2025-02-01.
-                                    DateTime date = new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1);
-                                    date = date.AddDays(iTag - 1);
                                     // The new value arrives as a string, which Get_Decimal turns
                                     // into a number before the surcharge is applied.
                                     double dPreis = Convert.ToDouble(Functions_Temp.Get_Decimal(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["WERT_NEU"], "STRING").ToString()));
@@ -680,7 +679,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                     {
                                         OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt
                                                                                                           {
-                                                                                                              dAmountAfterTax = dPreis * 100,
+                                                                                                              dAmountAfterTax = Math.Round(dPreis * 100),
                                                                                                               iDecimalPlaces = 2
                                                                                                           };
                                         if (iPersonenanzahl > 0)
@@ -715,7 +714,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                         {
                                             OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt
                                                                                                               {
-                                                                                                                  dAmountAfterTax = dPreis * 100,
+                                                                                                                  dAmountAfterTax = Math.Round(dPreis * 100),
                                                                                                                   sNumberOfGuests = "1",
                                                                                                                   iDecimalPlaces = 2
                                                                                                               };
@@ -841,16 +840,15 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                     // The masked request is kept for the support mail below.
                     sRequestXml = Get_XmlOhnePasswort(sRequestXml, HotelNetSolutions_Temp.sMessagePasswort);
                 }
-                // The change rows are marked as sent when the response is empty, contains
-                // "SUCCESS", or lacks "ERROR". This includes the case where nothing was sent at
-                // all, or the connection is inactive. Only a non-empty response that contains
-                // "ERROR" and not "SUCCESS" sends a support mail instead and leaves the rows as
-                // they are.
+                // The change rows are marked as sent when the response is empty, or contains
+                // "SUCCESS" and lacks "ERROR". This includes the case where nothing was sent at
+                // all, or the connection is inactive. Any other non-empty response sends a
+                // support mail instead and leaves the rows as they are.
                 if (sResponseXml == ""
                     ||
-                    sResponseXml.ToUpper().Contains("SUCCESS")
-                    ||
-                    !sResponseXml.ToUpper().Contains("ERROR"))
+                    (sResponseXml.ToUpper().Contains("SUCCESS")
+                    &&
+                    !sResponseXml.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "HOTELNETSOLUTIONS", 0);
                 }
