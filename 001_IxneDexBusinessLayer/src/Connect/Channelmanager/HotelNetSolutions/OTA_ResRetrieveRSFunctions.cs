@@ -512,8 +512,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                     else if (sResStatus.Trim().ToUpper() == "CANCELLED")
                                     {
                                         // Deletes every stored booking with this external number.
-                                        // The loop ends only when Delete_Reservierung removes the
-                                        // booking from the lookup. Only the result of the last
+                                        // The loop ends when no booking is left or a deletion
+                                        // fails. Only the result of the last
                                         // deletion decides bSuccess, and a cancellation with no
                                         // matching booking counts as success.
                                         var oReservierung = oFunctions.Get_ReservierungAltV5(sResId, sHotelId, "", "", false, "", true);
@@ -523,6 +523,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                             while (oReservierung.Id != Guid.Empty)
                                             {
                                                 bSuccess = oStornierungFunctions.Delete_Reservierung(oReservierung, false, "HotelNetSolutions", "");
+                                                if (!bSuccess)
+                                                {
+                                                    break;
+                                                }
                                                 oReservierung = oFunctions.Get_ReservierungAltV5(sResId, sHotelId, "", "", false, "", true);
                                             }
                                         }
@@ -532,10 +536,11 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.HotelNetSolutions
                                     {
                                         // Acknowledges the same external number as both type 40
                                         // and type 10. The entries go into a HotelReservation
-                                        // object that is never added to oAntwortReservierungen, so
-                                        // this section is left as is.
+                                        // object that is added to oAntwortReservierungen for the
+                                        // reply.
                                         oHotelReservierung.ResGlobalInfo.HotelReservationIDs.Add(new OTA_HotelResNotifRS.HotelReservationID { sResID_Value = oBuchung.sFremdsystemReservierungNr, sResID_Type = "40" });
                                         oHotelReservierung.ResGlobalInfo.HotelReservationIDs.Add(new OTA_HotelResNotifRS.HotelReservationID { sResID_Value = oBuchung.sFremdsystemReservierungNr, sResID_Type = "10" });
+                                        oAntwortReservierungen.HotelReservations.Add(oHotelReservierung);
                                     }
                                 }
                             }
