@@ -167,7 +167,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
 
                                     // A day without a price-list entry for the category gets an
                                     // Inventory with no InvCount. Check_Daten treats that as equal
-                                    // to any neighbour.
+                                    // only to a neighbour without counts.
                                     if (Preisliste_Temp != null && Preisliste_Temp.L_P != null)
                                     {
                                         var Preise_Temp =
@@ -375,12 +375,18 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
             var Functions_Temp = new Functions();
             try
             {
-                // If either list is null the inventories count as equal. A day without counts
-                // therefore merges with its neighbour.
+                // Inventories with a different number of counts differ. A day without counts
+                // therefore merges only with a neighbour that has no counts either.
+                var iAnzahlAlt = Inventory_Alt.List_InvCount == null ? 0 : Inventory_Alt.List_InvCount.Count;
+                var iAnzahlNeu = Inventory_Neu.List_InvCount == null ? 0 : Inventory_Neu.List_InvCount.Count;
+                if (iAnzahlAlt != iAnzahlNeu)
+                {
+                    return false;
+                }
                 if (Inventory_Alt.List_InvCount != null && Inventory_Neu.List_InvCount != null)
                 {
                     // Only Alt's entries drive the loop. Neu having fewer entries gives false,
-                    // while extra entries in Neu are not compared.
+                    // and extra entries in Neu already gave false above.
                     for (var i = 0; i < Inventory_Alt.List_InvCount.Count; i++)
                     {
                         if (Inventory_Neu.List_InvCount.Count > i)
@@ -501,11 +507,17 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
                                 var sMapping = Functions_Temp.Get_MappingSystem(sHotelId, Kategorie_Temp.Id, Kategorie_Temp.sMapping, "HOTELPARTNER","KATEGORIE_ID",Hotelpartner_Temp.Id.ToString());
                                 if (sMapping != Kategorie_Temp.sMapping)
                                 {
-                                    // Inventories are reused per mapped code. A row for a code
-                                    // already in the message adds its count to that existing
-                                    // Inventory.
+                                    var iTag = Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT"));
+                                    // The date is built from JAHR and the day of year in TAG. For
+                                    // example, JAHR 2025 with TAG 32 is 1 February 2025.
+                                    var DateTime_Start = new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1);
+                                    var DateTime_Datum = DateTime_Start.AddDays(iTag - 1);
+                                    // Inventories are reused per mapped code and day. A row for a
+                                    // code and day already in the message adds its count to that
+                                    // existing Inventory.
                                     var OTA_HotelInvCountNotifRQ_Inventory_Temp = clsHotelInvCountNotifRQ.Inventories.List_Inventory.FirstOrDefault(
-                                                    o => o.StatusApplicationControl.sInvCode == sMapping);
+                                                    o => o.StatusApplicationControl.sInvCode == sMapping &&
+                                                         o.StatusApplicationControl.sStart == DateTime_Datum.ToString("yyyy-MM-dd"));
                                     if (OTA_HotelInvCountNotifRQ_Inventory_Temp == null ||
                                         String.IsNullOrWhiteSpace(
                                             OTA_HotelInvCountNotifRQ_Inventory_Temp.StatusApplicationControl.sInvCode))
@@ -517,11 +529,6 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
                                         clsHotelInvCountNotifRQ.Inventories.List_Inventory.Add(OTA_HotelInvCountNotifRQ_Inventory_Temp);
                                     }
 
-                                    var iTag = Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT"));
-                                    // The date is built from JAHR and the day of year in TAG. For
-                                    // example, JAHR 2025 with TAG 32 is 1 February 2025.
-                                    var DateTime_Start = new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1);
-                                    var DateTime_Datum = DateTime_Start.AddDays(iTag - 1);
                                     // WERT_NEU is the new room count for that day. The partner
                                     // offset is subtracted before the allotments.
                                     var iWertNeu =Functions_Temp.Get_Integer(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["WERT_NEU"], "STRING").ToString());
@@ -648,11 +655,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
                     }
                 }
 
-                // Rows are marked handled when the reply is empty, contains SUCCESS, or lacks
-                // ERROR. Only a reply with ERROR and without SUCCESS keeps them pending and mails
-                // support.
-                if (sResponse == "" || sResponse.ToUpper().Contains("SUCCESS") ||
-                    !sResponse.ToUpper().Contains("ERROR"))
+                // Rows are marked handled when the reply is empty, or contains SUCCESS and lacks
+                // ERROR. Any other reply keeps them pending and mails support.
+                if (sResponse == "" || (sResponse.ToUpper().Contains("SUCCESS") &&
+                    !sResponse.ToUpper().Contains("ERROR")))
                 {
                     // The call passes the HOTELPARTNER column and the value 0 for the rows in this
                     // table.
