@@ -252,6 +252,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
                 // If either amount list is null, the rates count as equal and true is returned.
                 if (Rate_Alt.List_BaseByGuestAmt != null && Rate_Neu.List_BaseByGuestAmt != null)
                 {
+                    if (Rate_Alt.List_BaseByGuestAmt.Count != Rate_Neu.List_BaseByGuestAmt.Count)
+                    {
+                        return false;
+                    }
                     //Schleife über die alte Preismenge
                     for (int iAnzahl = 0; iAnzahl < Rate_Alt.List_BaseByGuestAmt.Count; iAnzahl++)
                     {
@@ -844,12 +848,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Hotelpartner
                     }
                 }
                 //Datensätze löschen wenn nötig
-                if (sResponse == "" || sResponse.ToUpper().Contains("SUCCESS") || !sResponse.ToUpper().Contains("ERROR"))
+                if (sResponse == "" || (sResponse.ToUpper().Contains("SUCCESS") && !sResponse.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "HOTELPARTNER");
                 }
                 //Bei Fehler dem Hotel die Fehlermail schicken
-                else if (sResponse.ToUpper().Contains("ERROR"))
+                else
                 {
                     Functions_Temp.Write_EmailFehlerConnectFuerSupport(sHotelId, sRequest, sResponse, "Hotelpartner", "");
                 }
