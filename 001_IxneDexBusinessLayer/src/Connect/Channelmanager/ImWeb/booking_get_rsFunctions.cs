@@ -129,9 +129,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.ImWeb
                                         iAlter = fFunktionen.Get_Integer(rsBooking.List_Booking[i].List_Child[b].sAge);
                                     }
 
-                                    if (rsBooking.List_Booking[i].List_Child[b].sAge != null)
+                                    if (rsBooking.List_Booking[i].List_Child[b].sCount != null)
                                     {
-                                        iAlter = fFunktionen.Get_Integer(rsBooking.List_Booking[i].List_Child[b].sAge);
+                                        iKindAnzahl = fFunktionen.Get_Integer(rsBooking.List_Booking[i].List_Child[b].sCount);
                                     }
 
                                     for (int iAgeCounter = 1; iAgeCounter <= iKindAnzahl; iAgeCounter++)
@@ -139,7 +139,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.ImWeb
                                         // The running child count picks the age slot, 1 to 10. A
                                         // child past the tenth matches no case and its age is not
                                         // stored.
-                                        switch (iAnzahl + iKindAnzahl)
+                                        switch (iAnzahl + iAgeCounter)
                                         {
                                             case 1:
                                                 bzZimmer.iAlterKind1 = iAlter;
