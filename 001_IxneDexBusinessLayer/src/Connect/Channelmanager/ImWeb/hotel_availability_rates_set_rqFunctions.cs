@@ -798,9 +798,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.ImWeb
                                         {
                                             // The standard price is read from the PREISE column
                                             // TAG plus the day number padded to three digits. For
-                                            // example, TAG 5 reads TAG005. The stored value is
-                                            // subtracted as read, without the markup that dPreis
-                                            // already carries.
+                                            // example, TAG 5 reads TAG005. The stored value gets
+                                            // the same markup as dPreis before it is subtracted.
                                             DataTable DataTable2_Temp = SqlFunctions_Temp.Get_DataFromDatabase("select TAG" + iTag.ToString().PadLeft(3, '0') + "" +
                                                                                                                                      " from PREISE where HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true, -1) + "'" +
                                                                                                                                                      " and KATEGORIE_ID='" + Kategorie_Temp.Id.ToString() + "'" +
@@ -809,6 +808,17 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.ImWeb
                                             if ((DataTable2_Temp != null) && (DataTable2_Temp.Rows.Count > 0))
                                             {
                                                 double dPreisStandardbelegung = Convert.ToDouble(Functions_Temp.Check_NullValues(DataTable2_Temp.Rows[0]["TAG" + iTag.ToString().PadLeft(3, '0')], "DOUBLE"));
+                                                if ((ImWeb_Temp.dAufpreis > 0) && (dPreisStandardbelegung > 0))
+                                                {
+                                                    if (ImWeb_Temp.enumPreisart == EnumPreisart.Betrag)
+                                                    {
+                                                        dPreisStandardbelegung = dPreisStandardbelegung + ImWeb_Temp.dAufpreis;
+                                                    }
+                                                    else
+                                                    {
+                                                        dPreisStandardbelegung = dPreisStandardbelegung + ((dPreisStandardbelegung / 100) * ImWeb_Temp.dAufpreis);
+                                                    }
+                                                }
                                                 hotel_availability_rates_set_rq_Period_Temp.sSurchargeExtraBed = (dPreis - dPreisStandardbelegung).ToString("F").Replace(",", ".");
                                             }
                                         }
