@@ -719,9 +719,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                         // the channel's total again.
                                         oRaten.dGesamtpreis = dGesamtbretrag - dVPPreise;
                                         oBuchbaresZimmer.dGesamtpreis = dGesamtbretrag - dVPPreise;
-                                        // This is overwritten by each room, so it ends up as the
-                                        // last room's rate total, not the sum over all rooms.
-                                        io.dGesamtpreis = dGesamtbretrag;
+                                        // Each room adds its rate total, so this ends up as the
+                                        // sum over all rooms.
+                                        io.dGesamtpreis += dGesamtbretrag;
 
 
                                         //KKBetrag aus Sicherheitsgründen
@@ -734,7 +734,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                         {
                                             // A room gets a card amount only for a prepayment or a
                                             // virtual card. Otherwise it stays unset.
-                                            oBuchbaresZimmer.sKKBetrag = io.sKKBetrag;
+                                            oBuchbaresZimmer.sKKBetrag = bPraepayment ? io.sKKBetrag : Convert.ToInt32(dGesamtbretrag*100).ToString();
                                         }
 
                                         oRatenArrangement.List_Raten.Add(oRaten);
@@ -990,7 +990,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                     var oResA = f.Get_ReservierungAltV5(sResFremdId, sHotelId, "", "", false, "", true);
                                     if (oResA.Id != Guid.Empty)
                                     {
-                                        while (oResA.Id != Guid.Empty)
+                                        while (oResA.Id != Guid.Empty && bResOk)
                                         {
                                             bResOk = cIBE.Delete_Reservierung(oResA, false, "Lanlavik", "");
                                             oResA = f.Get_ReservierungAltV5(sResFremdId, sHotelId, "", "", false, "", true);
