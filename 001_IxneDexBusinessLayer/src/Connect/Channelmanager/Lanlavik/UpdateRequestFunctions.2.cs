@@ -35,10 +35,15 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                 // id and the minimum length of stay are not part of this comparison.
                 if(DateRange_Alt.List_RateUpdateArrangement != null)
                 {
+                    if (DateRange_Neu.List_RateUpdateArrangement != null && DateRange_Neu.List_RateUpdateArrangement.Count > DateRange_Alt.List_RateUpdateArrangement.Count)
+                    {
+                        return false;
+                    }
+
                     for(int x = 0; x < DateRange_Alt.List_RateUpdateArrangement.Count; x++)
                     {
-                        // A new list shorter than the old one counts as a change. Extra entries in
-                        // a longer new list are not detected, and a null old list skips this check
+                        // A new list shorter than the old one counts as a change. A longer new
+                        // list counts as a change as well, and a null old list skips this check
                         // entirely.
                         if(DateRange_Neu.List_RateUpdateArrangement.Count > x)
                         {
@@ -76,6 +81,11 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 
                 if (DateRange_Alt.List_RateUpdate != null)
                 {
+                    if (DateRange_Neu.List_RateUpdate != null && DateRange_Neu.List_RateUpdate.Count > DateRange_Alt.List_RateUpdate.Count)
+                    {
+                        return false;
+                    }
+
                     for (int x = 0; x < DateRange_Alt.List_RateUpdate.Count; x++)
                     {
                         if (DateRange_Neu.List_RateUpdate.Count > x)
