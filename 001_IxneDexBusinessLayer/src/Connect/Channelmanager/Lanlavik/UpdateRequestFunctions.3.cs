@@ -169,10 +169,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                         Zulassen Zulassen_Temp = List_Verpflegungen[iVerpflegung].L_Z.FirstOrDefault(x => x.iJahr == DateTime_Temp.Year);
                                                         if (Zulassen_Temp != null && Zulassen_Temp.L_A != null)
                                                         {
-                                                            // Here the FirstOrDefault result is dereferenced
-                                                            // directly, so this relies on L_A holding an entry
-                                                            // for every date of that year.
-                                                            if (Zulassen_Temp.L_A.FirstOrDefault(x => x.Datum.Date == DateTime_Temp.Date).bAktiv)
+                                                            // A missing entry for that date leaves the plan
+                                                            // closed.
+                                                            if (Zulassen_Temp.L_A.FirstOrDefault(x => x.Datum.Date == DateTime_Temp.Date)?.bAktiv == true)
                                                             {
                                                                 bBuchbar = true;
                                                             }
@@ -424,7 +423,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                     Zulassen Zulassen_Temp = List_Verpflegungen[iVerpflegung].L_Z.FirstOrDefault(x => x.iJahr == DateTime_Temp.Year);
                                                     if (Zulassen_Temp != null && Zulassen_Temp.L_A != null)
                                                     {
-                                                        if (Zulassen_Temp.L_A.FirstOrDefault(x => x.Datum.Date == DateTime_Temp.Date).bAktiv)
+                                                        if (Zulassen_Temp.L_A.FirstOrDefault(x => x.Datum.Date == DateTime_Temp.Date)?.bAktiv == true)
                                                         {
                                                             bBuchbar = true;
                                                         }
