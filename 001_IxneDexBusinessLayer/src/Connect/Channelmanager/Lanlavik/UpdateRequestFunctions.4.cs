@@ -181,8 +181,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                             {
                                 #region Hinzufügen von Aenderungen zur Liste
                                 // Each row id is collected once per active hotel. With two hotels
-                                // an id appears twice, and the removal further down relies on
-                                // these duplicate entries.
+                                // an id appears twice, and the removal further down takes out
+                                // every one of these duplicate entries.
                                 List_AenderungenId_Alle.Add(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["NUMMER"], "INT")));
                                 List_AenderungenId_Fehler_Hotel.Add(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["NUMMER"], "INT")));
                                 #endregion
@@ -395,16 +395,18 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                 {
                     for (int i = 0; i < List_AenderungenId_Fehler.Count; i++)
                     {
-                        // List.Remove takes out only the first equal entry. An id that occurs
-                        // several times in List_AenderungenId_Alle is removed once for each time
-                        // it was collected for a rejected hotel. As a result, rows the channel
-                        // manager refused are not marked as processed.
-                        List_AenderungenId_Alle.Remove(List_AenderungenId_Fehler[i]);
+                        // List.RemoveAll takes out every equal entry. An id collected for a
+                        // rejected hotel is removed from List_AenderungenId_Alle entirely, even
+                        // when it was also collected for other hotels. As a result, rows the
+                        // channel manager refused are not marked as processed.
+                        int iFehlerId = List_AenderungenId_Fehler[i];
+                        List_AenderungenId_Alle.RemoveAll(o => o == iFehlerId);
                     }
                 }
 
-                // When nothing is left to mark, the call is still made, with id 0.
-                if (List_AenderungenId_Alle.Count == 0)
+                // When nothing was collected and nothing was rejected, the call is still made,
+                // with id 0.
+                if (List_AenderungenId_Alle.Count == 0 && List_AenderungenId_Fehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "LANLAVIK", 0);
                 }
