@@ -96,8 +96,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                             for (int i = 0; i < DataTable_Temp.Rows.Count; i++)
                             {
                                 // Every row number is added once per active connection, so the
-                                // list can hold duplicates. That is why List.Remove below takes
-                                // out only one occurrence per failed entry.
+                                // list can hold duplicates. That is why every occurrence of a
+                                // failed entry is removed below.
                                 L_Aenderungen.Add(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["NUMMER"], "INT")));
                                 L_FehlerAenderungenTemp.Add(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["NUMMER"], "INT")));
 
@@ -321,8 +321,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                     if (!string.IsNullOrWhiteSpace(Lanlavik_Temp.sRateCodeStandard))
                                                     {
                                                         // The row's new value gets the same surcharge rule
-                                                        // as above. Note that the rate sent below divides
-                                                        // the unmarked best price.
+                                                        // as above. The rate sent below divides this
+                                                        // surcharged price.
                                                         double dStandardpreis = dBestpreis;
 
                                                         if (Lanlavik_Temp.dAufpreis > 0 && dBestpreis > 0)
@@ -348,7 +348,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                                                             sStatus = "Open",
                                                             Rate = new UpdateRequest.Rate()
                                                             {
-                                                                dValue = Math.Round(dBestpreis / ArrangementDaten_Temp.iAnzNaechte, 2, MidpointRounding.AwayFromZero),
+                                                                dValue = Math.Round(dStandardpreis / ArrangementDaten_Temp.iAnzNaechte, 2, MidpointRounding.AwayFromZero),
                                                                 sOffsetType = "FIXPREIS"
                                                             }
                                                         };
@@ -449,19 +449,18 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                     }
                 }
 
-                // Removes failed row numbers from the changes to be marked. Rows that were also
-                // sent without error over another connection may still stay in the list as a
-                // duplicate.
+                // Removes failed row numbers from the changes to be marked, including rows that
+                // were also sent without error over another connection.
                 if (L_FehlerAenderungen.Count > 0)
                 {
                     for (int i = 0; i < L_FehlerAenderungen.Count; i++)
                     {
-                        L_Aenderungen.Remove(L_FehlerAenderungen[i]);
+                        L_Aenderungen.RemoveAll(o => o == L_FehlerAenderungen[i]);
                     }
                 }
 
-                // With nothing left to mark individually, the update is called once with 0.
-                if (L_Aenderungen.Count == 0)
+                // With nothing collected and nothing failed, the update is called once with 0.
+                if (L_Aenderungen.Count == 0 && L_FehlerAenderungen.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "LANLAVIK", 0);
                 }
