@@ -230,16 +230,15 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 
                                                             Get_Verfuegbarkeit(ref DateRange_Temp, Preisliste_Temp, Kategorie_Temp.Id, DateTime_Datum, sHotelId, iAvailability, List_Kontingente, List_KontingentVerfuegbarkeitListen);
 
-                                                            // The adult standard rate sends dWert without the
-                                                            // markup, while the child rate below sends dAufpreis
-                                                            // with the markup.
+                                                            // The adult standard rate sends dAufpreis with the
+                                                            // markup, like the child rate below.
                                                             DateRange_Temp.List_RateUpdate.Add(new UpdateRequest.RateUpdate()
                                                             {
                                                                 iId = Functions_Temp.Get_Integer(Lanlavik_Hotel.sRateCodeStandard),
                                                                 sOccupancy = iPersoneanzahl.ToString(),
                                                                 Rate = new UpdateRequest.Rate()
                                                                 {
-                                                                    dValue = Math.Round(dWert, 2, MidpointRounding.AwayFromZero)
+                                                                    dValue = Math.Round(dAufpreis, 2, MidpointRounding.AwayFromZero)
                                                                 }
                                                             });
 
@@ -526,21 +525,21 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                     }
                 }
 
-                // List_Remove deletes only the first match. A NUMMER that was collected once per
-                // connection can therefore still stay in List_Ids after an error on one
-                // connection.
+                // RemoveAll deletes every match. A NUMMER that was collected once per connection
+                // therefore leaves List_Ids after an error on any connection.
                 if (List_Fehler.Count > 0)
                 {
                     for (int i = 0; i < List_Fehler.Count; i++)
                     {
-                        List_Ids.Remove(List_Fehler[i]);
+                        int iFehlerId = List_Fehler[i];
+                        List_Ids.RemoveAll(c => c == iFehlerId);
                     }
                 }
 
-                // The call with 0 runs when no id is left to mark individually, which also covers
-                // an empty table or hotel-wide errors. What that call does with the value 0 is
-                // decided in Update_AenderungenSchnittstelle.
-                if (List_Ids.Count == 0)
+                // The call with 0 runs when no id was collected and no connection failed, which
+                // covers an empty table. What that call does with the value 0 is decided in
+                // Update_AenderungenSchnittstelle.
+                if (List_Ids.Count == 0 && List_Fehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "LANLAVIK", 0);
                 }
