@@ -235,19 +235,19 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
 
                 // Only numbers from passes whose response contained ERROR are in List_Gesendet.
                 // Removing them keeps those change records from being marked as done below.
-                // List.Remove drops one occurrence per call, and each qualifying channel manager
-                // entry adds every row number once.
+                // Every occurrence of such a number is removed, since each qualifying channel
+                // manager entry adds every row number once.
                 if (List_Gesendet.Count > 0)
                 {
                     for (int i = 0; i < List_Gesendet.Count; i++)
                     {
-                        List_AenderungenSchnittstelle.Remove(List_Gesendet[i]);
+                        List_AenderungenSchnittstelle.RemoveAll(o => o == List_Gesendet[i]);
                     }
                 }
 
-                // If no number is left, Update_AenderungenSchnittstelle is called once with 0
-                // instead of once per number.
-                if (List_AenderungenSchnittstelle.Count == 0)
+                // If no number was collected and no request failed,
+                // Update_AenderungenSchnittstelle is called once with 0 instead of once per number.
+                if (List_AenderungenSchnittstelle.Count == 0 && List_Gesendet.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "LANLAVIK", 0);
                 }
@@ -456,19 +456,19 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                     }
                 }
 
-                // Numbers from failed requests are removed, one occurrence per call, so those
+                // Numbers from failed requests are removed in every occurrence, so those
                 // records are not marked as done.
                 if (List_Gesendet.Count > 0)
                 {
                     for (int i = 0; i < List_Gesendet.Count; i++)
                     {
-                        List_AenderungenSchnittstelle.Remove(List_Gesendet[i]);
+                        List_AenderungenSchnittstelle.RemoveAll(o => o == List_Gesendet[i]);
                     }
                 }
 
-                // With nothing left to mark individually, Update_AenderungenSchnittstelle is
+                // With nothing collected and no request failed, Update_AenderungenSchnittstelle is
                 // called once with 0.
-                if (List_AenderungenSchnittstelle.Count == 0)
+                if (List_AenderungenSchnittstelle.Count == 0 && List_Gesendet.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "LANLAVIK", 0);
                 }
