@@ -271,16 +271,16 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Lanlavik
                 {
                     for (int i = 0; i < List_Fehler.Count; i++)
                     {
-                        // Remove drops only the first occurrence, so a number that was added for
-                        // several accounts can stay in the list after one failed post.
-                        List_Nummern.Remove(List_Fehler[i]);
+                        // Every occurrence is dropped, so a number that was added for several
+                        // accounts does not stay in the list after one failed post.
+                        List_Nummern.RemoveAll(o => o == List_Fehler[i]);
                     }
                 }
                 #endregion
 
-                // If every number was removed (all posts failed), or no rows existed, the whole
-                // table is passed without a number.
-                if (List_Nummern.Count == 0)
+                // If no number was collected and no post failed, the whole table is passed
+                // without a number.
+                if (List_Nummern.Count == 0 && List_Fehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "LANLAVIK");
                 }
