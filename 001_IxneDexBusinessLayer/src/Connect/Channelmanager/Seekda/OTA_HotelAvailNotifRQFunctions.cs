@@ -354,6 +354,21 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
                                 // verfügbarkeiten
                                 bVerfuegbarkeiten = false;
                             }
+                            else if (DateTime_Temp.Date == new DateTime(iJahr, 12, 31).Date && bVerfuegbarkeiten == false)
+                            {
+                                OTA_HotelAvailNotifRQ.AvailStatusMessage AvailStatusMessage_Temp = new OTA_HotelAvailNotifRQ.AvailStatusMessage()
+                                {
+                                    sVerfuegbarkeit = iVerfuegbarkeitTemp.ToString(),
+                                    StatusApplicationControl = new OTA_HotelAvailNotifRQ.StatusApplicationControl()
+                                    {
+                                        sStart = functions.Get_XmlDatum(DateTime_Date),
+                                        sKategorieMapping = sMappingKategorie,
+                                        sEnde = functions.Get_XmlDatum(DateTime_Temp.Date)
+                                    }
+                                };
+
+                                Verfuegbarkeiten_Temp.AvailStatusMessages.List_AvailStatusMessage.Add(AvailStatusMessage_Temp);
+                            }
                         }
                     }
                 }
@@ -614,16 +629,18 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
 
                 if(List_LoeschdatumDateienFehler.Count > 0)
                 {
-                    // List.Remove drops only the first occurrence. A number that is present once
-                    // per settings entry loses one occurrence for each failure.
+                    // Every occurrence of a failed number is removed, so it is not marked for any
+                    // settings entry.
                     for(int i = 0; i < List_LoeschdatumDateienFehler.Count; i++)
                     {
-                        List_LoeschdatumDateien.Remove(List_LoeschdatumDateienFehler[i]);
+                        int iFehler = List_LoeschdatumDateienFehler[i];
+                        List_LoeschdatumDateien.RemoveAll(o => o == iFehler);
                     }
                 }
 
-                // When no numbers remain, the marking call is made once with 0.
-                if(List_LoeschdatumDateien.Count == 0)
+                // When no numbers were collected and no batch failed, the marking call is made
+                // once with 0.
+                if(List_LoeschdatumDateien.Count == 0 && List_LoeschdatumDateienFehler.Count == 0)
                 {
                     functions.Update_AenderungenSchnittstelle(DataTable_Temp, "SEEKDA", 0);
                 }
