@@ -27,10 +27,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
             public bool bMoreIndicator { get; set; }
 
             /// <summary>
-            /// This stays null when the element is absent. Read it only when bMoreIndicator is
+            /// This stays null when the attribute is absent. Read it only when bMoreIndicator is
             /// true.
             /// </summary>
-            [System.Xml.Serialization.XmlElementAttribute("MoreDataEchoToken")]
+            [System.Xml.Serialization.XmlAttributeAttribute("MoreDataEchoToken")]
             public string sMoreDataEchoToken { get; set; }
 
             /// <summary>
