@@ -146,12 +146,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
                                     }
                                 }
 
-                                // For a modification that matches an existing booking, only the
-                                // special requests are written back, and the rest of this
-                                // reservation is skipped by continue. So for a known booking,
-                                // rooms, guests and prices from a MODIFY message are never
-                                // applied. The MODIFY branch further below runs only when no
-                                // earlier booking is found.
+                                // For a modification that matches an existing booking, the
+                                // special requests are written back first. Rooms, guests and
+                                // prices are then applied by the MODIFY branch further below,
+                                // which replaces the earlier booking.
                                 if (sReservierungsstatus.Trim().ToUpper() == "MODIFY")
                                 {
                                     bool bReservierungModiefiziert = false;
@@ -169,7 +167,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
                                     }
                                     if (bReservierungModiefiziert)
                                     {
-                                        continue;
+                                        IBE_Temp.sFremdsystemReservierungNr = sXmlReservierungsnr;
                                     }
                                 }
 
@@ -247,11 +245,13 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
                                                         {
                                                             // Picks the first no-meal surcharge that has a year
                                                             // entry for the arrival year and an active day entry
-                                                            // on the arrival date. If none matches,
-                                                            // VerpflegungId stays unset.
+                                                            // on the arrival date of this room stay. If none
+                                                            // matches, VerpflegungId stays unset.
+                                                            DateTime dAnreise = (BuchungenRS_Temp.List_HotelReservation[j].RoomStays.List_RoomStays[k].TimeSpan != null && BuchungenRS_Temp.List_HotelReservation[j].RoomStays.List_RoomStays[k].TimeSpan.DateTime_Start != null)
+                                                                ? (DateTime)BuchungenRS_Temp.List_HotelReservation[j].RoomStays.List_RoomStays[k].TimeSpan.DateTime_Start : IBE_Temp.Anreise;
                                                             HpVpZuschlagDaten HpVpZuschlag_Temp = List_HpVp.Where(o => o.enumZuschlagTyp == EnumZuschlagTyp.KeineVerpflegung).ToList()
-                                                                .Where(x => (x.L_Z != null) && x.L_Z.Any(y => (y.iJahr == IBE_Temp.Anreise.Year) && (y.L_A != null) &&
-                                                                    y.L_A.Any(z => (z.Datum.Date == IBE_Temp.Anreise.Date) && (z.bAktiv)))).FirstOrDefault();
+                                                                .Where(x => (x.L_Z != null) && x.L_Z.Any(y => (y.iJahr == dAnreise.Year) && (y.L_A != null) &&
+                                                                    y.L_A.Any(z => (z.Datum.Date == dAnreise.Date) && (z.bAktiv)))).FirstOrDefault();
                                                             if (HpVpZuschlag_Temp != null)
                                                             {
                                                                 RatenArrangement_Temp.VerpflegungId = HpVpZuschlag_Temp.Id;
@@ -415,9 +415,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Seekda
                                                 // Arrival and departure are booking-wide, so with
                                                 // several room stays the last one read sets them.
                                                 // They are set after the rate loop of the same room
-                                                // stay, so the surcharge fallback above still sees
-                                                // the value from an earlier room stay, or the
-                                                // default date for the first one.
+                                                // stay, so the surcharge fallback above reads the
+                                                // start date of its room stay directly.
                                                 IBE_Temp.Anreise = (DateTime)BuchungenRS_Temp.List_HotelReservation[j].RoomStays.List_RoomStays[k].TimeSpan.DateTime_Start;
                                             }
                                             if (BuchungenRS_Temp.List_HotelReservation[j].RoomStays.List_RoomStays[k].TimeSpan.DateTime_End != null)
