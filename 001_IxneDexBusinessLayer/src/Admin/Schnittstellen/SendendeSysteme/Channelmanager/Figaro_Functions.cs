@@ -103,7 +103,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     Figaro_Temp.Id = Guid.Empty;                      //Es gibt noch keinen Datensatz in der DB
                     Figaro_Temp.sHotelId = sHotelId;
                     Figaro_Temp.bAktiv = false;
-                    Figaro_Temp.sKennwort = dtErfassung.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    Figaro_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     Figaro_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

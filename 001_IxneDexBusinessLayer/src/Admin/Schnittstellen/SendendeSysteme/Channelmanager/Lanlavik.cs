@@ -82,7 +82,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     Lanlavik.Id = Guid.Empty;
                     Lanlavik.sHotelId = sHotelId;
                     Lanlavik.bAktiv = false;
-                    Lanlavik.sKennwort = dZeitstempel.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    Lanlavik.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     Lanlavik.bVerfuegbarkeitAutomatisch = false;
                 }
                 Lanlavik = oFunction.Get_MappingKategorie(Lanlavik, sHotelId);

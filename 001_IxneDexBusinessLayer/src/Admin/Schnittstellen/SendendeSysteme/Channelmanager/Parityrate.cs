@@ -96,7 +96,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     l_Parityrate_Temp.Id = Guid.Empty;
                     l_Parityrate_Temp.sHotelId = sHotelId;
                     l_Parityrate_Temp.bAktiv = false;
-                    l_Parityrate_Temp.sKennwort = l_Datum.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    l_Parityrate_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     l_Parityrate_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -75,7 +75,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     RateTiger_Temp.Id = Guid.Empty;
                     RateTiger_Temp.sHotelId = sHotelId;
                     RateTiger_Temp.bAktiv = false;
-                    RateTiger_Temp.sKennwort = dDatum.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    RateTiger_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     RateTiger_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -75,7 +75,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                     Spider_Temp.Id = Guid.Empty;
                     Spider_Temp.sHotelId = sHotelId;
                     Spider_Temp.bAktiv = false;
-                    Spider_Temp.sKennwort = dDatum.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    Spider_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     Spider_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -102,7 +102,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     Bridetec_Temp.Id = Guid.Empty;
                     Bridetec_Temp.sHotelId = sHotelId;
                     Bridetec_Temp.bAktiv = false;
-                    Bridetec_Temp.sKennwort = dErstelltDatum.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    Bridetec_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     Bridetec_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -65,7 +65,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     _casablanca.Id = Guid.Empty;
                     _casablanca.sHotelId = sHotelId;
                     _casablanca.bAktiv = false;
-                    _casablanca.sKennwort = createdDate.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    _casablanca.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     _casablanca.bVerfuegbarkeitAutomatisch = false;
                 }
 

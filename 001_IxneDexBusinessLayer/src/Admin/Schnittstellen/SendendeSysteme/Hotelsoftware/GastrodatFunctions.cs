@@ -70,7 +70,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     _Gastrodat.Id = Guid.Empty;
                     _Gastrodat.sHotelId = sHotelId;
                     _Gastrodat.bAktiv = false;
-                    _Gastrodat.sKennwort = erfasstDatum.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    _Gastrodat.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     _Gastrodat.bVerfuegbarkeitAutomatisch = false;
                 }
                 _Gastrodat = (Gastrodat)objFunctions.Get_MappingKategorie(_Gastrodat, sHotelId);

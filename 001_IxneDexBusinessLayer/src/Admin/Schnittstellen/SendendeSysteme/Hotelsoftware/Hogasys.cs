@@ -83,7 +83,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     hogasys.Id = Guid.Empty;
                     hogasys.sHotelId = sHotelId;
                     hogasys.bAktiv = false;
-                    hogasys.sKennwort = strErfasstAm.ToString("ddMMyyHHmm");
+                    byte[] bKennwort = new byte[5];
+                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
+                    hogasys.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
                     hogasys.bVerfuegbarkeitAutomatisch = false;
                 }
 
