@@ -395,7 +395,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal
                         BookingCom_Temp.bReservierungen + "', '" +
 
                         ((int)BookingCom_Temp.enumPreisart).ToString() + "', '" +
-                        BookingCom_Temp.dAufpreis.ToString() + "', '" +
+                        BookingCom_Temp.dAufpreis.ToString().Replace(",", ".") + "', '" +
                         ((int)BookingCom_Temp.enumPreisartBooking).ToString() + "', '" +
 
                         BookingCom_Temp.bBestaetigungen + "', '" +
@@ -465,7 +465,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal
 
                         "PREISART_AUFPREIS='" + ((int)BookingCom_Temp.enumPreisart).ToString() + "', " +
                         "PREISART_PREISE='" + ((int)BookingCom_Temp.enumPreisartBooking).ToString() + "', " +
-                        "AUFPREIS='" + BookingCom_Temp.dAufpreis.ToString() + "', " +
+                        "AUFPREIS='" + BookingCom_Temp.dAufpreis.ToString().Replace(",", ".") + "', " +
 
                         "GEAENDERT_VON='" + myFunctions.Check_Eingaben(sUser, true, -1) + "', " +
                         "GEAENDERT_DATUM='" + DateTime.Now + "' where " +

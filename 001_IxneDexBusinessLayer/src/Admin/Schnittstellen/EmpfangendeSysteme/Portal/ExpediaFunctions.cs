@@ -242,7 +242,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal
                                                 "ABREISE='" + Expedia_Temp.bAbreise + "', " +
                                                 "RESERVIERUNGEN='" + Expedia_Temp.bReservierungen + "', " +
                                                 "PREISART_AUFPREIS='" + ((int)Expedia_Temp.enumPreisartAufpreis).ToString() + "', " +
-                                                "AUFPREIS='" + Expedia_Temp.dAufpreis + "', " +
+                                                "AUFPREIS='" + Expedia_Temp.dAufpreis.ToString().Replace(",", ".") + "', " +
                                                 "GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', " +
                                                 "GEAENDERT_DATUM='" + DateTime.Now + "' " +
                                                 "where ID='" + Expedia_Temp.Id + "'";
@@ -274,7 +274,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal
                                                 "'" + Expedia_Temp.bAbreise + "', " +
                                                 "'" + Expedia_Temp.bReservierungen + "', " +
                                                 "'" + ((int)Expedia_Temp.enumPreisartAufpreis).ToString() + "', " +
-                                                "'" + Expedia_Temp.dAufpreis + "', " +
+                                                "'" + Expedia_Temp.dAufpreis.ToString().Replace(",", ".") + "', " +
                                                 "'" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', " +
                                                 "'" + DateTime.Now + "')";
 

@@ -245,7 +245,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal
                                           "', HOTELID_HRS='" + cFunctions.Check_Eingaben(HRS_Temp.sHotelIdHrs, true, -1).Trim() +
                                           "', HOTELTYP='" + ((int)HRS_Temp.enumHoteltyp).ToString() +
                                           "', PREISART_AUFPREIS='" + ((int)HRS_Temp.enumPreisart).ToString() +
-                                          "', AUFPREIS='" + HRS_Temp.dAufpreis.ToString() +
+                                          "', AUFPREIS='" + HRS_Temp.dAufpreis.ToString().Replace(",", ".") +
                                           "', RATE_HRS='" + HRS_Temp.iRateHrs.ToString() +
                                           "', RATE_TRADESHOW='" + HRS_Temp.iRateTradeshow.ToString() +
                                           "', RATE_HOTDEAL='" + HRS_Temp.iRateHotDeal.ToString() +
@@ -289,7 +289,7 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Portal
                             "', '" + cFunctions.Check_Eingaben(HRS_Temp.sHotelIdHrs, true, -1).Trim() +
                             "', '" + ((int)HRS_Temp.enumHoteltyp).ToString() +
                             "', '" + ((int)HRS_Temp.enumPreisart).ToString() +
-                            "', '" + HRS_Temp.dAufpreis.ToString() +
+                            "', '" + HRS_Temp.dAufpreis.ToString().Replace(",", ".") +
                             "', '" + HRS_Temp.iRateHrs.ToString() +
                             "', '" + HRS_Temp.iRateTradeshow.ToString() +
                             "', '" + HRS_Temp.iRateHotDeal.ToString() +
