@@ -103,10 +103,11 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme
                     }
                     else
                     {
+                        Adyen_Temp.Id = Guid.NewGuid();
                         mySQLCommand = "insert SCHNITTSTELLE_ADYEN " +
                             "(ID, HOTEL_ID, AKTIV, ZAHLUNG_PFLICHT, MERCHANTID, " +
                             "GEAENDERT_VON, GEAENDERT_DATUM) values " +
-                            "('" + Guid.NewGuid().ToString() + "', " +
+                            "('" + Adyen_Temp.Id.ToString() + "', " +
                             "'" + myFunctions.Check_Eingaben(Adyen_Temp.sHotelId, true, -1) + "', " +
                             "'" + Adyen_Temp.bAktiv.ToString() + "', " +
                             "'" + Adyen_Temp.bZahlungPflicht.ToString() + "', " +

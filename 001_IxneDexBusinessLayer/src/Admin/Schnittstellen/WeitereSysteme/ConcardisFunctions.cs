@@ -100,10 +100,11 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme
                     }
                     else
                     {
+                        Concardis_Temp.Id = Guid.NewGuid();
                         string strSql = "insert SCHNITTSTELLE_CONCARDIS";
                         strSql += " (ID, HOTEL_ID, AKTIV, ZAHLUNG_PFLICHT, MERCHANTID, APIKEY, GEAENDERT_VON, GEAENDERT_DATUM)";
 
-                        strSql += " values ('" + Guid.NewGuid().ToString() + "'";
+                        strSql += " values ('" + Concardis_Temp.Id.ToString() + "'";
                         strSql += ", '" + myFunctions.Check_Eingaben(Concardis_Temp.sHotelId) + "'";
                         strSql += ", '" + Concardis_Temp.bAktiv.ToString() + "'";
                         strSql += ", '" + Concardis_Temp.bZahlungPflicht.ToString() + "'";

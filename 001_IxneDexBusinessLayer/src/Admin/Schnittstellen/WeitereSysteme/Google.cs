@@ -189,8 +189,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme
                     else
                     {
                         //fuegt die Daten ein
+                        Google_Temp.Id = System.Guid.NewGuid();
                         string sDbSql = "insert SCHNITTSTELLE_GOOGLE (ID, HOTEL_ID, AKTIV, CONVERSION_TRACKER_ID, CONVERSION_TRACKER_LABEL, ANALYTICS, UNIVERSAL_ANALYTICS, TAG_MANAGER, GEAENDERT_VON, GEAENDERT_DATUM) values " +
-                                 "('" + System.Guid.NewGuid().ToString() + "', " +
+                                 "('" + Google_Temp.Id.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(Google_Temp.sHotelId) + "', " +
                                  "'" + Google_Temp.bAktiv.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(Google_Temp.sConversionTrackerId).Trim() + "', " +

@@ -148,8 +148,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme
                     else
                     {
                         //fuegt die Daten ein
+                        LiveRate_Temp.Id = System.Guid.NewGuid();
                         string sDbSql = "insert SCHNITTSTELLE_LIVERATE (ID, HOTEL_ID, AKTIV, GEAENDERT_VON, GEAENDERT_DATUM) values " +
-                                 "('" + System.Guid.NewGuid().ToString() + "', " +
+                                 "('" + LiveRate_Temp.Id.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(LiveRate_Temp.sHotelId) + "', " +
                                  "'" + LiveRate_Temp.bAktiv.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(sUser) + "', " +

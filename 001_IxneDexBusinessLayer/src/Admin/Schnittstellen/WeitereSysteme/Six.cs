@@ -196,8 +196,9 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme
                     else
                     {
                         //fuegt die Daten ein
+                        Six_Temp.Id = System.Guid.NewGuid();
                         string sDbSql = "insert SCHNITTSTELLE_SIX (ID, HOTEL_ID, AKTIV, ZAHLUNG_PFLICHT, CUSTOMER_ID, TERMINAL_ID, BENUTZERNAME, PASSWORT, GEAENDERT_VON, GEAENDERT_DATUM) values " +
-                                 "('" + System.Guid.NewGuid().ToString() + "', " +
+                                 "('" + Six_Temp.Id.ToString() + "', " +
                                  "'" + cF.Check_Eingaben(Six_Temp.sHotelId) + "', " +
                                  "'" + Six_Temp.bAktiv.ToString() + "', " +
                                  "'" + Six_Temp.bZahlungPflicht.ToString() + "', " +

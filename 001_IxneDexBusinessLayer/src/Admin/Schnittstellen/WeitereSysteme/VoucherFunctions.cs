@@ -121,7 +121,8 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme
                     }
                     else
                     {
-                        sql = "insert SCHNITTSTELLE_VOUCHER (ID, HOTEL_ID, AKTIV, HOTELID_VOUCHER, GEAENDERT_VON, GEAENDERT_DATUM) values ('" + Guid.NewGuid().ToString() + "', '" + clsF.Check_Eingaben(Voucher_Temp.sHotelId) + "', '" + Voucher_Temp.bAktiv.ToString() + "', '" + clsF.Check_Eingaben(Voucher_Temp.sHotelIdVoucher).Trim() + "', '" + clsF.Check_Eingaben(sUser) + "', '" + DateTime.Now.ToString() + "')";
+                        Voucher_Temp.Id = Guid.NewGuid();
+                        sql = "insert SCHNITTSTELLE_VOUCHER (ID, HOTEL_ID, AKTIV, HOTELID_VOUCHER, GEAENDERT_VON, GEAENDERT_DATUM) values ('" + Voucher_Temp.Id.ToString() + "', '" + clsF.Check_Eingaben(Voucher_Temp.sHotelId) + "', '" + Voucher_Temp.bAktiv.ToString() + "', '" + clsF.Check_Eingaben(Voucher_Temp.sHotelIdVoucher).Trim() + "', '" + clsF.Check_Eingaben(sUser) + "', '" + DateTime.Now.ToString() + "')";
                         clsD.Save_DataToDatabase(sql);
                         //Protokollieren
                         clsF.Write_ProtokollDaten(new XmlSerializer(typeof(Voucher)), Voucher_Temp, "ERSTELLEN", "Schnittstelle_Voucher", sUser, Voucher_Temp.sHotelId, Voucher_Temp.Id.ToString(), "");

@@ -125,7 +125,8 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.Portal
                     }
                     else
                     {
-                        sql = "insert SCHNITTSTELLE_TRIVAGO (ID, HOTEL_ID, AKTIV, PARTNER_ID, API_KEY, USER_ID, GEAENDERT_VON, GEAENDERT_DATUM) values ('" + Guid.NewGuid().ToString() + "', '" + clsF.Check_Eingaben(Trivago_Temp.sHotelId) + "', '" + Trivago_Temp.bAktiv.ToString() + "', '" + clsF.Check_Eingaben(Trivago_Temp.sPartnerId).Trim() + "', '" + clsF.Check_Eingaben(Trivago_Temp.sApiKey).Trim() + "', '" + clsF.Check_Eingaben(Trivago_Temp.sUserId).Trim() + "', '" + clsF.Check_Eingaben(sUser) + "', '" + DateTime.Now.ToString() + "')";
+                        Trivago_Temp.Id = Guid.NewGuid();
+                        sql = "insert SCHNITTSTELLE_TRIVAGO (ID, HOTEL_ID, AKTIV, PARTNER_ID, API_KEY, USER_ID, GEAENDERT_VON, GEAENDERT_DATUM) values ('" + Trivago_Temp.Id.ToString() + "', '" + clsF.Check_Eingaben(Trivago_Temp.sHotelId) + "', '" + Trivago_Temp.bAktiv.ToString() + "', '" + clsF.Check_Eingaben(Trivago_Temp.sPartnerId).Trim() + "', '" + clsF.Check_Eingaben(Trivago_Temp.sApiKey).Trim() + "', '" + clsF.Check_Eingaben(Trivago_Temp.sUserId).Trim() + "', '" + clsF.Check_Eingaben(sUser) + "', '" + DateTime.Now.ToString() + "')";
                         clsD.Save_DataToDatabase(sql);
                         //Protokollieren
                         clsF.Write_ProtokollDaten(new XmlSerializer(typeof(Trivago)), Trivago_Temp, "ERSTELLEN", "Schnittstelle_Trivago", sUser, Trivago_Temp.sHotelId, Trivago_Temp.Id.ToString(), "");
