@@ -532,7 +532,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
 
             try
             {
-                if (FirmenId != Guid.Empty && Firmen_Temp.bDurchgehendGueltig == false)
+                if (FirmenId != Guid.Empty)
                 {
                     System.Data.DataTable dataTable = sqlFunctions.Get_DataFromDatabase("select * from FIRMEN_AKTIV where FIRMEN_ID='" + FirmenId.ToString() + "' and JAHR >= '" + DateTime.Now.Year.ToString() + "' and JAHR <= '" + DateTime.Now.AddYears(2).Year.ToString() + "' order by JAHR");
                     for (int iRowYear = 0; iRowYear < dataTable.Rows.Count; iRowYear++)
@@ -556,7 +556,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                             string sTag = "TAG" + i.ToString().PadLeft(3, '0');
                             DateTime Datum = new DateTime(Convert.ToInt32(functions.Check_NullValues(dataTable.Rows[iRowYear]["JAHR"], "INT")), 1, 1);
                             Datum = Datum.AddDays(i - 1);
-                            bool bAktiv = Convert.ToBoolean(functions.Check_NullValues(dataTable.Rows[iRowYear][sTag], "BOOL"));
+                            bool bAktiv = Firmen_Temp.bDurchgehendGueltig || Convert.ToBoolean(functions.Check_NullValues(dataTable.Rows[iRowYear][sTag], "BOOL"));
 
                             if (Datum.Year == Convert.ToInt32(functions.Check_NullValues(dataTable.Rows[iRowYear]["JAHR"], "INT")))
                             {
@@ -662,7 +662,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                             }
                             for (DateTime Datum = dtVon; Datum <= new DateTime(iJahr, 12, 31); Datum = Datum.AddDays(1))
                             {
-                                functions.Add_Aktiv(ref Aktiv_Jahr, Datum, false);
+                                functions.Add_Aktiv(ref Aktiv_Jahr, Datum, Firmen_Temp.bDurchgehendGueltig);
                             }
 
                             Firmen_Temp.L_Z.Add(Aktiv_Jahr);

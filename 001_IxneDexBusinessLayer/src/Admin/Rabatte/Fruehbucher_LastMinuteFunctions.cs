@@ -765,7 +765,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
             try
             {
                 //Daten holen
-                if (FruehbucherLastminuteId != Guid.Empty && !Fruehbucher_LastMinute_Temp.bDurchgehendGueltig)
+                if (FruehbucherLastminuteId != Guid.Empty)
                 {
                     // Only the current year and the next two are loaded. Rows for other years stay
                     // in the database but are never shown.
@@ -797,7 +797,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                             DateTime dDatum = new DateTime(Convert.ToInt32(BaseF.Check_NullValues(DT_Temp.Rows[iJahr]["JAHR"], "INT")), 1, 1).AddDays(iDayOfYear - 1);
                             // This reads column TAGnnn, so the table must have all columns TAG001
                             // to TAG366.
-                            bool bAktiv = Convert.ToBoolean(BaseF.Check_NullValues(DT_Temp.Rows[iJahr][sTag], "BOOL"));
+                            bool bAktiv = Fruehbucher_LastMinute_Temp.bDurchgehendGueltig || Convert.ToBoolean(BaseF.Check_NullValues(DT_Temp.Rows[iJahr][sTag], "BOOL"));
 
                             if (dDatum.Year == Convert.ToInt32(BaseF.Check_NullValues(DT_Temp.Rows[iJahr]["JAHR"], "INT")))
                             {
@@ -929,7 +929,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                             }
                             for (DateTime dDatum = dDatumVon; dDatum <= new DateTime(iJahr, 12, 31); dDatum = dDatum.AddDays(1))
                             {
-                                BaseF.Add_Aktiv(ref Zulassen, dDatum, false);
+                                BaseF.Add_Aktiv(ref Zulassen, dDatum, FruehbucherLastminute_Temp.bDurchgehendGueltig);
                             }
 
                             FruehbucherLastminute_Temp.L_Z.Add(Zulassen);

@@ -611,7 +611,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
 
             try
             {
-                if ((HotDealId != Guid.Empty) && (HotDeal_Temp.bDurchgehendGueltig == false))
+                if (HotDealId != Guid.Empty)
                 {
                     DataTable dataTable = mSqlFunction.Get_DataFromDatabase("select * from HOTDEAL_AKTIV where " +
                                                                          "HOTDEAL_ID='" + HotDealId.ToString() + "' and " +
@@ -638,7 +638,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
                             string sSqlTag = "TAG" + iDay.ToString().PadLeft(3, '0');
                             DateTime Temp = new DateTime(Convert.ToInt32(mFunctions.Check_NullValues(dataTable.Rows[i]["JAHR"], "INT")), 1, 1);
                             DateTime Datum = Temp.AddDays(iDay - 1);
-                            bool bAktiv = Convert.ToBoolean(mFunctions.Check_NullValues(dataTable.Rows[i][sSqlTag], "BOOL"));
+                            bool bAktiv = HotDeal_Temp.bDurchgehendGueltig || Convert.ToBoolean(mFunctions.Check_NullValues(dataTable.Rows[i][sSqlTag], "BOOL"));
                             if (Datum.Year == Convert.ToInt32(mFunctions.Check_NullValues(dataTable.Rows[i]["JAHR"], "INT")))
                             {
                                 mFunctions.Add_Aktiv(ref mZulassen, Datum, bAktiv);
@@ -752,7 +752,7 @@ namespace IxneDex.BusinessLayer.Admin.Rabatte
 
                             for (DateTime Datum_ = Datum; Datum_ <= new DateTime(iJahr, 12, 31); Datum_ = Datum_.AddDays(1))
                             {
-                                mFunctions.Add_Aktiv(ref mZulassen, Datum_, false);
+                                mFunctions.Add_Aktiv(ref mZulassen, Datum_, HotDeal_Temp.bDurchgehendGueltig);
                             }
                             HotDeal_Temp.L_Z.Add(mZulassen);
                         }

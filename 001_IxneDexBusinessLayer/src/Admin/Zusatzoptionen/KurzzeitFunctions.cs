@@ -666,7 +666,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
 
             try
             {
-                if (KurzzeitId != Guid.Empty && !Kurzzeit_Temp.bDurchgehendGueltig)
+                if (KurzzeitId != Guid.Empty)
                 {
                     var dt = funcSql.Get_DataFromDatabase("select * from KURZZEIT_AKTIV where KURZZEIT_ID='" +
                                                        KurzzeitId + "' and JAHR >= '" + DateTime.Now.Year + "' and JAHR <= '" + DateTime.Now.AddYears(2).Year + "' order by JAHR");
@@ -686,7 +686,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                             var dtmDatum = new DateTime(Convert.ToInt32(funcBase.Check_NullValues(dt.Rows[iRows]["JAHR"], "INT")), 1, 1);
                             dtmDatum = dtmDatum.AddDays(i - 1);
 
-                            var bAktiv = Convert.ToBoolean(funcBase.Check_NullValues(dt.Rows[iRows][sTag], "BOOL"));
+                            var bAktiv = Kurzzeit_Temp.bDurchgehendGueltig || Convert.ToBoolean(funcBase.Check_NullValues(dt.Rows[iRows][sTag], "BOOL"));
 
                             if (dtmDatum.Year == Convert.ToInt32(funcBase.Check_NullValues(dt.Rows[iRows]["JAHR"], "INT")))
                             { 
@@ -805,7 +805,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                             DateTime dtmDatum;
                             for (dtmDatum = dtmBeginn; dtmDatum <= new DateTime(iJahr, 12, 31); dtmDatum = dtmDatum.AddDays(1))
                             {
-                                funcBase.Add_Aktiv(ref Zulassen_Temp, dtmDatum, false);
+                                funcBase.Add_Aktiv(ref Zulassen_Temp, dtmDatum, Kurzzeit_Temp.bDurchgehendGueltig);
                             }
 
                             Kurzzeit_Temp.L_Z.Add(Zulassen_Temp);

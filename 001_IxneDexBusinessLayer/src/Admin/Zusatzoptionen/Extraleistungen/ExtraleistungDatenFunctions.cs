@@ -678,10 +678,9 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen
             SqlFunctions sqlSqlFunctions = new SqlFunctions();
             try
             {
-                // A stored service that is marked as always valid does not read its calendar rows.
-                // Instead it gets a generated calendar with every day set active, just like a new
-                // service with every day set inactive.
-                if (ExtraleistungId != Guid.Empty && Extraleistung_Temp.bDurchgehendGueltig == false)
+                // A stored service reads its calendar rows; one marked as always valid shows every
+                // day active. A new service gets a generated calendar with every day set inactive.
+                if (ExtraleistungId != Guid.Empty)
                 {
                     //wir laden den Kalender vom heute bis 2 Jahre in die Zukunft
                     DataTable dtZulassenDetail;
@@ -705,7 +704,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen
                             string sTagField = "TAG" + iTag.ToString().PadLeft(3, '0');
                             DateTime dtFirstDayOfYear = new DateTime(Convert.ToInt32(Functions.Check_NullValues(dtZulassenDetail.Rows[x]["JAHR"], "INT")), 1, 1);
                             DateTime dtDay = dtFirstDayOfYear.AddDays(iTag - 1);
-                            bool bDayAktive = Convert.ToBoolean(Functions.Check_NullValues(dtZulassenDetail.Rows[x][sTagField], "BOOL"));
+                            bool bDayAktive = Extraleistung_Temp.bDurchgehendGueltig || Convert.ToBoolean(Functions.Check_NullValues(dtZulassenDetail.Rows[x][sTagField], "BOOL"));
                             if (dtDay.Year == Convert.ToInt32(Functions.Check_NullValues(dtZulassenDetail.Rows[x]["JAHR"], "INT")))
                             {
                                 Functions.Add_Aktiv(ref dataZulassen, dtDay, bDayAktive);
@@ -716,7 +715,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen
                 }
                 else
                 {
-                    //kein guid oder durchgehende gueltigkeit
+                    //kein guid
                     for (int iJahr = System.DateTime.Now.Year; iJahr <= System.DateTime.Now.AddYears(2).Year; iJahr++)
                     {
 
@@ -815,7 +814,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen
 
                             for (DateTime dtDatum = DtVon; dtDatum <= new DateTime(iJahr, 12, 31); dtDatum = dtDatum.AddDays(1))
                             {
-                                Functions.Add_Aktiv(ref Zulassen_Temp, dtDatum, false);
+                                Functions.Add_Aktiv(ref Zulassen_Temp, dtDatum, Extraleistung_Temp.bDurchgehendGueltig);
                             }
                             // Die Zelle der Liste anfügen
                             Extraleistung_Temp.L_Z.Add(Zulassen_Temp);

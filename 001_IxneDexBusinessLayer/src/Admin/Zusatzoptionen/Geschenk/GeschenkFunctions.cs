@@ -470,7 +470,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Geschenk
             try
             {
                 System.Data.DataTable dt;
-                if (GeschenkId != Guid.Empty && Geschenk_Temp.bDurchgehendGueltig == false)
+                if (GeschenkId != Guid.Empty)
                 {
                     dt = sFunctions.Get_DataFromDatabase("select * from GESCHENK_AKTIV where GESCHENK_ID='" + GeschenkId + "' and JAHR >= '" + (DateTime.Now.Year) + "' and JAHR <= '" + (DateTime.Now.AddYears(2).Year) + "' order by JAHR");
 
@@ -495,7 +495,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Geschenk
 
                             DateTime Datum_Temp = new DateTime(Convert.ToInt32(fFunctions.Check_NullValues(dt.Rows[i]["JAHR"], "INT")), 1, 1);
                             DateTime Datum_Aktiv = Datum_Temp.AddDays(iDayOfYear - 1);
-                            bool bAktiv = Convert.ToBoolean(fFunctions.Check_NullValues(dt.Rows[i][sFeldname], "BOOL"));
+                            bool bAktiv = Geschenk_Temp.bDurchgehendGueltig || Convert.ToBoolean(fFunctions.Check_NullValues(dt.Rows[i][sFeldname], "BOOL"));
 
                             if (Datum_Aktiv.Year == Convert.ToInt32(fFunctions.Check_NullValues(dt.Rows[i]["JAHR"], "INT")))
                             {
@@ -585,7 +585,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Geschenk
 
                             for (DateTime Datum_Aktiv = Datum; Datum_Aktiv <= new DateTime(iJahr, 12, 31); Datum_Aktiv = Datum_Aktiv.AddDays(1))
                             {
-                                fFunctions.Add_Aktiv(ref Zulassen_Temp, Datum_Aktiv, false);
+                                fFunctions.Add_Aktiv(ref Zulassen_Temp, Datum_Aktiv, Geschenk_Temp.bDurchgehendGueltig);
                             }
                             Geschenk_Temp.L_Z.Add(Zulassen_Temp);
                         }

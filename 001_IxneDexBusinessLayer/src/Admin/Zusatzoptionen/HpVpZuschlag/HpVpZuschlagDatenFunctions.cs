@@ -583,13 +583,14 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
 
             try
             {
-                // A continuously valid surcharge is never read from the stored calendar. It always
-                // gets a fresh calendar in which every day is active.
+                // Only the current year and the next two years are loaded, in year order.
+                // Update_HpVpZuschlag depends on this order.
+                DataTable dt = HpVpZuschlagId != Guid.Empty ? odb.Get_DataFromDatabase("select * from HPVPZUSCHLAEGE_AKTIV where HPVPZUSCHLAG_ID='" + HpVpZuschlagId + "' and JAHR >= '" + DateTime.Now.Year + "' and JAHR <= '" + DateTime.Now.AddYears(2).Year + "' order by JAHR") : null;
+                // A continuously valid surcharge does not read its days from the stored calendar.
+                // It always gets a fresh calendar in which every day is active, on the stored
+                // rows' Ids.
                 if (HpVpZuschlagId != Guid.Empty && !HpVpZuschlag_Temp.bDurchgehendGueltig)
                 {
-                    // Only the current year and the next two years are loaded, in year order.
-                    // Update_HpVpZuschlag depends on this order.
-                    DataTable dt = odb.Get_DataFromDatabase("select * from HPVPZUSCHLAEGE_AKTIV where HPVPZUSCHLAG_ID='" + HpVpZuschlagId + "' and JAHR >= '" + DateTime.Now.Year + "' and JAHR <= '" + DateTime.Now.AddYears(2).Year + "' order by JAHR");
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         int iStartwertTagImJahr = 1;
@@ -628,14 +629,16 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
                 }
                 else
                 {
-                    // Builds a calendar in memory with new Ids for the current year and the next
-                    // two years. The current year starts today. Every day takes the value of
-                    // bDurchgehendGueltig, so a new record (false) starts fully inactive.
+                    // Builds a calendar in memory with new Ids (a stored row's Id where the year
+                    // has one) for the current year and the next two years. The current year starts
+                    // today. Every day takes the value of bDurchgehendGueltig, so a new record
+                    // (false) starts fully inactive.
                     for (int i = DateTime.Now.Year; i <= DateTime.Now.AddYears(2).Year; i++)
                     {
+                        DataRow[] drJahr = dt != null ? dt.Select("JAHR='" + i + "'") : new DataRow[0];
                         Zulassen cZulassen = new Zulassen
                         {
-                            Id = Guid.NewGuid(),
+                            Id = drJahr.Length > 0 ? (Guid)cFunctions.Check_NullValues(drJahr[0]["ID"], "GUID") : Guid.NewGuid(),
                             sHotelId = HpVpZuschlag_Temp.sHotelId,
                             iJahr = i,
                             L_A = new List<Aktiv>()

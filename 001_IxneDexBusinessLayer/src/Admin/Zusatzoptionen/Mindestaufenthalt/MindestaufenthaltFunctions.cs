@@ -401,6 +401,9 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt
                                         if (iJahr != Mindestaufenthalt_Temp.Ausfuellhilfe_Bis.Year)
                                             dTag_Bis = new DateTime(iJahr, 12, 31);
 
+                                        if (iJahr != Mindestaufenthalt_Temp.iJahr)
+                                            Get_Mindestaufenthalt(sHotelId, sUser, iJahr);
+
                                         var sSQL = "update MINDESTAUFENTHALT set ";
                                         var bWeiter = false;
 
@@ -443,8 +446,9 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt
 
                                         sSQL = sSQL + " GEAENDERT_VON='" +
                                                Functions_Temp.Check_Eingaben(sUser) +
-                                               "', GEAENDERT_DATUM='" + DateTime.Now + "' where ID='" +
-                                               Mindestaufenthalt_Temp.L_MK[iKategorie].Id + "'";
+                                               "', GEAENDERT_DATUM='" + DateTime.Now + "' where HOTEL_ID='" +
+                                               Functions_Temp.Check_Eingaben(sHotelId) + "' and KATEGORIE_ID='" +
+                                               Mindestaufenthalt_Temp.L_MK[iKategorie].KId + "' and JAHR='" + iJahr + "'";
 
                                         SqlFunctions_Temp.Save_DataToDatabase(sSQL, false);
                                     }

@@ -536,10 +536,10 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Wunsch
 
             try
             {
-                // Rows are read only for a saved wish that is not always valid. Otherwise the
-                // three years are generated in memory, with every day set to the always-valid
-                // flag.
-                if (WunschId != Guid.Empty && !Wunsch_Temp.bDurchgehendGueltig)
+                // Rows are read for a saved wish; one that is always valid shows every day active.
+                // Otherwise the three years are generated in memory, with every day set to the
+                // always-valid flag.
+                if (WunschId != Guid.Empty)
                 {
                     DataTable dtDaten = sql.Get_DataFromDatabase("select * from WUNSCH_AKTIV where WUNSCH_ID='" + WunschId.ToString() +
                                                                  "' and JAHR >= '" + DateTime.Now.Year.ToString() + "' and JAHR <= '" + DateTime.Now.AddYears(2).Year.ToString() +
@@ -573,7 +573,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Wunsch
                             DateTime dDatum = new DateTime(Convert.ToInt32(f.Check_NullValues(dtDaten.Rows[iWunsch]["JAHR"], "INT")), 1, 1);
                             dDatum = dDatum.AddDays(iTag - 1);
 
-                            bool bAktiv = Convert.ToBoolean(f.Check_NullValues(dtDaten.Rows[iWunsch][sTag], "BOOL"));
+                            bool bAktiv = Wunsch_Temp.bDurchgehendGueltig || Convert.ToBoolean(f.Check_NullValues(dtDaten.Rows[iWunsch][sTag], "BOOL"));
 
                             if (dDatum.Year == Convert.ToInt32(f.Check_NullValues(dtDaten.Rows[iWunsch]["JAHR"], "INT")))
                             {
@@ -665,8 +665,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Wunsch
                             for (DateTime dDatum = dVon; dDatum <= new DateTime(iJahr, 12, 31); dDatum = dDatum.AddDays(1))
                             {
                                 // Days of a newly added year start inactive, matching the row that
-                                // was just inserted.
-                                f.Add_Aktiv(ref Jahr_Temp, dDatum, false);
+                                // was just inserted; a wish that is always valid shows them active.
+                                f.Add_Aktiv(ref Jahr_Temp, dDatum, Wunsch_Temp.bDurchgehendGueltig);
                             }
 
                             Wunsch_Temp.L_Z.Add(Jahr_Temp);
