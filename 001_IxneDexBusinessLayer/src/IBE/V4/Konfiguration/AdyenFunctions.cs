@@ -162,7 +162,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                     },
                     shopperLocale = sSprache,
                     shopperReference = "CD4|" + IBE_Temp.sResNr + "|" + sEmail,
-                    countryCode = sSprache.Substring(0, 2).ToUpper(),
+                    countryCode = (sSprache.IndexOf('-') > 0 ? sSprache.Substring(sSprache.IndexOf('-') + 1) : sSprache.Substring(0, 2)).ToUpper(),
                     deliveryDate = dtArrivalDate.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ"),
                     lineItems = new AdyenHelperModels.LineItem[1]
                     {
@@ -635,6 +635,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
             {
                 // dBetrag is added to, not reset, so callers must pass it in as 0 or the result
                 // includes their starting value.
+                bool bGutscheinAbgezogen = false;
                 if (IBE_Temp.L_BZ != null)
                 {
                     for (int i = 0; i < IBE_Temp.L_BZ.Count; i++)
@@ -698,11 +699,8 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                                             }
                                             else
                                             {
-                                                // A fixed deposit replaces the running total instead
-                                                // of adding to it, so extras, packages and earlier
-                                                // rooms summed before this point are not part of the
-                                                // amount.
-                                                dBetrag = IBE_Temp.L_BZ[i].L_Z[j].dAnzahlung;
+                                                // A fixed deposit is added to the running total.
+                                                dBetrag = dBetrag + IBE_Temp.L_BZ[i].L_Z[j].dAnzahlung;
                                             }
                                         }
                                         else
@@ -718,13 +716,11 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                                         }
 
                                         //Gutscheinwert abziehen
-                                        if (!string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
+                                        if (!bGutscheinAbgezogen && !string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
                                         {
-                                            // The voucher is subtracted once for every active room
-                                            // whose selected offer is found, not once per booking,
-                                            // and nothing here stops the total from dropping to
-                                            // zero or below.
+                                            // The voucher is subtracted once per booking.
                                             dBetrag = dBetrag - IBE_Temp.dGutscheinBetrag;
+                                            bGutscheinAbgezogen = true;
                                         }
                                     }
                                 }

@@ -40,6 +40,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                 }
 
                 double dblBetrag = 0;
+                bool bGutscheinAbgezogen = false;
                 string strShoppingcart = "";
                 string strTransactionId = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00") + DateTime.Now.Hour.ToString("00") + DateTime.Now.Minute.ToString("00") + DateTime.Now.Second.ToString("00") + DateTime.Now.Millisecond.ToString("000");
                 IBE_Temp.sSixTransactionId = strTransactionId;
@@ -95,7 +96,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                                         }
                                         else
                                         {
-                                            dblBetrag = IBE_Temp.L_BZ[MySaison].L_Z[MyZimmer].dAnzahlung;
+                                            dblBetrag = dblBetrag + IBE_Temp.L_BZ[MySaison].L_Z[MyZimmer].dAnzahlung;
                                         }
                                     }
                                     else if (IBE_Temp.L_BZ[MySaison].L_Z[MyZimmer].dGesamtpreisRabatt > 0)
@@ -110,10 +111,11 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                                    
 
 
-                                    if (!string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
+                                    if (!bGutscheinAbgezogen && !string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
                                     {
                                       
                                         dblBetrag = dblBetrag - IBE_Temp.dGutscheinBetrag;
+                                        bGutscheinAbgezogen = true;
                                     }
                                   
 

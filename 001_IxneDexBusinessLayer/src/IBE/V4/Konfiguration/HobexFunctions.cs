@@ -176,6 +176,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                 }
 
                 double dGesamtPreis = 0;
+                bool bGutscheinAbgezogen = false;
                 string sBezeichnung = "";
 
                 if (IBE_Temp.L_BZ != null)
@@ -232,7 +233,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                                             }
                                             else
                                             {
-                                                dGesamtPreis = IBE_Temp.L_BZ[d].L_Z[z].dAnzahlung;
+                                                dGesamtPreis = dGesamtPreis + IBE_Temp.L_BZ[d].L_Z[z].dAnzahlung;
                                             }
                                         }
                                         else
@@ -248,9 +249,10 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                                         }
 
                                         // Gutschein 
-                                        if (!string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
+                                        if (!bGutscheinAbgezogen && !string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0)
                                         {
                                             dGesamtPreis = dGesamtPreis - IBE_Temp.dGutscheinBetrag;
+                                            bGutscheinAbgezogen = true;
                                         }
 
 

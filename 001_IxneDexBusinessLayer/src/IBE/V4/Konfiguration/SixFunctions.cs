@@ -78,6 +78,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 				}
 
 				double dBetrag = 0.00;
+				bool bGutscheinAbgezogen = false;
 				string sOrder = "";
 				if (IBE_Temp.L_BZ != null)
 				{
@@ -123,7 +124,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 											}
 											else
 											{
-												dBetrag = IBE_Temp.L_BZ[i].L_Z[j].dAnzahlung;
+												dBetrag = dBetrag + IBE_Temp.L_BZ[i].L_Z[j].dAnzahlung;
 											}
 										}
 										else
@@ -135,9 +136,10 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
 										}
 
 										//Gutschein
-										if (!string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0.00)
+										if (!bGutscheinAbgezogen && !string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr) && string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler) && IBE_Temp.dGutscheinBetrag > 0.00)
 										{
 											dBetrag = dBetrag - IBE_Temp.dGutscheinBetrag;
+											bGutscheinAbgezogen = true;
 										}
 
 										if (!string.IsNullOrWhiteSpace(sOrder))

@@ -38,6 +38,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                 //Gesamtsumme vom Hotel
                 IBE_Temp.dAdyenBetrag = 0;
                 IBE_Temp.sAdyenWaehrung = "";
+                bool bGutscheinAbgezogen = false;
 
                 //Daten holen
                 IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.AdyenFunctions fAdyen = new IxneDex.BusinessLayer.Admin.Schnittstellen.WeitereSysteme.AdyenFunctions();
@@ -89,9 +90,10 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
                                                     }
 
                                                     //Gutscheinbetrag abziehen
-                                                    if ((!string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr)) && (string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler)) && (IBE_Temp.dGutscheinBetrag > 0))
+                                                    if (!bGutscheinAbgezogen && (!string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinNr)) && (string.IsNullOrWhiteSpace(IBE_Temp.sGutscheinFehler)) && (IBE_Temp.dGutscheinBetrag > 0))
                                                     {
                                                         dPreis -= IBE_Temp.dGutscheinBetrag;
+                                                        bGutscheinAbgezogen = true;
                                                     }
 
                                                     //Anzahlung
@@ -266,7 +268,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
 
                 oRequestData.shopperReference = "CD5|" + IBE_Temp.sReservierungsNr + "|" + sBestellerName;
                 oRequestData.deliveryDate = IBE_Temp.Abreise.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ");
-                oRequestData.countryCode = sSprache.Substring(0, 2).ToUpper();
+                oRequestData.countryCode = (sSprache.IndexOf('-') > 0 ? sSprache.Substring(sSprache.IndexOf('-') + 1) : sSprache.Substring(0, 2)).ToUpper();
                 oRequestData.lineItems = new AdyenHelperModels.LineItem[] {
                     new AdyenHelperModels.LineItem
                     {
