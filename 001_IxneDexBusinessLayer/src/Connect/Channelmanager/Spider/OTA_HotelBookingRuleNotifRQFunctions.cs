@@ -602,8 +602,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                     #region Werteermittlung
 
                                     // An existing message is reused when its inventory code equals
-                                    // the rate code. Only the first match is taken.
-                                    OTA_HotelBookingRuleNotifRQ.RulesMessage RulesMessage_Akt = Buchungsregeln_Temp.RulesMessages.List_RulesMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMappingRate);
+                                    // the rate code and its day is this row's day.
+                                    OTA_HotelBookingRuleNotifRQ.RulesMessage RulesMessage_Akt = Buchungsregeln_Temp.RulesMessages.List_RulesMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMappingRate && o.StatusApplicationControl.sStart == new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT")) - 1).ToString("yyyy-MM-dd"));
                                     if (RulesMessage_Akt == null || string.IsNullOrWhiteSpace(RulesMessage_Akt.StatusApplicationControl.sInvCode))
                                     {
                                         RulesMessage_Akt = new OTA_HotelBookingRuleNotifRQ.RulesMessage();
@@ -745,10 +745,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
 
                 #region Status
 
-                // The rows are marked as sent when the response is empty, contains SUCCESS, or
-                // contains no ERROR. Support is mailed only when ERROR appears without SUCCESS.
-                if (sXmlResponse == "" || sXmlResponse.ToUpper().Contains("SUCCESS")
-                        || !sXmlResponse.ToUpper().Contains("ERROR"))
+                // The rows are marked as sent when the response is empty, or contains SUCCESS and
+                // no ERROR. Otherwise support is mailed.
+                if (sXmlResponse == "" || (sXmlResponse.ToUpper().Contains("SUCCESS")
+                        && !sXmlResponse.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "SPIDER");
                 }
@@ -853,7 +853,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                 {
                                     #region Werteermittlung
 
-                                    OTA_HotelBookingRuleNotifRQ.RulesMessage RulesMessage_Akt = Buchungsregeln_Temp.RulesMessages.List_RulesMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMappingRate);
+                                    OTA_HotelBookingRuleNotifRQ.RulesMessage RulesMessage_Akt = Buchungsregeln_Temp.RulesMessages.List_RulesMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMappingRate && o.StatusApplicationControl.sStart == new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT")) - 1).ToString("yyyy-MM-dd"));
                                     if (RulesMessage_Akt == null || string.IsNullOrWhiteSpace(RulesMessage_Akt.StatusApplicationControl.sInvCode))
                                     {
                                         RulesMessage_Akt = new OTA_HotelBookingRuleNotifRQ.RulesMessage();
@@ -972,8 +972,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
 
                 #region Status
 
-                if (sXmlResponse == "" || sXmlResponse.ToUpper().Contains("SUCCESS")
-                        || !sXmlResponse.ToUpper().Contains("ERROR"))
+                if (sXmlResponse == "" || (sXmlResponse.ToUpper().Contains("SUCCESS")
+                        && !sXmlResponse.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "SPIDER");
                 }
@@ -1078,7 +1078,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                 {
                                     #region Werteermittlung
 
-                                    OTA_HotelBookingRuleNotifRQ.RulesMessage RulesMessage_Akt = Buchungsregeln_Temp.RulesMessages.List_RulesMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMappingRate);
+                                    OTA_HotelBookingRuleNotifRQ.RulesMessage RulesMessage_Akt = Buchungsregeln_Temp.RulesMessages.List_RulesMessage.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMappingRate && o.StatusApplicationControl.sStart == new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT")) - 1).ToString("yyyy-MM-dd"));
                                     if (RulesMessage_Akt == null || string.IsNullOrWhiteSpace(RulesMessage_Akt.StatusApplicationControl.sInvCode))
                                     {
                                         RulesMessage_Akt = new OTA_HotelBookingRuleNotifRQ.RulesMessage();
@@ -1208,8 +1208,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
 
                 #region Status
 
-                if (sXmlResponse == "" || sXmlResponse.ToUpper().Contains("SUCCESS")
-                        || !sXmlResponse.ToUpper().Contains("ERROR"))
+                if (sXmlResponse == "" || (sXmlResponse.ToUpper().Contains("SUCCESS")
+                        && !sXmlResponse.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "SPIDER");
                 }

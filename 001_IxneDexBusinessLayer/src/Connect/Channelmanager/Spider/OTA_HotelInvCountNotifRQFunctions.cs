@@ -329,6 +329,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
             {
                 if (Inventory_Alt.List_InvCount != null && Inventory_Neu.List_InvCount != null)
                 {
+                    if (Inventory_Alt.List_InvCount.Count != Inventory_Neu.List_InvCount.Count)
+                        return false;
+
                     for (int i = 0; i < Inventory_Alt.List_InvCount.Count; i++)
                     {
                         if (Inventory_Neu.List_InvCount.Count > i)
@@ -449,11 +452,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                 if (sMapping != Kategorie_Temp.sMapping)
                                 {
 
-                                    // All changed days of one category collect under the same
-                                    // code. When a matching entry already exists, it is reused and
-                                    // overwritten below. The later merge step then works on these
-                                    // entries.
-                                    OTA_HotelInvCountNotifRQ.Inventory OTA_HotelInvCountNotifRQ_Inventory = OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory.FirstOrDefault(o => o.StatusApplicationControl.sInvCode == sMapping);
+                                    // Each changed day of a category gets its own entry. The
+                                    // later merge step then joins equal neighbouring days.
+                                    OTA_HotelInvCountNotifRQ.Inventory OTA_HotelInvCountNotifRQ_Inventory = null;
                                     if (OTA_HotelInvCountNotifRQ_Inventory == null || string.IsNullOrWhiteSpace(OTA_HotelInvCountNotifRQ_Inventory.StatusApplicationControl.sInvCode))
                                     {
                                         OTA_HotelInvCountNotifRQ_Inventory = new OTA_HotelInvCountNotifRQ.Inventory();
@@ -551,7 +552,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                         {
                             if (i + 1 < OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory.Count)
                             {
-                                if (Check_Daten(sHotelId, OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i], OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i + 1]))
+                                if (OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i].StatusApplicationControl.sInvCode == OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i + 1].StatusApplicationControl.sInvCode && Check_Daten(sHotelId, OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i], OTA_HotelInvCountNotifRQ_Temp.Inventories.List_Inventory[i + 1]))
                                 {
                                     // The list is sorted by inventory code and then by start date,
                                     // so entry i+1 is normally the later day. This branch covers
@@ -600,10 +601,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                 }
 
                 // The changed rows are marked as sent when there was no response at all, or when
-                // the response contains SUCCESS, or when it contains no ERROR. This also covers
-                // the case where the hotel is inactive and nothing was sent. Only a response with
-                // ERROR and without SUCCESS keeps the rows and mails support.
-                if (sResponse == "" || sResponse.ToUpper().Contains("SUCCESS") || !sResponse.ToUpper().Contains("ERROR"))
+                // the response contains SUCCESS and no ERROR. This also covers the case where the
+                // hotel is inactive and nothing was sent. Any other response keeps the rows and
+                // mails support.
+                if (sResponse == "" || (sResponse.ToUpper().Contains("SUCCESS") && !sResponse.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "SPIDER", 0);
                 }

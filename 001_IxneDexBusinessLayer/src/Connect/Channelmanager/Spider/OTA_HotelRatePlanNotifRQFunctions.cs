@@ -469,7 +469,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                             {
                                                 OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt()
                                                 {
-                                                    dAmountAfterTax = dPreis * 100,
+                                                    dAmountAfterTax = Math.Round(dPreis * 100),
                                                     sNumberOfGuests = iBelegung.ToString(),
                                                     iDecimalPlaces = 2,
                                                     sAgeQualifyingCode = "10"
@@ -538,7 +538,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                             {
                                                 OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt()
                                                 {
-                                                    dAmountAfterTax = dPreis * 100,
+                                                    dAmountAfterTax = Math.Round(dPreis * 100),
                                                     iDecimalPlaces = 2
                                                 };
                                                 switch (enumWaehrung)
@@ -602,7 +602,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                         {
                                             OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt()
                                             {
-                                                dAmountAfterTax = dPreis * 100,
+                                                dAmountAfterTax = Math.Round(dPreis * 100),
                                                 sNumberOfGuests = "1",
                                                 iDecimalPlaces = 2
                                             };
@@ -789,10 +789,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                         Preise_Temp.RatePlans.List_RatePlan.Add(RatePlan_Temp);
                                     }
 
-                                    // A Rate is reused per room code within the plan, so a later
-                                    // row for the same room changes that same Rate object.
+                                    // A Rate is reused per room code and day within the plan (or
+                                    // while it has no date yet), so each day gets its own Rate.
                                     OTA_HotelRatePlanNotifRQ.Rate Rate_Temp = RatePlan_Temp.List_Rate
-                                        .FirstOrDefault(o => o.sInvCode == sMapping);
+                                        .FirstOrDefault(o => o.sInvCode == sMapping && (o.sStart == null || o.sStart == new DateTime(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["JAHR"], "INT")), 1, 1).AddDays(Convert.ToInt32(Functions_Temp.Check_NullValues(DataTable_Temp.Rows[i]["TAG"], "INT")) - 1).ToString("yyyy-MM-dd")));
                                     if (Rate_Temp == null || string.IsNullOrWhiteSpace(Rate_Temp.sInvCode))
                                     {
                                         Rate_Temp = new OTA_HotelRatePlanNotifRQ.Rate()
@@ -837,10 +837,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                     // Wenn Betrag größer 0
                                     if (dBetrag > 0)
                                     {
-                                        // The start and end are set to this row's date. Since the
-                                        // Rate is shared per room code, a later row for the same
-                                        // room moves the dates and adds its amounts to the same
-                                        // list.
+                                        // The start and end are set to this row's date. A later
+                                        // row for the same room and day adds its amounts to the
+                                        // same list.
                                         Rate_Temp.sStart = StartDate_Temp.ToString("yyyy-MM-dd");
                                         Rate_Temp.sEnd = StartDate_Temp.ToString("yyyy-MM-dd");
                                         // --> Preis
@@ -848,7 +847,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                         {
                                             OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt()
                                             {
-                                                dAmountAfterTax = dBetrag * 100,
+                                                dAmountAfterTax = Math.Round(dBetrag * 100),
                                                 iDecimalPlaces = 2
                                             };
                                             if (iPerson > 0)
@@ -884,7 +883,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                                             {
                                                 OTA_HotelRatePlanNotifRQ.BaseByGuestAmt BaseByGuestAmt_Temp = new OTA_HotelRatePlanNotifRQ.BaseByGuestAmt()
                                                 {
-                                                    dAmountAfterTax = dBetrag * 100,
+                                                    dAmountAfterTax = Math.Round(dBetrag * 100),
                                                     sNumberOfGuests = "1",
                                                     iDecimalPlaces = 2
                                                 };
@@ -1029,8 +1028,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                 // Response überprüfen
                 //----------------------------------------------------------------
                 if (sResponse == ""
-                    || sResponse.ToUpper().Contains("SUCCESS")
-                    || !sResponse.ToUpper().Contains("ERROR"))
+                    || (sResponse.ToUpper().Contains("SUCCESS")
+                    && !sResponse.ToUpper().Contains("ERROR")))
                 {
                     // Marking the rows here keeps them out of the next run, because each row is
                     // skipped when its SPIDER column is already true.

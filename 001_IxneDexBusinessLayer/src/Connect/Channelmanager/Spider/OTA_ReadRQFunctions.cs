@@ -214,7 +214,8 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
                         // unchanged.
                         string sBodyProtokoll = string.IsNullOrEmpty(mySpider.sMessagePasswort) ? sBody : sBody.Replace(mySpider.sMessagePasswort, "***");
                         myFunctions.Write_ProtokollWebservice("Connect", sBodyProtokoll, "OTA_ReadRQ", "OTA_ReadRQ Request", sHotelId, "Spider");
-                        myFunctions.Write_ProtokollWebservice("Connect", sResponseXml, "OTA_ReadRQ", "OTA_HotelResNotifRQ Response", sHotelId, "Spider");
+                        // The response is logged with payment card number, series code and expiry date masked.
+                        myFunctions.Write_ProtokollWebservice("Connect", MaskPaymentCards(sResponseXml), "OTA_ReadRQ", "OTA_HotelResNotifRQ Response", sHotelId, "Spider");
                     }
                 }
             }
@@ -226,6 +227,12 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Spider
             }
         }
         #endregion
+
+        private static string MaskPaymentCards(string sXml)
+        {
+            if (string.IsNullOrEmpty(sXml)) return sXml;
+            return System.Text.RegularExpressions.Regex.Replace(sXml, @"<(\w+:)?PaymentCard\b.*?</(\w+:)?PaymentCard>", m => System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(m.Value, @"(<(\w+:)?PlainText>)[^<]*", "$1***"), @"\bExpireDate\s*=\s*(""[^""]*""|'[^']*')", "ExpireDate=\"***\""), System.Text.RegularExpressions.RegexOptions.Singleline);
+        }
     }
     #endregion
 }

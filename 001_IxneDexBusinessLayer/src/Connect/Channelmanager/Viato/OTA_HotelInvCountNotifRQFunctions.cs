@@ -607,10 +607,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
                     }
                 }
 
-                // The changed rows are marked as transferred unless the response contains ERROR
-                // without SUCCESS. This includes the case where no request was sent at all, for
-                // example when the interface is inactive or no row was eligible.
-                if (Xml_Response_Temp == "" || Xml_Response_Temp.ToUpper().Contains("SUCCESS") || !Xml_Response_Temp.ToUpper().Contains("ERROR"))
+                // The changed rows are marked as transferred when the response contains SUCCESS
+                // without ERROR, or is empty. This includes the case where no request was sent at
+                // all, for example when the interface is inactive or no row was eligible.
+                if (Xml_Response_Temp == "" || (Xml_Response_Temp.ToUpper().Contains("SUCCESS") && !Xml_Response_Temp.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "VIATO");
                 }

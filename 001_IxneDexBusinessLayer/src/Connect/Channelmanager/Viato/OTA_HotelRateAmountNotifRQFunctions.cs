@@ -660,11 +660,10 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
                     }
                 }
 
-                // The change rows are marked as transferred unless the response contains "ERROR"
-                // without "SUCCESS". This includes the case where nothing was sent and the
-                // response is still empty. In the failure case the rows stay unmarked and support
-                // gets an e-mail.
-                if (sXmlResponse == "" || sXmlResponse.ToUpper().Contains("SUCCESS") || !sXmlResponse.ToUpper().Contains("ERROR"))
+                // The change rows are marked as transferred when the response contains "SUCCESS"
+                // without "ERROR", or when nothing was sent and the response is still empty. In
+                // the failure case the rows stay unmarked and support gets an e-mail.
+                if (sXmlResponse == "" || (sXmlResponse.ToUpper().Contains("SUCCESS") && !sXmlResponse.ToUpper().Contains("ERROR")))
                 {
                     // Marks every row of the table passed in, including rows that were skipped
                     // above.
@@ -800,9 +799,9 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
                     }
                 }
 
-                // Same rule as for prices: rows stay unmarked only when the response has "ERROR"
-                // and no "SUCCESS".
-                if (sXmlResponse == "" || sXmlResponse.ToUpper().Contains("SUCCESS") || !sXmlResponse.ToUpper().Contains("ERROR"))
+                // Same rule as for prices: rows are marked only when the response has "SUCCESS"
+                // and no "ERROR", or is empty.
+                if (sXmlResponse == "" || (sXmlResponse.ToUpper().Contains("SUCCESS") && !sXmlResponse.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "VIATO", 0);
                 }
@@ -944,7 +943,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
                 }
 
                 // Same marking rule as for prices and minimum stays.
-                if (sXmlResponse == "" || sXmlResponse.ToUpper().Contains("SUCCESS") || !sXmlResponse.ToUpper().Contains("ERROR"))
+                if (sXmlResponse == "" || (sXmlResponse.ToUpper().Contains("SUCCESS") && !sXmlResponse.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "VIATO", 0);
                 }
@@ -1083,7 +1082,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Viato
                 }
 
                 // Same marking rule as the other change exports.
-                if (sXmlResponse == "" || sXmlResponse.ToUpper().Contains("SUCCESS") || !sXmlResponse.ToUpper().Contains("ERROR"))
+                if (sXmlResponse == "" || (sXmlResponse.ToUpper().Contains("SUCCESS") && !sXmlResponse.ToUpper().Contains("ERROR")))
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "VIATO", 0);
                 }

@@ -817,19 +817,19 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                         }
                     }
                 }
-                // List.Remove takes out one occurrence for each entry. A row counted for several
-                // accounts is removed once for every failed request that held it.
+                // Every occurrence of a failed row is removed, also where the row was counted for
+                // other accounts as well.
                 if (List_Int_Technischer_Fehler.Count > 0)
                 {
                     for (int i = 0; i < List_Int_Technischer_Fehler.Count; i++)
                     {
-                        List_Int_Alle.Remove(List_Int_Technischer_Fehler[i]);
+                        List_Int_Alle.RemoveAll(o => o == List_Int_Technischer_Fehler[i]);
                     }                    
                 }
-                // With no rows left the update runs with 0, which passes the whole table to
+                // With no rows left and none failed the update runs with 0, which passes the whole table to
                 // Update_AenderungenSchnittstelle. Otherwise each remaining row number is marked
                 // on its own.
-                if (List_Int_Alle.Count == 0)
+                if (List_Int_Alle.Count == 0 && List_Int_Technischer_Fehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "BOOKING", 0);
                 }
@@ -976,17 +976,17 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                         }
                     }
                 }
-                // Removes the rows of failed requests, one occurrence per entry.
+                // Removes every occurrence of the rows of failed requests.
                 if (List_Int_Technischer_Fehler.Count > 0)
                 {
                     for (int i = 0; i < List_Int_Technischer_Fehler.Count; i++)
                     {
-                        List_Int_Alle.Remove(List_Int_Technischer_Fehler[i]);
+                        List_Int_Alle.RemoveAll(o => o == List_Int_Technischer_Fehler[i]);
                     }
                 }
-                // 0 stands for the whole table; otherwise only the remaining row numbers are
+                // 0 stands for the whole table when none failed; otherwise only the remaining row numbers are
                 // updated.
-                if (List_Int_Alle.Count == 0)
+                if (List_Int_Alle.Count == 0 && List_Int_Technischer_Fehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "BOOKING", 0);
                 }
@@ -1176,16 +1176,16 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                         }
                     }
                 }
-                // Removes failed rows, one occurrence per entry, before the update.
+                // Removes every occurrence of failed rows before the update.
                 if (List_Int_Technischer_Fehler.Count > 0)
                 {
                     for (int i = 0; i < List_Int_Technischer_Fehler.Count; i++)
                     {
-                        List_Int_Alle.Remove(List_Int_Technischer_Fehler[i]);
+                        List_Int_Alle.RemoveAll(o => o == List_Int_Technischer_Fehler[i]);
                     }
                 }
-                // 0 stands for the whole table when no single row is left.
-                if (List_Int_Alle.Count == 0)
+                // 0 stands for the whole table when no single row is left and none failed.
+                if (List_Int_Alle.Count == 0 && List_Int_Technischer_Fehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "BOOKING", 0);
                 }
@@ -1323,16 +1323,16 @@ namespace IxneDex.BusinessLayer.Connect.Portal.BookingCom
                         }
                     }
                 }
-                // Removes failed rows, one occurrence per entry.
+                // Removes every occurrence of failed rows.
                 if (List_Int_Technischer_Fehler.Count > 0)
                 {
                     for (int i = 0; i < List_Int_Technischer_Fehler.Count; i++)
                     {
-                        List_Int_Alle.Remove(List_Int_Technischer_Fehler[i]);
+                        List_Int_Alle.RemoveAll(o => o == List_Int_Technischer_Fehler[i]);
                     }
                 }
-                // 0 stands for the whole table when no single row is left.
-                if (List_Int_Alle.Count == 0)
+                // 0 stands for the whole table when no single row is left and none failed.
+                if (List_Int_Alle.Count == 0 && List_Int_Technischer_Fehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "BOOKING", 0);
                 }

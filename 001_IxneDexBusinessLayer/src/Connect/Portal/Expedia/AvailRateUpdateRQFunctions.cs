@@ -1048,9 +1048,9 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Expedia
                     }
                 }
 
-                // When no row remains, Update_AenderungenSchnittstelle is called with 0. Otherwise
+                // When no row remains and none failed, Update_AenderungenSchnittstelle is called with 0. Otherwise
                 // it is called once per transferred row number.
-                if (List_SchnittstelleAenderung_Temp.Count == 0)
+                if (List_SchnittstelleAenderung_Temp.Count == 0 && List_SchnittstelleFehler_Temp.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "EXPEDIA", 0);
                 }
@@ -1315,7 +1315,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Expedia
                     }
                 }
 
-                if (List_SchnittstelleAenderung_Temp.Count == 0)
+                if (List_SchnittstelleAenderung_Temp.Count == 0 && List_SchnittstelleFehler_Temp.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "EXPEDIA", 0);
                 }
@@ -1611,7 +1611,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Expedia
                     }
                 }
 
-                if (List_SchnittstelleAenderung_Temp.Count == 0)
+                if (List_SchnittstelleAenderung_Temp.Count == 0 && List_SchnittstelleFehler_Temp.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "EXPEDIA", 0);
                 }
@@ -1817,7 +1817,7 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Expedia
                     }
                 }
 
-                if (List_SchnittstelleAenderung_Temp.Count == 0)
+                if (List_SchnittstelleAenderung_Temp.Count == 0 && List_SchnittstelleFehler_Temp.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "EXPEDIA", 0);
                 }

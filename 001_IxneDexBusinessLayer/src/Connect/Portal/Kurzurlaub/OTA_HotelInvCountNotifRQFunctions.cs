@@ -509,15 +509,15 @@ namespace IxneDex.BusinessLayer.Connect.Portal.Kurzurlaub
                 {
                     for (int i = 0; i < List_iNummerFehler.Count; i++)
                     {
-                        List_iNummer.Remove(List_iNummerFehler[i]);
+                        List_iNummer.RemoveAll(o => o == List_iNummerFehler[i]);
                     }
                 }
                 #endregion
 
                 #region Ändern Datensätze in der AenderungSchnittstelle
-                // When no number is left, the update is called once with 0. Otherwise it is called
+                // When no number is left and none failed, the update is called once with 0. Otherwise it is called
                 // once for each remaining number.
-                if (List_iNummer.Count == 0)
+                if (List_iNummer.Count == 0 && List_iNummerFehler.Count == 0)
                 {
                     Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, "KURZURLAUB", 0);
                 }
