@@ -330,11 +330,11 @@ namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
                             Functions_Temp.Write_ProtokollWebservice("Connect", sRequest, "OTA_HotelBookingRuleNotifRQ", sLink + " Request", sHotelId, sSystem);
                             Functions_Temp.Write_ProtokollWebservice("Connect", sResponse, "OTA_HotelBookingRuleNotifRQ", sLink + " Response", sHotelId, sSystem);
 
-                            // Counts as success when the response is empty, contains "SUCCESS", or
-                            // does not contain "ERROR" (ignoring case). Only then are the rows
+                            // Counts as success when the response is empty, or contains "SUCCESS"
+                            // and not "ERROR" (ignoring case). Only then are the rows
                             // marked as sent for this system. Otherwise they stay unsent and are
                             // picked up again on a later run.
-                            if (sResponse == "" || sResponse.ToUpper().Contains("SUCCESS") || !sResponse.ToUpper().Contains("ERROR"))
+                            if (sResponse == "" || (sResponse.ToUpper().Contains("SUCCESS") && !sResponse.ToUpper().Contains("ERROR")))
                             { Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, sSystem.Trim().ToUpper(), 0); }
                             else
                             {
@@ -428,7 +428,7 @@ namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
 
                             // Only a response that counts as success marks these rows as sent for
                             // this system.
-                            if (sResponse == "" || sResponse.ToUpper().Contains("SUCCESS") || !sResponse.ToUpper().Contains("ERROR"))
+                            if (sResponse == "" || (sResponse.ToUpper().Contains("SUCCESS") && !sResponse.ToUpper().Contains("ERROR")))
                             { Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, sSystem.Trim().ToUpper(), 0); }
                             else
                             {
@@ -518,7 +518,7 @@ namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
 
                             // Only a response that counts as success marks these rows as sent.
                             // Otherwise support is informed and the rows stay unsent.
-                            if (sResponse == "" || sResponse.ToUpper().Contains("SUCCESS") || !sResponse.ToUpper().Contains("ERROR"))
+                            if (sResponse == "" || (sResponse.ToUpper().Contains("SUCCESS") && !sResponse.ToUpper().Contains("ERROR")))
                             { Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, sSystem.Trim().ToUpper(), 0); }
                             else
                             {

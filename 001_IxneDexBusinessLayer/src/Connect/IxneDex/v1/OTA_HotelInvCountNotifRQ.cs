@@ -648,12 +648,11 @@ namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
                             Functions_Temp.Write_ProtokollWebservice("Connect", sXml_Response, "OTA_HotelInvCountNotifRQ", sLink + " Response", sHotelId, sSystem);
 
 
-                            // Treated as accepted when the response is empty, contains SUCCESS, or
-                            // does not contain ERROR. Only a response with ERROR and without
-                            // SUCCESS goes to support instead.
+                            // Treated as accepted when the response is empty, or contains SUCCESS
+                            // and no ERROR. Any other response goes to support instead.
                             if (sXml_Response == "" ||
-                                sXml_Response.ToUpper().Contains("SUCCESS") ||
-                                sXml_Response.ToUpper().Contains("ERROR") == false)
+                                (sXml_Response.ToUpper().Contains("SUCCESS") &&
+                                sXml_Response.ToUpper().Contains("ERROR") == false))
                             {
                                 // Marks the whole DataTable for this system, including rows
                                 // skipped above for a past date or an unknown category.

@@ -439,10 +439,10 @@ namespace IxneDex.BusinessLayer.Connect.IxneDex.v1
                             Functions_Temp.Write_ProtokollWebservice("Connect", sRequestXml, "OTA_HotelRateAmountNotifRQ", sLink + " Request", sHotelId, sSystem);
                             Functions_Temp.Write_ProtokollWebservice("Connect", sResponse, "OTA_HotelRateAmountNotifRQ", sLink + " Response", sHotelId, sSystem);
 
-                            // Any response that is empty, contains SUCCESS, or lacks ERROR counts
+                            // Any response that is empty, or contains SUCCESS and lacks ERROR, counts
                             // as accepted. Only then are the rows marked as transmitted for this
                             // system. The system key is trimmed and upper-cased.
-                            if (sResponse == "" || sResponse.ToUpper().Contains("SUCCESS") || !sResponse.ToUpper().Contains("ERROR"))
+                            if (sResponse == "" || (sResponse.ToUpper().Contains("SUCCESS") && !sResponse.ToUpper().Contains("ERROR")))
                             {
                                 Functions_Temp.Update_AenderungenSchnittstelle(DataTable_Temp, sSystem.Trim().ToUpper());
                             }
