@@ -379,21 +379,21 @@ namespace IxneDex.BusinessLayer
                                         {
                                             if (k == dtVon.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_Zimmer[i].List_Angebote[j].KategorieId, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31), false);
+                                                bVerfuegbar &= Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_Zimmer[i].List_Angebote[j].KategorieId, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31), false);
                                             }
                                             else if (k == dtBis.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_Zimmer[i].List_Angebote[j].KategorieId, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis, false);
+                                                bVerfuegbar &= Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_Zimmer[i].List_Angebote[j].KategorieId, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis, false);
                                             }
                                             else
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_Zimmer[i].List_Angebote[j].KategorieId, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31), false);
+                                                bVerfuegbar &= Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_Zimmer[i].List_Angebote[j].KategorieId, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31), false);
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        bVerfuegbar = Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_Zimmer[i].List_Angebote[j].KategorieId, IBE_Temp.sHotelId, dtVon, dtBis, false);
+                                        bVerfuegbar &= Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_Zimmer[i].List_Angebote[j].KategorieId, IBE_Temp.sHotelId, dtVon, dtBis, false);
                                     }
                                 }
                             }
@@ -441,21 +441,21 @@ namespace IxneDex.BusinessLayer
                                         {
                                             if (k == dtVon.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31));
+                                                bVerfuegbar &= Get_VerfuegbarkeitV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31));
                                             }
                                             else if (k == dtBis.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis);
+                                                bVerfuegbar &= Get_VerfuegbarkeitV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis);
                                             }
                                             else
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31));
+                                                bVerfuegbar &= Get_VerfuegbarkeitV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31));
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        bVerfuegbar = Get_VerfuegbarkeitV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.sHotelId, dtVon, dtBis);
+                                        bVerfuegbar &= Get_VerfuegbarkeitV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.sHotelId, dtVon, dtBis);
                                     }
                                 }
                             }
@@ -503,21 +503,21 @@ namespace IxneDex.BusinessLayer
                                         {
                                             if (k == dtVon.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31), bReservierungUeberSchnittstelle);
+                                                bVerfuegbar &= Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31), bReservierungUeberSchnittstelle);
                                             }
                                             else if (k == dtBis.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis, bReservierungUeberSchnittstelle);
+                                                bVerfuegbar &= Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis, bReservierungUeberSchnittstelle);
                                             }
                                             else
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31), bReservierungUeberSchnittstelle);
+                                                bVerfuegbar &= Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31), bReservierungUeberSchnittstelle);
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        bVerfuegbar = Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.sHotelId, dtVon, dtBis, bReservierungUeberSchnittstelle);
+                                        bVerfuegbar &= Get_VerfuegbarkeitV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.sHotelId, dtVon, dtBis, bReservierungUeberSchnittstelle);
                                     }
                                 }
                             }
@@ -565,21 +565,21 @@ namespace IxneDex.BusinessLayer
                                         {
                                             if (k == dtVon.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitKontingentV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.L_BZ[i].KontingentId, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31));
+                                                bVerfuegbar &= Get_VerfuegbarkeitKontingentV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.L_BZ[i].KontingentId, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31));
                                             }
                                             else if (k == dtBis.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitKontingentV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.L_BZ[i].KontingentId, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis);
+                                                bVerfuegbar &= Get_VerfuegbarkeitKontingentV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.L_BZ[i].KontingentId, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis);
                                             }
                                             else
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitKontingentV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.L_BZ[i].KontingentId, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31));
+                                                bVerfuegbar &= Get_VerfuegbarkeitKontingentV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.L_BZ[i].KontingentId, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31));
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        bVerfuegbar = Get_VerfuegbarkeitKontingentV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.L_BZ[i].KontingentId, IBE_Temp.sHotelId, dtVon, dtBis);
+                                        bVerfuegbar &= Get_VerfuegbarkeitKontingentV4(ref ListVerfuegbarkeit, IBE_Temp.L_BZ[i].L_Z[j].Id, IBE_Temp.L_BZ[i].KontingentId, IBE_Temp.sHotelId, dtVon, dtBis);
                                     }
                                 }
                             }
@@ -627,21 +627,21 @@ namespace IxneDex.BusinessLayer
                                         {
                                             if (k == dtVon.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitKontingentV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.KontingentId, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31));
+                                                bVerfuegbar &= Get_VerfuegbarkeitKontingentV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.KontingentId, IBE_Temp.sHotelId, dtVon, new DateTime(dtVon.Year, 12, 31));
                                             }
                                             else if (k == dtBis.Year)
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitKontingentV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.KontingentId, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis);
+                                                bVerfuegbar &= Get_VerfuegbarkeitKontingentV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.KontingentId, IBE_Temp.sHotelId, new DateTime(dtBis.Year, 1, 1), dtBis);
                                             }
                                             else
                                             {
-                                                bVerfuegbar = Get_VerfuegbarkeitKontingentV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.KontingentId, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31));
+                                                bVerfuegbar &= Get_VerfuegbarkeitKontingentV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.KontingentId, IBE_Temp.sHotelId, new DateTime(k, 1, 1), new DateTime(k, 12, 31));
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        bVerfuegbar = Get_VerfuegbarkeitKontingentV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.KontingentId, IBE_Temp.sHotelId, dtVon, dtBis);
+                                        bVerfuegbar &= Get_VerfuegbarkeitKontingentV5(ref ListVerfuegbarkeit, IBE_Temp.List_BuchbareZimmer[i].List_Zimmer[j].Id, IBE_Temp.KontingentId, IBE_Temp.sHotelId, dtVon, dtBis);
                                     }
                                 }
                             }

@@ -623,6 +623,7 @@ namespace IxneDex.BusinessLayer.IBE.V5
 
             if (enumBuchungsart == Admin.Konfiguration.Allgemein.EnumBuchungsart.Garantiert || new Functions().Check_Buchungsgarantie(IBE_Temp.sHotelId, KategorieId, DateTime_Anreise, DateTime_Abreise))
             {
+                bGarantieErforderlich = true;
                 if (enumBuchungsgarantie == Admin.Konfiguration.Allgemein.EnumBuchungsgarantie.Anzahlung)
                 {
                     if (!String.IsNullOrWhiteSpace(sVorauszahlung)) { sVorauszahlung += " "; }
@@ -636,7 +637,6 @@ namespace IxneDex.BusinessLayer.IBE.V5
                 }
                 else
                 {
-                    bGarantieErforderlich = true;
                     sBuchungsgarantie = enumBuchungsgarantie == Admin.Konfiguration.Allgemein.EnumBuchungsgarantie.Kreditkarte
                         ? (bDeutsch ? "Kreditkarte erforderlich" : "Credit card required")
                         : (bDeutsch ? "Kreditkarte oder Anzahlung erforderlich" : "Credit card or deposit required");
