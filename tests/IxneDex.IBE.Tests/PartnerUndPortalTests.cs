@@ -15,6 +15,8 @@ namespace IxneDex.IBE.Tests
     using AngebotIBE = IxneDex.BusinessLayer.Angebotmanager.IBE;
     using AngebotZimmer = IxneDex.BusinessLayer.Angebotmanager.Zimmer;
     using BestaetigungFunctions = IxneDex.BusinessLayer.Angebotmanager.BestaetigungFunctions;
+    using SeekdaKonto = IxneDex.BusinessLayer.Admin.Schnittstellen.EmpfangendeSysteme.Channelmanager.Seekda;
+    using SeekdaReservierungen = IxneDex.BusinessLayer.Connect.Channelmanager.Seekda.OTA_ResRetrieveRSFunctions;
 
     /// <summary>
     /// The offer manager and the booking engine V4 on the demo hotel, through the business layer's
@@ -147,6 +149,43 @@ namespace IxneDex.IBE.Tests
             }
             // one room fewer on both nights, the departure day untouched
             Assert.Equal(new[] { Vorher[0] - 1, Vorher[1] - 1, Vorher[2] }, new[] { Verfuegbarkeit(Anreise), Verfuegbarkeit(Anreise.AddDays(1)), Verfuegbarkeit(Anreise.AddDays(2)) });
+        }
+
+        [Fact]
+        public void Seekda_Aenderung_ErsetztDieGespeicherteBuchung()
+        {
+            // a Seekda account of its own, its room code i29g6-DZ mapped to the Doppelzimmer; stays two years ahead
+            SeekdaKonto Konto = new SeekdaKonto { Id = Guid.NewGuid() };
+            using (SqlConnection sqlConnection = IbeFixture.Open_Verbindung())
+            {
+                SqlCommand sqlCommand = new SqlCommand("insert MAPPINGCODES (ID, ACCOUNT_ID, HOTEL_ID, KATEGORIE_ID, SYSTEM, MAPPING) values (@ID, @ACCOUNT_ID, @HOTEL_ID, @KATEGORIE_ID, 'SEEKDA', 'i29g6-DZ')", sqlConnection);
+                sqlCommand.Parameters.AddWithValue("@ID", Guid.NewGuid());
+                sqlCommand.Parameters.AddWithValue("@ACCOUNT_ID", Konto.Id.ToString());
+                sqlCommand.Parameters.AddWithValue("@HOTEL_ID", IbeFixture.sHotelId);
+                sqlCommand.Parameters.AddWithValue("@KATEGORIE_ID", IbeFixture.DoppelzimmerId);
+                sqlCommand.ExecuteNonQuery();
+            }
+            string sNr = "i29g6-" + Guid.NewGuid().ToString("N");
+            DateTime Anreise = DateTime.Today.AddDays(700);
+
+            new SeekdaReservierungen().Save_Reservierungen(IbeFixture.sHotelId, Seekda_Xml(sNr, Anreise), Konto, "RESERVED");
+            Assert.Equal(Anreise, new IxneDex.BusinessLayer.Functions().Get_ReservierungAltV5(sNr, IbeFixture.sHotelId).Anreise.Date);
+
+            // the guest moves the stay by two days: the booking is replaced, not only its special requests
+            new SeekdaReservierungen().Save_Reservierungen(IbeFixture.sHotelId, Seekda_Xml(sNr, Anreise.AddDays(2)), Konto, "MODIFY");
+            Assert.Equal(Anreise.AddDays(2), new IxneDex.BusinessLayer.Functions().Get_ReservierungAltV5(sNr, IbeFixture.sHotelId).Anreise.Date);
+        }
+
+        /// <summary>A Seekda OTA_ResRetrieveRS with one reservation: one night from Anreise for two adults in i29g6-DZ at 90.00.</summary>
+        private static string Seekda_Xml(string sNr, DateTime Anreise)
+        {
+            string sVon = Anreise.ToString("yyyy-MM-dd");
+            return "<OTA_ResRetrieveRS xmlns=\"http://www.opentravel.org/OTA/2003/05\"><ReservationsList><HotelReservation><RoomStays><RoomStay>" +
+                   "<RoomRates><RoomRate RoomTypeCode=\"i29g6-DZ\"><Rates><Rate EffectiveDate=\"" + sVon + "\" ExpireDate=\"" + sVon + "\"><Base AmountAfterTax=\"90.00\"/></Rate></Rates></RoomRate></RoomRates>" +
+                   "<GuestCounts><GuestCount AgeQualifyingCode=\"10\" Count=\"2\"/></GuestCounts>" +
+                   "<TimeSpan Start=\"" + sVon + "\" End=\"" + Anreise.AddDays(1).ToString("yyyy-MM-dd") + "\"/></RoomStay></RoomStays>" +
+                   "<ResGlobalInfo><HotelReservationIDs><HotelReservationID ResID_Value=\"" + sNr + "\"/></HotelReservationIDs></ResGlobalInfo>" +
+                   "</HotelReservation></ReservationsList></OTA_ResRetrieveRS>";
         }
 
         /// <summary>The Doppelzimmer Classic's free rooms on a day (VERFUEGBARKEIT, column TAGnnn of its year).</summary>

@@ -177,6 +177,36 @@ namespace IxneDex.IBE.Tests
             Assert.Equal(1, Zimmer_Temp.List_RatenArrangement.Single(o => o.ArrangementId == IbeFixture.ArrangementId).iAnzahlVerlaengerung);
         }
 
+        [Fact]
+        public void Bonus_DurchgehendGueltig_AusfuellhilfeSchreibtDenGespeichertenKalender()
+        {
+            // an inactive bonus valid throughout, its stored calendar active on one day; the fill helper (bAktiv false) clears that day
+            DateTime Tag = DateTime.Today.AddDays(300);
+            BonusFunctions Functions_Temp = new BonusFunctions();
+            Bonus Regel = Functions_Temp.Get_Bonus(Guid.Empty, sUser, IbeFixture.sHotelId);
+            Regel.sBezDe = "i29g2-Bonus";
+            Regel.bDurchgehendGueltig = true;
+            Set_Gueltigkeit(Regel.L_Z, Tag, Tag.AddDays(1));
+            Assert.True(Functions_Temp.Insert_Bonus(Regel, sUser));
+            try
+            {
+                Bonus Gelesen = Functions_Temp.Get_Bonus(Regel.Id, sUser, IbeFixture.sHotelId);
+                Gelesen.Ausfuellhilfe_Von = Gelesen.Ausfuellhilfe_Bis = Tag;
+                Assert.True(Functions_Temp.Update_BonusAusfuellhilfe(Gelesen, sUser));
+                using (SqlConnection sqlConnection = IbeFixture.Open_Verbindung())
+                {
+                    SqlCommand sqlCommand = new SqlCommand("select TAG" + Tag.DayOfYear.ToString("000") + " from BONUS_AKTIV where BONUS_ID = @ID and JAHR = @JAHR", sqlConnection);
+                    sqlCommand.Parameters.AddWithValue("@ID", Regel.Id);
+                    sqlCommand.Parameters.AddWithValue("@JAHR", Tag.Year);
+                    Assert.False((bool)sqlCommand.ExecuteScalar());
+                }
+            }
+            finally
+            {
+                Functions_Temp.Delete_Bonus(Regel, sUser);
+            }
+        }
+
         /// <summary>
         /// The rooms for two adults from Anreise for iNaechte nights, through the server's routes as
         /// Index.razor.cs asks for them, with the booking code the guest entered.

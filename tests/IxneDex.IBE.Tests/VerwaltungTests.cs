@@ -175,6 +175,21 @@ namespace IxneDex.IBE.Tests
         }
 
         [Fact]
+        public void Verfuegbarkeiten_AusfuellhilfeUeberNeujahr_SchreibtDasZweiteJahr()
+        {
+            // the fill helper from 31 December to 1 January (+300 days on), one Junior Suite: 1 January lands in its own year's row
+            int iJahr = DateTime.Today.AddDays(300).Year;
+            IxneDex.BusinessLayer.Admin.Verfuegbarkeiten.VerfuegbarkeitenFunctions VerfuegbarkeitenFunctions_Temp = new IxneDex.BusinessLayer.Admin.Verfuegbarkeiten.VerfuegbarkeitenFunctions();
+            IxneDex.BusinessLayer.Admin.Verfuegbarkeiten.Verfuegbarkeitenliste Liste_Temp = VerfuegbarkeitenFunctions_Temp.Get_Verfuegbarkeitenliste(IbeFixture.sHotelId, sUser, iJahr);
+            Liste_Temp.Ausfuellhilfe_Von = new DateTime(iJahr, 12, 31);
+            Liste_Temp.Ausfuellhilfe_Bis = new DateTime(iJahr + 1, 1, 1);
+            Liste_Temp.L_V.Single(o => o.KId == IbeFixture.JuniorSuiteId).sAnz = "1";
+            Assert.True(VerfuegbarkeitenFunctions_Temp.Update_VerfuegbarkeitenAusfuellhilfe(Liste_Temp, IbeFixture.sHotelId, sUser));
+            Liste_Temp = VerfuegbarkeitenFunctions_Temp.Get_Verfuegbarkeitenliste(IbeFixture.sHotelId, sUser, iJahr + 1);
+            Assert.Equal(1, Liste_Temp.L_V.Single(o => o.KId == IbeFixture.JuniorSuiteId).L_V.Single(o => o.Datum == new DateTime(iJahr + 1, 1, 1)).iAnz);
+        }
+
+        [Fact]
         public void Mindestaufenthalt_AnreisetagUndAbreisetag_NehmenDasZimmerAusDemAngebot()
         {
 

@@ -14,6 +14,7 @@ using Xunit;
 namespace IxneDex.IBE.Tests
 {
     using IBE = IxneDex.BusinessLayer.IBE.V5.IBE;
+    using Angebotmanager = IxneDex.BusinessLayer.Angebotmanager;
 
     /// <summary>
     /// Online payment in the hotel demozahlung (payment required) through the server's routes as the client
@@ -99,6 +100,19 @@ namespace IxneDex.IBE.Tests
             Assert.Equal("[accepted]", await Senden("/api/Adyen/Webhook", Benachrichtigung("true")));
             Assert.Equal(true, Lesen_Reservierung(IBE_Temp.sReservierungsNr, "BEZAHLT"));
             Assert.True((await f.HomeService.Get_Reservierung(IBE_Temp.sReservierungsNr, sHotelId, IBE_Temp.sSprache)).Value.bBezahlt);
+        }
+
+        [Fact]
+        public void Angebotmanager_Adyen_AnzahlungAddiertGutscheinEinmal()
+        {
+            // two rooms: 200 in full and a fixed deposit of 30; the voucher of 50 counts once
+            Angebotmanager.IBE Anfrage = new Angebotmanager.IBE { sGutscheinNr = "i29g4-G1", dGutscheinBetrag = 50, enumAnzArt = IxneDex.BusinessLayer.Admin.Konfiguration.Allgemein.EnumAnzahlungArt.Euro };
+            Anfrage.List_Zimmer.Add(new Angebotmanager.Zimmer { List_Angebote = { new Angebotmanager.ZimmerAngebote { bAusgewaehlt = true, dGesamtpreis = 200 } } });
+            Anfrage.List_Zimmer.Add(new Angebotmanager.Zimmer { List_Angebote = { new Angebotmanager.ZimmerAngebote { bAusgewaehlt = true, bGarantie = true, dAnzahlung = 30, dGesamtpreis = 300 } } });
+            double dBetrag = 0;
+            string sWaehrung = "";
+            new Angebotmanager.AdyenFunctions().GetData(ref dBetrag, ref sWaehrung, Anfrage);
+            Assert.Equal(180.0, dBetrag);
         }
 
         /// <summary>

@@ -34,6 +34,17 @@ namespace IxneDex.Tests
         }
 
         [Fact]
+        public void Kinderpreisstufe_DieEineVorhandeneUmschliesst_WirdAbgelehnt()
+        {
+            KinderpreisstufenFunctions cls_KinderpreisstufenFunctions = new KinderpreisstufenFunctions();
+            Assert.Equal("", cls_KinderpreisstufenFunctions.InsertOrUpdateData(new Kinderpreisstufen { sHotelId = "i29g1-kps", iVon = 3, iBis = 5 }, "test"));
+
+            // 0-10 encloses 3-5 with both ends outside it
+            Assert.NotEqual("", cls_KinderpreisstufenFunctions.InsertOrUpdateData(new Kinderpreisstufen { sHotelId = "i29g1-kps", iVon = 0, iBis = 10 }, "test"));
+            Assert.Equal(3, Assert.Single(cls_KinderpreisstufenFunctions.Get_Kinderpreisstufenliste("i29g1-kps")).iVon);
+        }
+
+        [Fact]
         public void FailedSave_IsLoggedInTheDaysErrorLog()
         {
             KategorieFunctions cls_KategorieFunctions = new KategorieFunctions();

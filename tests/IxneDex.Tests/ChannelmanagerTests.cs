@@ -90,5 +90,13 @@ namespace IxneDex.Tests
             Assert.DoesNotContain("<Success", sAntwort);
             Assert.Null(Get_Verfuegbarkeit("wsohnelizenz", KategorieId, dtStart));
         }
+
+        [Fact]
+        public void CultuzzReservations_ReplyIsRead()
+        {
+            // building the reply's serializer threw before any reservation was read; an empty list stores and confirms nothing
+            new IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz.OTA_ResRetrieveRSFunctions().Save_Reservierungen("i29g5-cz",
+                "<OTA_ResRetrieveRS xmlns=\"http://www.opentravel.org/OTA/2003/05\"><Success/><ReservationsList/></OTA_ResRetrieveRS>");
+        }
     }
 }

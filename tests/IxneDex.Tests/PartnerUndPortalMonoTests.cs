@@ -163,6 +163,7 @@ namespace IxneDex.Tests
             // the administrator enters the hotel's id at Cultuzz and the room code, and saves
             Cultuzz_Temp.bAktiv = true;
             Cultuzz_Temp.sHotelIdCultuzz = "CZ-4711";
+            Cultuzz_Temp.dAufpreis = 2.5;
             Mapping_Temp.sMapSys = "DZ-CZ";
             Assert.True(cls_CultuzzFunctions.InsertOrUpdateData(Cultuzz_Temp, sUser));
 
@@ -172,7 +173,17 @@ namespace IxneDex.Tests
             Cultuzz Cultuzz_Gelesen = cls_CultuzzFunctions.Get_Cultuzz(sHotelId, sUser);
             Assert.Equal("CZ-4711", Cultuzz_Gelesen.sHotelIdCultuzz);
             Assert.True(Cultuzz_Gelesen.bAktiv);
+            Assert.Equal(2.5, Cultuzz_Gelesen.dAufpreis);
             Assert.Equal("DZ-CZ", Assert.Single(Cultuzz_Gelesen.L_K).sMapSys);
+        }
+
+        [Fact]
+        public void HotelpartnerSendend_ErsteSpeicherungWirdWiederGelesen()
+        {
+            const string sHotelId = "i29g1-hotelpartner";
+            var cls_HotelpartnerFunctions = new BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager.HotelpartnerFunctions();
+            Assert.True(cls_HotelpartnerFunctions.InsertOrUpdateData(new BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager.Hotelpartner { sHotelId = sHotelId, bAktiv = true, sKennwort = "i29g1-geheim" }, sUser));
+            Assert.Equal("i29g1-geheim", cls_HotelpartnerFunctions.Get_Hotelpartner(sHotelId).sKennwort);
         }
 
         [Fact]
