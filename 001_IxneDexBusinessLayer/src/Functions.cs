@@ -753,5 +753,27 @@ namespace IxneDex.BusinessLayer
                 return false;
             }
         }
+
+        /// <summary>Zufälliges Kennwort aus 10 Zeichen von sZeichen (Vorgabe einer neuen Schnittstelle).</summary>
+        public static string Get_Zufallskennwort(string sZeichen)
+        {
+            // Bytes ab der letzten vollen Runde von sZeichen werden verworfen, damit jedes Zeichen gleich wahrscheinlich ist
+            int iGrenze = 256 - 256 % sZeichen.Length;
+            char[] cKennwort = new char[10];
+            byte[] bZufall = new byte[1];
+            using (System.Security.Cryptography.RandomNumberGenerator rng = System.Security.Cryptography.RandomNumberGenerator.Create())
+            {
+                int i = 0;
+                while (i < cKennwort.Length)
+                {
+                    rng.GetBytes(bZufall);
+                    if (bZufall[0] < iGrenze)
+                    {
+                        cKennwort[i++] = sZeichen[bZufall[0] % sZeichen.Length];
+                    }
+                }
+            }
+            return new string(cKennwort);
+        }
     }
 }

@@ -43,20 +43,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime DatumVergabe = DateTime.Now;
-                    sSQL = @"select ERFASST_DATUM from HOTEL where HOTEL_ID='" + C_Functions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt = C_SqlFunctions.Get_DataFromDatabase(sSQL);
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            DatumVergabe = Convert.ToDateTime(C_Functions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
                     C_Acihotel.Id = Guid.Empty;
                     C_Acihotel.sHotelId = sHotelId;
                     C_Acihotel.bAktiv = false;
-                    C_Acihotel.sKennwort = Get_ZufallsKennwort(DatumVergabe.ToString("ddMMyyHHmm").Length);
+                    C_Acihotel.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     C_Acihotel.bVerfuegbarkeitAutomatisch = false;
                 }
                 C_Acihotel = C_Functions.Get_MappingKategorie(C_Acihotel, sHotelId);
@@ -67,22 +57,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 C_Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, a_Exception.Message, a_Exception.StackTrace);
                 throw;
             }
-        }
-
-        //Get_ZufallsKennwort
-        private static string Get_ZufallsKennwort(int iLaenge)
-        {
-            var sb = new System.Text.StringBuilder(iLaenge);
-            using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create())
-            {
-                var b = new byte[1];
-                while (sb.Length < iLaenge)
-                {
-                    rng.GetBytes(b);
-                    if (b[0] < 250) sb.Append((char)('0' + b[0] % 10));
-                }
-            }
-            return sb.ToString();
         }
 
         //InsertOrUpdateData

@@ -56,20 +56,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime DatumVergabe = DateTime.Now;
-                    sSQL = @"select ERFASST_DATUM from HOTEL where HOTEL_ID='" + C_Functions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt = C_SqlFunctions.Get_DataFromDatabase(sSQL);
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            DatumVergabe = Convert.ToDateTime(C_Functions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
                     C_Channeldirect.Id = Guid.Empty;
                     C_Channeldirect.sHotelId = sHotelId;
                     C_Channeldirect.bAktiv = false;
-                    C_Channeldirect.sKennwort = Erzeuge_Kennwort(10);
+                    C_Channeldirect.sKennwort = Functions.Get_Zufallskennwort("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789");
                     C_Channeldirect.bVerfuegbarkeitAutomatisch = false;
                 }
                 C_Channeldirect = C_Functions.Get_MappingKategorie(C_Channeldirect, sHotelId);
@@ -80,24 +70,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 C_Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, a_Exception.Message, a_Exception.StackTrace);
                 throw;
             }
-        }
-        private static string Erzeuge_Kennwort(int iLaenge)
-        {
-            const string sZeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
-            var sb = new System.Text.StringBuilder(iLaenge);
-            byte[] b = new byte[1];
-            using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create())
-            {
-                while (sb.Length < iLaenge)
-                {
-                    rng.GetBytes(b);
-                    if (b[0] < 248)
-                    {
-                        sb.Append(sZeichen[b[0] % sZeichen.Length]);
-                    }
-                }
-            }
-            return sb.ToString();
         }
         //InsertOrUpdateData
         public bool InsertOrUpdateData(Channeldirect Channeldirect_Temp, string sUser)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
-using System.Security.Cryptography;
 using IxneDex.BusinessLayer.Admin.Schnittstellen;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
@@ -57,20 +56,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime DatumVergabe = DateTime.Now;
-                    sSQL = @"select ERFASST_DATUM from HOTEL where HOTEL_ID='" + C_Functions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt = C_SqlFunctions.Get_DataFromDatabase(sSQL);
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            DatumVergabe = Convert.ToDateTime(C_Functions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
                     C_Channelpro.Id = Guid.Empty;
                     C_Channelpro.sHotelId = sHotelId;
                     C_Channelpro.bAktiv = false;
-                    C_Channelpro.sKennwort = Create_Kennwort(DatumVergabe.ToString("ddMMyyHHmm").Length);
+                    C_Channelpro.sKennwort = Functions.Get_Zufallskennwort("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789");
                     C_Channelpro.bVerfuegbarkeitAutomatisch = false;
                 }
                 C_Channelpro = C_Functions.Get_MappingKategorie(C_Channelpro, sHotelId);
@@ -81,22 +70,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 C_Functions.Write_ProtokollFehler(sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, a_Exception.Message, a_Exception.StackTrace);
                 throw;
             }
-        }
-        private static string Create_Kennwort(int iLaenge)
-        {
-            const string sZeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
-            char[] aKennwort = new char[iLaenge];
-            byte[] aByte = new byte[1];
-            using (var rng = new RNGCryptoServiceProvider())
-            {
-                int i = 0;
-                while (i < iLaenge)
-                {
-                    rng.GetBytes(aByte);
-                    if (aByte[0] < 248) aKennwort[i++] = sZeichen[aByte[0] % sZeichen.Length];
-                }
-            }
-            return new string(aKennwort);
         }
         //InsertOrUpdateData
         public bool InsertOrUpdateData(Channelpro Channelpro_Temp, string sUser)

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Reflection;
-using System.Security.Cryptography;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager
@@ -19,25 +18,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
         public ChannelrushFunctions()
         {
 
-        }
-
-        private static string Create_Kennwort(int iLaenge)
-        {
-            char[] aZeichen = new char[iLaenge];
-            byte[] aByte = new byte[1];
-            using (RandomNumberGenerator oRng = RandomNumberGenerator.Create())
-            {
-                int i = 0;
-                while (i < iLaenge)
-                {
-                    oRng.GetBytes(aByte);
-                    if (aByte[0] < 250)
-                    {
-                        aZeichen[i++] = (char)('0' + aByte[0] % 10);
-                    }
-                }
-            }
-            return new string(aZeichen);
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)
@@ -76,21 +56,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime dZeitstempel = DateTime.Now;
-                    strSql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + oFunction.Check_Eingaben(sHotelId, true) + "'";
-                    dtTemp = oSql.Get_DataFromDatabase(strSql);
-                    if (dtTemp.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dtTemp.Rows.Count; i++)
-                        {
-                            dZeitstempel = Convert.ToDateTime(oFunction.Check_NullValues(dtTemp.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Channelrush.Id = Guid.Empty;
                     Channelrush.sHotelId = sHotelId;
                     Channelrush.bAktiv = false;
-                    Channelrush.sKennwort = Create_Kennwort(dZeitstempel.ToString("ddMMyyHHmm").Length);
+                    Channelrush.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     Channelrush.bVerfuegbarkeitAutomatisch = false;
                 }
                 Channelrush = oFunction.Get_MappingKategorie(Channelrush, sHotelId);

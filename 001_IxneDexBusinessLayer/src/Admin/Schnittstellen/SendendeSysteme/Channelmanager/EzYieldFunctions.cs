@@ -3,7 +3,6 @@ using IxneDex.Translation.IBE;
 using System;
 using System.Data;
 using System.Net.Mail;
-using System.Security.Cryptography;
 using System.Web;
 using System.Xml.Serialization;
 
@@ -14,26 +13,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
         public EzYieldFunctions()
         {
 
-        }
-
-        /// <summary>
-        /// Erzeugt ein zufälliges numerisches Kennwort
-        /// </summary>
-        /// <param name="iLaenge">Anzahl Ziffern</param>
-        /// <returns>Kennwort</returns>
-        private static string Get_ZufallsKennwort(int iLaenge)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            byte[] b = new byte[1];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                while (sb.Length < iLaenge)
-                {
-                    rng.GetBytes(b);
-                    if (b[0] < 250) sb.Append((char)('0' + b[0] % 10));
-                }
-            }
-            return sb.ToString();
         }
 
         /// <summary>
@@ -89,22 +68,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime dtErfassung = DateTime.Now;
-                    sAbfrage = "select ERFASST_DATUM from HOTEL " +
-                               "where HOTEL_ID='" + cAllgemein.Check_Eingaben(sHotelId, true) + "'";
-                    dt = cSql.Get_DataFromDatabase(sAbfrage);
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)                 //Alle Datensätze durchlaufen
-                        {
-                            dtErfassung = Convert.ToDateTime(cAllgemein.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     EzYield_Temp.Id = Guid.Empty;                      //Es gibt noch keinen Datensatz in der DB
                     EzYield_Temp.sHotelId = sHotelId;
                     EzYield_Temp.bAktiv = false;
-                    EzYield_Temp.sKennwort = Get_ZufallsKennwort(dtErfassung.ToString("ddMMyyHHmm").Length);
+                    EzYield_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     EzYield_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

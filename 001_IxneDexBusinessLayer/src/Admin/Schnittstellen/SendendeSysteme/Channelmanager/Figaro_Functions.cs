@@ -88,24 +88,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime dtErfassung = DateTime.Now;
-                    sAbfrage = "select ERFASST_DATUM from HOTEL " +
-                               "where HOTEL_ID='" + cAllgemein.Check_Eingaben(sHotelId, true) + "'";
-                    dt = cSql.Get_DataFromDatabase(sAbfrage);
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)                 //Alle Datensätze durchlaufen
-                        {
-                            dtErfassung = Convert.ToDateTime(cAllgemein.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Figaro_Temp.Id = Guid.Empty;                      //Es gibt noch keinen Datensatz in der DB
                     Figaro_Temp.sHotelId = sHotelId;
                     Figaro_Temp.bAktiv = false;
-                    byte[] bKennwort = new byte[5];
-                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
-                    Figaro_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
+                    Figaro_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     Figaro_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -2,7 +2,6 @@ using IxneDex.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Security.Cryptography;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmanager
 {
@@ -78,26 +77,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime l_Datum;
-
-                    l_Datum = DateTime.Now;
-
-                    l_Query = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + l_Functions.Check_Eingaben(sHotelId, true, -1) + "'";
-
-                    l_Datatable = l_DB.Get_DataFromDatabase(l_Query);
-
-                    if (l_Datatable.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < l_Datatable.Rows.Count; i++)
-                        {
-                            l_Datum = Convert.ToDateTime(l_Functions.Check_NullValues(l_Datatable.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     l_Gnaes_Temp.Id = Guid.Empty;
                     l_Gnaes_Temp.sHotelId = sHotelId;
                     l_Gnaes_Temp.bAktiv = false;
-                    l_Gnaes_Temp.sKennwort = Create_Kennwort("ddMMyyHHmm".Length);
+                    l_Gnaes_Temp.sKennwort = Functions.Get_Zufallskennwort("ABCDEFGHJKLMNPQRSTUVWXYZ23456789");
                     l_Gnaes_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -112,25 +95,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
 
                 throw;
             }
-        }
-
-        private static string Create_Kennwort(int iLaenge)
-        {
-            const string l_Zeichen = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
-            var l_Bytes = new byte[iLaenge];
-            var l_Ergebnis = new char[iLaenge];
-
-            using (var l_Rng = RandomNumberGenerator.Create())
-            {
-                l_Rng.GetBytes(l_Bytes);
-            }
-
-            for (int i = 0; i < iLaenge; i++)
-            {
-                l_Ergebnis[i] = l_Zeichen[l_Bytes[i] % l_Zeichen.Length];
-            }
-
-            return new string(l_Ergebnis);
         }
 
         public bool InsertOrUpdateData(Gnaes Gnaes_Temp, string sUser)

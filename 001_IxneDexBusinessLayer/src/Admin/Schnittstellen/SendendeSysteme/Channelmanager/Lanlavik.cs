@@ -68,23 +68,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime dZeitstempel = DateTime.Now;
-                    strSql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + oFunction.Check_Eingaben(sHotelId, true) + "'";
-                    dtTemp = oSql.Get_DataFromDatabase(strSql);
-                    if (dtTemp.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dtTemp.Rows.Count; i++)
-                        {
-                            dZeitstempel = Convert.ToDateTime(oFunction.Check_NullValues(dtTemp.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Lanlavik.Id = Guid.Empty;
                     Lanlavik.sHotelId = sHotelId;
                     Lanlavik.bAktiv = false;
-                    byte[] bKennwort = new byte[5];
-                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
-                    Lanlavik.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
+                    Lanlavik.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     Lanlavik.bVerfuegbarkeitAutomatisch = false;
                 }
                 Lanlavik = oFunction.Get_MappingKategorie(Lanlavik, sHotelId);

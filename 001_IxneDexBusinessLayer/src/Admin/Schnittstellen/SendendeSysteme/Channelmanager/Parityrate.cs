@@ -77,28 +77,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime l_Datum;
-
-                    l_Datum = DateTime.Now;
-
-                    l_Query = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + l_Functions.Check_Eingaben(sHotelId, true, -1) + "'";
-
-                    l_Datatable = l_DB.Get_DataFromDatabase(l_Query);
-
-                    if (l_Datatable.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < l_Datatable.Rows.Count; i++)
-                        {
-                            l_Datum = Convert.ToDateTime(l_Functions.Check_NullValues(l_Datatable.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     l_Parityrate_Temp.Id = Guid.Empty;
                     l_Parityrate_Temp.sHotelId = sHotelId;
                     l_Parityrate_Temp.bAktiv = false;
-                    byte[] bKennwort = new byte[5];
-                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
-                    l_Parityrate_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
+                    l_Parityrate_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     l_Parityrate_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using System.Security.Cryptography;
 using System.Data;
 using System.ComponentModel.DataAnnotations;
 using IxneDex.Translation.Admin;
@@ -62,22 +61,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime dDatum = DateTime.Now;
-                    sql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + CaesarFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt = SqlFunctions_Temp.Get_DataFromDatabase(sql);
-
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            dDatum = Convert.ToDateTime(CaesarFunctions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-                    
                     Siteminder_Temp.Id = Guid.Empty;
                     Siteminder_Temp.sHotelId = sHotelId;
                     Siteminder_Temp.bAktiv = false;
-                    Siteminder_Temp.sKennwort = Get_ZufallsKennwort(10);
+                    Siteminder_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     Siteminder_Temp.bVerfuegbarkeitAutomatisch = false;
                     Siteminder_Temp.sHotelname = "";
                 }
@@ -154,28 +141,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
 
             //Wenn man bis hier hin kommt, dann ist die Aktion fehlgeschlagen
             return false;
-        }
-
-        /// <summary>Zufälliges numerisches Kennwort erzeugen</summary>
-        /// <param name="iLaenge">Anzahl Ziffern</param>
-        /// <returns>Kennwort</returns>
-        private static string Get_ZufallsKennwort(int iLaenge)
-        {
-            char[] cZeichen = new char[iLaenge];
-            byte[] bPuffer = new byte[1];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                int i = 0;
-                while (i < iLaenge)
-                {
-                    rng.GetBytes(bPuffer);
-                    if (bPuffer[0] < 250)
-                    {
-                        cZeichen[i++] = (char)('0' + bPuffer[0] % 10);
-                    }
-                }
-            }
-            return new string(cZeichen);
         }
     }
 }

@@ -60,24 +60,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime dDatum = DateTime.Now;
-                    sql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + CaesarFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt = SqlFunctions_Temp.Get_DataFromDatabase(sql);
-
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            dDatum = Convert.ToDateTime(CaesarFunctions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Spider_Temp.Id = Guid.Empty;
                     Spider_Temp.sHotelId = sHotelId;
                     Spider_Temp.bAktiv = false;
-                    byte[] bKennwort = new byte[5];
-                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
-                    Spider_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
+                    Spider_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     Spider_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Xml.Serialization;
 using System.Data;
 using System.Diagnostics;
-using System.Security.Cryptography;
 
 using System.Linq;
 using System.Web;
@@ -53,20 +52,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 }
                 else
                 {
-                    DateTime Erstellung = DateTime.Now; ;
-                    sSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + clsFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dtTemp = clsSqlFunctions.Get_DataFromDatabase(sSQL);
-                    if (dtTemp.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dtTemp.Rows.Count; i++)
-                        {
-                            Erstellung = Convert.ToDateTime(clsFunctions.Check_NullValues(dtTemp.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
                     Viato_Temp.Id = Guid.NewGuid();
                     Viato_Temp.sHotelId = sHotelId;
                     Viato_Temp.bAktiv = false;
-                    Viato_Temp.sKennwort = Create_Kennwort(Erstellung.ToString("ddMMyyHHmm").Length);
+                    Viato_Temp.sKennwort = Functions.Get_Zufallskennwort("ABCDEFGHJKLMNPQRSTUVWXYZabcdefghijkmnopqrstuvwxyz23456789");
                     Viato_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -172,22 +161,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Channelmana
                 clsFunctions.Write_ProtokollFehler(Viato_Temp.sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodInfo.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
                 return false;
             }
-        }
-
-        private static string Create_Kennwort(int iLaenge)
-        {
-            const string sZeichen = "ABCDEFGHJKLMNPQRSTUVWXYZabcdefghijkmnopqrstuvwxyz23456789";
-            char[] arrKennwort = new char[iLaenge];
-            byte[] arrBytes = new byte[4];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                for (int i = 0; i < iLaenge; i++)
-                {
-                    rng.GetBytes(arrBytes);
-                    arrKennwort[i] = sZeichen[(int)(BitConverter.ToUInt32(arrBytes, 0) % (uint)sZeichen.Length)];
-                }
-            }
-            return new string(arrKennwort);
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)

@@ -4,7 +4,6 @@ using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 using System.Web.Configuration;
 using System.Xml.Serialization;
 
@@ -54,23 +53,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime createdDate = DateTime.Now;
-                    strSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + objFunctions.Check_Eingaben(sHotelId, true) + "'";
-
-                    dt = objSqlFunctions.Get_DataFromDatabase(strSQL);
-
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            createdDate = Convert.ToDateTime(objFunctions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     _aida.Id = Guid.Empty;
                     _aida.sHotelId = sHotelId;
                     _aida.bAktiv = false;
-                    _aida.sKennwort = Create_Kennwort();
+                    _aida.sKennwort = Functions.Get_Zufallskennwort("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789");
                     _aida.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -138,26 +124,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
-        }
-
-        private static string Create_Kennwort()
-        {
-            const string zeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
-            char[] kennwort = new char[10];
-            byte[] puffer = new byte[1];
-            using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
-            {
-                int n = 0;
-                while (n < kennwort.Length)
-                {
-                    rng.GetBytes(puffer);
-                    if (puffer[0] < 248)
-                    {
-                        kennwort[n++] = zeichen[puffer[0] % zeichen.Length];
-                    }
-                }
-            }
-            return new string(kennwort);
         }
     }
 }

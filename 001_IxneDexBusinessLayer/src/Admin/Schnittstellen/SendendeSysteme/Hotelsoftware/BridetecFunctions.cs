@@ -87,24 +87,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    //Hotel-Erfasst-Datum holen
-                    DateTime dErstelltDatum = DateTime.Now;
-                    sql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + clsF.Check_Eingaben(sHotelId) + "'";
-                    dtTemp = clsD.Get_DataFromDatabase(sql);
-                    if (dtTemp.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dtTemp.Rows.Count; i++)
-                        {
-                            dErstelltDatum = Convert.ToDateTime(clsF.Check_NullValues(dtTemp.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Bridetec_Temp.Id = Guid.Empty;
                     Bridetec_Temp.sHotelId = sHotelId;
                     Bridetec_Temp.bAktiv = false;
-                    byte[] bKennwort = new byte[5];
-                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
-                    Bridetec_Temp.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
+                    Bridetec_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     Bridetec_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -49,25 +49,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime createdDate = DateTime.Now;
-                    strSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + objFunctions.Check_Eingaben(sHotelId, true) + "'";
-
-                    dt = objSqlFunctions.Get_DataFromDatabase(strSQL);
-
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            createdDate = Convert.ToDateTime(objFunctions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     _casablanca.Id = Guid.Empty;
                     _casablanca.sHotelId = sHotelId;
                     _casablanca.bAktiv = false;
-                    byte[] bKennwort = new byte[5];
-                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
-                    _casablanca.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
+                    _casablanca.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     _casablanca.bVerfuegbarkeitAutomatisch = false;
                 }
 

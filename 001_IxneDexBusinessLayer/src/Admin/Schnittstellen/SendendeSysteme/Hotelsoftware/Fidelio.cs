@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
-using System.Security.Cryptography;
 using System.Transactions;
 using System.Xml.Serialization;
 using IxneDex.Translation.Admin;
@@ -29,24 +28,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
         public FidelioFunctions()
         {
 
-        }
-
-        private static string Create_Kennwort(int iLaenge)
-        {
-            System.Text.StringBuilder sbKennwort = new System.Text.StringBuilder(iLaenge);
-            byte[] bZufall = new byte[1];
-            using (RandomNumberGenerator objRng = RandomNumberGenerator.Create())
-            {
-                while (sbKennwort.Length < iLaenge)
-                {
-                    objRng.GetBytes(bZufall);
-                    if (bZufall[0] < 250)
-                    {
-                        sbKennwort.Append((char)('0' + bZufall[0] % 10));
-                    }
-                }
-            }
-            return sbKennwort.ToString();
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)
@@ -91,20 +72,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime erfasstDatum = DateTime.Now;
-                    sSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + objFunctions.Check_Eingaben(sHotelId) + "'";
-                    DataTable_Temp = objDataSQL.Get_DataFromDatabase(sSQL);
-                    if (DataTable_Temp.Rows.Count > 0)
-                    {
-                        for (int iRow = 0; iRow < DataTable_Temp.Rows.Count; iRow++)
-                        {
-                            erfasstDatum = Convert.ToDateTime(objFunctions.Check_NullValues(DataTable_Temp.Rows[iRow]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
                     _Fidelio.Id = Guid.Empty;
                     _Fidelio.sHotelId = sHotelId;
                     _Fidelio.bAktiv = false;
-                    _Fidelio.sKennwort = Create_Kennwort(10);
+                    _Fidelio.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     _Fidelio.bVerfuegbarkeitAutomatisch = false;
                 }
                 _Fidelio = (Fidelio)objFunctions.Get_MappingKategorie(_Fidelio, sHotelId);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
-using System.Security.Cryptography;
 using System.Transactions;
 using System.Xml.Serialization;
 
@@ -29,26 +28,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
         public FrontmanagerFunctions()
         {
 
-        }
-
-        private static string Create_Kennwort()
-        {
-            const string sZeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
-            char[] cKennwort = new char[10];
-            byte[] bZufall = new byte[1];
-            using (RandomNumberGenerator objZufall = RandomNumberGenerator.Create())
-            {
-                int i = 0;
-                while (i < cKennwort.Length)
-                {
-                    objZufall.GetBytes(bZufall);
-                    if (bZufall[0] < 248)
-                    {
-                        cKennwort[i++] = sZeichen[bZufall[0] % sZeichen.Length];
-                    }
-                }
-            }
-            return new string(cKennwort);
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)
@@ -93,20 +72,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime erfasstDatum = DateTime.Now;
-                    sSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + objFunctions.Check_Eingaben(sHotelId) + "'";
-                    DataTable_Temp = objDataSQL.Get_DataFromDatabase(sSQL);
-                    if (DataTable_Temp.Rows.Count > 0)
-                    {
-                        for (int iRow = 0; iRow < DataTable_Temp.Rows.Count; iRow++)
-                        {
-                            erfasstDatum = Convert.ToDateTime(objFunctions.Check_NullValues(DataTable_Temp.Rows[iRow]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
                     _Frontmanager.Id = Guid.Empty;
                     _Frontmanager.sHotelId = sHotelId;
                     _Frontmanager.bAktiv = false;
-                    _Frontmanager.sKennwort = Create_Kennwort();
+                    _Frontmanager.sKennwort = Functions.Get_Zufallskennwort("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789");
                     _Frontmanager.bVerfuegbarkeitAutomatisch = false;
                 }
                 _Frontmanager = (Frontmanager)objFunctions.Get_MappingKategorie(_Frontmanager, sHotelId);

@@ -57,22 +57,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime erfasstDatum = DateTime.Now;
-                    sSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + objFunctions.Check_Eingaben(sHotelId) + "'";
-                    DataTable_Temp = objDataSQL.Get_DataFromDatabase(sSQL);
-                    if (DataTable_Temp.Rows.Count > 0)
-                    {
-                        for (int iRow = 0; iRow < DataTable_Temp.Rows.Count; iRow++)
-                        {
-                            erfasstDatum = Convert.ToDateTime(objFunctions.Check_NullValues(DataTable_Temp.Rows[iRow]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
                     _Gastrodat.Id = Guid.Empty;
                     _Gastrodat.sHotelId = sHotelId;
                     _Gastrodat.bAktiv = false;
-                    byte[] bKennwort = new byte[5];
-                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
-                    _Gastrodat.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
+                    _Gastrodat.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     _Gastrodat.bVerfuegbarkeitAutomatisch = false;
                 }
                 _Gastrodat = (Gastrodat)objFunctions.Get_MappingKategorie(_Gastrodat, sHotelId);

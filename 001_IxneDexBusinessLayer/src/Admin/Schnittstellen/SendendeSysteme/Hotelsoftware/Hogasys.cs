@@ -67,25 +67,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    var strErfasstAm = DateTime.Now;
-
-                    s = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + f.Check_Eingaben(sHotelId, true) + "'";
-                    dT = setdata.Get_DataFromDatabase(s);
-                    if (dT.Rows.Count > 0)
-                    {
-                        for (var i = 0; i < dT.Rows.Count; i++)
-                        {
-                            strErfasstAm =
-                                Convert.ToDateTime(f.Check_NullValues(dT.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     hogasys.Id = Guid.Empty;
                     hogasys.sHotelId = sHotelId;
                     hogasys.bAktiv = false;
-                    byte[] bKennwort = new byte[5];
-                    using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create()) rng.GetBytes(bKennwort);
-                    hogasys.sKennwort = BitConverter.ToString(bKennwort).Replace("-", "");
+                    hogasys.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     hogasys.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
-using System.Security.Cryptography;
 using System.Xml.Serialization;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
@@ -68,25 +67,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    var strErfasstAm = DateTime.Now;
-
-                    s = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + f.Check_Eingaben(sHotelId, true) + "'";
-                    dT = setdata.Get_DataFromDatabase(s);
-                    if (dT.Rows.Count > 0)
-                    {
-                        for (var i = 0; i < dT.Rows.Count; i++)
-                        {
-                            strErfasstAm =
-                                Convert.ToDateTime(f.Check_NullValues(dT.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     hope.Id = Guid.Empty;
                     hope.sHotelId = sHotelId;
                     hope.bAktiv = false;
-                    var kennwortBytes = new byte[5];
-                    using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(kennwortBytes);
-                    hope.sKennwort = BitConverter.ToString(kennwortBytes).Replace("-", "");
+                    hope.sKennwort = Functions.Get_Zufallskennwort("0123456789ABCDEF");
                     hope.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Xml.Serialization;
 using IxneDex.Database;
 using IxneDex.Translation.Admin;
@@ -25,22 +23,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                     MethodBase.GetCurrentMethod().Name, ex.Message,
                     ex.StackTrace);
             }
-        }
-
-        private static string Create_Kennwort(int iLaenge)
-        {
-            var sb = new StringBuilder();
-            using (var rng = RandomNumberGenerator.Create())
-            {
-                var b = new byte[1];
-                while (sb.Length < iLaenge)
-                {
-                    rng.GetBytes(b);
-                    if (b[0] < 250) sb.Append((char) ('0' + b[0] % 10));
-                }
-            }
-
-            return sb.ToString();
         }
 
         public Hores Get_Hores(string sHotelId)
@@ -69,23 +51,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    var strErfasstAm = DateTime.Now;
-
-                    s = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + f.Check_Eingaben(sHotelId, true) + "'";
-                    dT = setdata.Get_DataFromDatabase(s);
-                    if (dT.Rows.Count > 0)
-                    {
-                        for (var i = 0; i < dT.Rows.Count; i++)
-                        {
-                            strErfasstAm =
-                                Convert.ToDateTime(f.Check_NullValues(dT.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     hores.Id = Guid.Empty;
                     hores.sHotelId = sHotelId;
                     hores.bAktiv = false;
-                    hores.sKennwort = Create_Kennwort(strErfasstAm.ToString("ddMMyyHHmm").Length);
+                    hores.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     hores.bVerfuegbarkeitAutomatisch = false;
                 }
 

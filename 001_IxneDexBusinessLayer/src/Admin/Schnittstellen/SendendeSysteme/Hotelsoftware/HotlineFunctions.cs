@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Xml.Serialization;
 using System.Data;
 using System.Diagnostics;
-using System.Security.Cryptography;
 
 using System.Linq;
 using System.Web;
@@ -59,20 +58,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime Erstellung = DateTime.Now; ;
-                    sSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + clsFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dtTemp = clsSqlFunctions.Get_DataFromDatabase(sSQL);
-                    if (dtTemp.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dtTemp.Rows.Count; i++)
-                        {
-                            Erstellung = Convert.ToDateTime(clsFunctions.Check_NullValues(dtTemp.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
                     Hotline_Temp.Id = Guid.NewGuid();
                     Hotline_Temp.sHotelId = sHotelId;
                     Hotline_Temp.bAktiv = false;
-                    Hotline_Temp.sKennwort = Create_Kennwort(10);
+                    Hotline_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     Hotline_Temp.bVerfuegbarkeitAutomatisch = false;
                     Hotline_Temp.enumVersion = Hotline.EnumVersion.V3;
                 }
@@ -197,26 +186,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 clsFunctions.Write_ProtokollFehler(Hotline_Temp.sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), System.Reflection.MethodInfo.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
                 throw;
             }
-        }
-
-        private static string Create_Kennwort(int iLaenge)
-        {
-            char[] cKennwort = new char[iLaenge];
-            byte[] bZufall = new byte[1];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                int i = 0;
-                while (i < iLaenge)
-                {
-                    rng.GetBytes(bZufall);
-                    if (bZufall[0] < 250)
-                    {
-                        cKennwort[i] = (char)('0' + (bZufall[0] % 10));
-                        i++;
-                    }
-                }
-            }
-            return new string(cKennwort);
         }
 
         public void Save_Schnellzugriff(string sHotelId, string sUser)

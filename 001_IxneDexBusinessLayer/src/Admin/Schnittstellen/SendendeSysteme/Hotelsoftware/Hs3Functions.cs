@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Reflection;
-using System.Security.Cryptography;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
@@ -51,22 +50,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime dtErfasst = System.DateTime.Now;
-
-                    sSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + clsFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt_Temp = DB.Get_DataFromDatabase(sSQL);
-                    if (dt_Temp.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt_Temp.Rows.Count; i++)
-                        {
-                            dtErfasst = Convert.ToDateTime(clsFunctions.Check_NullValues(dt_Temp.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Hs3_Temp.Id = System.Guid.Empty;
                     Hs3_Temp.sHotelId = sHotelId;
                     Hs3_Temp.bAktiv = false;
-                    Hs3_Temp.sKennwort = Get_ZufallsKennwort(dtErfasst.ToString("ddMMyyHHmm").Length);
+                    Hs3_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     Hs3_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -122,24 +109,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
-        }
-
-        private static string Get_ZufallsKennwort(int iLaenge)
-        {
-            char[] aZeichen = new char[iLaenge];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                byte[] aByte = new byte[1];
-                for (int i = 0; i < iLaenge; i++)
-                {
-                    do
-                    {
-                        rng.GetBytes(aByte);
-                    } while (aByte[0] >= 250);
-                    aZeichen[i] = (char)('0' + aByte[0] % 10);
-                }
-            }
-            return new string(aZeichen);
         }
     }
 }

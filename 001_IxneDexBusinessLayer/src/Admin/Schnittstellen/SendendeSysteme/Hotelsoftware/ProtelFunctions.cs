@@ -2,8 +2,6 @@ using IxneDex.Database;
 using System;
 using System.Data;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
@@ -88,22 +86,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    //Hotel-Erfasst-Datum holen
-                    DateTime dErstelltDatum = DateTime.Now;
-                    sql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + clsF.Check_Eingaben(sHotelId) + "'";
-                    dtTemp = clsD.Get_DataFromDatabase(sql);
-                    if (dtTemp.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dtTemp.Rows.Count; i++)
-                        {
-                            dErstelltDatum = Convert.ToDateTime(clsF.Check_NullValues(dtTemp.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Protel_Temp.Id = Guid.Empty;
                     Protel_Temp.sHotelId = sHotelId;
                     Protel_Temp.bAktiv = false;
-                    Protel_Temp.sKennwort = Get_ZufallsKennwort(10);
+                    Protel_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     Protel_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -156,27 +142,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
-        }
-
-        /// <summary>
-        /// Zufälliges numerisches Kennwort erzeugen
-        /// </summary>
-        private static string Get_ZufallsKennwort(int iLaenge)
-        {
-            StringBuilder sb = new StringBuilder();
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                byte[] b = new byte[1];
-                while (sb.Length < iLaenge)
-                {
-                    rng.GetBytes(b);
-                    if (b[0] < 250)
-                    {
-                        sb.Append((char)('0' + b[0] % 10));
-                    }
-                }
-            }
-            return sb.ToString();
         }
         #endregion
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Data;
 using System.Xml.Serialization;
-using System.Security.Cryptography;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
@@ -17,26 +16,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
 
         public SihotFunctions()
         {
-        }
-
-        private static string Create_Kennwort()
-        {
-            const string sZeichen = "0123456789";
-            char[] cKennwort = new char[10];
-            byte[] bZufall = new byte[1];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                int i = 0;
-                while (i < cKennwort.Length)
-                {
-                    rng.GetBytes(bZufall);
-                    if (bZufall[0] < 250)
-                    {
-                        cKennwort[i++] = sZeichen[bZufall[0] % sZeichen.Length];
-                    }
-                }
-            }
-            return new string(cKennwort);
         }
 
         #endregion
@@ -87,22 +66,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime dErfDatum = System.DateTime.Now;
-                    //----- hotel information -----//
-                    sSql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + Functions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt = SqlFunctions.Get_DataFromDatabase(sSql);
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            dErfDatum = Convert.ToDateTime(Functions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Sihot.Id = Guid.Empty;
                     Sihot.sHotelId = sHotelId;
                     Sihot.bAktiv = false;
-                    Sihot.sKennwort = Create_Kennwort();
+                    Sihot.sKennwort = IxneDex.BusinessLayer.Functions.Get_Zufallskennwort("0123456789");
                     Sihot.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using System.ComponentModel.DataAnnotations;
-using System.Security.Cryptography;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
 {
@@ -17,26 +16,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
 
         public TekowinFunctions()
         {
-        }
-
-        private static string Create_Kennwort(int iLaenge)
-        {
-            const string sZeichen = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
-            char[] cKennwort = new char[iLaenge];
-            byte[] bZufall = new byte[1];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                int i = 0;
-                while (i < iLaenge)
-                {
-                    rng.GetBytes(bZufall);
-                    if (bZufall[0] < 248)
-                    {
-                        cKennwort[i++] = sZeichen[bZufall[0] % sZeichen.Length];
-                    }
-                }
-            }
-            return new string(cKennwort);
         }
 
         #endregion
@@ -87,22 +66,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime dErfDatum = System.DateTime.Now;
-                    //----- hotel information -----//
-                    sSql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + Functions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt = SqlFunctions.Get_DataFromDatabase(sSql);
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            dErfDatum = Convert.ToDateTime(Functions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Tekowin.Id = Guid.Empty;
                     Tekowin.sHotelId = sHotelId;
                     Tekowin.bAktiv = false;
-                    Tekowin.sKennwort = Create_Kennwort(dErfDatum.ToString("ddMMyyHHmm").Length);
+                    Tekowin.sKennwort = IxneDex.BusinessLayer.Functions.Get_Zufallskennwort("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789");
                     Tekowin.bVerfuegbarkeitAutomatisch = false;
                 }
 

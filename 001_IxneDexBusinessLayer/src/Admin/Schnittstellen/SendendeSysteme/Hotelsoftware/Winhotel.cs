@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using System.ComponentModel.DataAnnotations;
-using System.Security.Cryptography;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
 {
@@ -17,26 +16,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
 
         public WinhotelFunctions()
         {
-        }
-
-        private static string Create_Kennwort()
-        {
-            char[] cZeichen = new char[10];
-            byte[] bZufall = new byte[1];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
-            {
-                int i = 0;
-                while (i < cZeichen.Length)
-                {
-                    rng.GetBytes(bZufall);
-                    if (bZufall[0] < 250)
-                    {
-                        cZeichen[i] = (char)('0' + bZufall[0] % 10);
-                        i++;
-                    }
-                }
-            }
-            return new string(cZeichen);
         }
 
         #endregion
@@ -87,22 +66,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime dErfDatum = System.DateTime.Now;
-                    //----- hotel information -----//
-                    sSql = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + Functions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt = SqlFunctions.Get_DataFromDatabase(sSql);
-                    if (dt.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt.Rows.Count; i++)
-                        {
-                            dErfDatum = Convert.ToDateTime(Functions.Check_NullValues(dt.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Winhotel.Id = Guid.Empty;
                     Winhotel.sHotelId = sHotelId;
                     Winhotel.bAktiv = false;
-                    Winhotel.sKennwort = Create_Kennwort();
+                    Winhotel.sKennwort = IxneDex.BusinessLayer.Functions.Get_Zufallskennwort("0123456789");
                     Winhotel.bVerfuegbarkeitAutomatisch = false;
                 }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Reflection;
-using System.Security.Cryptography;
 using System.Xml.Serialization;
 
 namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftware
@@ -51,22 +50,10 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
                 }
                 else
                 {
-                    DateTime dtErfasst = System.DateTime.Now;
-
-                    sSQL = "select ERFASST_DATUM from HOTEL where HOTEL_ID='" + clsFunctions.Check_Eingaben(sHotelId, true, -1) + "'";
-                    dt_Temp = DB.Get_DataFromDatabase(sSQL);
-                    if (dt_Temp.Rows.Count > 0)
-                    {
-                        for (int i = 0; i < dt_Temp.Rows.Count; i++)
-                        {
-                            dtErfasst = Convert.ToDateTime(clsFunctions.Check_NullValues(dt_Temp.Rows[i]["ERFASST_DATUM"], "DATETIME").ToString());
-                        }
-                    }
-
                     Xsoft_Temp.Id = System.Guid.Empty;
                     Xsoft_Temp.sHotelId = sHotelId;
                     Xsoft_Temp.bAktiv = false;
-                    Xsoft_Temp.sKennwort = Get_ZufallsKennwort(10);
+                    Xsoft_Temp.sKennwort = Functions.Get_Zufallskennwort("0123456789");
                     Xsoft_Temp.bVerfuegbarkeitAutomatisch = false;
                 }
 
@@ -122,22 +109,6 @@ namespace IxneDex.BusinessLayer.Admin.Schnittstellen.SendendeSysteme.Hotelsoftwa
             }
 
             return false;
-        }
-
-        private static string Get_ZufallsKennwort(int iLaenge)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            byte[] b = new byte[1];
-            using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
-            {
-                while (sb.Length < iLaenge)
-                {
-                    rng.GetBytes(b);
-                    if (b[0] < 250)
-                        sb.Append((char)('0' + b[0] % 10));
-                }
-            }
-            return sb.ToString();
         }
     }
 }
