@@ -473,22 +473,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                     if (PreisDatum_Temp != null)
                                     {
-                                        double dPreis_Temp = PreisDatum_Temp.dPreis;
-
-                                        // The surcharge applies only to positive prices, so a zero
-                                        // price stays zero. Example with 10 as a percentage: 80 +
-                                        // 80/100*10 = 88.
-                                        if (Cultuzz_Temp.dAufpreis > 0 && dPreis_Temp > 0)
-                                        {
-                                            if (Cultuzz_Temp.enumPreisart == EnumPreisart.Betrag)
-                                            {
-                                                dPreis_Temp = dPreis_Temp + Cultuzz_Temp.dAufpreis;
-                                            }
-                                            else
-                                            {
-                                                dPreis_Temp = dPreis_Temp + ((dPreis_Temp / 100) * Cultuzz_Temp.dAufpreis);
-                                            }
-                                        }
+                                        double dPreis_Temp = Get_PreisMitAufpreis(PreisDatum_Temp.dPreis, Cultuzz_Temp);
 
                                         // The amount is sent in minor units with DecimalPlaces 2.
                                         // Example: 88.00 becomes 8800.
@@ -516,20 +501,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                 if (PreisDatum_Temp != null)
                                 {
-                                    double dPreis_Temp = PreisDatum_Temp.dPreis;
-
-                                    // Same surcharge rule as in the occupancy branch.
-                                    if (Cultuzz_Temp.dAufpreis > 0 && dPreis_Temp > 0)
-                                    {
-                                        if (Cultuzz_Temp.enumPreisart == EnumPreisart.Betrag)
-                                        {
-                                            dPreis_Temp = dPreis_Temp + Cultuzz_Temp.dAufpreis;
-                                        }
-                                        else
-                                        {
-                                            dPreis_Temp = dPreis_Temp + ((dPreis_Temp / 100) * Cultuzz_Temp.dAufpreis);
-                                        }
-                                    }
+                                    double dPreis_Temp = Get_PreisMitAufpreis(PreisDatum_Temp.dPreis, Cultuzz_Temp);
 
                                     for (int iBelegung = iBelegungMin; iBelegung <= iBelegungMax; iBelegung++)
                                     {
@@ -586,21 +558,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
 
                                 if (PreisDatum_Temp != null)
                                 {
-                                    double dPreis_Temp = PreisDatum_Temp.dPreis;
-
-                                    // Same surcharge rule as the adult price: only when both the
-                                    // surcharge and the price are positive.
-                                    if (Cultuzz_Temp.dAufpreis > 0 && dPreis_Temp > 0)
-                                    {
-                                        if (Cultuzz_Temp.enumPreisart == EnumPreisart.Betrag)
-                                        {
-                                            dPreis_Temp = dPreis_Temp + Cultuzz_Temp.dAufpreis;
-                                        }
-                                        else
-                                        {
-                                            dPreis_Temp = dPreis_Temp + ((dPreis_Temp / 100) * Cultuzz_Temp.dAufpreis);
-                                        }
-                                    }
+                                    double dPreis_Temp = Get_PreisMitAufpreis(PreisDatum_Temp.dPreis, Cultuzz_Temp);
 
                                     Rate_Temp.List_BaseByGuestAmt.Add(new OTA_HotelRateAmountNotifRQ.BaseByGuestAmt
                                     {
@@ -677,39 +635,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                 }
                                 else if (MindestaufenthaltDatum.iAnz != iAnz)
                                 {
-                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
-                                    {
-                                        StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
-                                        {
-                                            sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
-                                            sEnd = DateTime_Temp.Subtract(new TimeSpan(1, 0, 0, 0)).ToString("yyyy-MM-dd"),
-                                            sInvCode = sMapping,
-                                            sRatePlanType = "13",
-                                            sIsRoom = "1",
-                                            sOverride = "1"
-                                        }
-                                    };
-
-                                    OTA_HotelRateAmountNotifRQ.Rate Rate_Temp = new OTA_HotelRateAmountNotifRQ.Rate
-                                    {
-                                        RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
-                                        {
-                                            sName = "LengthOfStay"
-                                        },
-                                        sMon = "True",
-                                        sTue = "True",
-                                        sWeds = "True",
-                                        sThur = "True",
-                                        sFri = "True",
-                                        sSat = "True",
-                                        sSun = "True",
-                                        sMinLos = iAnz.ToString(),
-                                        sMaxLos = "999"
-                                    };
-
-                                    RateAmountMessage_Temp.List_Rate.Add(Rate_Temp);
-
-                                    Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Temp);
+                                    Add_Zeitraum(Preise_Temp, sMapping, DateTime_Start_Intern, DateTime_Temp.AddDays(-1), Get_RateMindestaufenthalt(iAnz));
 
                                     iAnz = MindestaufenthaltDatum.iAnz;
                                     DateTime_Start_Intern = DateTime_Temp;
@@ -720,37 +646,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                         // The run still open at year end is sent up to 31 December.
                         if (bGefunden == true)
                         {
-                            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Ende = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
-                            {
-                                StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
-                                {
-                                    sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
-                                    sEnd = new DateTime(iJahr, 12, 31).ToString("yyyy-MM-dd"),
-                                    sInvCode = sMapping,
-                                    sRatePlanType = "13",
-                                    sIsRoom = "1",
-                                    sOverride = "1"
-                                }
-                            };
-
-                            RateAmountMessage_Ende.List_Rate.Add(new OTA_HotelRateAmountNotifRQ.Rate
-                            {
-                                RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
-                                {
-                                    sName = "LengthOfStay"
-                                },
-                                sMon = "True",
-                                sTue = "True",
-                                sWeds = "True",
-                                sThur = "True",
-                                sFri = "True",
-                                sSat = "True",
-                                sSun = "True",
-                                sMinLos = iAnz.ToString(),
-                                sMaxLos = "999"
-                            });
-
-                            Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Ende);
+                            Add_Zeitraum(Preise_Temp, sMapping, DateTime_Start_Intern, new DateTime(iJahr, 12, 31), Get_RateMindestaufenthalt(iAnz));
                         }
                     }
                 }
@@ -805,45 +701,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                 }
                                 else if (Aktiv_Temp.bAktiv != bAktiv)
                                 {
-                                    // All seven weekdays get the same flag, because the rule is
-                                    // stored per date, not per weekday.
-                                    String sMonTueWeThFrSaSu = "False";
-                                    if (bAktiv == true)
-                                    {
-                                        sMonTueWeThFrSaSu = "True";
-                                    }
-
-                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
-                                    {
-                                        StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
-                                        {
-                                            sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
-                                            sEnd = DateTime_Temp.Subtract(new TimeSpan(1, 0, 0, 0)).ToString("yyyy-MM-dd"),
-                                            sInvCode = sMapping,
-                                            sRatePlanType = "13",
-                                            sIsRoom = "1",
-                                            sOverride = "1"
-                                        }
-                                    };
-
-                                    OTA_HotelRateAmountNotifRQ.Rate Rate_Temp = new OTA_HotelRateAmountNotifRQ.Rate
-                                    {
-                                        RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
-                                        {
-                                            sName = "ArrivalDays"
-                                        },
-                                        sMon = sMonTueWeThFrSaSu,
-                                        sTue = sMonTueWeThFrSaSu,
-                                        sWeds = sMonTueWeThFrSaSu,
-                                        sThur = sMonTueWeThFrSaSu,
-                                        sFri = sMonTueWeThFrSaSu,
-                                        sSat = sMonTueWeThFrSaSu,
-                                        sSun = sMonTueWeThFrSaSu
-                                    };
-
-                                    RateAmountMessage_Temp.List_Rate.Add(Rate_Temp);
-
-                                    Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Temp);
+                                    Add_Zeitraum(Preise_Temp, sMapping, DateTime_Start_Intern, DateTime_Temp.AddDays(-1), Get_RateTage("ArrivalDays", bAktiv));
 
                                     bAktiv = Aktiv_Temp.bAktiv;
                                     DateTime_Start_Intern = DateTime_Temp;
@@ -854,41 +712,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                         // The run still open at year end is sent up to 31 December.
                         if (bGefunden == true)
                         {
-                            String sMonTueWeThFrSaSu = "False";
-                            if (bAktiv == true)
-                            {
-                                sMonTueWeThFrSaSu = "True";
-                            }
-
-                            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Ende = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
-                            {
-                                StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
-                                {
-                                    sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
-                                    sEnd = new DateTime(iJahr, 12, 31).ToString("yyyy-MM-dd"),
-                                    sInvCode = sMapping,
-                                    sRatePlanType = "13",
-                                    sIsRoom = "1",
-                                    sOverride = "1"
-                                }
-                            };
-
-                            RateAmountMessage_Ende.List_Rate.Add(new OTA_HotelRateAmountNotifRQ.Rate
-                            {
-                                RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
-                                {
-                                    sName = "ArrivalDays"
-                                },
-                                sMon = sMonTueWeThFrSaSu,
-                                sTue = sMonTueWeThFrSaSu,
-                                sWeds = sMonTueWeThFrSaSu,
-                                sThur = sMonTueWeThFrSaSu,
-                                sFri = sMonTueWeThFrSaSu,
-                                sSat = sMonTueWeThFrSaSu,
-                                sSun = sMonTueWeThFrSaSu
-                            });
-
-                            Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Ende);
+                            Add_Zeitraum(Preise_Temp, sMapping, DateTime_Start_Intern, new DateTime(iJahr, 12, 31), Get_RateTage("ArrivalDays", bAktiv));
                         }
                     }
                 }
@@ -943,43 +767,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                                 }
                                 else if (Aktiv_Temp.bAktiv != bAktiv)
                                 {
-                                    String sMonTueWeThFrSaSu = "False";
-                                    if (bAktiv == true)
-                                    {
-                                        sMonTueWeThFrSaSu = "True";
-                                    }
-
-                                    OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
-                                    {
-                                        StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
-                                        {
-                                            sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
-                                            sEnd = DateTime_Temp.Subtract(new TimeSpan(1, 0, 0, 0)).ToString("yyyy-MM-dd"),
-                                            sInvCode = sMapping,
-                                            sRatePlanType = "13",
-                                            sIsRoom = "1",
-                                            sOverride = "1"
-                                        }
-                                    };
-
-                                    OTA_HotelRateAmountNotifRQ.Rate Rate_Temp = new OTA_HotelRateAmountNotifRQ.Rate
-                                    {
-                                        RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
-                                        {
-                                            sName = "DepartureDays"
-                                        },
-                                        sMon = sMonTueWeThFrSaSu,
-                                        sTue = sMonTueWeThFrSaSu,
-                                        sWeds = sMonTueWeThFrSaSu,
-                                        sThur = sMonTueWeThFrSaSu,
-                                        sFri = sMonTueWeThFrSaSu,
-                                        sSat = sMonTueWeThFrSaSu,
-                                        sSun = sMonTueWeThFrSaSu
-                                    };
-
-                                    RateAmountMessage_Temp.List_Rate.Add(Rate_Temp);
-
-                                    Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Temp);
+                                    Add_Zeitraum(Preise_Temp, sMapping, DateTime_Start_Intern, DateTime_Temp.AddDays(-1), Get_RateTage("DepartureDays", bAktiv));
 
                                     bAktiv = Aktiv_Temp.bAktiv;
                                     DateTime_Start_Intern = DateTime_Temp;
@@ -990,41 +778,7 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                         // The run still open at year end is sent up to 31 December.
                         if (bGefunden == true)
                         {
-                            String sMonTueWeThFrSaSu = "False";
-                            if (bAktiv == true)
-                            {
-                                sMonTueWeThFrSaSu = "True";
-                            }
-
-                            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Ende = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
-                            {
-                                StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
-                                {
-                                    sStart = DateTime_Start_Intern.ToString("yyyy-MM-dd"),
-                                    sEnd = new DateTime(iJahr, 12, 31).ToString("yyyy-MM-dd"),
-                                    sInvCode = sMapping,
-                                    sRatePlanType = "13",
-                                    sIsRoom = "1",
-                                    sOverride = "1"
-                                }
-                            };
-
-                            RateAmountMessage_Ende.List_Rate.Add(new OTA_HotelRateAmountNotifRQ.Rate
-                            {
-                                RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
-                                {
-                                    sName = "DepartureDays"
-                                },
-                                sMon = sMonTueWeThFrSaSu,
-                                sTue = sMonTueWeThFrSaSu,
-                                sWeds = sMonTueWeThFrSaSu,
-                                sThur = sMonTueWeThFrSaSu,
-                                sFri = sMonTueWeThFrSaSu,
-                                sSat = sMonTueWeThFrSaSu,
-                                sSun = sMonTueWeThFrSaSu
-                            });
-
-                            Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Ende);
+                            Add_Zeitraum(Preise_Temp, sMapping, DateTime_Start_Intern, new DateTime(iJahr, 12, 31), Get_RateTage("DepartureDays", bAktiv));
                         }
                     }
                 }
@@ -1036,6 +790,107 @@ namespace IxneDex.BusinessLayer.Connect.Channelmanager.Cultuzz
                 Functions_Temp.Write_EmailFehler(sHotelId, this.GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace);
                 throw;
             }
+        }
+        #endregion
+
+        #region private double Get_PreisMitAufpreis(double dPreis, Cultuzz Cultuzz_Temp)
+        /// <summary>
+        /// The price with the connection's surcharge, as an amount or a percentage. The surcharge
+        /// applies only to positive prices, so a zero price stays zero. Example with 10 as a
+        /// percentage: 80 + 80/100*10 = 88.
+        /// </summary>
+        private double Get_PreisMitAufpreis(double dPreis, Cultuzz Cultuzz_Temp)
+        {
+            if (Cultuzz_Temp.dAufpreis > 0 && dPreis > 0)
+            {
+                if (Cultuzz_Temp.enumPreisart == EnumPreisart.Betrag)
+                {
+                    return dPreis + Cultuzz_Temp.dAufpreis;
+                }
+                return dPreis + ((dPreis / 100) * Cultuzz_Temp.dAufpreis);
+            }
+            return dPreis;
+        }
+        #endregion
+
+        #region private void Add_Zeitraum(OTA_HotelRateAmountNotifRQ.Preise Preise_Temp, string sMapping, DateTime DateTime_Von, DateTime DateTime_Bis, OTA_HotelRateAmountNotifRQ.Rate Rate_Temp)
+        /// <summary>
+        /// Adds one message for the room code from DateTime_Von to DateTime_Bis that carries
+        /// Rate_Temp. Minimum stays, arrival days and departure days send each range with it.
+        /// </summary>
+        private void Add_Zeitraum(OTA_HotelRateAmountNotifRQ.Preise Preise_Temp, string sMapping, DateTime DateTime_Von, DateTime DateTime_Bis, OTA_HotelRateAmountNotifRQ.Rate Rate_Temp)
+        {
+            OTA_HotelRateAmountNotifRQ.RateAmountMessage RateAmountMessage_Temp = new OTA_HotelRateAmountNotifRQ.RateAmountMessage
+            {
+                StatusApplicationControl = new OTA_HotelRateAmountNotifRQ.StatusApplicationControl
+                {
+                    sStart = DateTime_Von.ToString("yyyy-MM-dd"),
+                    sEnd = DateTime_Bis.ToString("yyyy-MM-dd"),
+                    sInvCode = sMapping,
+                    sRatePlanType = "13",
+                    sIsRoom = "1",
+                    sOverride = "1"
+                }
+            };
+
+            RateAmountMessage_Temp.List_Rate.Add(Rate_Temp);
+
+            Preise_Temp.RateAmountMessages.List_RateAmountMessage.Add(RateAmountMessage_Temp);
+        }
+        #endregion
+
+        #region private OTA_HotelRateAmountNotifRQ.Rate Get_RateMindestaufenthalt(int iAnz)
+        /// <summary>
+        /// The minimum stay iAnz on every weekday, with no maximum (999).
+        /// </summary>
+        private OTA_HotelRateAmountNotifRQ.Rate Get_RateMindestaufenthalt(int iAnz)
+        {
+            return new OTA_HotelRateAmountNotifRQ.Rate
+            {
+                RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
+                {
+                    sName = "LengthOfStay"
+                },
+                sMon = "True",
+                sTue = "True",
+                sWeds = "True",
+                sThur = "True",
+                sFri = "True",
+                sSat = "True",
+                sSun = "True",
+                sMinLos = iAnz.ToString(),
+                sMaxLos = "999"
+            };
+        }
+        #endregion
+
+        #region private OTA_HotelRateAmountNotifRQ.Rate Get_RateTage(string sName, bool bAktiv)
+        /// <summary>
+        /// Arrival or departure days (sName) allowed or not. All seven weekdays get the same flag,
+        /// because the rule is stored per date, not per weekday.
+        /// </summary>
+        private OTA_HotelRateAmountNotifRQ.Rate Get_RateTage(string sName, bool bAktiv)
+        {
+            String sMonTueWeThFrSaSu = "False";
+            if (bAktiv == true)
+            {
+                sMonTueWeThFrSaSu = "True";
+            }
+
+            return new OTA_HotelRateAmountNotifRQ.Rate
+            {
+                RateDescription = new OTA_HotelRateAmountNotifRQ.RateDescription
+                {
+                    sName = sName
+                },
+                sMon = sMonTueWeThFrSaSu,
+                sTue = sMonTueWeThFrSaSu,
+                sWeds = sMonTueWeThFrSaSu,
+                sThur = sMonTueWeThFrSaSu,
+                sFri = sMonTueWeThFrSaSu,
+                sSat = sMonTueWeThFrSaSu,
+                sSun = sMonTueWeThFrSaSu
+            };
         }
         #endregion
     }
