@@ -138,7 +138,7 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sVBez + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRate + ";";
                         sInfo = sInfo + (ReservierungListe_Temp.L_R[i].bNewsletter==true?"1;":";");
-                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sSonderwuensche ?? "").Replace("\"", "\"\"") + "\";";
+                        sInfo = sInfo + Get_CsvFeld(ReservierungListe_Temp.L_R[i].sSonderwuensche);
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].enumWaehrung.GetAttribute<System.ComponentModel.DataAnnotations.DisplayAttribute>().Name + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sQuelle + ";";
                         sInfo = sInfo + (ReservierungListe_Temp.L_R[i].bBezahlt == true ? "1;" : ";");
@@ -163,8 +163,8 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                         sInfo = sInfo + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReAnrede + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReTitel + ";";
-                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sReVorname ?? "").Replace("\"", "\"\"") + "\";";
-                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sReNachname ?? "").Replace("\"", "\"\"") + "\";";
+                        sInfo = sInfo + Get_CsvFeld(ReservierungListe_Temp.L_R[i].sReVorname);
+                        sInfo = sInfo + Get_CsvFeld(ReservierungListe_Temp.L_R[i].sReNachname);
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReFirma + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReStrasse + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRePlz + ";";
@@ -175,8 +175,8 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sReEmail + ";";
                         sInfo = sInfo + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Anrede + ";";
-                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sRe2Vorname ?? "").Replace("\"", "\"\"") + "\";";
-                        sInfo = sInfo + "\"" + (ReservierungListe_Temp.L_R[i].sRe2Nachname ?? "").Replace("\"", "\"\"") + "\";";
+                        sInfo = sInfo + Get_CsvFeld(ReservierungListe_Temp.L_R[i].sRe2Vorname);
+                        sInfo = sInfo + Get_CsvFeld(ReservierungListe_Temp.L_R[i].sRe2Nachname);
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Firma + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Strasse + ";";
                         sInfo = sInfo + ReservierungListe_Temp.L_R[i].sRe2Plz + ";";
@@ -194,7 +194,7 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                             }
                             sGast = sGast + String.Format("Gast {0}: {1}", g+1, sGast2);
                         }
-                        sInfo = sInfo + "\"" + sGast.Replace("\"", "\"\"") + "\";";
+                        sInfo = sInfo + Get_CsvFeld(sGast);
                         string sExtralsitung = "";
                         for(int j=0; j < ReservierungListe_Temp.L_R[i].L_E.Count; j++)
                         {
@@ -218,6 +218,15 @@ namespace IxneDex.BusinessLayer.Admin.Verwaltung
                 functions.Write_ProtokollFehler(ReservierungListe_Temp.sHotelId, "IxneDex.BusinessLayer/Admin", GetType().ToString(), MethodBase.GetCurrentMethod().Name, ex.Message, ex.StackTrace); 
                 throw;
             }
+        }
+
+        /// <summary>
+        /// A free-text column of the export: in quotes, inner quotes doubled, then the separator,
+        /// so a semicolon or line break stays inside the column.
+        /// </summary>
+        private static string Get_CsvFeld(string sText)
+        {
+            return "\"" + (sText ?? "").Replace("\"", "\"\"") + "\";";
         }
 
         public ReservierungListe Get_Reservierungliste(ReservierungListe ReservierungListe_Temp, bool bAlleDatenLaden = false)
