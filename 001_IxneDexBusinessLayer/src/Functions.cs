@@ -775,5 +775,11 @@ namespace IxneDex.BusinessLayer
             }
             return new string(cKennwort);
         }
+
+        /// <summary>Ländercode aus der Sprache: die Region nach dem Bindestrich ("en-GB" gibt "GB"), sonst die ersten zwei Buchstaben.</summary>
+        public static string Get_Laendercode(string sSprache)
+        {
+            return (sSprache.IndexOf('-') > 0 ? sSprache.Substring(sSprache.IndexOf('-') + 1) : sSprache.Substring(0, 2)).ToUpper();
+        }
     }
 }

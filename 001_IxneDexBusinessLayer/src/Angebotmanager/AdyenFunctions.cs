@@ -104,7 +104,7 @@ namespace IxneDex.BusinessLayer.Angebotmanager
                     amount = new AdyenHelperModels.PaymentPageAmount { currency = sW, value = Convert.ToInt32(db * 100) },
                     shopperLocale = sLanguage,
                     shopperReference = "CLE|" + IBE_Temp.sReservierungsnummer + "|" + sName,
-                    countryCode = (sLanguage.IndexOf('-') > 0 ? sLanguage.Substring(sLanguage.IndexOf('-') + 1) : sLanguage.Substring(0, 2)).ToUpper(),
+                    countryCode = Functions.Get_Laendercode(sLanguage),
                     deliveryDate = anreise.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ"),
                     lineItems = new AdyenHelperModels.LineItem[] {
                         new AdyenHelperModels.LineItem {

@@ -162,7 +162,7 @@ namespace IxneDex.BusinessLayer.IBE.V4.Konfiguration
                     },
                     shopperLocale = sSprache,
                     shopperReference = "CD4|" + IBE_Temp.sResNr + "|" + sEmail,
-                    countryCode = (sSprache.IndexOf('-') > 0 ? sSprache.Substring(sSprache.IndexOf('-') + 1) : sSprache.Substring(0, 2)).ToUpper(),
+                    countryCode = Functions.Get_Laendercode(sSprache),
                     deliveryDate = dtArrivalDate.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ"),
                     lineItems = new AdyenHelperModels.LineItem[1]
                     {

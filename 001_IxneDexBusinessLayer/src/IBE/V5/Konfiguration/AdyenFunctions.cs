@@ -268,7 +268,7 @@ namespace IxneDex.BusinessLayer.IBE.V5.Konfiguration
 
                 oRequestData.shopperReference = "CD5|" + IBE_Temp.sReservierungsNr + "|" + sBestellerName;
                 oRequestData.deliveryDate = IBE_Temp.Abreise.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ");
-                oRequestData.countryCode = (sSprache.IndexOf('-') > 0 ? sSprache.Substring(sSprache.IndexOf('-') + 1) : sSprache.Substring(0, 2)).ToUpper();
+                oRequestData.countryCode = Functions.Get_Laendercode(sSprache);
                 oRequestData.lineItems = new AdyenHelperModels.LineItem[] {
                     new AdyenHelperModels.LineItem
                     {
