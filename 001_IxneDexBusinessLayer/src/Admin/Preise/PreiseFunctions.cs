@@ -777,6 +777,8 @@ namespace IxneDex.BusinessLayer.Admin.Preise
             bool bError = false;
 
             List<AenderungenHrs> L_AenderungenHrs = new List<AenderungenHrs>();
+            // Rows of another year are created once per year, not once per category.
+            HashSet<int> L_JahrAngelegt = new HashSet<int>();
             #endregion
 
             try
@@ -791,7 +793,7 @@ namespace IxneDex.BusinessLayer.Admin.Preise
                         {                            
                             for (int iYear = Preisliste_Temp.Ausfuellhilfe_Von.Year; iYear <= Preisliste_Temp.Ausfuellhilfe_Bis.Year; iYear++)
                             {
-                                if (iYear != Preisliste_Temp.iJahr)
+                                if (iYear != Preisliste_Temp.iJahr && L_JahrAngelegt.Add(iYear))
                                 {
                                     Get_Preiseliste(sHotelId, sUser, iYear);
                                 }

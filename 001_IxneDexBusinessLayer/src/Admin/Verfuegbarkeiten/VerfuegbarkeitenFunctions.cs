@@ -175,6 +175,8 @@ namespace IxneDex.BusinessLayer.Admin.Verfuegbarkeiten
             try {
                 bool bError = false;
                 List<AenderungenHrs> L_Aenderungen = new List<AenderungenHrs>();
+                // Rows of another year are created once per year, not once per category.
+                HashSet<int> L_JahrAngelegt = new HashSet<int>();
                 if (Verfuegbarkeitenliste_Temp != null) {
                     HRSFunctions HRSFunctionsRef = new HRSFunctions();
 
@@ -198,10 +200,8 @@ namespace IxneDex.BusinessLayer.Admin.Verfuegbarkeiten
                                             dtBis = new DateTime(iJahr, 12, 31);
                                         }
 
-                                        Guid IdJahr = Verfuegbarkeitenliste_Temp.L_V[iListVerfuegbarkeiten].Id;
-                                        if (iJahr != Verfuegbarkeitenliste_Temp.iJahr) {
-                                            Verfuegbarkeiten Verfuegbarkeiten_Jahr = Get_Verfuegbarkeitenliste(sHotelId, sUser, iJahr).L_V.FirstOrDefault(o => o.KId == Verfuegbarkeitenliste_Temp.L_V[iListVerfuegbarkeiten].KId);
-                                            IdJahr = Verfuegbarkeiten_Jahr != null ? Verfuegbarkeiten_Jahr.Id : Guid.Empty;
+                                        if (iJahr != Verfuegbarkeitenliste_Temp.iJahr && L_JahrAngelegt.Add(iJahr)) {
+                                            Get_Verfuegbarkeitenliste(sHotelId, sUser, iJahr);
                                         }
 
                                         string sSql;
@@ -240,7 +240,7 @@ namespace IxneDex.BusinessLayer.Admin.Verfuegbarkeiten
                                                 Aenderungen_Temp.List_Tage.Add(iTag);
                                             }
                                         }
-                                        sSql += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now.ToString() + "' where ID='" + IdJahr.ToString() + "' and HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true, -1) + "'";
+                                        sSql += " GEAENDERT_VON='" + Functions_Temp.Check_Eingaben(sUser, true, -1) + "', GEAENDERT_DATUM='" + DateTime.Now.ToString() + "' where KATEGORIE_ID='" + Verfuegbarkeitenliste_Temp.L_V[iListVerfuegbarkeiten].KId.ToString() + "' and JAHR='" + iJahr.ToString() + "' and HOTEL_ID='" + Functions_Temp.Check_Eingaben(sHotelId, true, -1) + "'";
                                         SqlFunctions_Temp.Save_DataToDatabase(sSql, false);
                                     }
                                     catch (Exception e) {

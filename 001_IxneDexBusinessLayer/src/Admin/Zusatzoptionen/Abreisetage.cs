@@ -229,6 +229,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
             try
             {
                 bError = false;
+                // Rows of another year are created once per year, not once per category.
+                HashSet<int> L_JahrAngelegt = new HashSet<int>();
 
                 if (Abreisetage_Temp != null)
                 {
@@ -253,7 +255,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                             dStart = new DateTime(iJahr, 1, 1);
                                         if (iJahr != Abreisetage_Temp.Ausfuellhilfe_Bis.Year)
                                             dEnde = new DateTime(iJahr, 12, 31);
-                                        if (iJahr != Abreisetage_Temp.iJahr)
+                                        if (iJahr != Abreisetage_Temp.iJahr && L_JahrAngelegt.Add(iJahr))
                                             Get_Abreisetage(iJahr, sHotelId, sUser);
 
                                         sStmt = "update ABREISETAGE set ";

@@ -195,6 +195,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
             try
             {
                 bool bOK = false;
+                // Rows of another year are created once per year, not once per category.
+                HashSet<int> L_JahrAngelegt = new HashSet<int>();
 
                 if (Anreisetage_Temp != null)
                 {
@@ -219,7 +221,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                             Von_Temp = new DateTime(iYear, 1, 1);
                                         }
 
-                                        if (iYear != Anreisetage_Temp.iJahr)
+                                        if (iYear != Anreisetage_Temp.iJahr && L_JahrAngelegt.Add(iYear))
                                         {
                                             Get_Anreisetage(iYear, sHotelId, sUser);
                                         }

@@ -273,6 +273,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
             try
             {
                 bool bFehler_Temp = false;
+                // Rows of another year are created once per year, not once per category.
+                HashSet<int> L_JahrAngelegt = new HashSet<int>();
                 if (Buchungsgarantie_Temp != null)
                 {
                     // Zimmerkategorie
@@ -302,7 +304,10 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen
                                         }
 
                                         // Datensätze des Jahres anlegen, falls nicht vorhanden
-                                        Get_Buchungsgarantie(iJahr, sHotelId, sUser);
+                                        if (L_JahrAngelegt.Add(iJahr))
+                                        {
+                                            Get_Buchungsgarantie(iJahr, sHotelId, sUser);
+                                        }
 
                                         // Einzelne Tage
                                         string sCommand_Temp = "update BUCHUNGSGARANTIE set ";

@@ -249,6 +249,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen
             try
             {
                 bool bOk = false;
+                // Rows of another year are created once per year, not once per category.
+                HashSet<int> L_JahrAngelegt = new HashSet<int>();
 
 
                 if (Preisliste_Temp != null)
@@ -272,7 +274,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Extraleistungen
                                             dtTageVon = new DateTime(iJahr, 1, 1);
                                         if (iJahr != Preisliste_Temp.Ausfuellhilfe_Bis.Year)
                                             dtTageBis = new DateTime(iJahr, 12, 31);
-                                        if (iJahr != Preisliste_Temp.iJahr)
+                                        if (iJahr != Preisliste_Temp.iJahr && L_JahrAngelegt.Add(iJahr))
                                             Get_Preisliste(sHotelId, sUser, iJahr, 1);
 
                                         string sPreisWert = decimal.Parse(Preisliste_Temp.L_P[iPr].sPreis.Trim().Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);

@@ -567,6 +567,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
             try
             {
                 bool bFehler = false;
+                // Rows of another year are created once per year, not once per category.
+                HashSet<int> L_JahrAngelegt = new HashSet<int>();
                 if (Preisliste_Temp != null)
                 {
                     if (Preisliste_Temp.L_P != null)
@@ -592,7 +594,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
                                             datBis = new DateTime(iJahrKorrigiert, 12, 31);
                                         }
 
-                                        if (iJahrKorrigiert != Preisliste_Temp.iJahr)
+                                        if (iJahrKorrigiert != Preisliste_Temp.iJahr && L_JahrAngelegt.Add(iJahrKorrigiert))
                                         {
                                             Get_Preisliste(sHotelId, sUser, iJahrKorrigiert);
                                         }
@@ -667,7 +669,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.HpVpZuschlag
                                                     datBis = new DateTime(iJahr, 12, 31);
                                                 }
 
-                                                if (iJahr != Preisliste_Temp.iJahr)
+                                                if (iJahr != Preisliste_Temp.iJahr && L_JahrAngelegt.Add(iJahr))
                                                 {
                                                     Get_Preisliste(sHotelId, sUser, iJahr);
                                                 }

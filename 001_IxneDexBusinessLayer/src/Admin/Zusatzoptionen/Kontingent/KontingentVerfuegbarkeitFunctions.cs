@@ -204,6 +204,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent
 			try
 			{
 				bool bTeilfehler = false;
+				// Rows of another year are created once per year, not once per category.
+				HashSet<int> L_JahrAngelegt = new HashSet<int>();
 				if (KontingentVerfuegbarkeitListe_Temp != null)
 				{
 					// Alle Kategorien auslesen
@@ -229,7 +231,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Kontingent
 										{
 											dBis = new DateTime(iJahr, 12, 31);
 										}
-										if (iJahr != KontingentVerfuegbarkeitListe_Temp.iJahr)
+										if (iJahr != KontingentVerfuegbarkeitListe_Temp.iJahr && L_JahrAngelegt.Add(iJahr))
 										{
 											Get_KontingentVerfuegbarkeitListe(KontingentVerfuegbarkeitListe_Temp.sHotelId, sUser, KontingentVerfuegbarkeitListe_Temp.Id, iJahr, 1);
 										}

@@ -378,6 +378,8 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt
             try
             {
                 var bError = false;
+                // Rows of another year are created once per year, not once per category.
+                HashSet<int> L_JahrAngelegt = new HashSet<int>();
 
                 if (Mindestaufenthalt_Temp != null)
                 {
@@ -401,7 +403,7 @@ namespace IxneDex.BusinessLayer.Admin.Zusatzoptionen.Mindestaufenthalt
                                         if (iJahr != Mindestaufenthalt_Temp.Ausfuellhilfe_Bis.Year)
                                             dTag_Bis = new DateTime(iJahr, 12, 31);
 
-                                        if (iJahr != Mindestaufenthalt_Temp.iJahr)
+                                        if (iJahr != Mindestaufenthalt_Temp.iJahr && L_JahrAngelegt.Add(iJahr))
                                             Get_Mindestaufenthalt(sHotelId, sUser, iJahr);
 
                                         var sSQL = "update MINDESTAUFENTHALT set ";
